@@ -1,0 +1,30 @@
+using System.Configuration;
+
+namespace Zenleza.OC.Design.Interview.Business.Configuration {
+    /// <summary>
+    /// Reads the "business" configuration section, whose "serverResources" child is marked required
+    /// so loading fails when it is absent.
+    /// </summary>
+    public class Configuration : ConfigurationSection {
+        private static readonly ConfigurationProperty _serverResources;
+
+        static Configuration() {
+            _serverResources = new ConfigurationProperty("serverResources",
+                                                         typeof(ServerResourcesConfigurationElement),
+                                                         null, ConfigurationPropertyOptions.IsRequired);
+        }
+
+        /// <summary>
+        /// Returns null when no "business" section is registered; the cast fails if that section
+        /// maps to another type.
+        /// </summary>
+        public static Configuration GetConfiguration() {
+            return (Configuration)ConfigurationManager.GetSection("business");
+        }
+
+        [ConfigurationProperty("serverResources")]
+        public ServerResourcesConfigurationElement ServerResources {
+            get { return (ServerResourcesConfigurationElement)base[_serverResources]; }
+        }
+    }
+}

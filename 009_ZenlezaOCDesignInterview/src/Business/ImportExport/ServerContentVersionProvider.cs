@@ -1,0 +1,7 @@
+namespace Zenleza.OC.Design.Interview.Business.ImportExport {
+	/// <summary>
+	/// Has no members.
+	/// </summary>
+	internal class ServerContentVersionProvider {
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using Zenleza.OC.Shared;
+using System.Data;
+using System.Runtime.Remoting.Messaging;
+using Zenleza.OC.Shared.Util;
+
+namespace Zenleza.OC.Security.OC
+{
+    /// <summary>
+    /// Checks project roles against the database by the caller's token; every other question is
+    /// passed to the wrapped inspector.
+    /// </summary>
+    internal class OCProjectSecurityInspector : IProjectSecurityInspector
+    {
+        private readonly IProjectSecurityInspector _internalInspector;
+        private readonly ISecurityContext _securityContext;
+
+        public OCProjectSecurityInspector(IProjectSecurityInspector internalInspector, ISecurityContext securityContext)
+        {
+            this._internalInspector = internalInspector;
+            this._securityContext = securityContext;
+        }
+
+        public bool UserIsInRole(IProjectRole role)
+        {
+            // The logon id from this security context is decoded from base 64 and sent as the raw
+            // token, so it must be a base-64 string or FormatException is thrown.
+            byte[] securityTokenBytes = Convert.FromBase64String(this._securityContext.GetLogonId());
+
+            // The cast expects the procedure to return a non-null boolean; a null or other type
+            // throws InvalidCastException.
+            bool isInRole = (bool)DataUtil.ExecuteStoredProcScalar("Security_TokenIsInRole", new[] {
+                DataUtil.CreateParameter("Token", securityTokenBytes, DbType.Binary),
+                DataUtil.CreateParameter("Project_ID", role.Owner.ProjectId),
+                DataUtil.CreateParameter("ProjectRole_ID", role.RoleId)
+            });
+
+            return isInRole;
+        }
+
+        /// <summary>
+        /// The dictionary caches results by role name for one caller, so roles that share a name
+        /// across projects share one answer.
+        /// </summary>
+        public bool UserIsInRole(IProjectRole role, IDictionary<string, bool> userRoles)
+        {
+            bool result;
+            // Only a missing key queries the database; a cached false is reused, not asked again.
+            if (!userRoles.TryGetValue(role.Name, out result))
+            {
+                result = this.UserIsInRole(role);
+                userRoles[role.Name] = result;
+            }
+
+            return result;
+        }
+
+
+        public bool CanStartProject(IProject project)
+        {
+            return this._internalInspector.CanStartProject(project);
+        }
+
+        public bool CanSeeProject(IProject project)
+        {
+            return this._internalInspector.CanSeeProject(project);
+        }
+
+        public bool CanStartItem(IItemBase item)
+        {
+            return this._internalInspector.CanStartItem(item);
+        }
+
+        public bool CanStartItem(IItemBase item, IDictionary<string, bool> userRoles)
+        {
+            return this._internalInspector.CanStartItem(item, userRoles);
+        }
+
+        public bool CanSeeItem(IItemBase item)
+        {
+            return this._internalInspector.CanSeeItem(item);
+        }
+
+        public bool CanSeeItem(IItemBase item, IDictionary<string, bool> userRoles)
+        {
+            return this._internalInspector.CanSeeItem(item, userRoles);
+        }
+
+        public bool CanRoleStartItem(IProjectRole role, IItemBase item)
+        {
+            return this._internalInspector.CanRoleStartItem(role, item);
+        }
+
+        public bool CanRoleSeeItem(IProjectRole role, IItemBase item)
+        {
+            return this._internalInspector.CanRoleSeeItem(role, item);
+        }
+
+        public System.Collections.Generic.IEnumerable<IActivity> GetVisibleActivityActivities(IProject project)
+        {
+            return this._internalInspector.GetVisibleActivityActivities(project);
+        }
+
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zenleza.OC.Shared.Eventing
+{
+    /// <summary>
+    /// Adds the answers as one string.
+    /// </summary>
+    public class InterviewAnswerEventArgs : InterviewEventArgs
+    {
+        public string Answers { get; set; }
+    }
+}

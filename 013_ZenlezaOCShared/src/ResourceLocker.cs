@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Zenleza.OC.Shared
+{
+    public class ResourceLocker : IResourceLocker
+    {
+        public static IResourceLocker Instance = new ResourceLocker();
+
+        private ResourceLocker()
+        {
+        }
+
+        IDictionary<String, Object> _locks = new Dictionary<String, Object>(StringComparer.InvariantCultureIgnoreCase);
+        private readonly Object _lockListSyncRoot = new Object();
+
+        private Object GetResourceLock(String resourceName)
+        {
+            lock (_lockListSyncRoot)
+            {
+                // Names compare case-insensitively, so "Plan" and "plan" share one lock. Entries
+                // are never removed, so a name always maps to the same object.
+                if (!_locks.ContainsKey(resourceName))
+                {
+                    _locks.Add(resourceName, new Object());
+                }
+                return _locks[resourceName];
+            }
+        }
+
+        /// <summary>
+        /// Blocks until this thread owns the lock for the name; Monitor is reentrant, so the same
+        /// thread may call this again without blocking.
+        /// </summary>
+        public void WaitForResource(string resourceName)
+        {
+            Monitor.Enter(GetResourceLock(resourceName));
+        }
+
+        public void DoneWithResource(string resourceName)
+        {
+            try
+            {
+                // Exits once per nested WaitForResource by this thread, so a single call releases
+                // the lock fully however many times it was taken.
+                while (true) { Monitor.Exit(GetResourceLock(resourceName)); }
+            }
+            catch (SynchronizationLockException)
+            {
+                // Fails when the calling thread does not own the lock.
+            }
+        }
+    }
+}

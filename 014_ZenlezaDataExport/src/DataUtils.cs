@@ -1,0 +1,19 @@
+using System.Data;
+using System.Data.SqlClient;
+
+namespace Zenleza.DataExport
+{
+    public class DataUtils
+    {
+        /// <summary>
+        /// Returns a connection that is already open; the caller owns it and must dispose it.
+        /// </summary>
+        public static IDbConnection CreateConnection()
+        {
+            string connStr = Globals.ConnectionString;
+            var retval = new SqlConnection(connStr);
+            retval.Open();
+            return retval;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using Zenleza.OC.Shared;
+
+namespace Zenleza.OC.Core.Builders
+{
+    /// <summary>
+    /// Wraps another writer so that saves to the same workflow instance are serialized through a
+    /// named resource lock.
+    /// </summary>
+    internal class StrictSynchronizedProjectWriter : IProjectWriter, IDisposable
+    {
+        private readonly IProjectWriter _internalWriter;
+        private readonly IResourceLocker _locker;
+
+        public StrictSynchronizedProjectWriter(IProjectWriter internalWriter, IResourceLocker locker)
+        {
+            _internalWriter = internalWriter;
+            _locker = locker;
+        }
+
+
+        #region IProjectWriter Members
+
+        /// <summary>
+        /// The lock is keyed by project id, so saves of different projects do not block each other.
+        /// </summary>
+        public void Save(IProject project)
+        {
+            string resourceName = ResourceNames.GetResourceNameForWorkflowInstance(project.ProjectId);
+            try
+            {
+                _locker.WaitForResource(resourceName);
+                _internalWriter.Save(project);
+            }
+            finally
+            {
+                // Runs even if WaitForResource throws, so DoneWithResource may be called for a
+                // lock that was never acquired.
+                _locker.DoneWithResource(resourceName);
+            }
+        }
+
+        public void Dispose()
+        {
+            // This wrapper takes ownership of the inner writer and disposes it. The locker is not
+            // disposed.
+            _internalWriter.Dispose();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,6 @@
+namespace Zenleza.OC.Interview.Runtime.InfoPath
+{
+    static partial class InfoPathFormRepository
+    {
+    }
+}

@@ -1,0 +1,40 @@
+using Zenleza.OC.Core;
+using System.Windows.Forms;
+
+namespace Zenleza.OC.OCMS.WorkflowEditor.Components
+{
+	public class ProjectRolesTreeNode
+	{
+		public ProjectRolesTreeNode()
+		{
+		}
+	}
+
+	/// <summary>
+	/// Tree node for one project role that shows the role name and carries its own context menu,
+	/// which the setter lets callers replace.
+	/// </summary>
+	public class ProjectRoleTreeNode : TreeNode, IContextMenuTreeNode
+	{
+		private ContextMenuStrip _ctxMenuStrip;
+		private ProjectRole _role;
+
+		public ProjectRoleTreeNode(ContextMenuStrip ctxMenu, ProjectRole role)
+			: base ( role.Name )
+		{
+			_ctxMenuStrip = ctxMenu;
+			_role = role;
+		}
+
+		public ProjectRole ProjectRole
+		{
+			get { return _role; }
+		}
+
+		public override ContextMenuStrip ContextMenuStrip
+		{
+			get { return _ctxMenuStrip; }
+			set { _ctxMenuStrip = value; }
+		}
+	}
+}
