@@ -23,7 +23,7 @@ namespace Zenleza.DataExport.XmlSchema
                 foreach (Document schemaDoc in schemas)
                 {
                     XmlReader reader = XmlReader.Create(schemaDoc.GetData(),xmlReaderSettings );
-                    XmlSchema schema = XmlSchema.Read(reader, (sender, e) =>
+                    System.Xml.Schema.XmlSchema schema = System.Xml.Schema.XmlSchema.Read(reader, (sender, e) =>
                     {
                         // Nothing to do here - the schema set is validated when it is compiled
                         return;

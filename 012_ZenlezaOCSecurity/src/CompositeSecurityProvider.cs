@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Security;
 using Zenleza.OC.Shared;
 using Zenleza.OC.Shared.Interview.Runtime;
 

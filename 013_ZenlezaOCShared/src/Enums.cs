@@ -38,7 +38,11 @@ namespace Zenleza.OC.Shared
         /// <summary>
         /// Neither allowed nor denied by this check, so another rule decides.
         /// </summary>
-        Unresolved = 2
+        Unresolved = 2,
+        /// <summary>
+        /// No entry matched, so the check is unresolved.
+        /// </summary>
+        NoMatch = Unresolved
     }
 
     /// <summary>
@@ -67,6 +71,18 @@ namespace Zenleza.OC.Shared
         /// <summary>
         /// A temporary user, not a stored one.
         /// </summary>
-        TempUser = 2
+        TempUser = 2,
+        /// <summary>
+        /// A stored user, the same as User.
+        /// </summary>
+        Concrete = User,
+        /// <summary>
+        /// A user known by a Windows account.
+        /// </summary>
+        WindowsUser = 3,
+        /// <summary>
+        /// A client program acting without a user of its own.
+        /// </summary>
+        Client = 4
     }
 }

@@ -29,6 +29,15 @@ namespace Zenleza.OC.Shared {
         public const int StClosed = 4;
 
         /// <summary>
+        /// The names the engine uses for the statuses above.
+        /// </summary>
+        public const int Undefined = StNotCreated;
+        public const int Defined = StNotStarted;
+        public const int RunningInterview = StInterview;
+        public const int Running = StStarted;
+        public const int FinishedCertain = StClosed;
+
+        /// <summary>
         /// Determine if the status is considered as active.
         /// </summary>
         /// <param name="status">The status.</param>

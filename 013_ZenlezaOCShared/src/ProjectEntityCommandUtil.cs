@@ -121,7 +121,7 @@ namespace Zenleza.OC.Shared
           {
             activity.AttemptAutocloseInterview();
 
-            if (activity.Status != (int)StatusEnum.Closed && stopActivity == null)
+            if (activity.Status != ItemBaseStatus.StClosed && stopActivity == null)
             {
               stopActivity = activity;
             }

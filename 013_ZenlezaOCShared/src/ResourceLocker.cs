@@ -20,7 +20,7 @@ namespace Zenleza.OC.Shared
             lock (_lockListSyncRoot)
             {
                 // Names compare case-insensitively, so "Plan" and "plan" share one lock. Entries
-                // are never removed, so a name always maps to the same object.
+                // are removed only by ForceResourceRelease, so until then a name maps to the same object.
                 if (!_locks.ContainsKey(resourceName))
                 {
                     _locks.Add(resourceName, new Object());
@@ -49,6 +49,31 @@ namespace Zenleza.OC.Shared
             catch (SynchronizationLockException)
             {
                 // Fails when the calling thread does not own the lock.
+            }
+        }
+
+        /// <summary>
+        /// Drops the lock for the name, so the next WaitForResource gets a fresh one, and releases
+        /// it if the calling thread holds it.
+        /// </summary>
+        public void ForceResourceRelease(string resourceName)
+        {
+            Object lockObject;
+            lock (_lockListSyncRoot)
+            {
+                if (!_locks.TryGetValue(resourceName, out lockObject))
+                {
+                    return;
+                }
+                _locks.Remove(resourceName);
+            }
+            try
+            {
+                while (true) { Monitor.Exit(lockObject); }
+            }
+            catch (SynchronizationLockException)
+            {
+                // Done with this resource.
             }
         }
     }

@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Collections.Generic;
 using System.Xml;
 using Zenleza.DataExport.Diagnostics;
-using Zenleza.OC.Shared.Log;
-using Zenleza.OC.Shared.Log.Map;
 using Zenleza.OC.Shared.Util;
 using System.Linq;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Zenleza.Data;
+using Zenleza.OC.Shared;
 
 namespace Zenleza.DataExport
 {

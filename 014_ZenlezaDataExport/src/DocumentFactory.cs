@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Zenleza.OC.Shared.Xml;
 
 namespace Zenleza.DataExport
 {

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Xml;
 using Zenleza.DataExport.Diagnostics;
 
@@ -42,6 +43,22 @@ namespace Zenleza.DataExport
             // supplies its schema and resolver.
             TValidatorType schemaValidator = new TValidatorType();
             schemaValidator.Validate(dom.DocumentElement);
+        }
+
+        /// <summary>
+        /// Loads the form data, validates it, parses it and exports it.
+        /// </summary>
+        /// <param name="context">A data export context.</param>
+        /// <param name="exportData">The form data xml.</param>
+        /// <returns>The exported file.</returns>
+        public override File[] Export(IPlugInContext context, string exportData)
+        {
+            XmlDocument dom = new XmlDocument();
+            dom.LoadXml(exportData);
+            Tracing.TraceXml(TraceEventType.Verbose, 0, dom);
+            ValidateFormData(dom);
+            TFormDataType formData = CreateParser(context).Parse(dom.DocumentElement);
+            return new[] { Export(formData, context) };
         }
         /// <summary>
         /// Exports the specified form data to a <see cref="Zenleza.DataExport.File">file</see>.

@@ -303,7 +303,7 @@ namespace Zenleza.OC.Core
             /// </summary>
             private bool IsItemActive(IItemBase item)
             {
-                bool returnValue = item.Status < ItemStatus.Closed && item.Active;
+                bool returnValue = item.Status < ItemBaseStatus.FinishedCertain && item.Active;
                 return returnValue;
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using Zenleza.OC.Core.Shared;
 using Zenleza.OC.Shared;
 
 namespace Zenleza.OC.Core

@@ -14,13 +14,9 @@ using Zenleza.OC.Shared.Script;
 
 namespace Zenleza.OC.Core
 {
-    using NullData;
-    using PlanningData;
     using System.Diagnostics.CodeAnalysis;
     using Zenleza.OC.Interview;
 
-    using Zenleza.OC.Shared.ChangeMonitoring;
-    using UtilitiesExtensions;
 
     public abstract class ItemBase : DataEntity, IItemBase
     {
@@ -1469,7 +1465,7 @@ namespace Zenleza.OC.Core
         public object ExecuteScript(string scriptName, string eventName, ref object[] args)
         {
             var factory = GetScriptExecuterFactory();
-            var executer = factory.GetExecuter(this, new ScriptReferenceUncompiled(scriptName));
+            var executer = factory.GetExecuter(this, new ScriptReferenceUncompiled(scriptName, false));
             return executer.Execute(eventName, ref args);
         }
 

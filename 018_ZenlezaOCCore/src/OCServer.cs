@@ -6,7 +6,6 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 
-using ICSharpCode.NRefactory.Ast;
 
 using Zenleza.OC.Core.Builders;
 using Zenleza.OC.Core.Extensibility;
@@ -149,11 +148,11 @@ namespace Zenleza.OC.Core
                         // fails here at resolve time rather than at startup.
                         switch (GetDbReaderFactoryConfiguration().SynchronizationRules)
                         {
-                            case SynchronizationRules.SynchronizeNone:
+                            case SynchronizationRules.None:
                                 return o;
-                            case SynchronizationRules.SynchronizeUpdating:
+                            case SynchronizationRules.Lax:
                                 return new LaxSynchronizedProjectStore(o, c.GetInstance<IResourceLocker>());
-                            case SynchronizationRules.SynchronizeAllAccess:
+                            case SynchronizationRules.Strict:
                                 return new StrictSynchronizedProjectStore(o, c.GetInstance<IResourceLocker>());
                             default:
                                 // Any synchronization rule other than the three listed makes

@@ -274,7 +274,7 @@ namespace Zenleza.OC.Core
             base.Close();
             // Done is set only if the base close actually left the item in the Done status. A
             // close that leaves another status does not change the flag.
-            if (this.Status == ActivityStatus.Done)
+            if (this.Status == ItemBaseStatus.FinishedCertain)
                 this.Done = true;
         }
 
@@ -283,14 +283,14 @@ namespace Zenleza.OC.Core
             base.Reset();
             // Done is cleared only when the status is no longer Done after the base call, which
             // keeps the flag in step with the status.
-            if (this.Status != ActivityStatus.Done)
+            if (this.Status != ItemBaseStatus.FinishedCertain)
                 this.Done = false;
         }
 
         public override void Reopen()
         {
             base.Reopen();
-            if (this.Status != ActivityStatus.Done)
+            if (this.Status != ItemBaseStatus.FinishedCertain)
                 this.Done = false;
         }
 

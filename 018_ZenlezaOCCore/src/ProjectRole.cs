@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Zenleza.OC.Shared;
 using Zenleza.OC.Shared.Eventing;
-using Zenleza.OC.Shared.Publishing;
 
 namespace Zenleza.OC.Core
 {

@@ -29,6 +29,17 @@ namespace Zenleza.OC.Core
 			get { return ToString(); }
 		}
 
+		/// <summary>
+		/// Compiled references sort after the other kinds and compare by their text among
+		/// themselves.
+		/// </summary>
+		public override int CompareTo(ScriptReference other)
+		{
+			if (!(other is ScriptReferenceCompiled))
+				return 1;
+			return String.Compare(ToString(), other.ToString(), StringComparison.InvariantCultureIgnoreCase);
+		}
+
 	    #region PropertyChanged
         /// <summary>
         /// Gets or sets a value indicating whether propagate this script to child elements

@@ -11,7 +11,7 @@ namespace Zenleza.OC.Core
 		/// </summary>
 		public static readonly TraceSource Source = new TraceSource("Zenleza.OC.Core");
 
-		public static ITraceSourceProxy GetSourceRegion(string regionName, int id)
+		public static ITraceSourceProxy GetSourceRegion(string regionName, int id = 0)
 		{
 			return new RegionTracer(Source, regionName, id);
 		}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using Zenleza.OC.Shared;
-using Zenleza.OC.Shared.Data;
 using Zenleza.OC.Shared.Util;
 
 namespace Zenleza.OC.Core

@@ -1136,5 +1136,70 @@ namespace Zenleza.OC.Design.Common.CustomProperties
                 return _chooseMapping = new MapCollection(GetCustomProperty("choose").Xml);
             }
         }
+
+        public string Events_OnValidate
+        {
+            get { return GetCustomProperty("events_onvalidate").Value; }
+            set { GetCustomProperty("events_onvalidate").Value = value; }
+        }
+
+        public string Events_UploadComplete
+        {
+            get { return GetCustomProperty("events_uploadcomplete").Value; }
+            set { GetCustomProperty("events_uploadcomplete").Value = value; }
+        }
+
+        public string Events_BeforeUpload
+        {
+            get { return GetCustomProperty("events_beforeupload").Value; }
+            set { GetCustomProperty("events_beforeupload").Value = value; }
+        }
+
+        public string Events_FileRemoved
+        {
+            get { return GetCustomProperty("events_fileremoved").Value; }
+            set { GetCustomProperty("events_fileremoved").Value = value; }
+        }
+
+        public string Events_FileUploadError
+        {
+            get { return GetCustomProperty("events_fileuploaderror").Value; }
+            set { GetCustomProperty("events_fileuploaderror").Value = value; }
+        }
+
+        public string LabelPosition
+        {
+            get { return GetCustomProperty("labelposition").Value; }
+            set { GetCustomProperty("labelposition").Value = value; }
+        }
+
+        public string MaximumUploadSize
+        {
+            get { return GetCustomProperty("maximumuploadsize").Value; }
+            set { GetCustomProperty("maximumuploadsize").Value = value; }
+        }
+
+        /// <summary>
+        ///     Gets and sets the accepted file types of a file upload, stored comma separated; null
+        ///     when none are stored.
+        /// </summary>
+        public string[] AcceptedFileTypes
+        {
+            get
+            {
+                string value = GetCustomProperty("acceptedfiletypes").Value;
+                return string.IsNullOrEmpty(value) ? null : value.Split(',');
+            }
+            set { GetCustomProperty("acceptedfiletypes").Value = value == null ? null : string.Join(",", value); }
+        }
+
+        /// <summary>
+        ///     Gets and sets whether a file upload shows its text; true unless "false" is stored.
+        /// </summary>
+        public bool ShowTextInFileUpload
+        {
+            get { return bool.FalseString.ToLower() != GetCustomProperty("showtextinfileupload").Value; }
+            set { GetCustomProperty("showtextinfileupload").Value = value.ToString().ToLower(); }
+        }
     }
 }

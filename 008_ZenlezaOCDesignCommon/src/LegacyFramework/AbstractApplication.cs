@@ -346,7 +346,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
                 }
             }
 
-            string key = name;
+            string key = this.GetFullName(name, menuCreator);
             if (this._menus.ContainsKey(key))
             {
                 this._menus[key] = tsmiCommand;

@@ -34,6 +34,12 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
         /// </summary>
         CreateUI = 1,
         /// <summary>
+        /// Names the plug-ins use for CreateUI.
+        /// </summary>
+        StartUI = CreateUI,
+        InitialLoad = CreateUI,
+        UIAvailable = CreateUI,
+        /// <summary>
         /// The framework will load the plug-in normally.
         /// </summary>
         LoadNormally = 2

@@ -197,7 +197,8 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 					if (iface == typeof(IPlugin))
 					{
 						plugInInstance = (IPlugin)ass.CreateInstance(type.ToString());
-						plugInInstance.OnBeginLoad(this._pluginHost, PluginLoadState.CreateUI);
+						// Only the first load builds the UI; a reload (clearCache) loads normally.
+						plugInInstance.OnBeginLoad(this._pluginHost, this._plugInsLoaded ? PluginLoadState.LoadNormally : PluginLoadState.CreateUI);
 
 						this._loadedPlugInInfos.Add(plugInInstance, info);
 						// A second IPlugin type in the same assembly adds the same name again,

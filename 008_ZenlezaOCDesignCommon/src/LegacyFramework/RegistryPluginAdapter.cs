@@ -83,7 +83,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
             // The type name is the last segment of the key path, so a key ending in "\Form" yields
             // "Form". Each value name is a plug-in name, and names with no matching plug-in are
             // skipped.
-            string type = Path.GetFileName(editorKey.Name);
+            string type = editorKey.Name.Substring(editorKey.Name.LastIndexOf('\\') + 1);
             foreach(string keyEntry in keyEntries)
             {
                 if (_plugIns.ContainsPlugIn(keyEntry))
@@ -94,7 +94,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
         private void LoadCreators(RegistryKey creatorKey)
         {
             string[] keyEntries = creatorKey.GetValueNames();
-            string type = Path.GetFileName(creatorKey.Name);
+            string type = creatorKey.Name.Substring(creatorKey.Name.LastIndexOf('\\') + 1);
             foreach(string keyEntry in keyEntries)
             {
                 if (_plugIns.ContainsPlugIn(keyEntry))

@@ -671,5 +671,41 @@ namespace Zenleza.OC.Design.Common.Properties
 				return ResourceManager.GetString("WorkflowDesignerTxt", resourceCulture);
 			}
 		}
+		
+		internal static System.Drawing.Bitmap EditNote
+		{
+			get
+			{
+				object obj = ResourceManager.GetObject("EditNote", resourceCulture);
+				return ((System.Drawing.Bitmap)(obj));
+			}
+		}
+		
+		internal static System.Drawing.Bitmap EditNoteTrans
+		{
+			get
+			{
+				object obj = ResourceManager.GetObject("EditNoteTrans", resourceCulture);
+				return ((System.Drawing.Bitmap)(obj));
+			}
+		}
+		
+		internal static System.Drawing.Bitmap ViewNote
+		{
+			get
+			{
+				object obj = ResourceManager.GetObject("ViewNote", resourceCulture);
+				return ((System.Drawing.Bitmap)(obj));
+			}
+		}
+		
+		internal static System.Drawing.Bitmap ViewNoteTrans
+		{
+			get
+			{
+				object obj = ResourceManager.GetObject("ViewNoteTrans", resourceCulture);
+				return ((System.Drawing.Bitmap)(obj));
+			}
+		}
 	}
 }

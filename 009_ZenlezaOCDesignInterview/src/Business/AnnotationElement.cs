@@ -12,7 +12,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.TypeEditors;
 using Zenleza.OC.Interview.Questionnaire;
 
 namespace Zenleza.OC.Design.Interview.Business

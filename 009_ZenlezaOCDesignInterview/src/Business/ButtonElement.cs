@@ -5,16 +5,13 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Common;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Common.CustomProperties;
 using Zenleza.OC.Interview.Questionnaire;
-using Zenleza.OC.Interview.Questionnaire.Script;
 using System.ComponentModel.Design.Serialization;
-using Zenleza.OC.Design.Common.WindowsFormDesigner.Design;
 
 namespace Zenleza.OC.Design.Interview.Business
 {

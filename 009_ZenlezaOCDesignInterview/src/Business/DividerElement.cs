@@ -7,8 +7,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Layout;
-using Zenleza.OC.Design.Interview.Business.Layout.Model;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Interview;
 using Zenleza.OC.Interview.Questionnaire;

@@ -19,7 +19,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Interview.Questionnaire;
-using Zenleza.OC.Shared.CustomProperties;
 
 namespace Zenleza.OC.Design.Interview.Business
 {

@@ -12,7 +12,6 @@ namespace Zenleza.OC.Design.Interview.Business
     using Design.Common.Icons;
     using Design.Interview.Business.Nodes;
     using Design.Interview.Business.Services;
-    using Design.Interview.Business.XmlConvert;
     using Design.Interview.Interface;
     using Design.Interview.Interface.Layout;
     using Design.Interview.Interface.Layout.Config;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Interview.Business.Layout;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Design.Interview.Business.Nodes.Composite;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;

@@ -9,8 +9,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements;
-using Zenleza.OC.Design.Common.Collections;
-using Zenleza.OC.Design.Interview.Interface.Layout.ControlFactory;
 using Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces;
 using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.Design.Common.CustomProperties;

@@ -5,7 +5,6 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.CustomProperties;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Services.NodeValidationWorkers;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;

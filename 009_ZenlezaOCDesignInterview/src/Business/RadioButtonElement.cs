@@ -7,23 +7,15 @@ using System.Windows.Forms;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.CustomProperties;
 using Zenleza.OC.Design.Common.Exceptions;
-using Zenleza.OC.Design.Common.ExtensionMethods;
-using Zenleza.OC.Design.Common.Logging;
-using Zenleza.OC.Design.Common.PropertyAttributeValues;
-using Zenleza.OC.Design.Common.Serialization;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Validation;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;
-using Zenleza.OC.Design.Interview.Interface.Layout.Actions;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces;
-using Zenleza.OC.Design.Interview.Interface.Layout.GradientLayouter;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.Design.Interview.Business.Layout;
-using Zenleza.OC.Design.Common.OCConfig;
 
 namespace Zenleza.OC.Design.Interview.Business
 {

@@ -8,14 +8,11 @@ using System.Windows.Forms;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.CustomProperties;
 using Zenleza.OC.Design.Common.Exceptions;
-using Zenleza.OC.Design.Common.PropertyAttributeValues;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Validation;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
-using Zenleza.OC.Design.Common.ResourceManagement;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Interview.Questionnaire;
 

@@ -77,6 +77,16 @@ namespace Zenleza.OC.Security.OC
             return this._internalInspector.CanStartItem(item, userRoles);
         }
 
+        public bool CanStartItem(IItemBase item, IDictionary<Tuple<IItemBase, PermissionType>, bool> userPermissionCache)
+        {
+            return this._internalInspector.CanStartItem(item, userPermissionCache);
+        }
+
+        public bool CanStartItem(IItemBase item, IDictionary<string, bool> userRoles, IDictionary<Tuple<IItemBase, PermissionType>, bool> userPermissionCache)
+        {
+            return this._internalInspector.CanStartItem(item, userRoles, userPermissionCache);
+        }
+
         public bool CanSeeItem(IItemBase item)
         {
             return this._internalInspector.CanSeeItem(item);
@@ -85,6 +95,16 @@ namespace Zenleza.OC.Security.OC
         public bool CanSeeItem(IItemBase item, IDictionary<string, bool> userRoles)
         {
             return this._internalInspector.CanSeeItem(item, userRoles);
+        }
+
+        public bool CanSeeItem(IItemBase item, IDictionary<Tuple<IItemBase, PermissionType>, bool> userPermissionCache)
+        {
+            return this._internalInspector.CanSeeItem(item, userPermissionCache);
+        }
+
+        public bool CanSeeItem(IItemBase item, IDictionary<string, bool> userRoles, IDictionary<Tuple<IItemBase, PermissionType>, bool> userPermissionCache)
+        {
+            return this._internalInspector.CanSeeItem(item, userRoles, userPermissionCache);
         }
 
         public bool CanRoleStartItem(IProjectRole role, IItemBase item)
@@ -97,7 +117,7 @@ namespace Zenleza.OC.Security.OC
             return this._internalInspector.CanRoleSeeItem(role, item);
         }
 
-        public System.Collections.Generic.IEnumerable<IActivity> GetVisibleActivityActivities(IProject project)
+        public System.Collections.Generic.IEnumerable<IItemBase> GetVisibleActivityActivities(IProject project)
         {
             return this._internalInspector.GetVisibleActivityActivities(project);
         }

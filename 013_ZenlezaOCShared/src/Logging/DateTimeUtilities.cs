@@ -194,6 +194,14 @@ namespace Zenleza.OC.Shared.Logging
 		}
 		
 		/// <summary>
+		/// Get UTC DateTime format for any UTC DateTime, in whole seconds.
+		/// </summary>
+		public static string GetZenlezaUtcDateTimeFormat()
+		{
+			return GetZenlezaUtcDateTimeFormat(0);
+		}
+
+		/// <summary>
 		/// Get UTC DateTime format for any UTC DateTime
 		/// </summary>
 		/// <param name="numberOfPrecisionDigits">The number of fractional second digits.</param>

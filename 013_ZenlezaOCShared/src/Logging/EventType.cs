@@ -25,5 +25,9 @@ namespace Zenleza.OC.Shared.Logging
 		/// An error type event.
 		/// </summary>
 		Error = 1,
+		/// <summary>
+		/// An item was deleted.
+		/// </summary>
+		Deleted = 6,
 	}
 }

@@ -28,6 +28,14 @@ namespace Zenleza.OC.Shared.Logging
 		/// <summary>
 		/// No events are logged.
 		/// </summary>
-		None = 0
+		None = 0,
+		/// <summary>
+		/// Only error events types are logged, the same as Error.
+		/// </summary>
+		Errors = Error,
+		/// <summary>
+		/// The provider picks its entries by type itself instead of by level.
+		/// </summary>
+		OnlyLogThisType = 6
 	}
 }

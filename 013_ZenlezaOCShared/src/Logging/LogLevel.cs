@@ -15,6 +15,11 @@ namespace Zenleza.OC.Shared.Logging
 		/// <summary>
 		/// Debug log level.
 		/// </summary>
-		Debug = 3
+		Debug = 3,
+
+		/// <summary>
+		/// Warning log level; below Standard, so every log level filter lets it through.
+		/// </summary>
+		Warning = 0
 	}
 }

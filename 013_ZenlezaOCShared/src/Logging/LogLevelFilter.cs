@@ -11,6 +11,16 @@ namespace Zenleza.OC.Shared.Logging
 		/// <summary>
 		/// None!.
 		/// </summary>
-		None = 0
+		None = 0,
+
+		/// <summary>
+		/// Only Standard and Warning entries are logged.
+		/// </summary>
+		Errors = Standard,
+
+		/// <summary>
+		/// Standard and Trace entries are logged.
+		/// </summary>
+		ErrorsAndWarnings = Trace
 	}
 }

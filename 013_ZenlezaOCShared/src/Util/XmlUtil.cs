@@ -6,14 +6,8 @@ namespace Zenleza.OC.Shared.Util
 	/// Static helpers that append new child elements to an XML node; the private constructor keeps
 	/// the class from being instantiated.
 	/// </summary>
-	public class XmlUtil
+	public static class XmlUtil
 	{
-		#region Constructors
-		private XmlUtil()
-		{
-		}
-		#endregion
-
 		#region Static methods
 		/// <param name="parent">
 		/// The parent Xml node of the element
@@ -24,7 +18,7 @@ namespace Zenleza.OC.Shared.Util
 		/// <returns>
 		/// A new XmlElement
 		/// </returns>
-		public static XmlElement AddChildElement(XmlNode parent, string childName)
+		public static XmlElement AddChildElement(this XmlNode parent, string childName)
 		{
 			// An XmlDocument has no OwnerDocument (it returns null), so the document itself has to
 			// create the element.
@@ -58,7 +52,7 @@ namespace Zenleza.OC.Shared.Util
 		/// <returns>
 		/// A new XmlElement
 		/// </returns>
-		public static XmlElement AddChildElement(XmlNode parent, string childName, string text)
+		public static XmlElement AddChildElement(this XmlNode parent, string childName, string text)
 		{
 			XmlElement child = AddChildElement(parent, childName);
 

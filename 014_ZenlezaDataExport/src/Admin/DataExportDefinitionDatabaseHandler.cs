@@ -3,6 +3,7 @@ namespace Zenleza.DataExport.Admin
     using System;
     using System.Data;
     using Zenleza.Data;
+    using Zenleza.OC.Shared;
     using System.Data.SqlClient;
     
     /// <summary>

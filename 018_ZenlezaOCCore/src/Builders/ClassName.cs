@@ -1,7 +1,6 @@
 using System;
 
 using Zenleza.OC.Shared;
-using Zenleza.OC.Shared.Data;
 using Zenleza.OC.Shared.Util;
 
 using ErrMsg = Zenleza.OC.Core.ErrMsg.Item;

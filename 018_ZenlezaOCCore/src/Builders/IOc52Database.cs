@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Zenleza.OC.Core.Builders.dbml;
 
 namespace Zenleza.OC.Core.Builders
 {
+    using Zenleza.OC.Core.Builders.dbml;
+
     /// <summary>
     /// Data access for workflow templates and instances. Disposing it releases the underlying
     /// resources.

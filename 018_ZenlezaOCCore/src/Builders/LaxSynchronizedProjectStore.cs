@@ -79,6 +79,14 @@ namespace Zenleza.OC.Core.Builders
             return _innerStore.LoadProject(workflowName);
         }
 
+        /// <summary>
+        /// No lock is held while a project is in use, so saving only passes the call on.
+        /// </summary>
+        public void Save()
+        {
+            _innerStore.Save();
+        }
+
         public void Dispose()
         {
             // Disposes the inner store; the locker is not owned and is left alone.

@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Data.Linq;
-using Zenleza.OC.Core.Builders.dbml;
 
 namespace Zenleza.OC.Core.Builders
 {
+    using Zenleza.OC.Core.Builders.dbml;
+
     /// <summary>
     /// The OC 5.2 Database Provider handles all database interaction that is
     /// OC 5.2 specific. If you want to change the database schema that should
@@ -393,7 +394,7 @@ namespace Zenleza.OC.Core.Builders
                 (
                     (dc, name) =>
                         from wft in dc.WorkflowTemplates
-                        where wft.WorkflowTemplateName == name
+                        where wft.WorkflowName == name
                         select wft
                 );
 
@@ -528,7 +529,7 @@ namespace Zenleza.OC.Core.Builders
                     (dc, workflowInstanceId) =>
                      from n in dc.WorkflowInstances
                      where n.WorkflowInstanceId == workflowInstanceId
-                     join t in dc.Purposes on n.WorkflowTemplateId equals t.WorkflowTemplateId
+                     join t in dc.Purposes on n.WorkflowInstanceId equals t.WorkflowInstanceId
                      select t
                 );
 

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Zenleza.OC.Core.Builders.dbml;
 using Zenleza.OC.Shared;
 using Zenleza.OC.Shared.Script;
 
 namespace Zenleza.OC.Core.Builders
 {
+    using Zenleza.OC.Core.Builders.dbml;
+
     /// <summary>
     /// Script store for OC 5.2.
     /// </summary>

@@ -286,7 +286,7 @@ namespace Zenleza.OC.Core.Builders
 				{
 					p = DataUtil.CreateParameter(parameterName, "%" + f.Filter.MatchExpression);
 				}
-				else if (f.Filter.MatchType == QueryFilterMatchType.Equals)
+				else if (f.Filter.MatchType == QueryFilterMatchType.EqualTo)
 				{
 					p = DataUtil.CreateParameter(parameterName, f.Filter.MatchExpression);
 				}

@@ -86,6 +86,16 @@ namespace Zenleza.OC.Core.Builders
 			}
 		}
 
+		/// <summary>
+		/// Frees the lock of every instance this store loaded or started.
+		/// </summary>
+		private void ReleaseLockedWorkflows()
+		{
+			foreach (long workflowInstanceId in _loadedWorkflowIds)
+				_locker.DoneWithResource(ResourceNames.GetResourceNameForWorkflowInstance(workflowInstanceId));
+			_loadedWorkflowIds.Clear();
+		}
+
 		public void Dispose()
 		{
 			try

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Runtime.Serialization;
 using System.Collections;
+using Zenleza.OC.Core.CustomProperties.Exceptions;
 
 namespace Zenleza.OC.Core.CustomProperties {
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Configuration;
 using System.Reflection;
 using Microsoft.Win32;
 using Zenleza.OC.Shared;

@@ -152,7 +152,7 @@ namespace Zenleza.OC.Core.Logging
 			string logMessage = GetLogMessage(logEntry);
 
 			// The first argument is always "-1".
-			Shared.Logging.DbLogReaderWriter.WriteLogMessage((-1).ToString(), logType, logMessage);
+			Shared.Logging.DbLogReaderWriter.WriteLogMessage((-1).ToString(), logType, logMessage, Guid.Empty, null, null);
 		}
 
 		#endregion ILogBuffer Members

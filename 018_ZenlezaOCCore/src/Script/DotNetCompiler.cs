@@ -46,6 +46,13 @@ public abstract class DotNetCompiler : ScriptExecuter {
 
 	protected DotNetCompiler(ItemBase currentItem, Script script) : base(currentItem, script) {}
 
+	/// <summary>
+	/// The script facade of the execution context that the calling thread works in.
+	/// </summary>
+	private static Zenleza.OC.Shared.Script.IScriptFacade Facade {
+		get { return OCServer.Instance.CurrentContext.Services.GetService<Zenleza.OC.Shared.Script.IScriptFacade>(); }
+	}
+
 	#endregion
 
 	/// <summary>
@@ -175,7 +182,7 @@ public abstract class DotNetCompiler : ScriptExecuter {
 			names.Push(scriptName);
 			// An included script must already be stored and compiled, because its dll is
 			// referenced here and its source is not compiled again.
-			Script refScript = ScriptFacade.Instance.GetScript(scriptName, true);
+			Script refScript = (Script)Facade.GetScript(scriptName, true);
 			if (refScript == null) {
 				throw new ScriptException(
 					String.Format("The script {0} ({1}) has a reference to the script {2} which could not be loaded.",
@@ -498,7 +505,7 @@ public abstract class DotNetCompiler : ScriptExecuter {
 			}
 
 			// Only returns an already compiled assembly; this method never compiles.
-			Assembly assembly = ScriptFacade.Instance.GetCompiledScript(script);
+			Assembly assembly = Facade.GetCompiledScript(script);
 			if (assembly == null) {
 				throw new ScriptException(string.Format("The script {0} ({1}) was requested, but has not been compiled", script.Name, script.Language));
 			}
@@ -524,7 +531,7 @@ public abstract class DotNetCompiler : ScriptExecuter {
 	/// Script developers must provide a method in the script having exactly 
 	/// the same name as @EventName.
 	/// </remarks>
-	public override object Execute(string EventName, ref object[] Arguments, IDictionary<string, string> projectVars, IDictionary<string, string> userVars) {
+	public object Execute(string EventName, ref object[] Arguments, IDictionary<string, string> projectVars, IDictionary<string, string> userVars) {
 		using (ITraceSourceProxy trace = Tracing.GetSourceRegion(string.Format("DotNetCompiler.Execute(script:'{0}')", this.Script.Name))) {
 			if (EventName == null) {
 				throw new ArgumentNullException(@"EventName");
@@ -535,7 +542,7 @@ public abstract class DotNetCompiler : ScriptExecuter {
 				// together with the script's name and language.
 				using (ScriptContext.Begin((Project)CurrentItem.Owner, CurrentItem, CurrentItem.ExecutionContext.User, CurrentItem.ExecutionContext)) {
 					// Get compiled assembly
-					Assembly assembly = GetScript(this.Script);
+					Assembly assembly = GetScript((Script)this.Script);
 					// The handler is attached only while the handler runs, so script-to-script
 					// assembly loads resolve through stored scripts. It is detached in the finally
 					// block even on failure.
@@ -626,10 +633,10 @@ public abstract class DotNetCompiler : ScriptExecuter {
 			}
 
 			trace.TraceEvent(TraceEventType.Information, 0, string.Format("Resolving '{0}'", args.Name));
-			Script script = ScriptFacade.Instance.GetScript(args.Name);
+			Script script = (Script)Facade.GetScript(args.Name);
 			if (script != null) {
 				trace.TraceEvent(TraceEventType.Information, 0, string.Format("Resolved from script with name: '{0}'", args.Name));
-				return ScriptFacade.Instance.GetCompiledScript(ScriptFacade.Instance.GetScript(args.Name));
+				return Facade.GetCompiledScript(Facade.GetScript(args.Name));
 			} else {
 				return null;
 			}

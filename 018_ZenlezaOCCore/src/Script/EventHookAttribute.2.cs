@@ -5,8 +5,7 @@ namespace Zenleza.OC.Core.Script {
 /// <summary>
 /// A method is used as a handler only if every attached hook returns true.
 /// </summary>
-public abstract class EventHookAttribute : Attribute {
-	public abstract bool ShouldHook(MemberInfo member);
+public abstract partial class EventHookAttribute : Attribute {
 }
 
 /// <summary>

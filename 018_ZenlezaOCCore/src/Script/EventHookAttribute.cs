@@ -5,7 +5,7 @@ using System.Reflection;
 namespace Zenleza.OC.Core.Script
 {
 	[AttributeUsage(AttributeTargets.Method)]
-	public abstract class EventHookAttribute : Attribute
+	public abstract partial class EventHookAttribute : Attribute
 	{
 
 		public abstract bool ShouldHook(MemberInfo member);

@@ -515,7 +515,7 @@ namespace Zenleza.OC.Core.Script
 				if (noRecompile && ScriptFacade._assemblyCache.TryGetValue(script.Name, out assembly))
 				{
 					trace.TraceEvent(TraceEventType.Verbose, 0, "The script was already compiled.");
-					return new CompileResult(result: true, script.Name, "The script was already compiled.");
+					return new CompileResult(success: true, script.Name, "The script was already compiled.");
 				}
 				object sync = ScriptFacade._sync;
 				bool lockTaken = false;
@@ -527,7 +527,7 @@ namespace Zenleza.OC.Core.Script
 						assembly = this.CompileScript(script, new Stack<string>(), new AssemblyReferenceRedirector());
 						ScriptFacade._assemblyCache[script.Name] = assembly;
 						trace.TraceEvent(TraceEventType.Verbose, 0, "The script was compiled and added to the assembly cache.");
-						return new CompileResult(result: true, script.Name);
+						return new CompileResult(success: true, script.Name);
 					}
 					catch (CompiledScriptCopyException copyException)
 					{
@@ -540,20 +540,20 @@ namespace Zenleza.OC.Core.Script
 							// restartRequired set.
 							File.Copy(copyException.TemporaryFile, Path.ChangeExtension(copyException.DestinationFile, ".tmp"), overwrite: true);
 							trace.TraceEvent(TraceEventType.Verbose, 0, "The script was compiled, but a restart is required for the changes to take effect.");
-							return new CompileResult(result: true, script.Name, "The script was compiled, but a restart is required for the changes to take effect.", restartRequired: true);
+							return new CompileResult(success: true, script.Name, "The script was compiled, but a restart is required for the changes to take effect.", requiresRestart: true);
 						}
 						catch (Exception ex)
 						{
 							string message = "Unable to create temporary script file to be used after restart: " + ex;
 							trace.TraceEvent(TraceEventType.Error, 0, message);
-							return new CompileResult(result: false, script.Name, message);
+							return new CompileResult(success: false, script.Name, message);
 						}
 					}
 					catch (Exception ex)
 					{
 						string message = "Error compiling script: " + ex;
 						trace.TraceEvent(TraceEventType.Error, 0, message);
-						return new CompileResult(result: false, script.Name, ex.ToString());
+						return new CompileResult(success: false, script.Name, ex.ToString());
 					}
 				}
 				finally

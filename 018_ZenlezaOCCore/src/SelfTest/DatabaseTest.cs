@@ -1,4 +1,3 @@
-using Zenleza.OC.Shared.Data;
 
 namespace Zenleza.OC.Core.SelfTest
 {

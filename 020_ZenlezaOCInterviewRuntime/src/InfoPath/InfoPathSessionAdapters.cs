@@ -44,7 +44,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
 
         public PageMode Mode
         {
-            get { return PageMode.Input; }
+            get { return PageMode.Guide; }
         }
 
         public int PageNo

@@ -139,7 +139,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
 	            if (Path.GetExtension(file.Name) == ".xsd")
 	            {
 	                cabinetFile.Extract(file.FullName);
-	                schemas.Add(file.Name, cabinetFile.OutputDirectory + @"\" + file.Name);
+	                schemas.Add(file.Name, Path.Combine(cabinetFile.OutputDirectory, file.Name));
 	            }
 	        }
 
@@ -170,7 +170,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
 	            if (file.Name == "template.xml")
 	            {
 	                cabinetFile.Extract(file.FullName);
-	                templateXmlPath = cabinetFile.OutputDirectory + @"\" + file.Name;
+	                templateXmlPath = Path.Combine(cabinetFile.OutputDirectory, file.Name);
 	                break;
 	            }
 	        }
@@ -203,7 +203,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
 	            if (file.Name == "manifest.xsf")
 	            {
 	                cabinetFile.Extract(file.FullName);
-	                manifestPath = cabinetFile.OutputDirectory + @"\" + file.Name;
+	                manifestPath = Path.Combine(cabinetFile.OutputDirectory, file.Name);
 	                break;
 	            }
 	        }

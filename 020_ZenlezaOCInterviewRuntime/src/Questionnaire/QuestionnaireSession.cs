@@ -7,7 +7,6 @@ using Zenleza.OC.Shared.Datasource;
 using Zenleza.OC.Shared.Interview;
 using Zenleza.OC.Shared.Interview.Runtime;
 using Zenleza.OC.Shared.Util;
-using Zenleza.OC.Shared.Util.Script;
 using System.Xml;
 using Zenleza.OC.Shared.Script;
 using System.Collections.Specialized;

@@ -163,7 +163,7 @@ namespace Zenleza.OC.Interview.Runtime.Questionnaire
 
 		public override PageMode Mode
 		{
-			get { return PageMode.Questionnaire; }
+			get { return PageMode.Panorama; }
 		}
 
 		public override int PageNo

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Zenleza.OC.Design.Common.Communication.WebService;
 using Zenleza.OC.Design.Common.Properties;
 using Zenleza.OC.Design.Common.LegacyFramework;
 

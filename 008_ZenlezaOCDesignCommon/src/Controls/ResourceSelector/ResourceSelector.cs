@@ -8,10 +8,8 @@ using System.Globalization;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Exceptions;
-using Zenleza.OC.Design.Common.Helpers;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.OCMS.Localization;
-using Zenleza.OC.OCMS.Localization.ResourceSelector;
 
 #endregion Using Directives
 

@@ -6,7 +6,6 @@ using Zenleza.OC.Design.Interview.Business.Formdata.TypeConverters;
 using Zenleza.OC.Design.Interview.Business.Formdata.UITypeEditors;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Interface.DataSource;
 using Zenleza.OC.Design.Interview.Interface.Providers;
 using System.Linq;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;

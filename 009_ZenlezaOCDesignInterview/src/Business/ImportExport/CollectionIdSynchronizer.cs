@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenleza.OC.Design.Interview.Business.Conversion;
-using Zenleza.OC.Design.Interview.Business.Exceptions;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Triggers;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Triggers;
 
 namespace Zenleza.OC.Design.Interview.Business.ImportExport
 {

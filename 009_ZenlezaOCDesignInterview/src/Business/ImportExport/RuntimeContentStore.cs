@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Interview.Business.ImportExport.Locations;
-using Zenleza.OC.Design.Interview.Business.ImportExport.Types;
 using Zenleza.OC.Design.Interview.Interface.ImportExport.Stores;
 using Zenleza.OC.Design.Interview.Business.Services;
 

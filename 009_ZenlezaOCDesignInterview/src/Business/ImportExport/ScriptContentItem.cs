@@ -13,7 +13,6 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
     /// <summary>
     /// Represents a script from an OC World.
     /// </summary>
-#nullable enable
     public sealed class ScriptContentItem : ContentItemBase
     {
         /// <summary>
@@ -34,7 +33,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         /// Content ID that uniquely identifies the content item across locations.
         /// </param>
         /// <exception cref="ArgumentNullException"><paramref name="script"/> is null.</exception>
-        public ScriptContentItem(IScript script, ContentId? id) : base(id)
+        public ScriptContentItem(IScript script, ContentId id) : base(id)
         {
             if (script == null)
             {
@@ -56,7 +55,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         /// <summary>
         /// Gets the name (not identifier) of the script.
         /// </summary>
-        public override string? Name
+        public override string Name
         {
             get { return _script.Name; }
         }
@@ -87,7 +86,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         /// Analyses the script.
         /// </summary>
         /// <returns>List of referenced <see cref="ContentId"/>.</returns>
-        public override IEnumerable<ContentId>? Analyze()
+        public override IEnumerable<ContentId> Analyze()
         {
             List<ContentId> references = new List<ContentId>();
 
@@ -167,7 +166,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             return GetStream(doc, UTF8Encoding.UTF8, stream, rewind);
         }
 
-        public override IRootnode? GetRootnode()
+        public override IRootnode GetRootnode()
         {
             return null;
         }

@@ -12,7 +12,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Common.CodingStyle;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes{

@@ -6,9 +6,7 @@ using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
-using Zenleza.OC.Design.Interview.Business.Nodes.Interview.Elements;
 using Zenleza.XmlFactory.CommonTypes.Serialization;
-using Zenleza.OC.Design.Interview.Interface.Questionnaire;
 
 namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
 {

@@ -7,7 +7,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements {
 	using Zenleza.OC.OCMS.Localization;
 
 	[PropertyDisplayable(typeof(LayoutElementCorePropertyDisplayable))]
-	public class BodyTextLayoutElement : LabelLayoutElementBase {
+	public class BodyTextLayoutElement : LabelLayoutElementBase, ILayoutElementCore {
 		public BodyTextLayoutElement() {}
 		public BodyTextLayoutElement(ILabelElement element) : base(element) {
 			Initialize(element);

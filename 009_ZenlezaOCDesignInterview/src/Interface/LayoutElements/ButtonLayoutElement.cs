@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
-using Zenleza.OC.Design.Interview.Business.Compilation;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using System.Drawing;
 

@@ -8,7 +8,6 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 	using Zenleza.OC.Design.Interview.Interface.Layout;
 	using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
 	using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-	using Zenleza.OC.Design.Interview.Utility;
 
 	[PropertyDisplayable(typeof (LayoutElementCorePropertyDisplayable))]
 	public class CheckBoxLayoutElement : ControlLayoutElementBase {

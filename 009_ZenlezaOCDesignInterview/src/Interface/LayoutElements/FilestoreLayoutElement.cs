@@ -8,10 +8,8 @@ using System.Reflection;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Interview.Interface.Layout;
-using Zenleza.OC.Design.Interview.Interface.Layout.Adorners;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Business.Nodes.Packaging;
 
 namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 {

@@ -8,7 +8,6 @@ using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Design.Interview.Business.IO;
 
 
 namespace Zenleza.OC.Design.Interview.Interface.LayoutElements

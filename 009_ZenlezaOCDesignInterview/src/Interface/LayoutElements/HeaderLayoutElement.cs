@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Interview.Interface.Layout;
-using Zenleza.OC.Design.Interview.Interface.Layout.Adorners;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Business.Nodes.Packaging;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 
 namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
@@ -19,7 +17,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 	/// no preserved state (state is kept in ControlElementBase class)
 	/// </summary>
 	[PropertyDisplayable(typeof(LayoutElementCorePropertyDisplayable))]
-	public class HeaderLayoutElement : LabelLayoutElementBase
+	public class HeaderLayoutElement : LabelLayoutElementBase, ILayoutElementCore
 	{
 		#region Constructors
 		public HeaderLayoutElement(IHeaderElement element):base(element)

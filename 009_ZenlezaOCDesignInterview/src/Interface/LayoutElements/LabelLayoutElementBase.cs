@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Zenleza.OC.Design.Interview.Business.Compilation;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using System.Xml;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;

@@ -1,7 +1,6 @@
 namespace Zenleza.OC.Design.Interview.Interface.LayoutElements {
 	using System.Drawing;
 
-	using Zenleza.OC.Design.Common.Utilities.Xml;
 	
 	using System.Xml.Serialization;
 	using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;

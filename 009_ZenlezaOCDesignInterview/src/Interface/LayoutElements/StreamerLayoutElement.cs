@@ -5,7 +5,6 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements {
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using Zenleza.OC.Design.Common.Utilities.Xml;
 	
 	using System.Xml.Serialization;
 	using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;

@@ -3,7 +3,6 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements {
 	using System.Windows.Forms;
 	using System.Xml;
 	
-	using Zenleza.OC.Design.Common.Utilities.Xml;
 	using Zenleza.OC.Design.Interview.Business;
 	using Zenleza.OC.Design.Interview.Business.Nodes;
 	using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;

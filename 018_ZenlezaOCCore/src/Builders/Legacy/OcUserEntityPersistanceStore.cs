@@ -124,7 +124,7 @@ namespace Zenleza.OC.Core.Builders.Legacy
         private void UpdateObject(User user)
         {
             using (UsersDataContext context = new UsersDataContext(_connection))
-                context.UserUpdate(user.ID, user.VariablesXml);
+                context.UserUpdate((long?)user.ID, user.VariablesXml);
             user.Save();
         }
     }

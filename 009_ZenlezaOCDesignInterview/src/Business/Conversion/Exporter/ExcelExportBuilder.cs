@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Xsl;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Filestore;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes;

@@ -14,7 +14,6 @@ using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 
-using Zenleza.OC.Design.Interview.Conversion.Xml;
 
 using IWorkflowProject=Zenleza.OC.Design.Interview.Business.Nodes.Workflow.IProject;
 

@@ -3,7 +3,6 @@ using System.Text;
 using System.Xml;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Utilities;
 
 namespace Zenleza.OC.Design.Interview.Business.Formdata.Builders
 {

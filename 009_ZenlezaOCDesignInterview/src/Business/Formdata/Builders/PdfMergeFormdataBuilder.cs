@@ -10,12 +10,10 @@ using Zenleza.DataExport.XsltTransform;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
-using Zenleza.OC.Design.Interview.Business.Report.Exports.Templating;
 using Zenleza.OC.Interview;
 using Zenleza.OC.Core.Zip;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.ReceiptExportDataInformation;
 using Zenleza.DataExport.LegacyFormdata;
-using Zenleza.OC.Design.Interview.Business.Helpers.TypeHelpers;
 using Zenleza.OC.Design.Interview.Business.Formdata.Editors;
 
 namespace Zenleza.OC.Design.Interview.Business.Formdata.Builders {

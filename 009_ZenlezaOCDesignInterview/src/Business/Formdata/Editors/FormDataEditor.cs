@@ -9,7 +9,6 @@ using System.Xml;
 
 using Zenleza.DataExport;
 using Zenleza.OC.Design.Interview.Business.Formdata.Builders;
-using Zenleza.OC.Design.Interview.Business.Report.Exports.Templating;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.ReceiptExportDataInformation;
 

@@ -3,7 +3,6 @@ using System.Xml.Schema;
 using System;
 using System.Xml;
 using Zenleza.OC.Design.Common;
-using Zenleza.OC.Design.Common.UI;
 
 namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
 {

@@ -10,7 +10,6 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Design.Interview.Business.ImportExport.Locations;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Utilities;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 
 namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes

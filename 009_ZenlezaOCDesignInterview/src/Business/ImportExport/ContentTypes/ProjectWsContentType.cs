@@ -10,7 +10,6 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
 {
     using Common;
     using Common.Exceptions;
-#nullable enable
 
     /// <summary>
     /// Content type that represents projects from the OC Web Service.
@@ -80,7 +79,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         /// <returns>A <see cref="ContentItem"/> containing the project's script.</returns>
         /// <remarks>If the item cannot be found by the specified <see cref="ContentId"/> null is returned.</remarks>
         /// <exception cref="ArgumentNullException">credentials is null.</exception>
-        public override IContentItem? Export(ContentId contentId, OcWsContentLocation location, Credentials credentials)
+        public override IContentItem Export(ContentId contentId, OcWsContentLocation location, Credentials credentials)
         {
             if (credentials == null)
             {
@@ -117,7 +116,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         /// <param name="contentItem"><see cref="ContentItem"/> that should be written to the specified project location.</param>
         /// <param name="location">The project location where the <paramref name="contentItem"/> should be written to.</param>
         /// <param name="credentials"><see cref="Credentials"/> that should be used when the <paramref name="contentItem"/> is written to the specified location.</param>
-        public override IEnumerable<ContentId>? Import(IContentItem contentItem, OcWsContentLocation location, Credentials credentials)
+        public override IEnumerable<ContentId> Import(IContentItem contentItem, OcWsContentLocation location, Credentials credentials)
         {
             if (credentials == null)
             {

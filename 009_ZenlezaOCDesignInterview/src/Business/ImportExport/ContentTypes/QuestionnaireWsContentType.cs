@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Interview.Business.OcAdminTransfer;
-using Zenleza.OC.Design.Interview.Business.Extensions;
 using Zenleza.OC.Design.Interview.Business.ImportExport.Locations;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
@@ -66,7 +65,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         /// <returns>A <see cref="ContentItem"/> containing the project's script.</returns>
         /// <remarks>If the item cannot be found by the specified <see cref="ContentId"/> null is returned.</remarks>
         /// <exception cref="ArgumentNullException">credentials is null.</exception>
-        public override IContentItem? Export(ContentId contentId, OcWsContentLocation location, Credentials credentials)
+        public override IContentItem Export(ContentId contentId, OcWsContentLocation location, Credentials credentials)
         {
             if (credentials == null)
             {
@@ -105,7 +104,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         /// <param name="contentItem"><see cref="ContentItem"/> that should be written to the specified project location.</param>
         /// <param name="location">The project location where the <paramref name="contentItem"/> should be written to.</param>
         /// <param name="credentials"><see cref="Credentials"/> that should be used when the <paramref name="contentItem"/> is written to the specified location.</param>
-        public override IEnumerable<ContentId>? Import(IContentItem contentItem, OcWsContentLocation location, Credentials credentials)
+        public override IEnumerable<ContentId> Import(IContentItem contentItem, OcWsContentLocation location, Credentials credentials)
         {
             // This is an iterator, so these checks, the save and the credential assignment run
             // only when the result is first enumerated; a caller that never enumerates never

@@ -8,6 +8,7 @@ using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Exceptions;
 using Zenleza.OC.Design.Interview.Interface.Layout;
+using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
 {

@@ -10,6 +10,7 @@ using Zenleza.OC.Design.Common.Icons;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;
+using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
@@ -490,6 +491,14 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
         }
 
         #endregion
+
+        /// <summary>
+        /// A page is the root of its layout; its default layout is an empty page layout element.
+        /// </summary>
+        public override void ResetLayout(ILayoutPositioner positioner, DefaultLayoutStore defaultLayout)
+        {
+            CoreLayoutElement = new PageLayoutElement(this);
+        }
 
         #region IReferencedObject Members
 

@@ -17,7 +17,6 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow {
 	using Zenleza.OC.Design.Interview.Business.ImportExport;
 	using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 	using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-	using Zenleza.OC.Design.Interview.Business.Nodes.Dataelements;
 	using Zenleza.OC.Design.Interview.Business.Nodes.Security;
 	using Zenleza.OC.Design.Interview.Business.Services;
 	using Zenleza.OC.Design.Interview.Interface.Nodes;
@@ -511,6 +510,18 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow {
 
 		public void Accept(IWorkflowNodeVisitor nodeVisitor) {
 			nodeVisitor.VisitProject(this);
+		}
+
+		/// <summary>
+		/// A project is no questionnaire node: like the workflow items it has no node visitor and
+		/// no backend object.
+		/// </summary>
+		public override object Accept(NodeVisitor visitor, object[] parameters) {
+			throw new NotSupportedException();
+		}
+
+		public override object ConvertToBackendObject() {
+			throw new NotSupportedException();
 		}
 
 		public override string GetNodeTypeId() {

@@ -13,7 +13,6 @@ using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Common.Icons;
 using Zenleza.OC.Design.Interview.Business.Conversion;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
-using Zenleza.OC.Design.Interview.Business.Nodes.Content;
 using Zenleza.OC.Design.Interview.Business.Nodes.Security;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
 using Zenleza.OC.Design.Interview.Business.Services;

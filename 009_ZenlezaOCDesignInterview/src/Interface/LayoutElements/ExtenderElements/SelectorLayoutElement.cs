@@ -7,11 +7,9 @@ using System.Reflection;
 
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
-using Zenleza.OC.Design.Interview.Business.IO;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Configuration;
 using Zenleza.OC.Design.Common.LegacyFramework;
 
 

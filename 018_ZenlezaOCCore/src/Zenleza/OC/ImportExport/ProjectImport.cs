@@ -1,8 +1,6 @@
 using System.Xml;
-using Zenleza.OC.Data;
 using Zenleza.OC.Core;
 using Zenleza.OC.Core.Builders;
-using Zenleza.OC.Core.Shared;
 using Zenleza.OC.Security;
 using System;
 using Zenleza.OC.Shared;

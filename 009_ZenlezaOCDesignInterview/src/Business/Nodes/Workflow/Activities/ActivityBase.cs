@@ -7,7 +7,6 @@ using Zenleza.OC.Design.Common.Icons;
 using Zenleza.OC.Design.Interview.Business.Conversion;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Services.Security;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 using Zenleza.OC.OCMS.Localization;

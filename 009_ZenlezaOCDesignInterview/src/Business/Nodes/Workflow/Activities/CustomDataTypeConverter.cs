@@ -11,7 +11,6 @@ using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Design.Common.Icons;
 using Zenleza.OC.Design.Interview.Business.DatasourceObject;
-using Zenleza.OC.Design.Interview.Business.ExchangeObjects;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Properties;
@@ -20,10 +19,8 @@ using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
-using Zenleza.OC.Interview.Workflow.Backend;
 using Zenleza.OC.Shared.Util;
 using System.Drawing.Design;
-using Zenleza.OC.Design.Interview.Interface.Validation;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities

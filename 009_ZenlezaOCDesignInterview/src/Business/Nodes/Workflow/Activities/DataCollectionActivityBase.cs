@@ -17,71 +17,35 @@ using System.CodeDom;
 using System.CodeDom.Compiler;
 
 using Zenleza.OC.Design.Common;
-using Zenleza.OC.Design.Common.Utility;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 
-using WorkflowXsdNames = Zenleza.OC.Design.Interview.Business.Xsd.XmlNames.Xpdl.Interview;
-using WorkflowSettings = Zenleza.OC.Design.Interview.Business.Xsd.XmlNames.Xpdl.Schema.Settings;
-using WorkflowContent = Zenleza.OC.Design.Interview.Business.Xsd.XmlNames.Xpdl.Schema;
-using WorkflowTransitions = Zenleza.OC.Design.Interview.Business.Xsd.XmlNames.Xpdl;
-using WorkflowWorkItems = Zenleza.OC.Design.Interview.Business.Xsd.XmlNames.Xpdl.WorkflowWorkItems;
 
 using Zenleza.OC.OCMS.Localization;
 
 
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.WorkflowItem;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
-using Zenleza.OC.Design.Interview.Interface.Icons;
-using Zenleza.OC.Design.Interview.Interface.Reflection;
 using Zenleza.OC.Design.Interview.Interface.Providers;
-using Zenleza.OC.Design.Interview.Business.Nodes.Resources;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.WorkflowItems;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Design.Interview.Business.Eventing;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
-using Zenleza.OC.Design.Interview.Business.Presentation;
-using Zenleza.OC.Design.Interview.Business.Presentation.Nodes;
 using Zenleza.OC.Design.Interview.Business.Formdata.Builders;
 using ContentTypeIds = Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypeIds;
 using OcRuntimeContentEnvironment = Zenleza.OC.Design.Interview.Business.ImportExport.OcRuntimeContentEnvironment;
-using Zenleza.OC.Design.Interview.Business.Nodes.UserSettings;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
-using Zenleza.OC.Design.Interview.Business.Nodes.Submitter;
-using Zenleza.OC.Design.Interview.Business.Formdata.Resolvers;
-using Zenleza.OC.Design.Interview.Business.Presentation.Resolvers;
 using Zenleza.OC.Design.Interview.Business.Formdata;
-using Zenleza.OC.Design.Interview.Business.Formdata.Mapping.Editors;
 using Zenleza.DataExport;
 using Zenleza.DataExport.XmlSchema;
 using Zenleza.DataExport.LegacyFormdata;
-using Zenleza.OC.Design.Interview.Business.Formdata.Mapping;
 using Zenleza.OC.Design.Interview.Business.Formdata.Editors;
-using Zenleza.OC.Design.Interview.Xsd.XmlNames.Schema;
 using Zenleza.OC.Design.Interview.Business.Formdata.Schema;
-using Zenleza.OC.Design.Interview.Business.Formdata.Transformers;
-using Zenleza.OC.Design.Interview.Business.Formdata.Exporters;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.Validators;
 using System.ComponentModel.Design;
-using Zenleza.OC.Design.Interview.Business.Common.Referencing;
-using Zenleza.OC.Design.Interview.Business.ImportExport.LibraryManaging;
 using System.ServiceModel;
-using ServicePublisher = Zenleza.OC.Design.Common.ServicePublisher;
-using Zenleza.OC.Design.Common.Utilities;
 using Zenleza.OC.Design.Common.Exceptions;
-using Zenleza.OC.Design.Interview.Business.ImportExport.Exporting;
-using Zenleza.OC.Design.Interview.Service.ContentService;
-using Zenleza.OC.Design.Interview.Business.Common.Referencing.ReferenceResolvers;
-using Zenleza.OC.Design.Common.Extensions;
-using Zenleza.OC.Shared.Utilities;
-using UpdateContext = Zenleza.OC.Design.Interview.Business.Nodes.UpdateContext;
 using Zenleza.OC.Core;
 using Zenleza.DataExport.XmlSchema.XSD;
-using WorkflowXmlNames = Zenleza.OC.Design.Interview.Business.Xsd.XmlNames.Xpdl.WorkflowResources.ComponentBuilders;
 using System.Collections;
 using System.Windows.Forms.Design.Behavior;
-using Zenleza.OC.Design.Interview.Business.ImportExport.Services;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 {

@@ -5,10 +5,7 @@ using System.Runtime.Serialization;
 
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Interview.Business.Conversion;
-using Zenleza.OC.Design.Common.Serializing;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.DataSubmittionProcessing.Navigation;
-using Zenleza.OC.Design.Interview.Business.Validation;
 using System.ComponentModel;
 using Zenleza.OC.Design.Interview.Business.Formdata;
 using Zenleza.OC.Design.Interview.Business.Formdata.Builders;

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Zenleza.OC.Design.Interview.Business.Formdata.Editors;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.TypeConverters;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.OCMS.Localization;

@@ -13,7 +13,6 @@ using Zenleza.OC.Design.Interview.Business.Conversion;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes;
 using Zenleza.OC.Design.Interview.Business.Formdata;
-using Zenleza.OC.Design.Interview.Business.Nodes.Attributes;
 using Zenleza.OC.Design.Interview.Business.Properties;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Interview.Business.Formdata.Editors;

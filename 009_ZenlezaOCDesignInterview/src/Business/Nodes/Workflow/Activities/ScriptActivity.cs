@@ -15,7 +15,6 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
     using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
     using Zenleza.OC.Design.Interview.Interface.Nodes;
     using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
-    using Zenleza.OC.Interview.Workflow;
 
     /// <summary>
     /// A workflow step that runs a script and has no template to apply.

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Linq;
+using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.OCMS.Plugins.Services.Impl;
+
+namespace Zenleza.OC.OCMS.Plugins.RecentInformation
+{
+    /// <summary>
+    /// The recently used resources, one list per plug-in assembly, newest first. The lists are
+    /// kept in the "RecentInformation" section of the configuration, so they are saved and loaded
+    /// with it.
+    /// </summary>
+    public static class RecentInfoContainer
+    {
+        /// <summary>
+        /// Entries kept per plug-in assembly; older ones are dropped.
+        /// </summary>
+        private const int MaximumItems = 10;
+
+        private const string SectionName = "RecentInformation";
+        private const string PlugInElement = "PlugIn";
+        private const string AssemblyAttribute = "Assembly";
+        private const string ItemElement = "Item";
+
+        /// <summary>
+        /// Builds the entry for a resource opened or saved from a server (server given) or from a
+        /// file (no server); the friendly name is the text shown in the recent menu.
+        /// </summary>
+        public static RecentInfoItem CreateRecentInfoItemFromContentIdInfo(string name, string server, string location,
+                                                                           Credentials credentials)
+        {
+            RecentInfoItem item = new RecentInfoItem();
+            item.Id = Guid.NewGuid();
+            item.Name = name;
+            item.Location = location;
+            item.ServerName = server;
+            item.ServerToLoad = server;
+            item.Credentials = credentials;
+            item.TimeofSave = DateTime.Now;
+            item.FriendlyName = String.IsNullOrEmpty(server) ? location + " - File" : name + " - " + server;
+            return item;
+        }
+
+        /// <summary>
+        /// The entries of one plug-in assembly, newest first.
+        /// </summary>
+        public static IList<RecentInfoItem> GetRecentInfoItems(string assemblyName)
+        {
+            List<RecentInfoItem> items = new List<RecentInfoItem>();
+            XElement plugIn = GetPlugInElement(assemblyName, false);
+
+            if (plugIn != null)
+            {
+                foreach (XElement element in plugIn.Elements(ItemElement))
+                {
+                    items.Add(ToItem(element));
+                }
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// Puts the entry at the top of the assembly's list; an entry for the same resource
+        /// (same name, server and location) is replaced.
+        /// </summary>
+        public static void AddRecentInfoItem(string assemblyName, RecentInfoItem item)
+        {
+            XElement plugIn = GetPlugInElement(assemblyName, true);
+
+            foreach (XElement element in new List<XElement>(plugIn.Elements(ItemElement)))
+            {
+                if (IsSameResource(ToItem(element), item))
+                {
+                    element.Remove();
+                }
+            }
+
+            plugIn.AddFirst(ToElement(item));
+
+            List<XElement> elements = new List<XElement>(plugIn.Elements(ItemElement));
+
+            for (int i = MaximumItems; i < elements.Count; i++)
+            {
+                elements[i].Remove();
+            }
+        }
+
+        /// <summary>
+        /// Removes the entry for the item's resource from the assembly's list.
+        /// </summary>
+        public static void RemoveRecentInfoItem(string assemblyName, RecentInfoItem item)
+        {
+            XElement plugIn = GetPlugInElement(assemblyName, false);
+
+            if (plugIn != null)
+            {
+                foreach (XElement element in new List<XElement>(plugIn.Elements(ItemElement)))
+                {
+                    if (IsSameResource(ToItem(element), item))
+                    {
+                        element.Remove();
+                    }
+                }
+            }
+        }
+
+        private static bool IsSameResource(RecentInfoItem first, RecentInfoItem second)
+        {
+            return String.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase)
+                   && String.Equals(first.ServerName ?? String.Empty, second.ServerName ?? String.Empty, StringComparison.OrdinalIgnoreCase)
+                   && String.Equals(first.Location ?? String.Empty, second.Location ?? String.Empty, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The section is written back as its XML element, because the settings form of a
+        /// section cannot hold repeated elements.
+        /// </summary>
+        private static XElement GetPlugInElement(string assemblyName, bool create)
+        {
+            IConfigurationSection section = ConfigurationService.Instance.GetConfigurationSection(SectionName, create);
+
+            if (section == null)
+            {
+                return null;
+            }
+
+            if (section.XmlElementRoot == null)
+            {
+                section.XmlElementRoot = new XElement(SectionName);
+            }
+
+            section.IsUseXElement = true;
+
+            foreach (XElement plugIn in section.XmlElementRoot.Elements(PlugInElement))
+            {
+                if ((string)plugIn.Attribute(AssemblyAttribute) == assemblyName)
+                {
+                    return plugIn;
+                }
+            }
+
+            if (!create)
+            {
+                return null;
+            }
+
+            XElement newPlugIn = new XElement(PlugInElement, new XAttribute(AssemblyAttribute, assemblyName));
+            section.XmlElementRoot.Add(newPlugIn);
+            return newPlugIn;
+        }
+
+        private static XElement ToElement(RecentInfoItem item)
+        {
+            XElement element = new XElement(ItemElement,
+                                            new XAttribute("Id", item.Id),
+                                            new XAttribute("TimeofSave", item.TimeofSave));
+            AddAttribute(element, "Name", item.Name);
+            AddAttribute(element, "FriendlyName", item.FriendlyName);
+            AddAttribute(element, "Location", item.Location);
+            AddAttribute(element, "ServerName", item.ServerName);
+            AddAttribute(element, "ServerToLoad", item.ServerToLoad);
+
+            if (item.Credentials != null)
+            {
+                AddAttribute(element, "UserName", item.Credentials.UserName);
+                AddAttribute(element, "Password", item.Credentials.Password);
+                AddAttribute(element, "Domain", item.Credentials.Domain);
+                element.Add(new XAttribute("UseWindowsAuthentication", item.Credentials.UseWindowsAuthentication));
+                element.Add(new XAttribute("UseCurrentWindowsUser", item.Credentials.UseCurrentWindowsUser));
+            }
+
+            return element;
+        }
+
+        private static void AddAttribute(XElement element, string name, string value)
+        {
+            if (value != null)
+            {
+                element.Add(new XAttribute(name, value));
+            }
+        }
+
+        private static RecentInfoItem ToItem(XElement element)
+        {
+            RecentInfoItem item = new RecentInfoItem();
+            item.Id = (Guid)element.Attribute("Id");
+            item.TimeofSave = (DateTime)element.Attribute("TimeofSave");
+            item.Name = (string)element.Attribute("Name");
+            item.FriendlyName = (string)element.Attribute("FriendlyName");
+            item.Location = (string)element.Attribute("Location");
+            item.ServerName = (string)element.Attribute("ServerName");
+            item.ServerToLoad = (string)element.Attribute("ServerToLoad");
+
+            if (element.Attribute("UseWindowsAuthentication") != null)
+            {
+                item.Credentials = new Credentials((string)element.Attribute("UserName") ?? String.Empty,
+                                                   (string)element.Attribute("Password") ?? String.Empty,
+                                                   (string)element.Attribute("Domain"),
+                                                   (bool)element.Attribute("UseWindowsAuthentication"),
+                                                   (bool)element.Attribute("UseCurrentWindowsUser"));
+            }
+
+            return item;
+        }
+    }
+}

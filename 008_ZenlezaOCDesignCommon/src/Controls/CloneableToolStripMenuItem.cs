@@ -1,0 +1,77 @@
+using System;
+using System.Windows.Forms;
+
+namespace Zenleza.OC.Design.Common.Controls
+{
+    /// <summary>
+    /// A menu item that can hand out copies of itself for other menus (a ToolStripItem can
+    /// belong to one menu only). Clicking a copy runs this item's Click handlers.
+    /// </summary>
+    public class CloneableToolStripMenuItem : ToolStripMenuItem
+    {
+        /// <summary>
+        /// True while a click on one of the copies is being handled by this item.
+        /// </summary>
+        public bool IsClick { get; set; }
+
+        /// <summary>
+        /// A copy whose Click runs this item's Click handlers.
+        /// </summary>
+        public CloneableToolStripMenuItem CloneMenuStrip()
+        {
+            CloneableToolStripMenuItem clone = CreateCopy();
+            clone.Click += CloneClick;
+            return clone;
+        }
+
+        /// <summary>
+        /// A copy whose Click runs the given handler instead.
+        /// </summary>
+        public CloneableToolStripMenuItem CloneMenuStrip(EventHandler events)
+        {
+            CloneableToolStripMenuItem clone = CreateCopy();
+            if (events != null)
+            {
+                clone.Click += events;
+            }
+            return clone;
+        }
+
+        private CloneableToolStripMenuItem CreateCopy()
+        {
+            CloneableToolStripMenuItem clone = new CloneableToolStripMenuItem();
+            clone.Name = Name;
+            clone.Text = Text;
+            clone.ToolTipText = ToolTipText;
+            clone.Image = Image;
+            clone.Enabled = Enabled;
+            clone.Available = Available;
+            clone.Checked = Checked;
+            clone.CheckOnClick = CheckOnClick;
+            clone.ShortcutKeys = ShortcutKeys;
+            clone.ShortcutKeyDisplayString = ShortcutKeyDisplayString;
+            clone.ShowShortcutKeys = ShowShortcutKeys;
+            clone.MergeAction = MergeAction;
+            clone.MergeIndex = MergeIndex;
+            clone.Tag = Tag;
+            return clone;
+        }
+
+        private void CloneClick(object sender, EventArgs e)
+        {
+            if (IsClick)
+            {
+                return;
+            }
+            IsClick = true;
+            try
+            {
+                OnClick(e);
+            }
+            finally
+            {
+                IsClick = false;
+            }
+        }
+    }
+}

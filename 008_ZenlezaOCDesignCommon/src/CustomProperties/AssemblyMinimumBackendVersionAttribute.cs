@@ -1,0 +1,24 @@
+using System;
+
+namespace Zenleza.OC.Design.Common.CustomProperties
+{
+    /// <summary>
+    /// The lowest backend version that can run what the assembly produces; written into the
+    /// custom properties of the saved resources.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class AssemblyMinimumBackendVersionAttribute : Attribute
+    {
+        private readonly string _version;
+
+        public AssemblyMinimumBackendVersionAttribute(string version)
+        {
+            _version = version;
+        }
+
+        public string Version
+        {
+            get { return _version; }
+        }
+    }
+}

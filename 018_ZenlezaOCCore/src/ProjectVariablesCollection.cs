@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace Zenleza.OC.Core
+{
+    /// <summary>
+    /// The variables of one project instance, by name.
+    /// </summary>
+    internal class ProjectVariablesCollection : Dictionary<string, string>
+    {
+        /// <summary>
+        /// Copies the given pairs; null gives an empty collection.
+        /// </summary>
+        public ProjectVariablesCollection(IEnumerable<KeyValuePair<string, string>> variables)
+        {
+            if (variables == null)
+                return;
+            foreach (KeyValuePair<string, string> variable in variables)
+                this[variable.Key] = variable.Value;
+        }
+    }
+}
