@@ -59,8 +59,15 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
         /// </summary>
         public void Execute()
         {
-            // find the default browser and start it with the url
-            string defaultBrowserPath = Registry.ClassesRoot.OpenSubKey(@"http\shell\open\command", false).GetValue(null).ToString();
+            // find the default browser and start it with the url; where the registry names none
+            // (Mono on Linux), the desktop's URL opener is used
+            RegistryKey browserKey = Registry.ClassesRoot.OpenSubKey(@"http\shell\open\command", false);
+            if (browserKey == null)
+            {
+                new StartExternalProgramCommand("xdg-open", this._fullUrl).Execute();
+                return;
+            }
+            string defaultBrowserPath = browserKey.GetValue(null).ToString();
 
             // The default browser command is cut down to its executable name; for example
             // "C:\Apps\browser.exe -url %1" gives "browser.exe".

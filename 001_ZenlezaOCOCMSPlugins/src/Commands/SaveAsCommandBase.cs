@@ -6,7 +6,6 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Exceptions;
-using Zenleza.OC.Design.Common.Controls.SearchControl;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.OCMS.Plugins.Properties;
 using System.Runtime.CompilerServices;
@@ -304,11 +303,11 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
 
             switch (saveForm.ResourceLocationType)
             {
-                case ResourceLocationType.LocalFileSystem:
+                case ResourceLocationType.File:
                     
                     this._doSaveToFile();
                     break;
-                case ResourceLocationType.OcServer:
+                case ResourceLocationType.Server:
                     {
                         // The chosen server and credentials are kept in fields so the next save
                         // suggests them and subclasses can read them.

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Zenleza.OC.OCMS.Util;
 
 namespace Zenleza.OC.OCMS.Plugins.Dialogs
 {

@@ -61,11 +61,11 @@ namespace Zenleza.OC.Tests.DesignCommon
                     {
                         plugin.SetValue(null, typeof(RecordingPlugIn).Assembly.Location);
                     }
-                    using (RegistryKey type = editors.CreateSubKey("Questionnaire"))
+                    using (RegistryKey type = editors.CreateSubKey("questionnaire"))
                     {
                         type.SetValue("InterviewEditor", string.Empty);
                     }
-                    using (RegistryKey type = creators.CreateSubKey("Tree"))
+                    using (RegistryKey type = creators.CreateSubKey("tree"))
                     {
                         type.SetValue("Unknown", string.Empty);
                     }
@@ -73,8 +73,8 @@ namespace Zenleza.OC.Tests.DesignCommon
                     RegistryPluginAdapter adapter = new RegistryPluginAdapter(plugins, editors, creators);
                     PlugInInfoCollection infos = adapter.GetPlugIns();
                     Assert.Equal(new[] { "InterviewEditor" }, infos.GetPlugInNames());
-                    Assert.Equal(new[] { "InterviewEditor" }, infos.GetTypeEditors("Questionnaire"));
-                    Assert.Empty(infos.GetTypeCreators("Tree"));
+                    Assert.Equal(new[] { "InterviewEditor" }, infos.GetTypeEditors("questionnaire"));
+                    Assert.Empty(infos.GetTypeCreators("tree"));
 
                     TestHost host = new TestHost();
                     host.AddMenuItem(null, "File", "File", Keys.None, null, null, 0, null);
@@ -82,7 +82,7 @@ namespace Zenleza.OC.Tests.DesignCommon
                     PlugInFacade.Instance.LoadPlugIns(host, adapter, true);
                     PlugInFacade.Instance.LoadPlugIns(host, adapter, true);
 
-                    Assert.Equal(new[] { PluginLoadState.CreateUI, PluginLoadState.LoadNormally }, RecordingPlugIn.Loads);
+                    Assert.Equal(new[] { PluginLoadState.CreateUI, PluginLoadState.LoadNormally }, RecordingPlugIn.Loads.ToArray());
                     Assert.IsType<RecordingPlugIn>(PlugInFacade.Instance.GetPlugIn("InterviewEditor"));
                     Assert.Single(host.GetMenuItem("File").DropDownItems);
                 }

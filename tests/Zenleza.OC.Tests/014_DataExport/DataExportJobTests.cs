@@ -81,11 +81,11 @@ namespace Zenleza.OC.Tests.DataExport
             _loader.AddExportType("Person", "SchemaExport",
                 "<fd:SchemaExport xmlns:fd='http://www.zenleza.com/Exports/SchemaExport'>"
                 + "<fd:Output defaultFileName='person.xml' heading='Person' />"
-                + "<fd:Input rootElementName='urn:test:person:Person' expectRootElementInProjectVariables='true'><fd:Documents>"
+                + "<fd:Input rootElementName='urn:test:person:Person' expectRootElementInProjectVariables='false'><fd:Documents>"
                 + "<fd:Document type='fixed' documentName='person.xsd'>" + PersonSchema + "</fd:Document>"
                 + "</fd:Documents></fd:Input></fd:SchemaExport>");
 
-            File file = Export("Person", new Dictionary<string, string> { { "Person[1].Name", "Ada" }, { "Person[1].Children", "3" } });
+            File file = Export("Person", new Dictionary<string, string> { { "Name", "Ada" }, { "Children", "3" } });
 
             var instance = new XmlDocument();
             instance.Load(file.Stream);

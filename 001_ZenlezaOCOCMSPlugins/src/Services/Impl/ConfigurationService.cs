@@ -181,7 +181,7 @@ namespace Zenleza.OC.OCMS.Plugins.Services.Impl
                 res.LastServer=res.RecentServers[0];
                 res.LastUsername = "guest";
                 res.LastPassword = "guest";
-                res.LastResourceLocationType = ResourceLocationType.ZenlezaServer; 
+                res.LastResourceLocationType = ResourceLocationType.Server; 
             }
 
            // The "as" cast yields null both when the section is missing and when it is of another
@@ -238,16 +238,16 @@ namespace Zenleza.OC.OCMS.Plugins.Services.Impl
                 AddCultureSection();
             } else {
                 // Replaces the stored cultures with the current localization state each time the
-                // settings are saved.
+                // settings are saved; a section read from the file is written back as this element.
                 cultureConfigSection.XmlElementRoot = LocalizationFacade.Instance.CreateXmlFileCulture();
+                cultureConfigSection.IsUseXElement = true;
             }
 
             this._configurationProvider.Commit();
         }
 
         /// <summary>
-        /// Builds the Cultures section from the current localization state with IsUseXElement set;
-        /// the existing-section branch of Save does not set this flag.
+        /// Builds the Cultures section from the current localization state with IsUseXElement set.
         /// </summary>
         private void AddCultureSection()
         {

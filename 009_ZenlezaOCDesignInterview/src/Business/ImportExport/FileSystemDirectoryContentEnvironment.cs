@@ -49,7 +49,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             bool overwrite = true;
             if (queryOverride != null && File.Exists(fullPath))
             {
-                var args = new QueryOverrideContentItemEventArgs(item.Id);
+                var args = new QueryOverrideContentItemEventArgs(item.Id, null);
                 queryOverride(this, args);
                 if (args.Cancel)
                 {

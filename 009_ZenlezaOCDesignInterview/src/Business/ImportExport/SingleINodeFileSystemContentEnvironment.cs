@@ -60,7 +60,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             bool overwrite = true;
             if (queryOverride != null && File.Exists(_fileName))
             {
-                var args = new QueryOverrideContentItemEventArgs(item.ContentId);
+                var args = new QueryOverrideContentItemEventArgs(item.ContentId, null);
                 queryOverride(this, args);
                 if (args.Cancel)
                 {
