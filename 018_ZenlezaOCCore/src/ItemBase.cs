@@ -492,8 +492,7 @@ namespace Zenleza.OC.Core
         {
             get
             {
-                if (_acl == null)
-                    throw new OCException("Item Error: Acl initialized to null. Acl must be defined.");
+                // Null while no ACL was set; the writers and editors test for that.
                 return _acl;
             }
             set

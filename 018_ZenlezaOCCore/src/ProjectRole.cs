@@ -227,6 +227,15 @@ namespace Zenleza.OC.Core
 			}
 		}
 
+		/// <summary>
+		/// Sets the stored members without raising change or membership events, for loading.
+		/// </summary>
+		internal void InitUsersInRole(IEnumerable<long> userIds)
+		{
+			_usersInRoleIds.Clear();
+			_usersInRoleIds.AddRange(userIds);
+		}
+
 		internal IEnumerable<long> GetUsersInRoleIds()
 		{
 			AssertUsersInRoleInitialized();

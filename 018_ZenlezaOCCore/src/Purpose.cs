@@ -65,6 +65,15 @@ namespace Zenleza.OC.Core
         public long? NameId { get; set; }
 
         /// <summary>
+        /// Sets the stored state without raising events or checking items, for loading.
+        /// </summary>
+        internal void InitState(long? nameId, bool active)
+        {
+            NameId = nameId;
+            _active = active;
+        }
+
+        /// <summary>
         /// Activates the purpose.
         /// </summary>
         public void Add()

@@ -5,7 +5,7 @@ using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Design.Interview.Interface.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Formdata;
 
-namespace Zenleza.OC.Design.Interview.Business
+namespace Zenleza.OC.Design.Interview.Business.Nodes
 {
     /// <summary>
     /// Loads and saves projects and questionnaires through content environments.
@@ -103,7 +103,7 @@ namespace Zenleza.OC.Design.Interview.Business
 
         public static bool Save(Nodes.Workflow.IProject project, 
             IContentEnvironment<Interface.Nodes.IRootnode> contentEnvironment,
-            QueryOverrideContentItem queryOverride)
+            QueryOverrideContentItem queryOverride = null)
         {
             if (project == null)
             {

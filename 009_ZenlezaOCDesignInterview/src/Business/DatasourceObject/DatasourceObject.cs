@@ -9,6 +9,7 @@ using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Providers;
 using System.Linq;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
+using Attribute = System.Attribute;
 
 namespace Zenleza.OC.Design.Interview.Business.DatasourceObject
 {

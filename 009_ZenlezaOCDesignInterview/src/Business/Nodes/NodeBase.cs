@@ -25,6 +25,8 @@ using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.OCMS.Localization;
 using System.Runtime.InteropServices;
+using Attribute = System.Attribute;
+using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes
 {

@@ -10,7 +10,7 @@ using System.Xml;
 using Zenleza.DataExport;
 using Zenleza.OC.Design.Interview.Business.Formdata.Builders;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.ReceiptExportDataInformation;
+using static Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.ReceiptExportDataInformation;
 
 namespace Zenleza.OC.Design.Interview.Business.Formdata.Editors {
     /// <summary>

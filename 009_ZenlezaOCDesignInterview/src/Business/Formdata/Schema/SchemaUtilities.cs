@@ -6,6 +6,7 @@ using Zenleza.OC.Design.Common;
 
 namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
 {
+    using XmlSchemaImport = System.Xml.Schema.XmlSchemaImport;
     public class SchemaUtilities
     {
 

@@ -22,6 +22,7 @@ using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.OCMS.Localization;
+using Attribute = System.Attribute;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
 {

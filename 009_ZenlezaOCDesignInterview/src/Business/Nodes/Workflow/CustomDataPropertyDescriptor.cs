@@ -5,6 +5,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 	using Zenleza.OC.Design.Common.LegacyFramework;
 	using Zenleza.OC.Design.Interview.Business.Commands;
 	using Zenleza.OC.Design.Interview.Business.Services;
+	using Attribute = System.Attribute;
 
 	/// <summary>
 	/// Presents one custom data item as a grid property named after its Key. Writes are routed

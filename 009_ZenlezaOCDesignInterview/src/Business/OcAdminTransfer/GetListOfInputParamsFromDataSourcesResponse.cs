@@ -1,0 +1,19 @@
+namespace Zenleza.OC.Design.Interview.Business.OcAdminTransfer {
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    internal partial class GetListOfInputParamsFromDataSourcesResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Name="GetListOfInputParamsFromDataSourcesResponse", Namespace="http://zenleza.com/oc4/admin/transfer", Order=0)]
+        public GetListOfInputParamsFromDataSourcesResponseBody Body;
+        
+        public GetListOfInputParamsFromDataSourcesResponse() {
+        }
+        
+        public GetListOfInputParamsFromDataSourcesResponse(GetListOfInputParamsFromDataSourcesResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+}
