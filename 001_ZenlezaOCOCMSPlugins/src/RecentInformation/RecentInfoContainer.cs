@@ -46,7 +46,7 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
         /// <summary>
         /// The entries of one plug-in assembly, newest first.
         /// </summary>
-        public static IList<RecentInfoItem> GetRecentInfoItems(string assemblyName)
+        internal static IList<RecentInfoItem> GetRecentInfoItems(string assemblyName)
         {
             List<RecentInfoItem> items = new List<RecentInfoItem>();
             XElement plugIn = GetPlugInElement(assemblyName, false);
@@ -66,7 +66,7 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
         /// Puts the entry at the top of the assembly's list; an entry for the same resource
         /// (same name, server and location) is replaced.
         /// </summary>
-        public static void AddRecentInfoItem(string assemblyName, RecentInfoItem item)
+        internal static void AddRecentInfoItem(string assemblyName, RecentInfoItem item)
         {
             XElement plugIn = GetPlugInElement(assemblyName, true);
 

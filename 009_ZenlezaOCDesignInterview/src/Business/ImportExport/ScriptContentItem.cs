@@ -7,6 +7,7 @@ using System.Xml;
 
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
+using Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes;
 
 namespace Zenleza.OC.Design.Interview.Business.ImportExport
 {

@@ -16,9 +16,12 @@ using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes{
 	/// <summary>
-	/// Default is the only value; it is passed to GetDisplayText.
+	/// Passed to GetDisplayText: Default by the nodes themselves, Normal by the questionnaire tree
+	/// view and Caption by the workflow step controls.
 	/// </summary>
 	public enum DisplayTypeEnum {
-		Default
+		Default,
+		Normal,
+		Caption
 	}
 }

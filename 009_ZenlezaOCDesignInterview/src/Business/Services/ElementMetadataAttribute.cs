@@ -11,7 +11,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
     /// in an insertion at the end of the element menu.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    class ElementMetadataAttribute : Attribute
+    class ElementMetadataAttribute : System.Attribute
     {
         public ElementMetadataAttribute()
         {

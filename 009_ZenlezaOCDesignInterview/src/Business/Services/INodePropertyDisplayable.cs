@@ -4,7 +4,6 @@ using Zenleza.OC.Design.Interview.Interface.Providers;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Core.LegacyFramework;
 using Zenleza.OC.Design.Interview.Interface;
 using System;
 using System.ComponentModel;

@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using Zenleza.OC.Core.Model;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.Serialization;
-using Zenleza.OC.Core.Tree;
 
 namespace Zenleza.OC.Design.Interview.Business.Services
 {

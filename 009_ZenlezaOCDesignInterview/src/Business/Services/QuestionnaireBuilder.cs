@@ -8,7 +8,6 @@ using System.Xml;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.CustomProperties;
 
-using Zenleza.OC.Interview.Data;
 using Zenleza.OC.Interview.Questionnaire;
 using Questionnaire = Zenleza.OC.Interview.Questionnaire.Questionnaire;
 

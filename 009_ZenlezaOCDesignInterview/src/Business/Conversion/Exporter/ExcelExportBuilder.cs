@@ -10,7 +10,6 @@ using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
-using Zenleza.OC.Core.Localization;
 using System.Xml.Linq;
 using Zenleza.OC.Design.Common.CustomProperties;
 using Zenleza.OC.Design.Interview.Business.Nodes;

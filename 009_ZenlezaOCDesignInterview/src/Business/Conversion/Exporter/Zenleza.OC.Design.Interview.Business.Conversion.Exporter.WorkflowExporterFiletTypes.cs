@@ -6,7 +6,7 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter
 	public enum WorkflowExporterFiletTypes
 	{
 		NotSet,
-		MSExcel,
-		MSProject
+		Excel,
+		Project
 	}
 }

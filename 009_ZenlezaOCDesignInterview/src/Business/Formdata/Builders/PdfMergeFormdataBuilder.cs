@@ -11,7 +11,6 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Interview;
-using Zenleza.OC.Core.Zip;
 using static Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.ReceiptExportDataInformation;
 using Zenleza.DataExport.LegacyFormdata;
 using Zenleza.OC.Design.Interview.Business.Formdata.Editors;

@@ -11,7 +11,6 @@ using Zenleza.OC.Design.Interview.Business.Formdata.Generators;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
 using static Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.ReceiptExportDataInformation;
-using Zenleza.OC.Design.Interview.Business.Services.Validation;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 using Zenleza.OC.Design.Interview.Interface.Providers;

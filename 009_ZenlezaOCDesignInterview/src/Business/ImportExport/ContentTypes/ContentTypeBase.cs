@@ -156,7 +156,13 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         /// <returns></returns>
         public abstract IEnumerable<ContentId> GetList( TLocationType location, string searchString, Credentials credentials );
 
-        public abstract IEnumerable<ContentId> GetList( TLocationType location, string searchString, Credentials credentials, String searchType );
+        /// <summary>
+        /// Gets the list of one export type. Content types without export types ignore the type.
+        /// </summary>
+        public virtual IEnumerable<ContentId> GetList( TLocationType location, string searchString, Credentials credentials, String searchType )
+        {
+            return GetList( location, searchString, credentials );
+        }
 
         /// <summary>
         /// Determines whether the specified content item can be imported.

@@ -73,6 +73,14 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
             return new ContentId[]{};
         }
     
+        /// <summary>
+        /// Server configurations are read by name only; the server offers no list of them.
+        /// </summary>
+        public override IEnumerable<ContentId> GetList(WsContentLocation location, string searchString, Credentials credentials)
+        {
+            throw new NotSupportedException();
+        }
+
         public override bool Contains(ContentId contentId, WsContentLocation location, Credentials credentials)
         {
             if (contentId == null)

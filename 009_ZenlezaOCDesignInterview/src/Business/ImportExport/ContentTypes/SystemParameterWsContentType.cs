@@ -57,5 +57,16 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes {
 			// Importing a parameter yields no content ids, so the result is always empty.
 			return new ContentId[] {};
 		}
+
+		/// <summary>
+		/// System parameters are read by name only.
+		/// </summary>
+		public override IEnumerable<ContentId> GetList(OcWsContentLocation location, string searchString, Credentials credentials) {
+			throw new NotSupportedException();
+		}
+
+		public override bool Contains(ContentId contentId, OcWsContentLocation location, Credentials credentials) {
+			return Export(contentId, location, credentials) != null;
+		}
 	}
 }

@@ -43,7 +43,6 @@ using System.ComponentModel.Design;
 using System.ServiceModel;
 using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Core;
-using Zenleza.DataExport.XmlSchema.XSD;
 using System.Collections;
 using System.Windows.Forms.Design.Behavior;
 

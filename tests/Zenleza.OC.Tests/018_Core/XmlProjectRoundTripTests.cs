@@ -1,0 +1,105 @@
+using System.Linq;
+using System.Xml;
+using Xunit;
+using Zenleza.OC.Core;
+using Zenleza.OC.Core.Builders;
+using Zenleza.OC.Shared;
+
+namespace Zenleza.OC.Tests.Core
+{
+    public class XmlProjectRoundTripTests
+    {
+        /// <summary>
+        /// A designer-style project: one phase, one activity set, two activities (the second
+        /// after the first), an action, a role with an ACL entry and two purposes.
+        /// </summary>
+        internal static Project CreateProject(IOcExecutionContext context)
+        {
+            var project = new Project(context);
+            project.InitNew();
+            project.Name = "Hiring";
+
+            var role = new ProjectRole();
+            role.InitNew(project);
+            role.Name = "Clerk";
+
+            var urgent = new Purpose();
+            urgent.InitNew(project);
+            urgent.Name = "Urgent";
+            var archive = new Purpose();
+            archive.InitNew(project);
+            archive.Name = "Archive";
+            archive.Add();
+
+            var phase = (ItemBase)project.CreateChildItem();
+            phase.Name = "Intake";
+            var set = (ItemBase)phase.CreateChildItem();
+            set.Name = "Forms";
+            var first = (ItemBase)set.CreateChildItem();
+            first.Name = "Register";
+            var second = (ItemBase)set.CreateChildItem();
+            second.Name = "Review";
+            var action = (Action)first.CreateChildItem();
+            action.Name = "Sign";
+            action.UrlClosesAction = true;
+
+            new PredecessorRef().InitNew(second, first);
+            new PurposeRef().InitNew(urgent, second);
+
+            var acl = new Acl();
+            acl.InitNew(project);
+            second.Acl = acl;
+            var entry = new AclEntry();
+            entry.InitNew(acl);
+            entry.Role = role;
+            entry.Permission = PermissionType.Start;
+            entry.Type = AccessType.Allow;
+            return project;
+        }
+
+        [Fact]
+        public void WrittenProject_ReadsBackWithItsStructure()
+        {
+            XmlDocument document = new XmlProjectWriter().Save(CreateProject(null));
+
+            Project project = new XmlProjectReader().Load(document);
+
+            Assert.Equal("Hiring", project.Name);
+            var phase = (ItemBase)project.Children.Single();
+            Assert.IsType<Phase>(phase);
+            var set = (ItemBase)phase.Children.Single();
+            Assert.IsType<ActivitySet>(set);
+            Assert.Equal(new[] { "Register", "Review" }, set.Children.Select(c => c.Name).ToArray());
+            var first = (ItemBase)set.Children.First();
+            var second = (ItemBase)set.Children.Last();
+            var action = Assert.IsType<Action>(first.Children.Single());
+            Assert.Equal("Sign", action.Name);
+            Assert.True(action.UrlClosesAction);
+
+            Assert.Same(first, ((IPredecessorRef)second.Predecessors.Cast<object>().Single()).Predecessor);
+
+            Assert.Equal("Clerk", project.Roles.Single().Name);
+            AclEntry entry = second.Acl.Entries.Cast<AclEntry>().Single();
+            Assert.Same(project.Roles.Single(), entry.Role);
+            Assert.Equal(PermissionType.Start, entry.Permission);
+            Assert.Equal(AccessType.Allow, entry.Type);
+
+            var purposes = project.ProjectPurposes.Cast<Purpose>().ToDictionary(p => p.Name);
+            Assert.Equal(2, purposes.Count);
+            Assert.False(purposes["Urgent"].Active);
+            Assert.True(purposes["Archive"].Active);
+            Assert.Same(purposes["Urgent"], second.Purposes.Cast<PurposeRef>().Single().Purpose);
+        }
+
+        [Fact]
+        public void ItemWithoutAcl_IsWrittenWithoutAclElement()
+        {
+            Project project = CreateProject(null);
+
+            XmlDocument document = new XmlProjectWriter().Save(project);
+
+            Assert.Null(document.SelectSingleNode("/Project/Acl"));
+            Assert.NotNull(document.SelectSingleNode("//Child[Attributes/Attribute[@Name='Name']='Review']/Acl/Entry"));
+        }
+    }
+}
