@@ -1,5 +1,3 @@
-using Zenleza.OC.AdminServiceWrapper.SecurityServiceRef;
-
 namespace Zenleza.OC.AdminServiceWrapper
 {
     /// <summary>
@@ -29,7 +27,7 @@ namespace Zenleza.OC.AdminServiceWrapper
         /// </summary>
         public string Login(string userName, string password, out int errorCode)
         {
-            var service = new Security();
+            var service = new SecurityServiceRef.Security();
             service.Url = ServiceUrl.Create(_server, DefaultResource);
             if (UseDelegationForRequests)
             {

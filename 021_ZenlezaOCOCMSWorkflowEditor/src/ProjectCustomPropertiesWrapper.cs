@@ -8,7 +8,6 @@ using Zenleza.OC.OCMS.WorkflowEditor.Commands;
 using Zenleza.OC.OCMS.WorkflowEditor.Util;
 using System.Reflection;
 using System.Collections;
-using Zenleza.OC.OCMS.WorkflowEditor.Properties;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor
 {

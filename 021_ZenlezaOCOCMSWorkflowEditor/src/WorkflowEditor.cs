@@ -11,11 +11,9 @@ using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.OCMS.Plugins;
-using Zenleza.OC.OCMS.WorkflowEditor.Backend;
 using Zenleza.OC.OCMS.WorkflowEditor.Commands;
 using Zenleza.OC.OCMS.WorkflowEditor.Components;
 using Zenleza.OC.OCMS.WorkflowEditor.Editors;
-using Zenleza.OC.RuntimeTask;
 using Activity = Zenleza.OC.Core.Activity;
 using Action = Zenleza.OC.Core.Action;
 

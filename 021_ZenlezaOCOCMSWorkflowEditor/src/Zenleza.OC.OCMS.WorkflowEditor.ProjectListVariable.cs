@@ -1,9 +1,7 @@
 namespace Zenleza.OC.OCMS.WorkflowEditor
 {
     using System.Windows.Forms;
-    using Zenleza.OC.Design.Common.Serialisation;
     using Zenleza.OC.Core;
-    using Zenleza.OC.Design.Interview.Business.ProjectList;
 
     /// <summary>
     /// ProjectListVariableChangingEventHandler.

@@ -3,19 +3,15 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
     using System.Windows.Forms;
     using WeifenLuo.WinFormsUI.Docking;
     using Zenleza.OC.AdminServiceWrapper;
-    using Zenleza.OC.Core.Acl;
     using Zenleza.OC.Core;
     using Zenleza.OC.Design.Common;
     using Zenleza.OC.Design.Common.LegacyFramework;
-    using Zenleza.OC.Design.Interview.Business.ProjectList;
     using Zenleza.OC.OCMS.Localization;
     using Zenleza.OC.OCMS.Plugins;
     using Zenleza.OC.OCMS.WorkflowEditor.Acl;
     using Zenleza.OC.OCMS.WorkflowEditor.Commands;
     using Zenleza.OC.OCMS.WorkflowEditor.Components;
     using Zenleza.OC.OCMS.WorkflowEditor.Editors;
-    using Zenleza.OC.Shared.DataExchange;
-    using Zenleza.OC.Shared.Workflow;
 
     /// <summary>
     /// Copies objects to and pastes them from a clipboard shared across the workflow editor.

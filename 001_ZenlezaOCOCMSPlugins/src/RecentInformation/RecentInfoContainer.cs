@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml;
 using System.Xml.Linq;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
@@ -20,8 +21,6 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
         private const int MaximumItems = 10;
 
         private const string SectionName = "RecentInformation";
-        private const string PlugInElement = "PlugIn";
-        private const string AssemblyAttribute = "Assembly";
         private const string ItemElement = "Item";
 
         /// <summary>
@@ -116,7 +115,8 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
 
         /// <summary>
         /// The section is written back as its XML element, because the settings form of a
-        /// section cannot hold repeated elements.
+        /// section cannot hold repeated elements: one element per assembly, named after it, with
+        /// one attribute-only element per entry (a shape the configuration file reader accepts).
         /// </summary>
         private static XElement GetPlugInElement(string assemblyName, bool create)
         {
@@ -134,22 +134,16 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
 
             section.IsUseXElement = true;
 
-            foreach (XElement plugIn in section.XmlElementRoot.Elements(PlugInElement))
+            XName plugInName = XmlConvert.EncodeLocalName(assemblyName);
+            XElement plugIn = section.XmlElementRoot.Element(plugInName);
+
+            if (plugIn == null && create)
             {
-                if ((string)plugIn.Attribute(AssemblyAttribute) == assemblyName)
-                {
-                    return plugIn;
-                }
+                plugIn = new XElement(plugInName);
+                section.XmlElementRoot.Add(plugIn);
             }
 
-            if (!create)
-            {
-                return null;
-            }
-
-            XElement newPlugIn = new XElement(PlugInElement, new XAttribute(AssemblyAttribute, assemblyName));
-            section.XmlElementRoot.Add(newPlugIn);
-            return newPlugIn;
+            return plugIn;
         }
 
         private static XElement ToElement(RecentInfoItem item)

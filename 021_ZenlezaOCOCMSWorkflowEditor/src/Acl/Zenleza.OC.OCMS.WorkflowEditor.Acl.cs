@@ -2,9 +2,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 {
     using System.ComponentModel.Design.Serialization;
     using System.Windows.Forms;
-    using Zenleza.OC.OCMS.WorkflowEditor.Properties;
-    using Zenleza.OC.Design.Common.Serialisation;
-    using Zenleza.OC.Core.Acl;
     using Zenleza.OC.Core;
     using Zenleza.OC.Design.Common;
     using Zenleza.OC.OCMS.Localization;

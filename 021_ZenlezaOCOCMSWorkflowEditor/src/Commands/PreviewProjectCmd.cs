@@ -1,7 +1,6 @@
 using System;
 using Zenleza.OC.Core;
 using Zenleza.OC.Design.Common.LegacyFramework;
-using Zenleza.OC.OCMS.Domain;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Common.Exceptions;
 using System.Net;

@@ -3,21 +3,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
     using System;
     using System.Windows.Forms;
 
-    using Prop = Zenleza.OC.OCMS.WorkflowEditor.Properties;
     using Zenleza.OC.AdminServiceWrapper;
     using Zenleza.OC.Core;
     using Zenleza.OC.Design.Common;
     using Zenleza.OC.Design.Common.LegacyFramework;
     using Zenleza.OC.Design.Interview.Business;
-    using Zenleza.OC.Design.Interview.Business.ProjectList;
-    using Zenleza.OC.Design.Interview.Business.ItemWidget;
-    using Zenleza.OC.Design.Interview.Business.MediaData;
-    using Zenleza.OC.Design.Interview.Business.MediaData.Media;
-    using Zenleza.OC.Design.Interview.Business.MediaData.MediaCombination;
-    using Zenleza.OC.Design.Interview.Business.Library;
-    using Zenleza.OC.Design.Interview.Business.Library.Annotations;
-    using Zenleza.OC.Shared.Workflow;
-    using Zenleza.OC.OCMS.WorkflowEditor.Newdialogs;
 
     /// <summary>
     /// Flag indicating the state of a command. Also used to monitor if a command has been executed, undone or

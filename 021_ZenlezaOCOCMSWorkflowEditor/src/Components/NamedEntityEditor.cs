@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Zenleza.OC.Core;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.OCMS.WorkflowEditor.Commands;
-using Zenleza.OC.OCMS.WorkflowEditor.Events;
 using Zenleza.OC.OCMS.WorkflowEditor.Editors;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.WorkflowEditor;

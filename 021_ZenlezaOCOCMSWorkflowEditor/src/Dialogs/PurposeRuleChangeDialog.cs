@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Zenleza.OC.Core;
 using Zenleza.OC.OCMS;
-using Zenleza.OC.OCMS.Design;
-using Zenleza.OC.OCMS.Verification;
 using Zenleza.OC.Shared;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Dialogs

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using IM = Zenleza.OC.OCMS.WorkflowEditor.Components;
-using Res = Zenleza.OC.OCMS.WorkflowEditor.Properties.Resources;
 using Zenleza.OC.OCMS.WorkflowEditor.Acl;
 using Zenleza.OC.OCMS.WorkflowEditor.Components;
 using System.IO;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Common.LegacyFramework;
-using Zenleza.OC.OCMS.WorkflowEditor.Properties;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 {

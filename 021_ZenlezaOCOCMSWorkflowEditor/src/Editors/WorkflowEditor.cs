@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Zenleza.OC.Core;
 using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.Design.Common.Exceptions;
-using Zenleza.OC.OCMS.WorkflowEditor.ArtifactGeneratorIntegration;
 using Zenleza.OC.OCMS.WorkflowEditor.Commands;
 using Zenleza.OC.OCMS.WorkflowEditor.Components;
 using Zenleza.OC.OCMS.WorkflowEditor.Util;

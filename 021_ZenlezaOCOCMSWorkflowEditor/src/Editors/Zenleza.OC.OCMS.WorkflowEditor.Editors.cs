@@ -4,18 +4,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
     using Zenleza.OC.OCMS.WorkflowEditor.Components;
     using Zenleza.OC.OCMS.WorkflowEditor.Commands;
     using Zenleza.OC.Core;
-    using Zenleza.OC.OCMS.WorkflowEditor.Properties;
     using Zenleza.OC.Design.Common;
     using Zenleza.OC.Design.Common.LegacyFramework;
     using Zenleza.OC.OCMS.Localization;
     using Zenleza.OC.Design.Interview.Business;
-    using Zenleza.OC.Design.Interview.Business.ItemWidget;
-    using Zenleza.OC.Design.Interview.Business.Library;
-    using Zenleza.OC.Design.Interview.Business.Library.Annotations;
-    using Zenleza.OC.Design.Interview.Business.ProjectList;
-    using Zenleza.OC.Design.Interview.Business.MediaData;
-    using Zenleza.OC.Design.Interview.Business.MediaData.Media;
-    using Zenleza.OC.Design.Interview.Business.MediaData.MediaCombination;
 
     /// <summary>
     /// Editor that shows one workflow business object.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Microsoft.Win32;
 using Zenleza.OC.OCMS;
 using Zenleza.OC.OCMS.Plugins.Services.Impl;
@@ -23,7 +24,18 @@ namespace Zenleza.OC.Tests.Host
             Directory.CreateDirectory(Path.Combine(_configFolder, "Zenleza", "OCMS"));
             File.WriteAllText(Path.Combine(_configFolder, "Zenleza", "OCMS", "Ocms.xml"),
                 "<root><Cultures><SupportedCulture>en</SupportedCulture><SupportedCulture>de</SupportedCulture></Cultures></root>");
+            Start();
+        }
 
+        public OcmsApplication Application { get; private set; }
+
+        /// <summary>
+        /// Kept apart from the constructor: compiling a method that names the configuration
+        /// service fixes its settings folder, which must happen after the folder is set.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void Start()
+        {
             ConfigurationService.Instance.LoadReload();
             Application = new OcmsApplication();
 
@@ -33,8 +45,6 @@ namespace Zenleza.OC.Tests.Host
                 Application.LoadPlugIns(Program.RegisterPlugIns(rootKey, AppDomain.CurrentDomain.BaseDirectory));
             }
         }
-
-        public OcmsApplication Application { get; private set; }
 
         public void Dispose()
         {

@@ -52,7 +52,7 @@ namespace Zenleza.OC.Tests.Core
             var entry = new AclEntry();
             entry.InitNew(acl);
             entry.Role = role;
-            entry.Permission = PermissionType.Start;
+            entry.Permission = PermissionType.Write;
             entry.Type = AccessType.Allow;
             return project;
         }
@@ -81,7 +81,7 @@ namespace Zenleza.OC.Tests.Core
             Assert.Equal("Clerk", project.Roles.Single().Name);
             AclEntry entry = second.Acl.Entries.Cast<AclEntry>().Single();
             Assert.Same(project.Roles.Single(), entry.Role);
-            Assert.Equal(PermissionType.Start, entry.Permission);
+            Assert.Equal(PermissionType.Write, entry.Permission);
             Assert.Equal(AccessType.Allow, entry.Type);
 
             var purposes = project.ProjectPurposes.Cast<Purpose>().ToDictionary(p => p.Name);

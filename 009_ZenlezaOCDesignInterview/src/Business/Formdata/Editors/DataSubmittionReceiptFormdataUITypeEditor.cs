@@ -11,7 +11,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Editors
     /// Property editor that opens the sample-data dialog for a data-submission step's receipt,
     /// offering a PDF-merge and an HTML-merge layout.
     /// </summary>
-    class DataSubmittionReceiptFormdataUITypeEditor : FormdataUITypeEditorBase
+    class DataSubmittionReceiptFormdataUITypeEditor : ReceiptFormdataUITypeEditorBase
     {
         #region UITypeEditor
 
@@ -24,8 +24,8 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Editors
             pdfMergeFormdataBuilder.IndentOutput = true;
 
             // Each layout pairs its own builder with a matching validator and export type, so PDF
-            // data is checked as Xslt and HTML data as Html.
-            return new FormDataEditor(new FormDataEditor.BuilderValidatorPair(pdfMergeFormdataBuilder, new Zenleza.DataExport.PdfMerge.PdfMergeFormDataValidator(), ReceiptExportDataInformation.ReceiptExportType.Xslt), new FormDataEditor.BuilderValidatorPair( new HtmlMergeFormdataBuilder(submittionActivity, true) { IndentOutput=true }, new Zenleza.DataExport.HtmlMerge.HtmlMergeFormDataValidator(), ReceiptExportDataInformation.ReceiptExportType.Html) );
+            // data is filed as PdfMerge and HTML data as HtmlMerge.
+            return new FormDataEditor(new FormDataEditor.BuilderValidatorPair(pdfMergeFormdataBuilder, new Zenleza.DataExport.PdfMerge.PdfMergeFormDataValidator(), ReceiptExportDataInformation.ReceiptExportType.PdfMerge), new FormDataEditor.BuilderValidatorPair( new HtmlMergeFormdataBuilder(submittionActivity, true) { IndentOutput=true }, new Zenleza.DataExport.HtmlMerge.HtmlMergeFormDataValidator(), ReceiptExportDataInformation.ReceiptExportType.HtmlMerge) );
         }
         #endregion
     }

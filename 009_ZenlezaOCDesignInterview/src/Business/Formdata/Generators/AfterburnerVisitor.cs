@@ -46,7 +46,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(ITextBoxElement node, params object[] parameters)
+        public object Visit(ITextBoxElement node, params object[] parameters)
         {
             // The caller supplies the element to fill; a missing or non-XmlElement first parameter
             // becomes null here and the SetAttribute calls below would throw.
@@ -100,7 +100,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>
-        public override object Visit(IHeaderElement node, params object[] parameters)
+        public object Visit(IHeaderElement node, params object[] parameters)
         {
             return null;
         }
@@ -108,7 +108,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IDividerElement node, params object[] parameters)
+        public object Visit(IDividerElement node, params object[] parameters)
         {
             return null;
         }
@@ -116,7 +116,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IHelpTextElement node, params object[] parameters)
+        public object Visit(IHelpTextElement node, params object[] parameters)
         {
             return null;
         }
@@ -124,7 +124,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(ICheckBoxElement node, params object[] parameters)
+        public object Visit(ICheckBoxElement node, params object[] parameters)
         {
             // Same contract as the text box visit: the first parameter must be the XmlElement to
             // fill.
@@ -159,7 +159,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IOption node, params object[] parameters)
+        public object Visit(IOption node, params object[] parameters)
         {
             return null;
         }
@@ -168,7 +168,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(IDropDownElement node, params object[] parameters)
+        public object Visit(IDropDownElement node, params object[] parameters)
         {
             // Same contract as the text box visit: the first parameter must be the XmlElement to
             // fill.
@@ -204,7 +204,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(IRadioButtonElement node, params object[] parameters)
+        public object Visit(IRadioButtonElement node, params object[] parameters)
         {
             // Same contract as the text box visit: the first parameter must be the XmlElement to
             // fill.
@@ -238,7 +238,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(IVariableElement node, params object[] parameters)
+        public object Visit(IVariableElement node, params object[] parameters)
         {
             // Checked before the parameter is read, so when hidden values are excluded the passed
             // element is left untouched and the name is not reserved in the duplicate table.
@@ -275,7 +275,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(ILabelElement node, params object[] parameters)
+        public object Visit(ILabelElement node, params object[] parameters)
         {
             // Labels with a variable name are exported like answers, typed string.
             XmlElement xmlElement = parameters[0] as XmlElement;
@@ -308,7 +308,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(ILinkElement node, params object[] parameters)
+        public object Visit(ILinkElement node, params object[] parameters)
         {
             return null;
         }
@@ -316,7 +316,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IStreamerElement node, params object[] parameters)
+        public object Visit(IStreamerElement node, params object[] parameters)
         {
             return null;
         }
@@ -324,7 +324,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, supplying an XmlElement in order to add it to the XML tree.
         /// </summary>
-        public override object Visit(ITextAreaElement node, params object[] parameters)
+        public object Visit(ITextAreaElement node, params object[] parameters)
         {
             // Same contract as the text box visit: the first parameter must be the XmlElement to
             // fill.
@@ -358,7 +358,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(ICodepickerElement node, params object[] parameters)
+        public object Visit(ICodepickerElement node, params object[] parameters)
         {
             return null;
         }
@@ -366,7 +366,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(ISignAppletElement node, params object[] parameters)
+        public object Visit(ISignAppletElement node, params object[] parameters)
         {
             return null;
         }
@@ -376,7 +376,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>
-        public override object Visit(IButtonElement node, params object[] parameters)
+        public object Visit(IButtonElement node, params object[] parameters)
         {
             return null;
         }
@@ -384,7 +384,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visits an iframe element, but returns null because it holds no formdata content.
         /// </summary>
-        public override object Visit(IIFrameElement node, params object[] parameters)
+        public object Visit(IIFrameElement node, params object[] parameters)
         {
             // iframe has no formdata content - return immediately
             return null;
@@ -393,7 +393,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>
-        public override object Visit(IImageElement node, params object[] parameters)
+        public object Visit(IImageElement node, params object[] parameters)
         {
             return null;
         }
@@ -401,7 +401,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IGroup node, params object[] parameters)
+        public object Visit(IGroup node, params object[] parameters)
         {
             return null;
         }
@@ -410,7 +410,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IQuestionnaire node, params object[] parameters)
+        public object Visit(IQuestionnaire node, params object[] parameters)
         {
             return null;            
         }
@@ -418,24 +418,57 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IPage node, params object[] parameters)
+        public object Visit(IPage node, params object[] parameters)
         {
             return null;
         }
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IHTMLElement node, params object[] parameters)
+        public object Visit(IHTMLElement node, params object[] parameters)
         {
             return null;
         }
         /// <summary>
         /// Visit an element, but return null because this element is not custom enabled
         /// </summary>        
-        public override object Visit(IFilestoreElement node, params object[] parameters)
+        public object Visit(IFilestoreElement node, params object[] parameters)
         {
             return null;
         }
     #endregion
+
+        /// <summary>
+        /// A dynamic drop-down holds one string value under its variable name.
+        /// </summary>
+        public object Visit(IDynamicDropDownElement node, params object[] parameters)
+        {
+            XmlElement xmlElement = parameters[0] as XmlElement;
+            if (node.VariableName.CompareTo(string.Empty) == 0)
+            {
+                return null;
+            }
+            if (_generatedElements.ContainsKey(node.VariableName))
+            {
+                return _generatedElements[node.VariableName];
+            }
+            _generatedElements.Add(node.VariableName, xmlElement);
+            xmlElement.SetAttribute("nillable", nillable);
+            xmlElement.SetAttribute("Name", node.VariableName);
+            xmlElement.SetAttribute("Heading", string.Empty);
+            xmlElement.SetAttribute("ProjectVariable", node.VariableName);
+            xmlElement.SetAttribute("DataType", "string");
+            xmlElement.SetAttribute("Include", include);
+            xmlElement.SetAttribute("IncludeOIOXML", includeOIOXML);
+            return xmlElement;
+        }
+
+        /// <summary>
+        /// Visit an element, but return null because this element is not custom enabled
+        /// </summary>
+        public object Visit(IAnnotationElement node, params object[] parameters)
+        {
+            return null;
+        }
     }
 }

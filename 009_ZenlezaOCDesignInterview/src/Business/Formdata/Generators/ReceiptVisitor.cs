@@ -451,5 +451,13 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
             retList.Add(Field);
             return retList;
         }
-    }
+
+        /// <summary>
+        /// An annotation holds no answer, so it adds no field.
+        /// </summary>
+        public Object Visit(IAnnotationElement node, params object[] parameters)
+        {
+            return null;
+        }
+	}
 }

@@ -739,7 +739,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 		/// <value>
 		/// The Pdf receipt export data.
 		/// </value>
-		[Editor(typeof(DataSubmissionActivityReceiptFormdataUITypeEditor), typeof(UITypeEditor))]
+		[Editor(typeof(DataSubmittionReceiptFormdataUITypeEditor), typeof(UITypeEditor))]
 		[Category("Export Definition, Receipt")]
 		[PropertyOrder(1630)]
 		public ReceiptExportDataInformation ReceiptExportData { get; set; }
