@@ -17,7 +17,6 @@ using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.Plugins.Commands;
-using Zenleza.OC.OCMS.Util;
 
 using File=System.IO.File;
 

@@ -8,7 +8,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using Zenleza.OC.Design.Common.LegacyFramework;
-using Zenleza.OC.Design.Common.LegacyFramework.Collections;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;

@@ -53,7 +53,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         /// <summary>
         /// Rewrites the whole file with only the XSLT path, replacing any other content.
         /// </summary>
-        private void SaveSettings()
+        internal void SaveSettings()
         {
             XElement root = new XElement(ProjectRoot);
             XElement settings = new XElement(SettingStr);
@@ -78,7 +78,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
            
             System.IO.FileInfo fileInfo = new System.IO.FileInfo(assemblyPath);
             // The default template lives in a Layouts folder beside the executing assembly.
-            XsltTemplateLocation = fileInfo.Directory + "\\Layouts\\ExcelConverter.xslt";
+            XsltTemplateLocation = System.IO.Path.Combine(fileInfo.DirectoryName, "Layouts", "ExcelConverter.xslt");
             SaveSettings();
         }
 

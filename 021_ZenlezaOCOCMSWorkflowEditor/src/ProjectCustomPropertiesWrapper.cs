@@ -1,6 +1,8 @@
 using System;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Common.CustomProperties;
+using Zenleza.OC.Core.CustomProperties;
+using InvalidCustomPropertyException = Zenleza.OC.Core.CustomProperties.Exceptions.InvalidCustomPropertyException;
 using System.Windows.Forms;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Core;

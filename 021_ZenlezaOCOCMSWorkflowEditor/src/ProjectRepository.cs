@@ -27,6 +27,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 	using Zenleza.OC.OCMS.WorkflowEditor.Util;
 	using Zenleza.OC.Shared;
 	using Configuration = Zenleza.OC.Design.Interview.Business.Configuration.Configuration;
+	using ResourceDescriptor = Zenleza.OC.AdminServiceWrapper.ResourceDescriptor;
 
 	/// <summary>
 	/// This singleton class handles project selection and persistence

@@ -9,8 +9,6 @@ using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.OCMS.InterviewEditor.Properties;
 using Zenleza.OC.OCMS.Plugins.Commands;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;
-using Zenleza.OC.OCMS.Util.MdiApplicationFramework;
-using Zenleza.OC.OCMS.Util.VisualExtensions;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Commands
 {

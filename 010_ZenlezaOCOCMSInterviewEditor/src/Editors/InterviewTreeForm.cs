@@ -16,7 +16,6 @@ using System.Xml;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
-using Zenleza.OC.Design.Common.Controls.BackgroundHelper;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Common.Controls.TreeView;
 using Zenleza.OC.Design.Common.Exceptions;
@@ -45,20 +44,14 @@ using Zenleza.OC.Design.Interview.Interface.Providers;
 using Zenleza.OC.Design.Interview.Presentation;
 using Zenleza.OC.OCMS.InterviewEditor.Commands;
 using Zenleza.OC.OCMS.InterviewEditor.Controls;
-using Zenleza.OC.OCMS.InterviewEditor.Executer;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.OCMS.InterviewEditor.Properties;
 using Zenleza.OC.OCMS.InterviewEditor.PropertyTypes;
 using Zenleza.OC.OCMS.InterviewEditor.Services;
-using Zenleza.OC.OCMS.InterviewEditor.Util;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.Plugins.Commands;
-using Zenleza.OC.OCMS.Plugins.PluginBase;
-using Zenleza.OC.OCMS.Shared.Security;
-using Zenleza.OC.OCMS.Util;
 using Zenleza.OC.Shared;
-using Zenleza.OC.Shared.QueryProviders;
 using WeifenLuo.WinFormsUI.Docking;
 using Clipboard = System.Windows.Forms.Clipboard;
 using DataFormats = System.Windows.Forms.DataFormats;
@@ -68,6 +61,7 @@ using IContainer = System.ComponentModel.IContainer;
 using ImageList = System.Windows.Forms.ImageList;
 using MenuStrip = System.Windows.Forms.MenuStrip;
 using MergeAction = System.Windows.Forms.MergeAction;
+using TreeNodeCollection = System.Windows.Forms.TreeNodeCollection;
 
 #endregion
 

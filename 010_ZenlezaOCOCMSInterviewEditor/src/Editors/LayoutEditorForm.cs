@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Zenleza.OC.Design.Common;
 using System.IO;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Editors

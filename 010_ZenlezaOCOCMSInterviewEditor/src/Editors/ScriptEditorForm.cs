@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Zenleza.OC.Design.Common;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 {

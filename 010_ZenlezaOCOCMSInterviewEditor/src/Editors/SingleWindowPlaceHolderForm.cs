@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
+using Zenleza.OC.Design.Common;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 {
@@ -82,7 +83,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 		/// <summary>
 		/// Reads menus from CurrentControl, not from the sender.
 		/// </summary>
-		private void _menuControl_MenuChanged(object sender, Editors.MenuPopUpEventArgs e)
+		private void _menuControl_MenuChanged(object sender, MenuPopUpEventArgs e)
 		{
 			IMenuControl _menuControl = CurrentControl as IMenuControl;
 			if (_menuControl != null)

@@ -9,7 +9,6 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Common;
-using Zenleza.OC.Interview.ImportExport;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.OCMS.Plugins;

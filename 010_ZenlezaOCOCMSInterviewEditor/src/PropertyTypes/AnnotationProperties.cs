@@ -201,10 +201,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         #region required
 
         /// <summary>
-        /// It has no category, so it goes to the grid's default category. RequiredChoices.None is
+        /// It has no category, so it goes to the grid's default category. RequiredChoices.NotRequired is
         /// shown unbolded and is what Reset restores.
         /// </summary>
-        [DefaultValue(RequiredChoices.None)]
+        [DefaultValue(RequiredChoices.NotRequired)]
         [LocalizedName("Required_txt", typeof(TextInputElementProperties))]
         [LocalizedDescription("Required_desc", typeof(TextInputElementProperties))]
         public RequiredChoices Required

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing.Design;
+using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.OCMS.Localization;

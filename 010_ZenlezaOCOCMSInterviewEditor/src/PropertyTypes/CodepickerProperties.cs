@@ -146,7 +146,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         /// <summary>
         /// Gets or sets the mode. 
         /// </summary>
-        [DefaultValue(ModeChoices.Locked),
+        [DefaultValue(ModeChoices.Window),
         LocalizedName("Mode_txt", typeof(CodepickerProperties)),
         LocalizedDescription("Mode_desc", typeof(CodepickerProperties))]
         public ModeChoices Mode
@@ -156,7 +156,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
                 return Node.Mode;
             }
 
-            // Values other than ModeChoices.Locked show bold in the grid, and Reset sets Locked
+            // Values other than ModeChoices.Window show bold in the grid, and Reset sets Window
             // through this setter.
             set
             {

@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using Zenleza.OC.OCMS.Localization;
 
 using Zenleza.OC.Design.Common;
-using Zenleza.OC.Design.Common.Forms;
 using Zenleza.OC.Design.Common.LegacyFramework;
 
 using Zenleza.OC.Design.Interview.Business.Nodes;
@@ -35,7 +34,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         [
         LocalizedName("Required_txt", typeof(TextInputElementProperties)),
         LocalizedDescription("Required_desc", typeof(TextInputElementProperties)),
-        DefaultValue(RequiredChoices.None),
+        DefaultValue(RequiredChoices.NotRequired),
         ]
         public new RequiredChoices Required
         {

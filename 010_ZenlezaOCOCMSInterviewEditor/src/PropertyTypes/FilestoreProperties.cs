@@ -7,7 +7,6 @@ using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
-using Zenleza.OC.OCMS.InterviewEditor.ComboBoxList;
 using Zenleza.OC.OCMS.Localization;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
@@ -99,7 +98,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         }
 
         [LocalizedName("Mode_txt", typeof (FilestoreProperties))]
-        [DefaultValue(ModeChoices.Create)]
+        [DefaultValue(ModeChoices.Window)]
         [LocalizedDescription("Mode_desc", typeof (FilestoreProperties))]
         public ModeChoices Mode
         {

@@ -3,7 +3,6 @@ using System.Drawing.Design;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Interface;
-using Zenleza.OC.OCMS.InterviewEditor.ComboBoxList;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.Localization;

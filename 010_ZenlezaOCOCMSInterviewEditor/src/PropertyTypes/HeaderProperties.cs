@@ -6,7 +6,6 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
-using Zenleza.OC.OCMS.InterviewEditor.ComboBoxList;
 using Zenleza.OC.OCMS.Localization;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing.Design;
 using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.OCMS.Localization;

@@ -110,7 +110,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         [LocalizedCategory("BasicData")]
         [LocalizedName("ElementType_txt", typeof(LabelProperties))]
         [LocalizedDescription("ElementType_desc", typeof(LabelProperties))]
-        [DefaultValue(LabelElementTypeChoices.text)]
+        [DefaultValue(LabelElementTypeChoices.Text)]
         public LabelElementTypeChoices ElementType
         {
             get { return Node.ElementType; }

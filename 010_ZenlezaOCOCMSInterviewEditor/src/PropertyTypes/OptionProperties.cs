@@ -9,7 +9,6 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
-using Zenleza.OC.Util;
 using Zenleza.OC.OCMS.Localization;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes

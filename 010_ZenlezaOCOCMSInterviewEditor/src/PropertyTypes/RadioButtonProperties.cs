@@ -89,14 +89,14 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         //["Required_desc"]
         /// <remarks>Property Attribute Required</remarks>
 
-        [DefaultValue(RequiredChoices.Off)]
+        [DefaultValue(RequiredChoices.NotRequired)]
 
         [LocalizedName("Required_txt", typeof(RadioButtonProperties))]
         [LocalizedDescription("Required_desc", typeof(RadioButtonProperties))]
 
         public RequiredChoices Required
         {
-            // Off is the value shown as unchanged and the value Reset writes back through the
+            // NotRequired is the value shown as unchanged and the value Reset writes back through the
             // command.
             get
             { return Node.Required; }

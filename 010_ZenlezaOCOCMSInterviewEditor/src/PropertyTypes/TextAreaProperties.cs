@@ -11,7 +11,6 @@ using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.Localization;
-using Zenleza.OC.OCMS.InterviewEditor.PropertyTypes.TypeConverters;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Interview;
 using Zenleza.OC.Design.Interview.Business.Wpf;

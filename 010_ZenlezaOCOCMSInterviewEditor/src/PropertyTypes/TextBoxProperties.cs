@@ -12,7 +12,6 @@ using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Business.Wpf;
 using Zenleza.OC.Design.Interview.Interface.Nodes.EventArgs;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-using Zenleza.OC.OCMS.InterviewEditor.PropertyTypes.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.Localization;

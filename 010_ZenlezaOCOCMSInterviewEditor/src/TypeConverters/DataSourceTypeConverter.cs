@@ -9,7 +9,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces;
 
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 
-using Zenleza.OC.OCMS.InterviewEditor.Elements.Web;
 using DataItemCollection=Zenleza.OC.Design.Interview.Business.DatasourceObject.DataItemCollection;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.TypeConverters

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Zenleza.OC.OCMS.InterviewEditor.Configuration.ServerData;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Services;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer.PropertyBag;
-using Zenleza.OC.Design.Interview.Business.JavaScriptFacade;
+using static Zenleza.OC.Design.Interview.Business.JavaScriptFacade;
 using Zenleza.OC.OCMS.InterviewEditor.Properties;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
@@ -44,7 +44,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
                 }
                 switch (result.Status)
                 {
-                    case JavaScriptResultStatus.Failed:
+                    case JavaScriptResultStatus.Error:
                         image = ErrorImage;
                         break;
                     case JavaScriptResultStatus.Warning:

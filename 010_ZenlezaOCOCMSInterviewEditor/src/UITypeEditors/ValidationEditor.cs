@@ -3,7 +3,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer.PropertyBag;
-using Zenleza.OC.OCMS.InterviewEditor.Configuration.Enumerations;
+using static Zenleza.OC.OCMS.InterviewEditor.Configuration.Enumerations;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.Design.Interview.Business.Services;
 

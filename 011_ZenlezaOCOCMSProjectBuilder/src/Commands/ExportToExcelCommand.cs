@@ -111,7 +111,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             Directory.CreateDirectory(filePathOnly);
             var location = Assembly.GetExecutingAssembly().Location;
             var fileLocation = new FileInfo(location);
-            var layoutFilePath = fileLocation.Directory + "\\Layouts\\ExcelConverter.xslt";
+            var layoutFilePath = Path.Combine(fileLocation.DirectoryName, "Layouts", "ExcelConverter.xslt");
             var layout = new XElement(ProjectRoot);
             var set = new XElement(SettingStr);
             layout.Add(set);

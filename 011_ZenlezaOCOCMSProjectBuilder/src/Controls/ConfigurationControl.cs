@@ -39,6 +39,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls
                 if (File.Exists(this._txtTemplateLocation.Text))
                 {
                     SettingsFacade.Instance.XsltTemplateLocation = this._txtTemplateLocation.Text;
+                    SettingsFacade.Instance.SaveSettings();
                 }
                 else
                 {

@@ -619,7 +619,7 @@ namespace Zenleza.OC.Core.Script
 			// whether or not it declares any #reference.
 			references.Add("System.dll");
 			references.Add("System.Core.dll");
-			references.Add("System.Data.Dll");
+			references.Add("System.Data.dll");
 			references.Add("mscorlib.dll");
 			references.Add(GetCorePath());
 			string code = script.Code;

@@ -239,8 +239,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 					value = PermissionValue.Allow;
 				else if (acl.Type == AccessType.Deny)
 					value = PermissionValue.Deny;
-				// PermissionType.All maps to the Modify column.
-				if (acl.Permission == PermissionType.All)
+				// PermissionType.Modify maps to the Modify column.
+				if (acl.Permission == PermissionType.Modify)
 					targetPermission.Modify = value;
 				else if (acl.Permission == PermissionType.Read)
 					targetPermission.Read = value;
@@ -256,7 +256,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 		private void RemoveAclViewEntry(AclViewEntry entry, AclEntry acl)
 		{
 			PermissionValue value = PermissionValue.Undefined;
-			if (acl.Permission == PermissionType.All)
+			if (acl.Permission == PermissionType.Modify)
 				entry.Permission.Modify = value;
 			else if (acl.Permission == PermissionType.Read)
 				entry.Permission.Read = value;
@@ -281,7 +281,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 				value = PermissionValue.Allow;
 			else if (acl.Type == AccessType.Deny)
 				value = PermissionValue.Deny;
-			if (acl.Permission == PermissionType.All)
+			if (acl.Permission == PermissionType.Modify)
 			{
 				return new PermissionDefinition(PermissionValue.Undefined, PermissionValue.Undefined, value);
 			}

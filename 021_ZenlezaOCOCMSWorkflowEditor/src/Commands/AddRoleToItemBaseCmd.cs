@@ -35,7 +35,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 		#region Privates
 		private readonly ItemBase _item;
 		private readonly ProjectRole _role;
-		private Acl _acl;
+		private Zenleza.OC.Core.Acl _acl;
 		private AclEntry _entry; // reference to the created Entry
 		private bool _setAclNullOnUndo = false;
 		private readonly ArrayList _deletedEntries = new ArrayList();

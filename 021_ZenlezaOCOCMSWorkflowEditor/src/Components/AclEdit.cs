@@ -34,7 +34,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		#endregion
 
 		#region Variables
-		private Acl				_acl;
+		private Zenleza.OC.Core.Acl				_acl;
 		private ItemBase		_target;
 
 		private Zenleza.OC.Shared.EntityCollectionEventHandler	_entriesChange;

@@ -7,6 +7,7 @@ using System.Text;
 using Zenleza.OC.Core;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.OCMS.WorkflowEditor.Commands;
+using Action = Zenleza.OC.Core.Action;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 {

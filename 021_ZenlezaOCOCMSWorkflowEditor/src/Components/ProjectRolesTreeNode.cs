@@ -14,19 +14,19 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 	/// Tree node for one project role that shows the role name and carries its own context menu,
 	/// which the setter lets callers replace.
 	/// </summary>
-	public class ProjectRoleTreeNode : TreeNode, IContextMenuTreeNode
+	public class RoleTreeNode : TreeNode, IContextMenuTreeNode
 	{
 		private ContextMenuStrip _ctxMenuStrip;
 		private ProjectRole _role;
 
-		public ProjectRoleTreeNode(ContextMenuStrip ctxMenu, ProjectRole role)
+		public RoleTreeNode(ProjectRole role, ContextMenuStrip ctxMenu)
 			: base ( role.Name )
 		{
 			_ctxMenuStrip = ctxMenu;
 			_role = role;
 		}
 
-		public ProjectRole ProjectRole
+		public ProjectRole Role
 		{
 			get { return _role; }
 		}

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
+using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.OCMS;
 using Zenleza.OC.OCMS.Plugins.Services.Impl;
 
@@ -39,6 +41,9 @@ namespace Zenleza.OC.Tests.Host
             ConfigurationService.Instance.LoadReload();
             Application = new OcmsApplication();
 
+            // The plug-in facade loads once per process; other tests may have used it already.
+            SetPlugInsLoaded(false);
+
             Registry.CurrentUser.DeleteSubKeyTree(RegistryRoot, false);
             using (RegistryKey rootKey = Registry.CurrentUser.CreateSubKey(RegistryRoot))
             {
@@ -46,8 +51,15 @@ namespace Zenleza.OC.Tests.Host
             }
         }
 
+        private static void SetPlugInsLoaded(bool loaded)
+        {
+            typeof(PlugInFacade).GetField("_plugInsLoaded", BindingFlags.Instance | BindingFlags.NonPublic)
+                                .SetValue(PlugInFacade.Instance, loaded);
+        }
+
         public void Dispose()
         {
+            SetPlugInsLoaded(false);
             Application.GetMainForm().Dispose();
             Registry.CurrentUser.DeleteSubKeyTree(RegistryRoot, false);
             Directory.Delete(_configFolder, true);

@@ -93,6 +93,7 @@ namespace Zenleza.OC.Tests.Host
             CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
             try
             {
+                ConfigurationService.Instance.LoadReload();
                 using (Options options = new Options())
                 {
                     options.Show();

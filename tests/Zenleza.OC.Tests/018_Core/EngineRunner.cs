@@ -44,7 +44,6 @@ namespace Zenleza.OC.Tests.Core
         /// </summary>
         public string RunScript(string scriptName)
         {
-            try {
             using (IOcExecutionContext context = OCServer.Instance.CreateContext())
             {
                 context.Services.GetService<IScriptFacade>().GetScript(scriptName, true);
@@ -58,7 +57,6 @@ namespace Zenleza.OC.Tests.Core
                 activity.StartInterview();
                 return activity.Text;
             }
-            } catch (Exception e) { return e.ToString(); }
         }
 
         private static string Name(IItemBase item)

@@ -7,7 +7,6 @@ using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
-using Zenleza.OC.OCMS.InterviewEditor.HelperClasses;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.Localization;

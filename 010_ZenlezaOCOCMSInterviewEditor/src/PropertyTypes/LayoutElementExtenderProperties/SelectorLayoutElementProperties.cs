@@ -6,7 +6,6 @@ using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Layout.Extenders;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
-using Zenleza.OC.OCMS.InterviewEditor.HelperClasses;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.Localization;

@@ -252,7 +252,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                 _addButton.Dispose();
                 // Detaches the item event handlers so the items hold no references back to this
                 // group.
-                foreach (var obj in this)
+                foreach (Item obj in this)
                 {
                     obj.ColumnClick -= ItemColumnClick;
                     obj.AddItemClick -= ItemAddItemClick;

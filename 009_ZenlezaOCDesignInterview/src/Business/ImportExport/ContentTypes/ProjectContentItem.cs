@@ -17,6 +17,7 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Conversion.Xml;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
+using Project = Zenleza.OC.Core.Project;
 
 #endregion
 
