@@ -8,7 +8,6 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Design.Common.LegacyFramework;
-using Zenleza.OC.Design.Common.Resource;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;

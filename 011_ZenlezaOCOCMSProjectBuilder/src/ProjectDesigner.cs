@@ -28,7 +28,6 @@ using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.Plugins.Commands;
-using Zenleza.OC.OCMS.Plugins.Interface;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;
 using Zenleza.OC.OCMS.ProjectBuilder.Commands;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls;

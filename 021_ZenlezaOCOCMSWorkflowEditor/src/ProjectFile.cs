@@ -166,7 +166,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 		{
 			StringBuilder s = new StringBuilder();
 			ArrayList al = new ArrayList();
-			for (ItemBase item = activity; item != null; item = item.Parent)
+			for (ItemBase item = activity; item != null; item = (ItemBase)item.Parent)
 			{
 				al.Add(item.Name);
 			}

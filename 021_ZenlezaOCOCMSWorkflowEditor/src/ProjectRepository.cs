@@ -186,7 +186,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 		/// <exception cref="Zenleza.OC.Design.Common.Exceptions.ProjectNotFoundException">When this exception is thrown, the project with the specified name is not found on the server.</exception>
 		public Project GetProject(string name, string server, Credentials credentials)
 		{
-			Cursor.Current = Cursors.WaitCursor;
+			Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 			Project res;
 			try
 			{
@@ -239,7 +239,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 			}
 			finally
 			{
-				Cursor.Current = Cursors.Default;
+				Cursor.Current = System.Windows.Forms.Cursors.Default;
 			}
 			return res;
 		}
@@ -429,19 +429,19 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 		{
 			for (int i = 0; i < project.Children.Count; i++)
 			{
-				IItemBase child = project.Children[i];
+				IItemBase child = (IItemBase)project.Children[i];
 				Phase p = child as Phase;
 				Debug.Assert(p != null);
 				p.SortOrder = i;
 				for (int j = 0; j < p.Children.Count; j++)
 				{
-					IItemBase jchild = p.Children[j];
+					IItemBase jchild = (IItemBase)p.Children[j];
 					ActivitySet ass = jchild as ActivitySet;
 					Debug.Assert(ass != null);
 					ass.SortOrder = j;
 					for (int k = 0; k < ass.Children.Count; k++)
 					{
-						IItemBase kchild = ass.Children[k];
+						IItemBase kchild = (IItemBase)ass.Children[k];
 						Activity act = kchild as Activity;
 						Debug.Assert(act != null);
 						act.SortOrder = k;

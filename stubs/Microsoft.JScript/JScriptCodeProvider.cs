@@ -28,11 +28,8 @@ namespace Microsoft.JScript
             {
                 try
                 {
-                    new Jint.Engine().Execute(Jint.Engine.PrepareScript(source ?? string.Empty));
-                }
-                catch (Jint.Runtime.JavaScriptException)
-                {
-                    // A run-time error: the syntax is sound.
+                    // Parsing only: the script is never run.
+                    Jint.Engine.PrepareScript(source ?? string.Empty);
                 }
                 catch (Exception exception) when (IsSyntaxError(exception))
                 {
@@ -44,7 +41,7 @@ namespace Microsoft.JScript
 
         private static bool IsSyntaxError(Exception exception)
         {
-            return exception is Acornima.ParseErrorException || exception is Jint.Runtime.ScriptPreparationException;
+            return exception is Acornima.ParseErrorException || exception is Jint.ScriptPreparationException;
         }
 
         [Obsolete("Only the source check is available.")]

@@ -122,6 +122,9 @@ namespace Zenleza.OC.OCMS.Plugins.Dialogs
       // the layout to match.
       if (!OcmsFrameworkFacade.Instance.IsDevMode)
       {
+        // Another tab is selected first: Mono leaves the next tab hidden when the selected one
+        // is removed.
+        tabOptions.SelectedTab = languageSettingsTab;
         tabOptions.TabPages.Remove(generalSettingsTab);
       }
       else if (Settings.Instance.UseMdiLayout)

@@ -106,6 +106,20 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
             }
         }
 
+        /// <summary>
+        /// Has the configuration write the stored lists back as they are, also the lists of
+        /// plug-ins that are not loaded in this session.
+        /// </summary>
+        internal static void KeepStoredLists()
+        {
+            IConfigurationSection section = ConfigurationService.Instance.GetConfigurationSection(SectionName, false);
+
+            if (section != null && section.XmlElementRoot != null)
+            {
+                section.IsUseXElement = true;
+            }
+        }
+
         private static bool IsSameResource(RecentInfoItem first, RecentInfoItem second)
         {
             return String.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase)

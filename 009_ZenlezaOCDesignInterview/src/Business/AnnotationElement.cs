@@ -23,7 +23,7 @@ namespace Zenleza.OC.Design.Interview.Business
 	/// </summary>
 	[Serializable]
 	[ElementMetadata(30, Shortcut.None)]
-	public class AnnotationElement : InputElementBase, IAnnotationElement
+	public class AnnotationElement : InputElementBase, IAnnotationElement, ISerializable
 	{
 		#region Required
 

@@ -9,6 +9,8 @@ namespace Zenleza.OC.Design.Interview.Business
   using Zenleza.OC.Interview.Questionnaire;
   using Zenleza.OC.Design.Common.CustomProperties;
   using Zenleza.OC.Design.Common;
+  using MapCollection = Zenleza.OC.Design.Interview.Business.Services.MapCollection;
+  using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
   /// <summary>
   /// Data selector question element. Edits raise Changed, including edits to the Mapping

@@ -37,7 +37,7 @@ namespace Zenleza.OC.Design.Interview.Business
   /// </summary>
   [Serializable]
   [ElementMetadata(20, Shortcut.None)]
-  public class DynamicDropDownElement : TextInputElementBase, IDynamicDropDownElement
+  public class DynamicDropDownElement : TextInputElementBase, IDynamicDropDownElement, ISerializable
   {
 
     #region Fields

@@ -17,6 +17,7 @@ using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.OCMS.Localization;
 using System.Xml;
 using System.Runtime.Serialization;
+using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business
 {
@@ -769,7 +770,7 @@ namespace Zenleza.OC.Design.Interview.Business
         /// <param name="questionList">The question list the newly created element will be added to (consume questionlist)</param>
         /// <param name="defaultValue">The optional default answer of the newly created element</param>
         /// <returns></returns>
-        protected QuestionnaireQuestion CreateOcQuestion(string name, int sortorder, string varname, string cp, IList questionList, string defaultValue)
+        protected QuestionnaireQuestion CreateOcQuestion(string name, int sortorder, string varname, string cp, IList questionList, string defaultValue = null)
         {
             // The name is prefixed with the element Id. For example, Id "q1" and name "x" give
             // "q1:-x". Variable get and set are switched on only when varname is non-empty.

@@ -20,6 +20,7 @@ namespace Zenleza.OC.Design.Interview.Business
 	using Zenleza.OC.Design.Interview.Interface.Nodes.Interview;
 	using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 	using Zenleza.OC.Interview.Questionnaire;
+	using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 	#endregion
 

@@ -12,6 +12,7 @@ using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Interview.Questionnaire;
+using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business
 {

@@ -12,6 +12,7 @@ using Zenleza.OC.Design.Interview.Interface.LayoutElements;
 using Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces;
 using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.Design.Common.CustomProperties;
+using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business
 {

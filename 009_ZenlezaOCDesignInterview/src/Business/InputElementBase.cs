@@ -11,6 +11,7 @@ using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview;
 using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.OCMS.Localization;
+using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business
 {

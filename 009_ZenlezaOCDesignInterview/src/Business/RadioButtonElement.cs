@@ -67,7 +67,7 @@ namespace Zenleza.OC.Design.Interview.Business
                                   DefaultLayoutStore defaultLayout) : base(backendQuestion, container, defaultLayout)
         {
             DisableValidation = true;
-            foreach (var answer in backendQuestion.Answers)
+            foreach (QuestionnaireAnswer answer in backendQuestion.Answers)
             {
                 // Options are added before _Init. That way the placeholder options appear only
                 // when the backend supplies fewer than two answers.

@@ -52,7 +52,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 			_item = itm;
 			_role = role;
 			// The ACL is read at construction; if it is null, Execute creates one.
-			_acl = (Acl)_item.Acl;
+			_acl = (Zenleza.OC.Core.Acl)_item.Acl;
 		}
 
         /// <summary>
@@ -150,7 +150,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 
 		private void createAcl()
 		{
-			_acl = new Acl();
+			_acl = new Zenleza.OC.Core.Acl();
 			_acl.InitNew(_item.Owner);
 			// The new ACL is assigned only if the item still has none, but _setAclNullOnUndo is
 			// set either way.

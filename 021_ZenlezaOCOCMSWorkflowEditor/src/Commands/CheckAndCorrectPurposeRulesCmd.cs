@@ -9,6 +9,7 @@ using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.OCMS.WorkflowEditor.Dialogs;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
+using PurposeRuleParser = Zenleza.OC.Design.Common.PurposeRuleParser;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 {

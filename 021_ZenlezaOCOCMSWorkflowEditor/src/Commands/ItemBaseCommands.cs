@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
+using PurposeRuleParser = Zenleza.OC.Design.Common.PurposeRuleParser;
 using Zenleza.OC.Core;
 using Zenleza.OC.OCMS.WorkflowEditor.Exceptions;
 
@@ -253,7 +254,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands {
 				string warningMessage = LocalizationFacade.Instance.GetMessage("SetItemBasePurposeRuleCommand.InvalidRule.Message");
 				// Applying an invalid rule requires the user to confirm; the rule text is stored,
 				// but the purpose links are left as they are.
-				if (System.Windows.Forms.MessageBox.Show(HostApp.GetMainForm(), warningMessage, warngingCaption, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1) != System.Windows.Forms.DialogResult.Yes) {
+				if (System.Windows.Forms.MessageBox.Show(WorkflowEditor.HostApp.GetMainForm(), warningMessage, warngingCaption, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning, System.Windows.Forms.MessageBoxDefaultButton.Button1) != System.Windows.Forms.DialogResult.Yes) {
 					abort = true;
 					return;
 				}

@@ -23,7 +23,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 
         public void Execute()
         {
-            WorkflowEditor editor = new WorkflowEditor(ProjectRepository.Instance.GetNewProject(), _host);
+            Editors.WorkflowEditor editor = new Editors.WorkflowEditor(ProjectRepository.Instance.GetNewProject(), _host);
             _host.Forms.Add(editor, _plugin);
         }
 

@@ -263,10 +263,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
         /// </summary>
         private void ShowProject(Project p)
         {
-            WorkflowEditor editor = null;
+            Editors.WorkflowEditor editor = null;
             try
             {
-                editor = new WorkflowEditor(p, WorkflowEditor.HostApp);
+                editor = new Editors.WorkflowEditor(p, WorkflowEditor.HostApp);
                 WorkflowEditor.HostApp.AddResourceToList(item, (IEditorPlugin)plugin);
                 WorkflowEditor.HostApp.Forms.Add(editor, plugin);
                 editor.SetUserSetting(item.ServerName, item.Credentials);

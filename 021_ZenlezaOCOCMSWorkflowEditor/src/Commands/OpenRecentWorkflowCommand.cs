@@ -102,7 +102,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 
             // The editor is built first, so a project that fails to load is never added to the
             // resource list.
-            WorkflowEditor editor = new WorkflowEditor(_prj, WorkflowEditor.HostApp);
+            Editors.WorkflowEditor editor = new Editors.WorkflowEditor(_prj, WorkflowEditor.HostApp);
             WorkflowEditor.HostApp.AddResourceToList(_itemToOpen, _plugin);
             WorkflowEditor.HostApp.Forms.Add(editor, _plugin);
             editor.SetUserSetting(_itemToOpen.ServerName, _itemToOpen.Credentials);

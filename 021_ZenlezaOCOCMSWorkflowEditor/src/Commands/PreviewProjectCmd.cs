@@ -10,6 +10,7 @@ using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.Plugins.Commands;
 using Zenleza.OC.OCMS.WorkflowEditor.Dialogs;
+using LocalizationFacade = Zenleza.OC.OCMS.Localization.ResourceFacade;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 {

@@ -486,7 +486,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 				{
 					this.unsubscribeEvents();
 					_target = value;
-					_acl = _target != null ? (Acl)_target.Acl : null;
+					_acl = _target != null ? (Zenleza.OC.Core.Acl)_target.Acl : null;
 					this.subscribeToEvents();
 					this.displayData();
 				}
@@ -608,7 +608,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 				unsubscribeAclEvents();
 
 				// update the reference
-				this._acl = (Acl)this._target.Acl;
+				this._acl = (Zenleza.OC.Core.Acl)this._target.Acl;
 
 				// add event handler for the new acl
 				subscribeToAclEvents();

@@ -16,6 +16,7 @@ using Zenleza.OC.OCMS.WorkflowEditor.Commands;
 using Zenleza.OC.OCMS.WorkflowEditor.Editors;
 using Cursors = Zenleza.OC.OCMS.WorkflowEditor.Util.Cursors;
 using Zenleza.OC.Design.Common.Controls;
+using ResourceDescriptor = Zenleza.OC.AdminServiceWrapper.ResourceDescriptor;
 using System.Collections.Generic;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Components
@@ -1065,7 +1066,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
         }
         private void promptForLoginInfo()
         {
-            var info = ProjectRepository.Instance.GetProjectInformation(_itemBase.Owner);
+            var info = ProjectRepository.Instance.GetProjectInformation((Project)_itemBase.Owner);
 
             // Reuses the project's open connection when it has a token, so the user isn't asked to
             // log in again.

@@ -329,7 +329,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
             // The remembered tab is restored before the handler below is attached, so restoring it
             // does not store the index again.
-            WorkflowEditor.setSelectedTab(tabControl1); 
+            OCMS.WorkflowEditor.WorkflowEditor.setSelectedTab(tabControl1); 
 
 			this.tabControl1.SelectedIndexChanged += new EventHandler(tabControl1_SelectedIndexChanged);
 			// The help file must be set before setHelp, so the topic keyword is looked up in this
@@ -349,7 +349,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             
 		private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			WorkflowEditor.storeSelectedTab(tabControl1.SelectedIndex);
+			OCMS.WorkflowEditor.WorkflowEditor.storeSelectedTab(tabControl1.SelectedIndex);
 			setHelp(); 
 		}
 

@@ -170,7 +170,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             staticDataEditor1.Model = StaticDataUIModel.GetModel(businessObject);
 
             // Keep the same tab selected
-            WorkflowEditor.WorkflowEditor.setSelectedTab(tabControl1);
+            OCMS.WorkflowEditor.WorkflowEditor.setSelectedTab(tabControl1);
             // Store it
             tabControl1.SelectedIndexChanged += new EventHandler(tabControl1_SelectedIndexChanged);
 
@@ -205,7 +205,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
         /// </summary>
         private void tabControl1_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            WorkflowEditor.WorkflowEditor.storeSelectedTab(this.tabControl1.SelectedIndex);
+            OCMS.WorkflowEditor.WorkflowEditor.storeSelectedTab(this.tabControl1.SelectedIndex);
             setHelp();
         }
     }

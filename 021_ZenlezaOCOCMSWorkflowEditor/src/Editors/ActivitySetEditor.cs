@@ -308,7 +308,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
 			staticDataEditor1.Model = StaticDataUIModel.GetModel(businessObject);
 
-			WorkflowEditor.setSelectedTab(this.tabControl1);
+			OCMS.WorkflowEditor.WorkflowEditor.setSelectedTab(this.tabControl1);
 			// The handler is attached only after the saved tab is restored, so restoring it does
 			// not write the same index back to storage.
 			tabControl1.SelectedIndexChanged +=new EventHandler(tabControl1_SelectedIndexChanged);
@@ -323,7 +323,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
 		private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			WorkflowEditor.storeSelectedTab(this.tabControl1.SelectedIndex);
+			OCMS.WorkflowEditor.WorkflowEditor.storeSelectedTab(this.tabControl1.SelectedIndex);
 			setHelp();
 		}
 	

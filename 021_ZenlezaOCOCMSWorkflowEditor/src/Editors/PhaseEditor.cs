@@ -264,7 +264,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
 		private void setSelectedTab()
 		{
-			WorkflowEditor.setSelectedTab(tabControl1);
+			OCMS.WorkflowEditor.WorkflowEditor.setSelectedTab(tabControl1);
 			// The handler is hooked after the stored tab is restored. On the first call, the
 			// restore therefore neither stores the index again nor triggers setHelp.
 			tabControl1.SelectedIndexChanged += tabControl1_SelectedIndexChanged;
@@ -317,7 +317,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
 		private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			WorkflowEditor.storeSelectedTab(tabControl1.SelectedIndex);
+			OCMS.WorkflowEditor.WorkflowEditor.storeSelectedTab(tabControl1.SelectedIndex);
 			setHelp();
 		}
 

@@ -504,7 +504,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
 		private void setSelectedTab()
 		{
-			WorkflowEditor.setSelectedTab(this.tabPages);
+			OCMS.WorkflowEditor.WorkflowEditor.setSelectedTab(this.tabPages);
 		}
 
 		private void promptForLoginInfo()
@@ -739,7 +739,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
         private void tabPages_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Stored so the next editor opened selects the same tab.
-            WorkflowEditor.storeSelectedTab(this.tabPages.SelectedIndex);
+            OCMS.WorkflowEditor.WorkflowEditor.storeSelectedTab(this.tabPages.SelectedIndex);
 
             setHelp();
         }

@@ -11,6 +11,8 @@ using Zenleza.OC.Core;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Common.Controls;
+using PurposeRuleParser = Zenleza.OC.Design.Common.PurposeRuleParser;
+using IDropTarget = Zenleza.OC.OCMS.WorkflowEditor.Components.IDropTarget;
 
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Editors

@@ -1360,11 +1360,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             IInterviewProxy surveyProxy;
             if (info.Type == ProjectInformation.ProjectType.Server)
             {
-                surveyProxy = InterviewProxyFactory.Instance.CreateProxy(ProxyType.Interview, info.Location, info.Credentials);
+                surveyProxy = InterviewProxyFactory.Instance.CreateProxy(ProxyType.Questionnaire, info.Location, info.Credentials);
             }
             else
             {
-                surveyProxy = InterviewProxyFactory.Instance.CreateProxy(ProxyType.Interview);
+                surveyProxy = InterviewProxyFactory.Instance.CreateProxy(ProxyType.Questionnaire);
             }
 
             object read = _hostApp.CreateObject(typeof(IInterviewProxy).ToString(), surveyProxy);
@@ -2348,9 +2348,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
 			foreach (Control c in pnlEditor.Controls)
 			{
-				if (c is IPersistableControl)
+				if (c is Zenleza.OC.Design.Common.LegacyFramework.IPersistableControl)
 				{
-					StatusInfo persistInfo = ((IPersistableControl)c).Persist();
+					StatusInfo persistInfo = ((Zenleza.OC.Design.Common.LegacyFramework.IPersistableControl)c).Persist();
 					if (persistInfo.HasErrors &&
 						DialogResult.OK ==
 						OcmsApplication.DisplayStatusInfo(persistInfo, ResourceFacade.Instance.GetMessage("err_msg_errors_found"), ResourceFacade.Instance.GetMessage("err_title_errors_found")))

@@ -5,6 +5,7 @@ using Xunit;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
 
 namespace Zenleza.OC.Tests.DesignCommon
@@ -54,6 +55,7 @@ namespace Zenleza.OC.Tests.DesignCommon
             ConfigurationSection section = new ConfigurationSection(null, "ResourceDialogs");
             ShowAndClose(new ServerUserNamePasswordDialog(section));
             ShowAndClose(new SaveResourceDialog(section));
+            ShowAndClose(new ResourceSelector((server, credentials, searchText) => null, null, section));
         }
 
         [Fact]

@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml;
+using Microsoft.Win32;
 using Zenleza.OC.Core;
 using Zenleza.OC.Shared;
 using Zenleza.OC.Shared.Script;
@@ -40,13 +43,13 @@ namespace Zenleza.OC.Tests.Core
 
         /// <summary>
         /// Compiles the named script through the context's script facade and runs it as the
-        /// OnStart handler of an activity; returns the activity's text afterwards.
+        /// OnStart handler of an activity; returns the compile result and the activity's text afterwards.
         /// </summary>
-        public string RunScript(string scriptName)
+        public string[] RunScript(string scriptName)
         {
             using (IOcExecutionContext context = OCServer.Instance.CreateContext())
             {
-                context.Services.GetService<IScriptFacade>().GetScript(scriptName, true);
+                CompileResult compiled = context.Services.GetService<IScriptFacade>().Compile(new[] { new ScriptIdentifier(scriptName) }).Single();
 
                 Project project = XmlProjectRoundTripTests.CreateProject(context);
                 var phase = (IItemBase)project.Children.Single();
@@ -55,7 +58,47 @@ namespace Zenleza.OC.Tests.Core
 
                 project.StartProject();
                 activity.StartInterview();
-                return activity.Text;
+                return new[] { compiled.Success + " " + compiled.Message, activity.Text };
+            }
+        }
+
+        /// <summary>
+        /// Serves the questionnaire from the resource directory, as the engine's questionnaire
+        /// manager does when the registry names one (Mono's machine registry is kept in this
+        /// domain's folder), runs it as the interview of the first activity and answers its first
+        /// page. Returns the first page, the next page number and the project variable set.
+        /// </summary>
+        public string[] RunQuestionnaire(string name, string questionnaireXml, string answers)
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            string resources = Path.Combine(root, "res");
+            Directory.CreateDirectory(Path.Combine(resources, "Questionnaires"));
+            File.WriteAllText(Path.Combine(resources, "Questionnaires", name + ".xml"), questionnaireXml);
+            string registryPath = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Zenleza\OC\Common"))
+                    key.SetValue("RessourceDir", resources);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registryPath);
+            }
+
+            using (IOcExecutionContext context = OCServer.Instance.CreateContext())
+            {
+                Project project = XmlProjectRoundTripTests.CreateProject(context);
+                var phase = (IItemBase)project.Children.Single();
+                var activity = (ItemBase)((IItemBase)phase.Children.Single()).Children.Cast<IItemBase>().First();
+                activity.PlanningRef = "Questionnaire: " + name;
+
+                project.StartProject();
+                XmlNode page = activity.GetInterviewPage(0, false);
+                int next = activity.SetInterviewAnswers(answers);
+                string variable;
+                project.Variables.TryGetValue("Applicant", out variable);
+                return new[] { page.OuterXml, next.ToString(), variable };
             }
         }
 

@@ -36,7 +36,10 @@ namespace Zenleza.OC.Tests.Core
                 "    }\n}\n";
             using (var domain = new CoreServerDomain("Greeter", script))
             {
-                Assert.Equal("started by Register", domain.Create<EngineRunner>().RunScript("Greeter"));
+                string[] result = domain.Create<EngineRunner>().RunScript("Greeter");
+
+                Assert.Equal("True ", result[0]);
+                Assert.Equal("started by Register", result[1]);
             }
         }
     }

@@ -1,8 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Design.Interview.Business.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Business.Nodes.Interview.Pages;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
@@ -114,7 +112,7 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
             // page searched.
             if (_element is IInputElement)
             {
-                NodeCollection nodes = _element.FindContainingPage().GetDescendants();
+                NodeCollection nodes = new NodeCollection(_element.FindContainingPage().GetDescendants());
                 foreach (INode node in nodes)
                 {
                     if (node.GetNodeTypeId() == "codepicker")

@@ -10,6 +10,7 @@ using Zenleza.OC.Design.Interview.Interface.Providers;
 using System.Linq;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Attribute = System.Attribute;
+using AttributeCollection = System.ComponentModel.AttributeCollection;
 
 namespace Zenleza.OC.Design.Interview.Business.DatasourceObject
 {

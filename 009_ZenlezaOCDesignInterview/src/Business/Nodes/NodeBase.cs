@@ -26,6 +26,7 @@ using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.OCMS.Localization;
 using System.Runtime.InteropServices;
 using Attribute = System.Attribute;
+using AttributeCollection = System.ComponentModel.AttributeCollection;
 using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes

@@ -12,7 +12,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
     /// collection as sender, after the change.
     /// </summary>
     [Serializable]
-    public class NodeCollection : IEnumerable<INode>, IDisposable
+    public class NodeCollection : IEnumerable<INode>, ICollection, IDisposable
     {
         private readonly List<INode> _nodes = new List<INode>();
         private readonly INode _owner;
@@ -72,9 +72,22 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             set { _isReadOnly = value; }
         }
 
+        /// <summary>
+        /// Setting replaces the node at the index: the old node is reported removed, the new one
+        /// added.
+        /// </summary>
         public INode this[int index]
         {
             get { return _nodes[index]; }
+            set
+            {
+                if (value == null)
+                {
+                    throw new ArgumentNullException("value");
+                }
+                RemoveAt(index);
+                Insert(index, value);
+            }
         }
 
         /// <summary>
@@ -101,8 +114,9 @@ namespace Zenleza.OC.Design.Interview.Business.Services
         }
 
         /// <summary>
-        /// Appends the node. Unless skipIntegrityCheck is set, a node whose Id another node in the
-        /// collection already has is refused (while the owner validates).
+        /// Appends the node. Unless skipIntegrityCheck is set, a child collection refuses a node
+        /// whose Id another child already has, while its owner validates. A plain list takes any
+        /// node, since nodes of different parents may share an id.
         /// </summary>
         public int Add(INode node, bool skipIntegrityCheck)
         {
@@ -283,6 +297,21 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             return GetEnumerator();
         }
 
+        void ICollection.CopyTo(Array array, int index)
+        {
+            ((ICollection)_nodes).CopyTo(array, index);
+        }
+
+        bool ICollection.IsSynchronized
+        {
+            get { return false; }
+        }
+
+        object ICollection.SyncRoot
+        {
+            get { return ((ICollection)_nodes).SyncRoot; }
+        }
+
         /// <summary>
         /// Drops the event handlers and disposes the nodes of a child collection with its owner.
         /// </summary>
@@ -354,7 +383,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
         private void CheckIntegrity(INode node)
         {
-            if (_owner != null && _owner.DisableValidation)
+            if (_owner == null || _owner.DisableValidation)
             {
                 return;
             }

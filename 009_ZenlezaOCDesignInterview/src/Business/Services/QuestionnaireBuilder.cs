@@ -346,7 +346,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 					CodepickerElement codePicker = new CodepickerElement(id, name, positioner, defaultLayout) { Icon = icon, ApplicationName = name };
 
 					// Mapping
-					MapCollection maps = new MapCollection(pickerNode);
+					var maps = new Zenleza.OC.Design.Common.CustomProperties.MapCollection(pickerNode);
 					foreach (Map map in maps) {
 						// Mapping targets are looked up among the page's direct children only; a
 						// name that is not found gives a map with no element.

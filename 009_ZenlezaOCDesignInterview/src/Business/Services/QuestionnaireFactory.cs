@@ -28,7 +28,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
                 {
                     continue;
                 }
-                var metadata = (ElementMetadataAttribute)Attribute.GetCustomAttribute(type, typeof (ElementMetadataAttribute));
+                var metadata = (ElementMetadataAttribute)System.Attribute.GetCustomAttribute(type, typeof (ElementMetadataAttribute));
                 if (metadata != null)
                 {
                     elements.Add(new InterviewNodeTypeSpecifier(type, metadata));

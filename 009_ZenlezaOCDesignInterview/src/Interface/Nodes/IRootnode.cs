@@ -6,6 +6,7 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.TaskFlow;
+using Zenleza.OC.Design.Interview.Business.Services;
 
 namespace Zenleza.OC.Design.Interview.Interface.Nodes
 {

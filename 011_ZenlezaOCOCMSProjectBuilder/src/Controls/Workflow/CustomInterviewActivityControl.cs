@@ -1,13 +1,11 @@
 using System.Drawing;
 using Zenleza.IconSweatshop;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities.InterviewName;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Zenleza.OC.Design.Interview.Business.Model;
 
 namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
 {

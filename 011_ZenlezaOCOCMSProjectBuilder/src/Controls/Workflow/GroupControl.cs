@@ -3,7 +3,6 @@ using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using System.Drawing.Drawing2D;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Nodes.Rules;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 using Zenleza.IconSweatshop;

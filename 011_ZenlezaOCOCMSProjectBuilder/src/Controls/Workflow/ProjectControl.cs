@@ -4,14 +4,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Design.Interview.Business.Nodes.Rules;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Business.Properties;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Rules;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
-using Zenleza.OC.OCMS.Plugins.Core;
 
 namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
 {

@@ -4,9 +4,7 @@ using System.Drawing.Drawing2D;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
-using Zenleza.OC.Design.Interview.Business.Nodes.Rules;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Rules;
 using Zenleza.IconSweatshop;
 
 namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow

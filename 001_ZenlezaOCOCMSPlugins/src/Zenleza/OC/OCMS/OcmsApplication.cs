@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -232,6 +231,8 @@ namespace Zenleza.OC.OCMS
             }
             finally
             {
+                RecentInfoContainer.KeepStoredLists();
+
                 foreach (IPlugin plugIn in GetLoadedPlugIns())
                 {
                     IEditorPlugin editor = plugIn as IEditorPlugin;
@@ -455,7 +456,10 @@ namespace Zenleza.OC.OCMS
 
                 if (editor != null && editor.ResentMenu != null && GetAssemblyName(editor) == assemblyName)
                 {
-                    foreach (ToolStripItem menuItem in new List<ToolStripItem>(GetItems(editor.ResentMenu)))
+                    ToolStripItem[] menuItems = new ToolStripItem[editor.ResentMenu.DropDownItems.Count];
+                    editor.ResentMenu.DropDownItems.CopyTo(menuItems, 0);
+
+                    foreach (ToolStripItem menuItem in menuItems)
                     {
                         if (menuItem.Text == menuText)
                         {
@@ -463,14 +467,6 @@ namespace Zenleza.OC.OCMS
                         }
                     }
                 }
-            }
-        }
-
-        private static IEnumerable<ToolStripItem> GetItems(ToolStripMenuItem menu)
-        {
-            foreach (ToolStripItem item in menu.DropDownItems)
-            {
-                yield return item;
             }
         }
 

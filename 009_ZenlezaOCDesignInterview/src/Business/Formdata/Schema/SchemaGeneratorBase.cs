@@ -171,7 +171,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
             var parentSchema = XmlSchemaSetUtilities.GetParentSchemaFromSchemaObject(parentElement);
             if (parentSchema != elementSchema)
             {
-                var import = (XmlSchemaImport)SchemaUtilities.GenerateSchemaReference(parentSchema.TargetNamespace, elementSchema.TargetNamespace, elementSchema.SourceUri);
+                var import = (System.Xml.Schema.XmlSchemaImport)SchemaUtilities.GenerateSchemaReference(parentSchema.TargetNamespace, elementSchema.TargetNamespace, elementSchema.SourceUri);
                 if (!SchemaUtilities.ContainsExternal(parentSchema, import))
                 {
                     parentSchema.Includes.Add(import);

@@ -19,6 +19,7 @@ using Zenleza.OC.Interview.Questionnaire;
 using Zenleza.OC.OCMS.Localization;
 using System.Security.Cryptography;
 using System.Text;
+using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
 {

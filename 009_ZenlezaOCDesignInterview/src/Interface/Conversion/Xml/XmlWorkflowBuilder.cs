@@ -707,7 +707,7 @@ namespace Zenleza.OC.Design.Interview.Interface.Conversion.Xml
                 {
                     if (ex is ArgumentException || ex is OverflowException)
                     {
-                        activity.AutoGenerateReceipt = bool.Parse(autoGenerateReceipt) ? GenerateReceiptType.Default : GenerateReceiptType.Custom;
+                        activity.AutoGenerateReceipt = bool.Parse(autoGenerateReceipt) ? GenerateReceiptType.GeneratePdfMergeReceipt : GenerateReceiptType.Custom;
                     } else {
                         throw;
                     }

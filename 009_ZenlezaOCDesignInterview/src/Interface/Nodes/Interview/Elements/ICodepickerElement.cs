@@ -1,5 +1,5 @@
 using System;
-using Zenleza.OC.Design.Common.CustomProperties;
+using Zenleza.OC.Design.Interview.Business.Services;
 
 namespace Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements
 {
