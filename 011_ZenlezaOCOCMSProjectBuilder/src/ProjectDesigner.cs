@@ -1138,7 +1138,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
                 var parent = tagEventArgs.Parent.Tag as IWorkflowItem;
                 if (parent != null)
                 {
-                    var nodes = NodeCloner.Clone(new NodeCollection(tagEventArgs.Tags)); 
+                    var nodes = NodeCloner.Clone(new NodeCollection(tagEventArgs.Tags.Cast<INode>())); 
                     if (nodes.Count > 0)
                     {
                         _commandStack.Execute(new ImportWorkflowNodesCommand(tagEventArgs.Index, nodes, parent));
@@ -1161,7 +1161,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
                 var selection = _groupControl1.GetSelectedItems();
                 if (selection.Length > 0)
                 {
-                    if (tagEventArgs.Tags[0].FindRoot() != _project)
+                    if (((INode)tagEventArgs.Tags[0]).FindRoot() != _project)
                     {
                         GroupControl1RequestAdd(sender, tagEventArgs);
                         return;

@@ -106,6 +106,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 				set { this["ShowPreviewWarning"] = value; }
 			}
 
+			public bool IsShowPreviewWarningNull()
+			{
+				return IsNull("ShowPreviewWarning");
+			}
+
 			public bool EnableAdvancedWorkflow
 			{
 				get { return (bool)this["EnableAdvancedWorkflow"]; }

@@ -53,7 +53,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			this._pluginAdapter = plugInAdapter;
 
 			this._loadedPlugInInfos = new Hashtable();
-			this._loadedPlugInNames = new Hashtable();
+			this._loadedPlugInNames = new Hashtable(StringComparer.OrdinalIgnoreCase);
 
 			// The flag is set only after every plug-in has loaded without error, so a
 			// PluginException makes the next call load all again.

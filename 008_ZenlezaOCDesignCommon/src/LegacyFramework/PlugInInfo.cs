@@ -39,7 +39,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 		}
 
 		/// <summary>
-		/// Compared with the requested type name by exact, case-sensitive match.
+		/// Compared with the requested type name ignoring case, as registry key names are.
 		/// </summary>
 		public StringCollection EditableTypes
 		{

@@ -31,7 +31,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			// Returns names in the collection's key order.
 			foreach (string plugInName in this.Keys)
 			{
-				if (this[plugInName].EditableTypes.Contains(typeName))
+				if (ContainsIgnoringCase(this[plugInName].EditableTypes, typeName))
 				{
 					arrEditors.Add(plugInName);
 				}
@@ -52,7 +52,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 
 			foreach (string plugInName in this.Keys)
 			{
-				if (this[plugInName].CreatableTypes.Contains(typeName))
+				if (ContainsIgnoringCase(this[plugInName].CreatableTypes, typeName))
 				{
 					arrCreators.Add(plugInName);
 				}
@@ -64,6 +64,19 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			}
 
 			return (new string[] { });
+		}
+
+		// Registry key names, which hold the type names, keep no case under Mono.
+		private static bool ContainsIgnoringCase(StringCollection types, string typeName)
+		{
+			foreach (string type in types)
+			{
+				if (string.Equals(type, typeName, StringComparison.OrdinalIgnoreCase))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		public void Add(PlugInInfo item)

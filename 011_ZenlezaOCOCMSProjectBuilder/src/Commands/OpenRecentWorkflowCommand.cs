@@ -109,7 +109,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             }
             else
             {
-                foreach (var contentId in _resourceSelectorFacade.GetResourcesFromFiles(
+                foreach (ContentId contentId in _resourceSelectorFacade.GetResourcesFromFiles(
                                                         new[] { ConvertToRightPath(_itemToOpen.Location) }))
                 {
                     // A missing file removes the entry from the recent list and the menu, then

@@ -999,7 +999,9 @@ namespace Zenleza.OC.Core.Script
 				Assembly assembly = Assembly.Load(bytes);
 				trace.TraceEvent(TraceEventType.Verbose, 0, FluentString.Append(FluentString.Append(FluentString.Append(FluentString.Append(FluentString.Append("Loaded assembly: ", FluentString.Surround(assembly.FullName, '\'')), " from location: "), FluentString.Surround(assembly.Location, '\'')), " into context: "), assembly.HostContext.ToString()));
 				// The handler always returns null, so module resolution is left to the runtime.
-				assembly.ModuleResolve += tmp_ModuleResolve;
+				// Mono throws when a handler is added to a loaded assembly, so it is added on .NET only.
+				if (Type.GetType("Mono.Runtime") == null)
+					assembly.ModuleResolve += tmp_ModuleResolve;
 				return assembly;
 			}
 		}

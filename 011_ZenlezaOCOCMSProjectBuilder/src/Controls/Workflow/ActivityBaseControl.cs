@@ -54,7 +54,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
             this.Text = activity.GetDisplayText(DisplayTypeEnum.Caption);
             // These subscriptions are removed in Dispose; without that, the activity would keep
             // this control alive and keep calling into it after disposal.
-            activity.Changed += new EventHandler(ItemControl_Changed);
+            ((INode)activity).Changed += new EventHandler(ItemControl_Changed);
             activity.PermissionsCleared += new EventHandler(workflowItem_PermissionsCleared);
             activity.PermissionChanged += new PermissionBindingEventHandler(workflowItem_PermissionsChanged);
             activity.IdentityPathChanged += new EventHandler<NodeEventArgs>(activity_IdentityPathChanged); 
@@ -192,7 +192,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
 
                 // Each unsubscribe creates a new delegate; removing it works because delegates
                 // that share a target and method compare equal.
-                Activity.Changed -= new EventHandler(ItemControl_Changed);
+                ((INode)Activity).Changed -= new EventHandler(ItemControl_Changed);
                 Activity.PermissionsCleared -= new EventHandler(workflowItem_PermissionsCleared);
                 Activity.PermissionChanged -= new PermissionBindingEventHandler(workflowItem_PermissionsChanged);
                 Activity.IdentityPathChanged -= new EventHandler<NodeEventArgs>(activity_IdentityPathChanged);

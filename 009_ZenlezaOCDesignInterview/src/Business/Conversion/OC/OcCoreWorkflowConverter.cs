@@ -194,7 +194,7 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.OC
             _ocProject.InitNew();
 
             _ocProject.PublicProject = !project.Hidden;
-            ProjectCustomProperties projectCP = new ProjectCustomProperties();
+            Core.CustomProperties.ProjectCustomProperties projectCP = new Core.CustomProperties.ProjectCustomProperties();
             // Loads the project's existing custom properties first, so settings not set below are
             // kept.
             projectCP.LoadXml(_ocProject.CustomProperties);
@@ -481,11 +481,11 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.OC
                         {
                             Core.AclEntry aclEntry = new Core.AclEntry();
                             aclEntry.InitNew(ib.Acl);
-                            aclEntry.Permission = permission.PermissionType;
-                            aclEntry.Type = permission.AccessType;
+                            aclEntry.Permission = (OcShared.PermissionType)permission.PermissionType;
+                            aclEntry.Type = (OcShared.AccessType)permission.AccessType;
                             aclEntry.Role = _roleMap[role];
                             Trace.Assert(aclEntry.Role != null);
-                            permTypes.Remove(permission.PermissionType);
+                            permTypes.Remove((OcShared.PermissionType)permission.PermissionType);
                         }
 
                         foreach (OcShared.PermissionType remainingPermissionType in permTypes)

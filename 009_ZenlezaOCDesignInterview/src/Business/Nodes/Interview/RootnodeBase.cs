@@ -24,7 +24,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
     /// Represents a root node, ie. some base functionality.
     /// </summary>
     [Serializable]
-    public abstract class RootnodeBase : NodeBase, IRootnode
+    public abstract class RootnodeBase : NodeBase, IRootnode, IPropertyDisplayable
     {
         #region Fields
         /// <summary>

@@ -1,0 +1,32 @@
+namespace Zenleza.OC.OCMS.InterviewEditor.OcDataSource
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+
+    /// <remarks/>
+    [GeneratedCodeAttribute("System.Web.Services", "4.0.30319.33440")]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    public class DownloadResourceCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        private readonly object[] _results;
+
+        internal DownloadResourceCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
+            : base(exception, cancelled, userState)
+        {
+            _results = results;
+        }
+
+        /// <remarks/>
+        public System.Xml.XmlNode Result
+        {
+            get
+            {
+                RaiseExceptionIfNecessary();
+                return (System.Xml.XmlNode)_results[0];
+            }
+        }
+    }
+}

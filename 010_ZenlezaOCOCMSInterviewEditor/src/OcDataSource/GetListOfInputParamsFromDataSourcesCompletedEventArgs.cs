@@ -1,0 +1,32 @@
+namespace Zenleza.OC.OCMS.InterviewEditor.OcDataSource
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.Diagnostics;
+
+    /// <remarks/>
+    [GeneratedCodeAttribute("System.Web.Services", "4.0.30319.33440")]
+    [DebuggerStepThroughAttribute()]
+    [DesignerCategoryAttribute("code")]
+    public class GetListOfInputParamsFromDataSourcesCompletedEventArgs : AsyncCompletedEventArgs
+    {
+        private readonly object[] _results;
+
+        internal GetListOfInputParamsFromDataSourcesCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
+            : base(exception, cancelled, userState)
+        {
+            _results = results;
+        }
+
+        /// <remarks/>
+        public DataSourceAndDataItemsName[] Result
+        {
+            get
+            {
+                RaiseExceptionIfNecessary();
+                return (DataSourceAndDataItemsName[])_results[0];
+            }
+        }
+    }
+}
