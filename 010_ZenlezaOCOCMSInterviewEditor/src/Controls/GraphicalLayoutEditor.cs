@@ -219,13 +219,13 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             view.Dock = DockStyle.Fill;
 
             // The scrollable region is read from a non-public field of the design view through
-            // reflection; the mouse-wheel handler needs it, and GetValue throws if the field
-            // cannot be found.
+            // reflection; the mouse-wheel handler needs it. A design view without that field
+            // (Mono's) scrolls itself, so the view is taken instead.
             var fInfo = view.GetType().GetField(
                 "designerRegion",
                 BindingFlags.Instance | BindingFlags.NonPublic);
 
-            _layoutFrame = (ScrollableControl)fInfo.GetValue(view);
+            _layoutFrame = fInfo != null ? (ScrollableControl)fInfo.GetValue(view) : (ScrollableControl)view;
 
             Controls.Add(view);
 

@@ -82,7 +82,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 			if (_interviewSettings.Settings.Rows.Count == 0) //if there are no rows then the file was never saved so create appropriate.
 			{
 				string parentFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location),
-					"projecttemplates\\express_6.0");
+					"projecttemplates", "express_6.0");
 				string stylesheet = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Default Styles.css");
 				_interviewSettings.Settings.AddSettingsRow(-1, 5 , "SharkTeeth",ResourceLocationType.Url.ToString(),string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,stylesheet,parentFolder,defaultHtmlLoadFailed);
 			}
@@ -323,7 +323,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
                     // Uses the executing assembly, whereas the default row in EnsureSettings uses
                     // the entry assembly; the two agree only when this code runs from the entry
                     // assembly's folder.
-                    return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "projecttemplates\\express_6.0");
+                    return Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "projecttemplates", "express_6.0");
                 }
             }
             set

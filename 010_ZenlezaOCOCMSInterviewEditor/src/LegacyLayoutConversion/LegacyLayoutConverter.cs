@@ -38,8 +38,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.LegacyLayoutConversion
 
 			// Both stylesheets are loaded once per process from beside the assembly. A missing
 			// file makes the type initializer fail for every later call.
-			_mainXslt.Load(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LegacyLayoutConversion\\Converter.xslt"));
-			_caseConversion.Load(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LegacyLayoutConversion\\CaseConversion.xslt"));
+			_mainXslt.Load(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LegacyLayoutConversion", "Converter.xslt"));
+			_caseConversion.Load(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LegacyLayoutConversion", "CaseConversion.xslt"));
 		}
 
 		public static string Convert(string layout, ILayoutableContainer container, IList warnings,

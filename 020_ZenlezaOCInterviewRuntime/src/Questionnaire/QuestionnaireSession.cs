@@ -65,7 +65,9 @@ namespace Zenleza.OC.Interview.Runtime.Questionnaire
 			_dynamicData = owner.DynamicData;
 
 			_projectVars = owner.Owner.Variables;
-			_userVars = owner.ExecutionContext.User.Variables;
+			// A context without a signed-in user (the client user of the default security
+			// provider) has no user variables; the questions then skip them.
+			_userVars = owner.ExecutionContext.User == null ? null : owner.ExecutionContext.User.Variables;
 
 			List<QuestionnaireSessionPage> newPages = new List<QuestionnaireSessionPage>();
 			// Fresh pages are built when caching is off or there is nothing saved. A page missing

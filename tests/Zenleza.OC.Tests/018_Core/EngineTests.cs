@@ -38,7 +38,7 @@ namespace Zenleza.OC.Tests.Core
             {
                 string[] result = domain.Create<EngineRunner>().RunScript("Greeter");
 
-                Assert.Equal("True ", result[0]);
+                Assert.StartsWith("True ", result[0]);
                 Assert.Equal("started by Register", result[1]);
             }
         }

@@ -9,7 +9,7 @@ namespace Zenleza.OC.Tests.Core
             "<dataroot><Questionnaires><Questionnaire><QuestionnaireName>Intake</QuestionnaireName><QuestionnairePages>" +
             "<QuestionnairePage><PageNo>0</PageNo><PageDescription>Who applies</PageDescription><QuestionnaireQuestions>" +
             "<QuestionnaireQuestion><QuestionName>Applicant</QuestionName><QuestionText>Name</QuestionText>" +
-            "<QuestionType>3</QuestionType><Required>1</Required><VariableMode>1</VariableMode><VariableName>Applicant</VariableName>" +
+            "<QuestionType>3</QuestionType><Required>1</Required><VariableMode>0</VariableMode>" +
             "</QuestionnaireQuestion></QuestionnaireQuestions></QuestionnairePage>" +
             "<QuestionnairePage><PageNo>1</PageNo><QuestionnaireQuestions>" +
             "<QuestionnaireQuestion><QuestionName>Start</QuestionName><QuestionType>6</QuestionType><VariableMode>0</VariableMode>" +
@@ -35,9 +35,11 @@ namespace Zenleza.OC.Tests.Core
                 Assert.Equal("Applicant", question.GetAttribute("Key"));
                 Assert.Equal("Text", question.GetAttribute("Kind"));
                 Assert.Equal("-1", question.GetAttribute("Required"));
-                // The answer moves the interview on to page 1 and is stored in the project variable.
+                Assert.Equal("", question.GetAttribute("Answer"));
+                // The answer moves the interview on to page 1 and stays with the activity's session.
                 Assert.Equal("1", result[1]);
-                Assert.Equal("Ada", result[2]);
+                page.LoadXml(result[2]);
+                Assert.Equal("Ada", ((XmlElement)page.SelectSingleNode("InterviewPage/Question")).GetAttribute("Answer"));
             }
         }
     }
