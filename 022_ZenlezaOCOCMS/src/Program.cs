@@ -17,7 +17,7 @@ namespace Zenleza.OC.OCMS
         /// <summary>
         /// The registry key under which the plug-ins are registered (HKEY_CURRENT_USER).
         /// </summary>
-        public const string RegistryRoot = @"Software\Zenleza\OCMS";
+        public const string RegistryRoot = Plugins.RegistryFacade.OcmsRegistryPath;
 
         [STAThread]
         public static void Main(string[] args)
