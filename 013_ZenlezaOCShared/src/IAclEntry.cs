@@ -23,7 +23,17 @@ namespace Zenleza.OC.Shared
 		/// <summary>
 		/// Allowed to modify the item
 		/// </summary>
-		Modify	= 0x04
+		Modify	= 0x04,
+
+		/// <summary>
+		/// Allowed to answer the item's interview (the designer's Execute permission)
+		/// </summary>
+		Answer	= 0x08,
+
+		/// <summary>
+		/// Allowed to administer the item (the designer's View permission)
+		/// </summary>
+		Admin	= 0x10
 	}
 	#endregion
 

@@ -140,6 +140,16 @@ namespace Zenleza.OC.Core.CustomProperties
             set { GetCustomProperty("showactivitysets").Value = value.ToString().ToLower(); }
         }
 
+        public bool SignCheckEnabled {
+            get { return (bool.TrueString.ToLower() == GetCustomProperty("signcheckenabled").Value); }
+            set { GetCustomProperty("signcheckenabled").Value = value.ToString().ToLower(); }
+        }
+
+        public bool SuperSensitiveSignCheckEnabled {
+            get { return (bool.TrueString.ToLower() == GetCustomProperty("supersensitivesigncheckenabled").Value); }
+            set { GetCustomProperty("supersensitivesigncheckenabled").Value = value.ToString().ToLower(); }
+        }
+
         public string MenuLabel {
             get { return GetCustomProperty("menulabel").Value; }
             set { GetCustomProperty("menulabel").Value = value; }

@@ -1,0 +1,60 @@
+using System.Linq;
+using Xunit;
+using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.Design.Interview.Business.Commands;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Services;
+using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
+
+namespace Zenleza.OC.Tests.DesignInterview
+{
+    public class EditingTests
+    {
+        [Fact]
+        public void A_value_change_and_an_element_move_are_undone_and_redone()
+        {
+            var questionnaire = QuestionnaireFixtures.CreateQuestionnaire("Undo");
+            INode page = questionnaire.Children[0];
+            INode name = page.Preorder.First(n => n.Id == "Name");
+            INode group = page.Preorder.First(n => n.Id == "Delivery");
+            var stack = new CommandStack();
+
+            stack.Execute(new SetValueCommand(name, "Full name", "Text"));
+            stack.Execute(new MoveItemsCommand(name, group, page, false));
+            Assert.Same(group, name.Parent);
+            Assert.Equal("Full name", name.Text);
+
+            stack.Undo();
+            Assert.Same(page, name.Parent);
+            Assert.Equal(0, page.Children.IndexOf(name));
+            stack.Undo();
+            Assert.Equal("Your name", name.Text);
+
+            stack.Redo();
+            stack.Redo();
+            Assert.Equal("Full name", name.Text);
+            Assert.Same(group, name.Parent);
+        }
+
+        [Fact]
+        public void Copied_nodes_are_pasted_as_new_nodes_with_their_children()
+        {
+            var questionnaire = QuestionnaireFixtures.CreateQuestionnaire("Paste");
+            INode page = questionnaire.Children[0];
+            INode group = page.Preorder.First(n => n.Id == "Delivery");
+            var serializer = new NodeSerializer();
+
+            var stream = serializer.Serialize(new NodeCollection { group });
+            stream.Position = 0;
+            NodeCollection copies = serializer.DeSerializeCollection(stream);
+            new PasteNodesCommand(copies, page, page.Children.Count).Execute();
+
+            INode pasted = page.Children[page.Children.Count - 1];
+            Assert.NotSame(group, pasted);
+            Assert.Same(page, pasted.Parent);
+            var options = ((INode)pasted.Preorder.OfType<IDropDownElement>().Single()).Children.Select(o => o.Id);
+            Assert.Equal(new[] { "S", "L" }, options);
+            Assert.Equal(2, page.Preorder.Count(n => n is IDropDownElement));
+        }
+    }
+}

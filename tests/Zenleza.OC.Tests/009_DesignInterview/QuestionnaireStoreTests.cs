@@ -1,0 +1,33 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Interface;
+using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
+
+namespace Zenleza.OC.Tests.DesignInterview
+{
+    public class QuestionnaireStoreTests
+    {
+        [Fact]
+        public void A_questionnaire_saved_to_a_file_opens_again_the_same()
+        {
+            var questionnaire = QuestionnaireFixtures.CreateQuestionnaire("OrderForm");
+            var path = Path.Combine(QuestionnaireFixtures.NewFolder(), "OrderForm.ocqx");
+
+            Assert.True(ResourceStore.Save(questionnaire, path, null));
+            IQuestionnaire reopened = ResourceStore.GetQuestionnaire(path);
+
+            Assert.Equal(Describe(questionnaire), Describe(reopened));
+            var size = (IInputElement)((INode)reopened).Preorder.First(n => n.Id == "Size");
+            Assert.Equal("CustomerSize", size.VariableName);
+        }
+
+        private static string[] Describe(IQuestionnaire questionnaire)
+        {
+            return ((INode)questionnaire).Preorder
+                .Select(node => node.GetType().Name + ":" + node.Id + ":" + node.Text + ":" + (node.Parent == null ? "" : node.Parent.Id))
+                .ToArray();
+        }
+    }
+}

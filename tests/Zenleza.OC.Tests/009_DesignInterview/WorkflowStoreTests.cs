@@ -1,0 +1,36 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
+using Zenleza.OC.Design.Interview.Interface.Nodes;
+
+namespace Zenleza.OC.Tests.DesignInterview
+{
+    public class WorkflowStoreTests
+    {
+        [Fact]
+        public void A_workflow_project_saved_to_a_file_opens_again_the_same()
+        {
+            var project = WorkflowFixtures.CreateProject("Application");
+            var path = Path.Combine(QuestionnaireFixtures.NewFolder(), "Application.ocpx");
+
+            Assert.True(ResourceStore.Save(project, path, null));
+            IProject reopened = ResourceStore.GetProject(path);
+
+            Assert.Equal(Describe(project), Describe(reopened));
+            var role = reopened.GetRoles().Single();
+            var submit = (IWorkflowItem)reopened.Preorder.First(n => n.Id == "Submit");
+            Assert.True(submit.HasPermission(role, PermissionType.Write));
+            Assert.Equal("FillIn", ((INode)submit.Predecessors.Single().Predecessor).Id);
+        }
+
+        private static string[] Describe(IProject project)
+        {
+            return project.Preorder
+                .Select(node => node.GetType().Name + ":" + node.Id + ":" + node.Text)
+                .Concat(project.GetRoles().Select(role => "Role:" + role.Id + ":" + role.Text))
+                .ToArray();
+        }
+    }
+}
