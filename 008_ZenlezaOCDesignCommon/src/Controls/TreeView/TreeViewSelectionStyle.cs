@@ -19,5 +19,10 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView {
 		/// Only one node may be selected at a time.
 		/// </summary>
 		Single,
+
+		/// <summary>
+		/// Nodes are picked by ticking their check boxes.
+		/// </summary>
+		Tagged,
 	}
 }
