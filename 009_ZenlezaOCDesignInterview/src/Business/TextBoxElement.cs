@@ -612,15 +612,15 @@ namespace Zenleza.OC.Design.Interview.Business
                     break;
                 case TextBoxElementTypeChoices.Percentage:
                     backEnd.Type = "Percentage";
-                    custom.SymbolFormat = ((int)NumberFormatTypeChoices.Percentage).ToString();
+                    custom.SymbolFormat = ((int)TextBoxElementSymbolTypeChoices.Percentage).ToString();
                     break;
                 case TextBoxElementTypeChoices.Currency:
                     backEnd.Type = "Currency";
-                    custom.SymbolFormat = ((int)NumberFormatTypeChoices.Currency).ToString();
+                    custom.SymbolFormat = ((int)TextBoxElementSymbolTypeChoices.Currency).ToString();
                     break;
                 case TextBoxElementTypeChoices.PerMille:
                     backEnd.Type = "PerMille";
-                    custom.SymbolFormat = ((int)NumberFormatTypeChoices.PerMille).ToString();
+                    custom.SymbolFormat = ((int)TextBoxElementSymbolTypeChoices.PerMille).ToString();
                     break;
                 default:
                     throw new NotImplementedException(string.Format("Unknown element type: '{0}'", ElementType));

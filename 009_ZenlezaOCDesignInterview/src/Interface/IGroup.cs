@@ -10,5 +10,7 @@ namespace Zenleza.OC.Design.Interview.Interface
         string Styles { get; set; }
 
         bool ShowBorder { get; set; }
+
+        string ShowOnlyWhen { get; set; }
     }
 }

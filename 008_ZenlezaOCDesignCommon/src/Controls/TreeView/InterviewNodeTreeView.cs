@@ -1,26 +1,40 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace Zenleza.OC.Design.Common.Controls.TreeView
 {
     /// <summary>
-    /// A tree of interview nodes (held in the tree nodes' tags) from which nodes are picked, by
-    /// selection or, with the Tagged style, by ticking their check boxes.
+    /// A scrollable panel with a tree of interview nodes (held in the tree nodes' tags) from which
+    /// nodes are picked, by selection or, with the Tagged style, by ticking their check boxes.
     /// </summary>
-    public class InterviewNodeTreeView : MultiSelectTreeView
+    public class InterviewNodeTreeView : UserControl
     {
+        private readonly MultiSelectTreeView _tree = new MultiSelectTreeView();
+
+        public InterviewNodeTreeView()
+        {
+            _tree.Dock = DockStyle.Fill;
+            Controls.Add(_tree);
+        }
+
+        public System.Windows.Forms.TreeNodeCollection Nodes
+        {
+            get { return _tree.Nodes; }
+        }
+
         /// <summary>
         /// The services of the editor whose nodes are shown.
         /// </summary>
         public IServiceProvider ServiceProvider { get; set; }
 
-        public new TreeViewSelectionStyle SelectionStyle
+        public TreeViewSelectionStyle SelectionStyle
         {
-            get { return base.SelectionStyle; }
+            get { return _tree.SelectionStyle; }
             set
             {
-                base.SelectionStyle = value;
-                CheckBoxes = value == TreeViewSelectionStyle.Tagged;
+                _tree.SelectionStyle = value;
+                _tree.CheckBoxes = value == TreeViewSelectionStyle.Tagged;
             }
         }
 
@@ -37,7 +51,7 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView
             }
             else
             {
-                foreach (System.Windows.Forms.TreeNode node in SelectedNodes)
+                foreach (System.Windows.Forms.TreeNode node in _tree.SelectedNodes)
                 {
                     if (node.Tag != null)
                     {

@@ -3,6 +3,7 @@ using System.Reflection;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Exceptions;
+using StatusInfo = Zenleza.OC.Design.Interview.Business.Services.StatusInfo;
 
 namespace Zenleza.OC.Design.Interview.Business.Commands
 {

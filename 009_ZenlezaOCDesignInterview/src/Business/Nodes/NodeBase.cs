@@ -28,6 +28,7 @@ using System.Runtime.InteropServices;
 using Attribute = System.Attribute;
 using AttributeCollection = System.ComponentModel.AttributeCollection;
 using ErrorCode = Zenleza.OC.Design.Interview.Business.Services.ErrorCode;
+using StatusInfo = Zenleza.OC.Design.Interview.Business.Services.StatusInfo;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes
 {

@@ -16,6 +16,8 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Linq;
 using System.Xml.Linq;
+using UnauthorizedAccessException = Zenleza.OC.Design.Common.Exceptions.UnauthorizedAccessException;
+using XmlDictionary = Zenleza.OC.Shared.Util.XmlDictionary;
 
 namespace Zenleza.OC.Design.Interview.Business.Services
 {

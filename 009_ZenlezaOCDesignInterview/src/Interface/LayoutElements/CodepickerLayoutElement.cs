@@ -87,9 +87,9 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 		{
 			base.OnPaint(e);
 
-			// Outside runtime mode the icon is drawn at its own pixel size from the top left, not
+			// Outside inline mode the icon is drawn at its own pixel size from the top left, not
 			// scaled to the control.
-			if (BaseElement.Mode != Mode.Runtime)
+			if (BaseElement.Mode != ModeChoices.Inline)
 			{
 				// The image is used right after this assert, so painting in design mode without
 				// the icon file still fails.

@@ -78,8 +78,8 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 		{
 			base.OnPaint(e);
 			// Requires a base element that is an IFilestoreElement; the icon is drawn at its own
-			// pixel size, and only the inactive mode draws just an inset border.
-			if((this.BaseElement as IFilestoreElement).Mode != FilestoreElementMode.Inactive)
+			// pixel size, and only the inline mode draws just an inset border.
+			if((this.BaseElement as IFilestoreElement).Mode != ModeChoices.Inline)
 			{
 				Trace.Assert(this.DefaultImage != null, "DefaultImage was null on FilestoreLayoutElement");
 				GraphicsUnit unit = GraphicsUnit.Pixel;

@@ -1,3 +1,4 @@
+using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 
 namespace Zenleza.OC.Design.Interview.Interface.Nodes
@@ -5,7 +6,7 @@ namespace Zenleza.OC.Design.Interview.Interface.Nodes
     /// <summary>
     /// A link from a workflow item to an item that must be done before it.
     /// </summary>
-    public interface IPredecessor
+    public interface IPredecessor : IReferencedObject
     {
         IWorkflowItem Successor { get; }
 

@@ -176,7 +176,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
                 {
                     parentSchema.Includes.Add(import);
                 }
+                _generationData.SchemaSet.Reprocess(elementSchema);
             }
+            // The set took the schemas in when they were empty; reprocessing lets it see their
+            // items, so the set compiles.
+            _generationData.SchemaSet.Reprocess(parentSchema);
         }
 
         private static XmlTypeCode GetTypeCode(IElement inputElement)

@@ -33,5 +33,7 @@ namespace Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements
         string Events_OnValidate { get; set; }
 
         event EventHandler HeightChanged;
+
+        string GetProjectVariableForSchemaGeneration();
     }
 }
