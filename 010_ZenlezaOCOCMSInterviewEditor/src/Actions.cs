@@ -4,7 +4,6 @@ using System.Data;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Questionnaires;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using System.Collections;

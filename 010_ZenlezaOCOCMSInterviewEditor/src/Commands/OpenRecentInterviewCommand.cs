@@ -8,6 +8,7 @@ using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
+using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.Plugins.Commands;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;

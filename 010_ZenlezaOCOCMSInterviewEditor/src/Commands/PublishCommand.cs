@@ -140,9 +140,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
         /// <summary>
         /// Every activity of the workflow that shows no questionnaire yet shows this one.
         /// </summary>
-        private void AttachQuestionnaire(IEnumerable<NamedEntity> items)
+        private void AttachQuestionnaire(IEnumerable<INamedEntity> items)
         {
-            foreach (NamedEntity entity in items)
+            foreach (INamedEntity entity in items)
             {
                 Activity activity = entity as Activity;
                 if (activity != null && string.IsNullOrEmpty(activity.PlanningRef))

@@ -2,6 +2,7 @@ using System.Collections;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Commands

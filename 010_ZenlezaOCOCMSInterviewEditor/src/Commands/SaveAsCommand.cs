@@ -4,6 +4,7 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.ImportExport;
 using Zenleza.OC.Design.Interview.Interface.Nodes;

@@ -385,7 +385,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
                 {
                     //  Force AddCommand to be the 1st executed in the transaction, otherwise resizing 
                     //  command may also be included in the transaction, but would be executed 1st, before the AddCommand executes, and hence not be able to resize anything
-                    _undoService.TransactionItems.Insert(0, new AddItemsCommand(eLayoutElement.BaseElement, parent.BaseElement, ((LDocItemList)parent.BaseElement.Children).Count, true));
+                    _undoService.TransactionItems.Insert(0, new AddItemsCommand(eLayoutElement.BaseElement, parent.BaseElement, ((NodeCollection)parent.BaseElement.Children).Count, true));
                     // The "status" value of 1 marks the control as added through the transaction.
                     ControlMetaData.SetData(c, "status", 1);
                 }

@@ -22,15 +22,11 @@ using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.Commands;
-using Zenleza.OC.Design.Interview.Business.Cql;
 using Zenleza.OC.Design.Interview.Business.Formdata;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
-using Zenleza.OC.Design.Interview.Business.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Business.Nodes.Layout;
 using Zenleza.OC.Design.Interview.Business.Pickers;
 using Zenleza.OC.Design.Interview.Business.Services;
-using Zenleza.OC.Design.Interview.Business.Validation;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.ImportExport;
 using Zenleza.OC.Design.Interview.Interface.Layout;
@@ -39,7 +35,6 @@ using Zenleza.OC.Design.Interview.Interface.LayoutElements;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Layout;
 using Zenleza.OC.Design.Interview.Interface.Providers;
 using Zenleza.OC.Design.Interview.Presentation;
 using Zenleza.OC.OCMS.InterviewEditor.Commands;
@@ -2383,7 +2378,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 
                 foreach (var definition in formDataDefinitions)
                 {
-                    contentEnvironment.Import(definition);
+                    contentEnvironment.Import(definition, null);
                 }
             }
             catch (OcmsFriendlyException ex)
@@ -2466,7 +2461,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             {
                 // The questionnaire is uploaded first, and form data is generated before
                 // publishing, so the published project runs against current definitions.
-                contentEnvironment.Import(this.Interview);
+                contentEnvironment.Import(this.Interview, null);
 
                 DoGenerateFormData(contentEnvironment);
 
@@ -2653,7 +2648,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
                 return true;
 
             //Xml validation not required for GraphicalLayout 
-            foreach (var page in _interview.Children)
+            foreach (IPage page in _interview.Children)
             {
                 TextLayoutControl textControl = _layoutEditorCache[page] as TextLayoutControl;
                 if (textControl != null)

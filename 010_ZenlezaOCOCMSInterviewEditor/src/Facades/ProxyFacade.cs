@@ -1,9 +1,11 @@
 using System;
 using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Exceptions;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.OCMS.InterviewEditor.Commands;
 using Zenleza.OC.OCMS.Plugins;

@@ -16,6 +16,7 @@ using Zenleza.OC.OCMS.InterviewEditor.LayoutEditor;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.OCMS.Plugins.Commands;
 using Zenleza.OC.Shared;
+using Purpose = Zenleza.OC.Core.Purpose;
 
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Facades

@@ -81,10 +81,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 			// undo levels, matching the DefaultValue on UndoLevels.
 			if (_interviewSettings.Settings.Rows.Count == 0) //if there are no rows then the file was never saved so create appropriate.
 			{
-				string parentFolder = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location),
+				string parentFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
 					"projecttemplates", "express_6.0");
-				string stylesheet = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Default Styles.css");
-				_interviewSettings.Settings.AddSettingsRow(-1, 5 , "SharkTeeth",ResourceLocationType.Url.ToString(),string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,stylesheet,parentFolder,defaultHtmlLoadFailed);
+				string stylesheet = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Default Styles.css");
+				_interviewSettings.Settings.AddSettingsRow(-1, 5 , "SharkTeeth",ResourceLocationType.Server.ToString(),string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,stylesheet,parentFolder,defaultHtmlLoadFailed);
 			}
 			#endregion
 
@@ -301,7 +301,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
                 }
                 else
                 {
-                    return Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Default Styles.css");
+                    return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Default Styles.css");
                 }
             }
             set 
@@ -412,7 +412,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
         {
             get
             {
-                string dir = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
                 return Path.Combine(dir, "OCMS_Online_Help.chm");
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Collections.Specialized;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
+using Zenleza.OC.Design.Common.Controls.PropertyViewer.PropertyBag;
 using System.Diagnostics;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes

@@ -6,7 +6,6 @@ using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.Design.Interview.Interface.Providers;
 using Zenleza.OC.OCMS.Localization;
 using System.Drawing.Design;
-using Validator=Zenleza.OC.Design.Common.Helpers.Validator;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
 {

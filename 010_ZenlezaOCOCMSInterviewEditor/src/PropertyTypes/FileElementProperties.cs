@@ -9,7 +9,6 @@ using Zenleza.OC.Design.Common.LegacyFramework;
 
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Commands;
-using Zenleza.OC.Design.Interview.Business.Dialogs;
 
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 

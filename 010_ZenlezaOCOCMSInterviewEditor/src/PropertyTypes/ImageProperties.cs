@@ -55,7 +55,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         [Browsable(false)]
         public string LabelStyles
         {
-            get { return Node.LabelStyles; }
+            get { return ((IElementOptionParent)Node).LabelStyles; }
             set { _ExecuteCommand(new SetValueCommand(Node, (object)value, "LabelStyles")); }
         }
         #endregion

@@ -6,7 +6,6 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Options;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
@@ -86,7 +85,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         /// </summary>
         [LocalizedDescription("DisplayMode_desc", typeof(LabelProperties))]
         [LocalizedName("DisplayMode_txt", typeof(LabelProperties))]
-        [DefaultValue(DisplayModeChoices.always)]
+        [DefaultValue(DisplayModeChoices.Static)]
         public DisplayModeChoices DisplayMode
         {
             get { return Node.DisplayMode; }

@@ -13,7 +13,6 @@ using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;
 using Zenleza.OC.OCMS.Localization;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer;
 using Zenleza.OC.Design.Interview;
-using Zenleza.OC.Design.Interview.Business.Wpf;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
 {

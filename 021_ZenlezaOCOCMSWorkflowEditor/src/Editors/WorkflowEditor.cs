@@ -748,6 +748,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 			// 
 			// ctxAction
 			// 
+			this.ctxAction.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ctxActionRemove,
+            this.menuItem8});
 			this.ctxAction.Name = "ctxAction";
 			resources.ApplyResources(this.ctxAction, "ctxAction");
 			// 

@@ -1,110 +1,459 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 using Zenleza.OC.Core;
+using Zenleza.OC.Design.Common.Configuration;
+using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.WorkflowEditor;
 using Zenleza.OC.OCMS.WorkflowEditor.Acl;
-using Zenleza.OC.OCMS.WorkflowEditor.Commands;
 using Zenleza.OC.OCMS.WorkflowEditor.Components;
-using Zenleza.OC.Shared;
+using Zenleza.OC.OCMS.WorkflowEditor.Dialogs;
+using Zenleza.OC.OCMS.WorkflowEditor.Editors;
+using Zenleza.OC.Tests.Host;
+using Editor = Zenleza.OC.OCMS.WorkflowEditor.Editors.WorkflowEditor;
 
 namespace Zenleza.OC.Tests.WorkflowEditor
 {
     /// <summary>
-    /// Jobs of the workflow editor on its own model: copy/paste through the tree nodes, security
-    /// through the ACL view, and saving to a file.
+    /// The workflow editor as the designer loads it: its option is turned on in the host's Options
+    /// dialog, File > New > Project opens the tree editor, and each job runs through the editor's
+    /// menus, context menus, tool bar and property panels.
     /// </summary>
-    public class WorkflowEditorTests
+    public class WorkflowEditorTests : IClassFixture<HostFixture>
     {
-        private static Project NewProjectWithPhase(out Phase phase)
+        private readonly HostFixture _host;
+
+        public WorkflowEditorTests(HostFixture host)
         {
-            Project project = ProjectRepository.Instance.GetNewProject();
-            // As the editor's "Add phase" does.
-            phase = ProjectRepository.GetNewPhase(project, project);
-            new AddPhaseCommand(project, phase).Execute();
-            return project;
+            _host = host;
+            _host.Application.GetMainForm().Show();
+        }
+
+        #region Driving the editor
+
+        private static T Field<T>(object owner, string name)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private ToolStripItem PlugInMenuItem(string name)
+        {
+            return _host.Application.GetMenuItem(name, PlugInFacade.Instance.GetPlugIn("WorkflowEditor"));
+        }
+
+        /// <summary>
+        /// Ticks the option on the plug-in's page of Tools > Options and confirms the dialog.
+        /// </summary>
+        private static void SetAdvancedWorkflow(bool enabled)
+        {
+            using (OCMS.Plugins.Dialogs.Options options = new OCMS.Plugins.Dialogs.Options())
+            {
+                options.Show();
+                CheckBox enable = options.Controls.Find("chkEnableAdvancedEditor", true).OfType<CheckBox>().Single();
+                TabPage page = (TabPage)enable.FindForm().Parent;
+                ((TabControl)page.Parent).SelectedTab = page;
+                Application.DoEvents();
+                enable.Checked = enabled;
+                ((IButtonControl)options.AcceptButton).PerformClick();
+            }
+        }
+
+        private Editor NewProject()
+        {
+            SetAdvancedWorkflow(true);
+            PlugInMenuItem("newAdvanceWorkflow").PerformClick();
+            Application.DoEvents();
+            Editor editor = _host.Application.GetMainForm().MdiChildren.OfType<Editor>().Last();
+            Tree(editor).Focus();
+            return editor;
+        }
+
+        private static TreeView Tree(Editor editor)
+        {
+            return Field<TreeView>(editor, "tvProject");
+        }
+
+        private static TreeNode Roles(Editor editor)
+        {
+            return Tree(editor).Nodes[0].Nodes[0];
+        }
+
+        private static TreeNode Purposes(Editor editor)
+        {
+            return Tree(editor).Nodes[0].Nodes[1];
+        }
+
+        private static TreeNode Content(Editor editor)
+        {
+            return Tree(editor).Nodes[0].Nodes[2];
+        }
+
+        /// <summary>
+        /// Selects the node and clicks the item of its context menu.
+        /// </summary>
+        private static void Click(Editor editor, TreeNode node, string item)
+        {
+            TreeView tree = Tree(editor);
+            tree.SelectedNode = node;
+            tree.Focus();
+            ToolStripItem menuItem = tree.ContextMenuStrip.Items[item];
+            // As opening the context menu does.
+            menuItem.Owner.GetType().GetMethod("OnOpening", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(menuItem.Owner, new object[] { new System.ComponentModel.CancelEventArgs() });
+            menuItem.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Opens the menu that holds the editor's item and clicks the item.
+        /// </summary>
+        private static void ClickMenu(Editor editor, string item)
+        {
+            ToolStripItem menuItem = Field<ToolStripItem>(editor, item);
+            Tree(editor).Focus();
+            ((ToolStripMenuItem)menuItem.OwnerItem).ShowDropDown();
+            menuItem.PerformClick();
+            ((ToolStripMenuItem)menuItem.OwnerItem).HideDropDown();
+            Application.DoEvents();
+        }
+
+        private static Project Project(Editor editor)
+        {
+            return Field<Project>(editor, "_workflow");
+        }
+
+        private static TreeNode Selected(Editor editor)
+        {
+            return Tree(editor).SelectedNode;
+        }
+
+        private static Control Panel(Editor editor)
+        {
+            return Field<Panel>(editor, "pnlEditor").Controls.Cast<Control>().Single();
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return parent.Controls.Find(name, true).OfType<T>().Single();
+        }
+
+        /// <summary>
+        /// Shows the tab of the property panel that holds the control and returns the control.
+        /// </summary>
+        private static T OnTab<T>(Editor editor, string name) where T : Control
+        {
+            T control = Find<T>(Panel(editor), name);
+            TabPage page = (TabPage)control.Parent;
+            ((TabControl)page.Parent).SelectedTab = page;
+            Application.DoEvents();
+            return control;
+        }
+
+        /// <summary>
+        /// Runs the action on the first form that the match finds open, once, while a modal
+        /// dialog's loop runs.
+        /// </summary>
+        private static void WhenShown(Func<Form, bool> match, Action<Form> action)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+                {
+                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    if (form != null)
+                    {
+                        timer.Dispose();
+                        action(form);
+                    }
+                };
+            timer.Start();
+        }
+
+        private static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            WhenShown(f => f is T, f => action((T)f));
+        }
+
+        /// <summary>
+        /// Answers the platform's open or save file dialog with the file.
+        /// </summary>
+        private static void WhenFileDialogShown(string file)
+        {
+            WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
+                {
+                    object dialog = Field<object>(f, "owner");
+                    Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                    Field<Button>(dialog, "openSaveButton").PerformClick();
+                });
+        }
+
+        private static Phase AddPhase(Editor editor)
+        {
+            Click(editor, Content(editor), "ctxWorkFlowAddPhase");
+            return (Phase)((IItemBaseTreeNode)Tree(editor).SelectedNode).Item;
+        }
+
+        #endregion
+
+        [Fact]
+        public void OptionsPageShowsAndHidesTheFileItemsAndSavesTheSetting()
+        {
+            SetAdvancedWorkflow(false);
+            Assert.False(PlugInMenuItem("newAdvanceWorkflow").Available);
+
+            SetAdvancedWorkflow(true);
+            Assert.True(PlugInMenuItem("newAdvanceWorkflow").Available);
+            Assert.True(PlugInMenuItem("openAdvanceWorkflow").Available);
+            string saved = File.ReadAllText(LocationStaticClass.CombinePathForSetting("WorkflowEditorSettings.xml"));
+            Assert.Contains("<EnableAdvancedWorkflow>true</EnableAdvancedWorkflow>", saved);
         }
 
         [Fact]
-        public void CopiedPhaseIsPastedIntoTheProjectAndUndone()
+        public void NewProjectOpensTheTreeEditorWithItsPropertyPanel()
         {
-            Phase phase;
-            Project project = NewProjectWithPhase(out phase);
-            new PhaseTreeNode(phase, null).GetCopyCommand().Execute();
+            Editor editor = NewProject();
 
-            WorkflowTreeNode content = new WorkflowTreeNode(null, project);
-            Assert.True(content.CanPaste().CanExecute);
-            // A phase cannot be pasted into a phase.
-            Assert.False(new PhaseTreeNode(phase, null).CanPaste().CanExecute);
+            Assert.Equal(3, Tree(editor).Nodes[0].Nodes.Count);
+            Assert.IsType<ProjectEditor>(Panel(editor));
+        }
 
-            IUndoableCommand paste = (IUndoableCommand)content.GetPasteCommand();
-            paste.Execute();
+        [Fact]
+        public void ContextMenusAddAndRemoveEachKindOfItem()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+
+            Phase phase = AddPhase(editor);
+            TreeNode phaseNode = Selected(editor);
+            Click(editor, phaseNode, "ctxPhaseAddActivitySet");
+            TreeNode setNode = Selected(editor);
+            Click(editor, setNode, "ctxActivitySetAddActivity");
+            TreeNode activityNode = Selected(editor);
+            Click(editor, activityNode, "ctxActivityAddAction");
+            Assert.IsType<OC.Core.Action>(((IItemBaseTreeNode)Selected(editor)).Item);
+            Activity activity = (Activity)((IItemBaseTreeNode)activityNode).Item;
+            Assert.Equal(1, activity.Children.Count);
+
+            Click(editor, Selected(editor), "ctxActionRemove");
+            Assert.Equal(0, activity.Children.Count);
+            Click(editor, activityNode, "ctxActivityRemove");
+            Click(editor, setNode, "ctxActivitySetRemove");
+            Assert.Equal(0, phase.Children.Count);
+            Click(editor, phaseNode, "ctxPhaseRemovePhase");
+            Assert.Equal(0, project.Children.Count);
+            Assert.Equal(0, Content(editor).Nodes.Count);
+
+            int roles = project.Roles.Count;
+            Click(editor, Roles(editor), "ctxRolesAddRole");
+            Assert.Equal(roles + 1, project.Roles.Count);
+            Click(editor, Roles(editor).LastNode, "ctxRoleRemove");
+            Assert.Equal(roles, project.Roles.Count);
+
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            Assert.Equal(1, project.ProjectPurposes.Count);
+            Click(editor, Purposes(editor).Nodes[0], "ctxPurposeRemove");
+            Assert.Equal(0, project.ProjectPurposes.Count);
+        }
+
+        [Fact]
+        public void PropertyPanelRenamesTheSelectedItem()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            TextBox name = Find<TextBox>(Panel(editor), "txtName");
+
+            name.Focus();
+            name.Text = "Review";
+            Tree(editor).Focus();
+            Application.DoEvents();
+
+            Assert.Equal("Review", phase.Name);
+        }
+
+        [Fact]
+        public void SecurityTabAddsARoleAndGrantsItRead()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            AclPresenter acl = OnTab<AclPresenter>(editor, "aclPresenter1");
+
+            WhenShown<SelectRoleDialog>(d =>
+                {
+                    Find<ListBox>(d, "_rolesList").SelectedIndex = 0;
+                    Find<Button>(d, "_okButton").PerformClick();
+                });
+            Find<Button>(acl, "addRoleButton").PerformClick();
+            DataGrid grid = Find<DataGrid>(acl, "aclDataGrid");
+            grid[0, 1] = new PermissionValueDefinition(true, false);
+
+            AclEntry granted = phase.Acl.Entries.Cast<AclEntry>().Single();
+            Assert.Equal(OC.Shared.PermissionType.Read, granted.Permission);
+            Assert.Equal(OC.Shared.AccessType.Allow, granted.Type);
+        }
+
+        [Fact]
+        public void StaticDataTabAddsAPair()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            StaticDataEditor staticData = OnTab<StaticDataEditor>(editor, "staticDataEditor1");
+
+            Find<Button>(staticData, "addButton").PerformClick();
+            Assert.Equal(1, phase.StaticData.Count);
+            Assert.Equal(1, ((Array)Find<DataGrid>(staticData, "dataGrid1").DataSource).Length);
+        }
+
+        [Fact]
+        public void EditMenuUndoesAndRedoesAnAddedPhase()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            AddPhase(editor);
+
+            ClickMenu(editor, "mnuEditUndo");
+            Assert.Equal(0, project.Children.Count);
+            Assert.Equal(0, Content(editor).Nodes.Count);
+            ClickMenu(editor, "mnuEditRedo");
+            Assert.Equal(1, project.Children.Count);
+            Assert.Equal(1, Content(editor).Nodes.Count);
+        }
+
+        [Fact]
+        public void CopiedAndCutPhasesArePastedIntoTheProjectContent()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            Phase phase = AddPhase(editor);
+
+            Click(editor, Selected(editor), "ctxCutCopyPaste_Copy");
+            Click(editor, Content(editor), "ctxCutCopyPaste_Paste");
             Assert.Equal(2, project.Children.Count);
             Assert.NotSame(phase, project.Children[1]);
-            paste.Undo();
+
+            Click(editor, Content(editor).Nodes[0], "ctxCutCopyPaste_Cut");
             Assert.Equal(1, project.Children.Count);
+            Click(editor, Content(editor), "ctxCutCopyPaste_Paste");
+            Assert.Equal(2, project.Children.Count);
+            Assert.Equal(2, Content(editor).Nodes.Count);
         }
 
         [Fact]
-        public void AllowReadInTheAclViewGrantsTheRoleAndUndoTakesItBack()
+        public void ToolBarMovesAPhaseUpAndDown()
         {
-            Phase phase;
-            Project project = NewProjectWithPhase(out phase);
-            ProjectRole role = (ProjectRole)project.Roles[0];
-            CommandStack stack = new CommandStack();
-            AclView view = new AclView(phase, stack);
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            Phase first = AddPhase(editor);
+            Phase second = AddPhase(editor);
+            ToolBar toolBar = Field<ToolBar>(editor, "_toolBar");
+            MethodInfo click = typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic);
 
-            view.AddRole(role.Name);
-            AclViewEntry entry = view.Entries[role.Name];
-            Assert.NotNull(entry);
-            Assert.False(view.CanAddRole(role.Name));
+            click.Invoke(toolBar, new object[] { new ToolBarButtonClickEventArgs(toolBar.Buttons.Cast<ToolBarButton>().Single(b => b.ImageIndex == 1)) });
+            Assert.Same(second, project.Children[0]);
+            Assert.Same(second, ((IItemBaseTreeNode)Content(editor).Nodes[0]).Item);
 
-            entry.AllowRead = new PermissionValueDefinition(true, false);
-            AclEntry granted = phase.Acl.Entries.Cast<AclEntry>().Single(e => e.Permission == PermissionType.Read);
-            Assert.Equal(AccessType.Allow, granted.Type);
-            Assert.True(entry.AllowRead.IsOn);
+            Tree(editor).SelectedNode = Content(editor).Nodes[0];
+            click.Invoke(toolBar, new object[] { new ToolBarButtonClickEventArgs(toolBar.Buttons.Cast<ToolBarButton>().Single(b => b.ImageIndex == 2)) });
+            Assert.Same(first, project.Children[0]);
+        }
 
-            stack.Undo();
-            Assert.DoesNotContain(phase.Acl.Entries.Cast<AclEntry>(), e => e.Permission == PermissionType.Read);
-            Assert.Equal(PermissionValue.Undefined, entry.Permission.Read);
+        [Fact]
+        public void CheckPurposeRulesCorrectsARuleNamingAnUnknownPurpose()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            string known = Project(editor).ProjectPurposes.Cast<Purpose>().Single().Name;
+            phase.PurposeRule = known + " OR Unknown";
+
+            WhenShown(f => f.Name == "PurposeRuleChangeDialog", d => ((IButtonControl)d.AcceptButton).PerformClick());
+            ClickMenu(editor, "checkPurposeRulesMenuItem");
+
+            Assert.Equal(known, phase.PurposeRule.Trim());
+        }
+
+        [Fact]
+        public void PurposesOverviewEditsARule()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            string purpose = Project(editor).ProjectPurposes.Cast<Purpose>().Single().Name;
+
+            WhenShown<PurposesOverview>(d =>
+                {
+                    Find<DataGrid>(d, "_purposesOverviewGrid")[0, 2] = purpose;
+                    Find<Button>(d, "_saveButton").PerformClick();
+                });
+            ClickMenu(editor, "mnuPurposesOverview");
+
+            Assert.Equal(purpose, phase.PurposeRule);
+        }
+
+        [Fact]
+        public void ProjectSavedAsAFileComesBackThroughOpenAndOpenRecent()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            phase.Name = "Review";
+            string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                WhenShown<SaveResourceDialog>(d =>
+                    {
+                        d.ResourceLocationType = ResourceLocationType.File;
+                        WhenFileDialogShown(file);
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                ClickMenu(editor, "mnuFileSaveAs");
+                Assert.True(File.Exists(file));
+
+                WhenShown<ResourceSelector>(d =>
+                    {
+                        WhenFileDialogShown(file);
+                        Find<Button>(d, "_btnOpenFromFile").PerformClick();
+                    });
+                PlugInMenuItem("openAdvanceWorkflow").PerformClick();
+                Application.DoEvents();
+                Editor opened = _host.Application.GetMainForm().MdiChildren.OfType<Editor>().Last();
+                Assert.NotSame(editor, opened);
+                Assert.Equal("Review", ((Phase)Project(opened).Children.Cast<object>().Single()).Name);
+
+                ToolStripItem recent = ((IEditorPlugin)PlugInFacade.Instance.GetPlugIn("WorkflowEditor")).ResentMenu.DropDownItems[0];
+                recent.PerformClick();
+                Application.DoEvents();
+                Editor reopened = _host.Application.GetMainForm().MdiChildren.OfType<Editor>().Last();
+                Assert.NotSame(opened, reopened);
+                Assert.Equal(Project(opened).Name, Project(reopened).Name);
+                Assert.Equal("Review", ((Phase)Project(reopened).Children.Cast<object>().Single()).Name);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
         public void InheritedDenyCannotBeChangedOnTheChild()
         {
             PermissionDefinition inherited = new PermissionDefinition(PermissionValue.Deny, PermissionValue.Undefined, PermissionValue.Undefined);
-            Phase phase;
-            Project project = NewProjectWithPhase(out phase);
+            Project project = ProjectRepository.Instance.GetNewProject();
+            Phase phase = ProjectRepository.GetNewPhase(project, project);
             AclViewEntry entry = new AclViewEntry(PermissionDefinition.CreateEmpty(), phase, (ProjectRole)project.Roles[0], inherited);
 
             Assert.True(entry.DenyRead.IsOn);
             Assert.True(entry.DenyRead.ReadOnly);
             entry.DenyRead = entry.DenyRead;
             Assert.Equal(PermissionValue.Undefined, entry.Permission.Read);
-        }
-
-        [Fact]
-        public void ProjectSavedToAFileOpensAgain()
-        {
-            Phase phase;
-            Project project = NewProjectWithPhase(out phase);
-            phase.Text = "First phase";
-            string file = Path.Combine(Path.GetTempPath(), "wfe-" + System.Guid.NewGuid().ToString("N") + ".xml");
-            try
-            {
-                ProjectFile.Save(project, file);
-                Project loaded = ProjectFile.Load(file);
-
-                Assert.Equal(project.Name, loaded.Name);
-                Assert.Equal(project.Text, loaded.Text);
-                Assert.Equal("First phase", ((Phase)loaded.Children[0]).Text);
-                Assert.Equal(((ProjectRole)project.Roles[0]).Name, ((ProjectRole)loaded.Roles[0]).Name);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
         }
     }
 }

@@ -4,7 +4,6 @@ using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.LayoutElements.ExtenderElements;
-using Zenleza.OC.Design.Interview.Interface.Nodes.Layout.Extenders;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.OCMS.InterviewEditor.TypeConverters;
 using Zenleza.OC.OCMS.InterviewEditor.UITypeEditors;

@@ -1,8 +1,8 @@
 namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
 {
     public enum WorkflowPermissions {
+        None,
         Read,
-        Write,
-        None
+        Write
     }
 }

@@ -1,0 +1,373 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Xunit;
+using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.Design.Interview.Business.Commands;
+using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
+using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
+using Zenleza.OC.Design.Interview.Interface.Nodes;
+using Zenleza.OC.OCMS.Plugins;
+using Zenleza.OC.OCMS.Plugins.RecentInformation;
+using Zenleza.OC.OCMS.ProjectBuilder;
+using Zenleza.OC.OCMS.ProjectBuilder.Commands;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl.EventHandlers;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow;
+using Zenleza.OC.Tests.Host;
+
+namespace Zenleza.OC.Tests.ProjectBuilder
+{
+    /// <summary>
+    /// The project builder as the host loads it: File > New, editing in the grid, saving and
+    /// opening again, and the exports.
+    /// </summary>
+    public class ProjectBuilderTests
+    {
+        /// <summary>
+        /// One host for these tests, left running as the program leaves it: the settings folder
+        /// is fixed at its first use in the process, so removing it would take it from the host
+        /// tests that follow.
+        /// </summary>
+        private static readonly Lazy<HostFixture> SharedHost = new Lazy<HostFixture>(() => new HostFixture());
+
+        private readonly HostFixture _host = SharedHost.Value;
+
+        [Fact]
+        public void FileNewOpensTheGridWithRoleTransactionGroupAndInterviewActivity()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+
+            RoleControl column = Assert.IsType<RoleControl>(Assert.Single(grid.Columns));
+            Assert.Same(Assert.Single(grid.Project.GetRoles()), column.Role);
+            TransactionControl transaction = Assert.IsType<TransactionControl>(Assert.Single(Items(grid)));
+            GroupControl group = Assert.IsType<GroupControl>(Assert.Single(Items(transaction)));
+            CustomInterviewActivityControl activity = Assert.IsType<CustomInterviewActivityControl>(Assert.Single(Items(group)));
+            Assert.True(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+            Close(designer);
+        }
+
+        [Fact]
+        public void EditMenuAddsEachActivityKindGroupsTransactionsAndTheHeaderAddsRoles()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            TransactionControl transaction = (TransactionControl)grid[0];
+            GroupControl group = (GroupControl)transaction[0];
+
+            Select(grid, group);
+            // A plain interview activity is added through the group's add button; the Edit menu
+            // offers it only with an interview to attach.
+            ((Button)group.AddButton).PerformClick();
+            var addMenu = (ContextMenuStrip)typeof(ProjectDesigner).GetField("_addContextMenu", BindingFlags.Instance | BindingFlags.NonPublic)
+                                                                   .GetValue(designer);
+            Flatten(addMenu.Items).Single(i => i.Name == "_mnuAddActivity").PerformClick();
+            addMenu.Close();
+            foreach (string item in new[] { "_mnuAddInvitation", "_mnuAddSigningStep", "_mnuAddInfoPathActivity", "_mnuAddDataSubmitActivity" })
+            {
+                Click(designer, item);
+            }
+            Select(grid, transaction);
+            Click(designer, "_mnuAddGroup");
+            Select(grid, grid);
+            Click(designer, "_mnuAddTransaction");
+            grid.PerformAddColumnClick();
+
+            Assert.Equal(new[] { typeof(CustomInterviewActivityControl), typeof(CustomInterviewActivityControl), typeof(InviteeDetails),
+                                 typeof(InvitationSend), typeof(SigningStep), typeof(InfoPathActivityControl), typeof(DataSubmitActivityControl) },
+                         Items(group).Select(i => i.GetType()));
+            Assert.Equal(7, group.WorkflowGroup.Children.Count);
+            Assert.Equal(2, Items(transaction).Count);
+            Assert.Equal(2, Items(grid).Count);
+            Assert.Equal(2, grid.Project.GetRoles().Length);
+            Assert.Equal(2, grid.Columns.Count);
+            Close(designer);
+        }
+
+        [Fact]
+        public void ClickOnAPermissionCellChangesItAndUndoRedoFollow()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            var activity = (ActivityBaseControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
+            var column = (RoleControl)grid.Columns[0];
+
+            typeof(Item).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(activity, new object[] { new ColumnEventArgs(activity, column, false) });
+            Assert.False(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+
+            Click(designer, "_mnuUndo");
+            Assert.True(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+            Click(designer, "_mnuRedo");
+            Assert.False(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+            Close(designer);
+        }
+
+        [Fact]
+        public void MoveUpAndDownReorderTheActivities()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            GroupControl group = (GroupControl)((ItemContainer)grid[0])[0];
+            Item first = group[0];
+            Select(grid, first);
+            Click(designer, "_mnuAddDataSubmitActivity");
+            Item second = group[1];
+
+            Select(grid, second);
+            Click(designer, "_mnuMoveUp");
+            Assert.Equal(new[] { second, first }, Items(group));
+            Assert.Same(second.Tag, group.WorkflowGroup.Children[0]);
+
+            Click(designer, "_mnuMoveDown");
+            Assert.Equal(new[] { first, second }, Items(group));
+            Assert.Same(first.Tag, group.WorkflowGroup.Children[0]);
+            Close(designer);
+        }
+
+        [Fact]
+        public void CopyPasteAddsACopyAndCutPasteMovesTheActivity()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            GroupControl group = (GroupControl)((ItemContainer)grid[0])[0];
+            Item original = group[0];
+
+            Select(grid, original);
+            Click(designer, "_mnuCopy");
+            Click(designer, "_mnuPaste");
+            Assert.Equal(2, group.WorkflowGroup.Children.Count);
+            Assert.NotSame(original.Tag, group[1].Tag);
+
+            Select(grid, original);
+            Click(designer, "_mnuCut");
+            Assert.Equal(1, group.WorkflowGroup.Children.Count);
+            Assert.DoesNotContain(original.Tag, group.WorkflowGroup.Children.Cast<object>());
+            Select(grid, group);
+            Click(designer, "_mnuPaste");
+            Assert.Equal(2, Items(group).Count);
+            Assert.Equal(2, group.WorkflowGroup.Children.Count);
+            Close(designer);
+        }
+
+        [Fact]
+        public void SavedProjectComesBackThroughFileOpenAndOpenRecent()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            grid.PerformAddColumnClick();
+            string folder = Path.Combine(Path.GetTempPath(), "pb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "Saved" + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Project));
+            try
+            {
+                var saveAs = new SaveAsCommand(grid.Project, null, folder, designer);
+                Assert.True((bool)typeof(SaveAsCommand).GetMethod("DoSaveToFile", BindingFlags.Instance | BindingFlags.NonPublic)
+                                                         .Invoke(saveAs, new object[] { file }));
+                designer.SetSaveMenuItemEnable(true);
+                string saved = Describe(grid.Project);
+
+                ProjectDesigner opened = OpenedBy(() => _host.Application.OpenFile(file));
+                Assert.Equal(saved, Describe(Grid(opened).Project));
+
+                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First(i => i.Location == file);
+                ProjectDesigner reopened = OpenedBy(() => PlugIn.CreateOpenRecentCommand(recent).Execute());
+                Assert.Equal(saved, Describe(Grid(reopened).Project));
+                Close(opened);
+                Close(reopened);
+            }
+            finally
+            {
+                Close(designer);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ExcelAndMsProjectExportsWriteTheirFiles()
+        {
+            ProjectDesigner designer = NewProject();
+            IProject project = Grid(designer).Project;
+            string excel = Path.GetTempFileName();
+            string msProject = Path.GetTempFileName();
+            try
+            {
+                new ExportToExcelCommand(project, excel).Execute();
+                new ExportToMsProjectCommand(project, msProject).Execute();
+
+                XNamespace ss = "urn:schemas-microsoft-com:office:spreadsheet";
+                XElement workbook = XElement.Load(excel);
+                Assert.Equal(ss + "Workbook", workbook.Name);
+                Assert.Contains(workbook.Descendants(ss + "Data"), d => d.Value == "New activity");
+                XElement plan = XElement.Load(msProject);
+                Assert.Equal("Project", plan.Name.LocalName);
+                Assert.Contains(plan.Descendants(), e => e.Name.LocalName == "Name" && e.Value == "New activity");
+            }
+            finally
+            {
+                Close(designer);
+                File.Delete(excel);
+                File.Delete(msProject);
+            }
+        }
+
+        [Fact]
+        public void EditInterviewOpensTheAttachedQuestionnaireInTheQuestionnaireEditor()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "Form" + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Questionnaire));
+            ProjectDesigner designer = NewProject();
+            try
+            {
+                var questionnaire = new Questionnaire("Form", "Form") { ContentId = new ContentId("Form", ContentTypeIds.Questionnaire) };
+                Assert.True(ResourceStore.Save(questionnaire, file, null));
+                ContentId form = new ResourceSelectorFacade(ContentTypeIds.Questionnaire).GetResourcesFromFiles(new[] { file })
+                                                                                        .Cast<ContentId>().Single();
+                ProjectControl grid = Grid(designer);
+                var activity = (CustomInterviewActivityControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
+                new AttachInterviewCommand(activity.CustomInterviewActivity, form).Execute();
+                Select(grid, activity);
+
+                Form[] before = _host.Application.GetMainForm().MdiChildren;
+                Click(designer, "_mnuEditInterview");
+                Form editor = _host.Application.GetMainForm().MdiChildren.Except(before).Single();
+                Assert.Equal("Zenleza.OC.OCMS.InterviewEditor", editor.GetType().Assembly.GetName().Name);
+                Assert.Contains("Form", editor.Text);
+                editor.Close();
+            }
+            finally
+            {
+                Close(designer);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void OptionsPageKeepsTheLayoutPath()
+        {
+            string layout = Path.GetTempFileName();
+            string before = SettingsFacade.Instance.XsltTemplateLocation;
+            // Creates the settings folder again if an earlier host fixture removed it.
+            LocationStaticClass.CombinePathForSetting("ProjectBuilderConfig.xml");
+            try
+            {
+                using (var page = new ConfigurationControl())
+                {
+                    page.Controls.Find("_txtTemplateLocation", true).Single().Text = layout;
+                    Assert.Empty(page.Persist().ErrorMessages);
+                }
+                Assert.Equal(layout, new SettingsFacade().XsltTemplateLocation);
+            }
+            finally
+            {
+                // The options dialog refuses a layout file that does not exist.
+                SettingsFacade.Instance.XsltTemplateLocation = before;
+                SettingsFacade.Instance.SaveSettings();
+                File.Delete(layout);
+            }
+        }
+
+        private static ProjectBuilderPlugin PlugIn
+        {
+            get { return (ProjectBuilderPlugin)PlugInFacade.Instance.GetPlugIn("ProjectBuilder"); }
+        }
+
+        private ProjectDesigner NewProject()
+        {
+            ToolStripMenuItem newItem = _host.Application.GetFileNewMenuItem().DropDownItems.OfType<CommandMenuItem>()
+                                             .Single(i => i.Command is NewWorkflowCommand);
+            return OpenedBy(newItem.PerformClick);
+        }
+
+        /// <summary>
+        /// The designer that the action opens; the host shows editors as children of its main
+        /// window.
+        /// </summary>
+        private ProjectDesigner OpenedBy(Action open)
+        {
+            ProjectDesigner[] before = _host.Application.GetMainForm().MdiChildren.OfType<ProjectDesigner>().ToArray();
+            open();
+            return _host.Application.GetMainForm().MdiChildren.OfType<ProjectDesigner>().Except(before).Single();
+        }
+
+        private static ProjectControl Grid(ProjectDesigner designer)
+        {
+            return designer.Controls.OfType<ProjectControl>().Single();
+        }
+
+        /// <summary>
+        /// The items of a container in list order.
+        /// </summary>
+        private static List<Item> Items(ItemContainer container)
+        {
+            return Enumerable.Range(0, container.Count).Select(i => container[i]).ToList();
+        }
+
+        private static void Select(GroupList grid, Item item)
+        {
+            grid.SetSelectedItems(item);
+            grid.ActiveSelection = item;
+        }
+
+        private static void Click(ProjectDesigner designer, string name)
+        {
+            ToolStripItem item = Flatten(designer.MainMenu.Items).Single(i => i.Name == name);
+            // The menus above the item open first, as they do for the user, so their handlers
+            // set which entries are enabled.
+            var owners = new Stack<ToolStripDropDownItem>();
+            for (ToolStripItem owner = item.OwnerItem; owner != null; owner = owner.OwnerItem)
+            {
+                owners.Push((ToolStripDropDownItem)owner);
+            }
+            MethodInfo opening = typeof(ToolStripDropDownItem).GetMethod("OnDropDownShow", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (ToolStripDropDownItem owner in owners)
+            {
+                opening.Invoke(owner, new object[] { EventArgs.Empty });
+            }
+            Assert.True(item.Enabled, name + " is disabled");
+            item.PerformClick();
+        }
+
+        private static IEnumerable<ToolStripItem> Flatten(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                yield return item;
+                var dropDown = item as ToolStripDropDownItem;
+                if (dropDown != null)
+                {
+                    foreach (ToolStripItem child in Flatten(dropDown.DropDownItems))
+                    {
+                        yield return child;
+                    }
+                }
+            }
+        }
+
+        private static string Describe(IProject project)
+        {
+            return string.Join(";", project.GetRoles().Select(r => r.Text)) + "|" + Describe(project.Children);
+        }
+
+        private static string Describe(IEnumerable<INode> nodes)
+        {
+            return string.Join(",", nodes.Select(n => n.GetType().Name + ":" + n.Id + "(" + Describe(n.Children) + ")"));
+        }
+
+        private static void Close(ProjectDesigner designer)
+        {
+            designer.SetDirtyState(false);
+            designer.Close();
+        }
+    }
+}
