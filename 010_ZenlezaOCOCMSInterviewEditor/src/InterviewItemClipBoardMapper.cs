@@ -76,11 +76,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor
 
             try
             {
-                // Get a data object from the Clipboard..
-                IDataObject dataObject = Clipboard.GetDataObject();
-
-                // Get the serialized nodes from the Clipboard.
-                byte[] o = (byte[])dataObject.GetData(Format);
+                // Get the serialized nodes from the Clipboard (Mono holds no data object while
+                // the clipboard is empty).
+                byte[] o = (byte[])Clipboard.GetData(Format);
 
                 // If the serialized nodes exist,
                 if (o != null)

@@ -89,8 +89,12 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
         /// <returns>getting file name in right path</returns>
         protected static string ConvertToRightPath(string filename)
         {
-            // A name without any slash comes back unchanged, and a name ending in a slash gives an
-            // empty string.
+            // A name without any slash, or a local file that exists (on Linux its path holds
+            // slashes), comes back unchanged; a name ending in a slash gives an empty string.
+            if (System.IO.File.Exists(filename))
+            {
+                return filename;
+            }
             string[] path=filename.Split('/');
             return path[path.Length - 1];
         }

@@ -14,6 +14,15 @@ namespace Zenleza.OC.Design.Common.Controls
         /// </summary>
         public bool IsClick { get; set; }
 
+        public CloneableToolStripMenuItem()
+        {
+        }
+
+        public CloneableToolStripMenuItem(string text, EventHandler onClick)
+            : base(text, null, onClick)
+        {
+        }
+
         /// <summary>
         /// A copy whose Click runs this item's Click handlers.
         /// </summary>

@@ -181,10 +181,18 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             this._host.AddService(typeof(IMenuCommandService), new MenuCommandService(_host));
             DesignerOptionService optSvc = new WindowsFormsDesignerOptionService();
 
-            optSvc.Options.Properties.Find("UseSmartTags", true).SetValue(optSvc, false);
-            optSvc.Options.Properties.Find("ShowGrid", true).SetValue(optSvc, true);
-            optSvc.Options.Properties.Find("UseSnapLines", true).SetValue(optSvc, false);
-            optSvc.Options.Properties.Find("GridSize", true).SetValue(optSvc, new Size(_page.GridSizeX, _page.GridSizeY));
+            // Mono's option service lists no options (NotImplementedException); its designer then
+            // keeps its own grid settings.
+            try
+            {
+                optSvc.Options.Properties.Find("UseSmartTags", true).SetValue(optSvc, false);
+                optSvc.Options.Properties.Find("ShowGrid", true).SetValue(optSvc, true);
+                optSvc.Options.Properties.Find("UseSnapLines", true).SetValue(optSvc, false);
+                optSvc.Options.Properties.Find("GridSize", true).SetValue(optSvc, new Size(_page.GridSizeX, _page.GridSizeY));
+            }
+            catch (NotImplementedException)
+            {
+            }
             this._host.AddService(typeof(DesignerOptionService), optSvc);
 
             // GetService is overridden to ask the designer host, so this lookup only works once

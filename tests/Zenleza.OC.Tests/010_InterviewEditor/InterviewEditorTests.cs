@@ -1,20 +1,29 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
+using Zenleza.OC.OCMS.InterviewEditor.Commands;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
+using Zenleza.OC.OCMS.InterviewEditor.Facades;
+using Zenleza.OC.OCMS.Plugins.RecentInformation;
+using Zenleza.OC.OCMS.Plugins.Services.Impl;
 using Zenleza.OC.Tests.Host;
 
 namespace Zenleza.OC.Tests.InterviewEditor
 {
     /// <summary>
     /// The questionnaire editor as the designer loads it: File > New > Questionnaire opens the
-    /// tree editor, and each job runs through the editor's menus.
+    /// tree editor, and each job runs through the editor's menus and the host's windows.
     /// </summary>
     public class InterviewEditorTests : IClassFixture<HostFixture>
     {
@@ -31,16 +40,50 @@ namespace Zenleza.OC.Tests.InterviewEditor
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
+        private static void Call(object owner, string name, params object[] args)
+        {
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+            Application.DoEvents();
+        }
+
         private static void Shot(string name)
         {
             System.Diagnostics.Process.Start("import", "-window root /tmp/ie/" + name + ".png").WaitForExit();
         }
 
+        private IPlugin PlugIn
+        {
+            get { return PlugInFacade.Instance.GetPlugIn("InterviewEditor"); }
+        }
+
         private InterviewTreeForm NewQuestionnaire()
         {
-            _host.Application.GetMenuItem("mnuNewInterview", PlugInFacade.Instance.GetPlugIn("InterviewEditor")).PerformClick();
+            _host.Application.GetMenuItem("mnuNewInterview", PlugIn).PerformClick();
             Application.DoEvents();
             return _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+        }
+
+        private static IQuestionnaire Questionnaire(InterviewTreeForm editor)
+        {
+            return Field<IQuestionnaire>(editor, "_interview");
+        }
+
+        private static void Select(InterviewTreeForm editor, INode node)
+        {
+            editor.GetType().GetProperty("SelectedNode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, node);
+            Application.DoEvents();
+        }
+
+        private static void AddElement(InterviewTreeForm editor, Type type)
+        {
+            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
+            ((ToolStripItem)menuMap.First(m => m.Value.Type == type && ((ToolStripItem)m.Key).Text.Length > 0 && IsAddItem(editor, m.Key)).Key).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static bool IsAddItem(InterviewTreeForm editor, object item)
+        {
+            return ((ToolStripItem)item).OwnerItem == Field<ToolStripMenuItem>(editor, "_elementAddMenuItem");
         }
 
         [Fact]
@@ -48,9 +91,127 @@ namespace Zenleza.OC.Tests.InterviewEditor
         {
             InterviewTreeForm editor = NewQuestionnaire();
             Shot("new");
-            IQuestionnaire questionnaire = Field<IQuestionnaire>(editor, "_interview");
-            IPage page = Assert.IsAssignableFrom<IPage>(Assert.Single(questionnaire.Children));
+            IPage page = Assert.IsAssignableFrom<IPage>(Assert.Single(Questionnaire(editor).Children));
             Assert.IsAssignableFrom<IHeaderElement>(Assert.Single(page.Children));
+        }
+
+        [Fact]
+        public void EditingAddsNodesSetsPropertiesUndoesAndPastes()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IQuestionnaire questionnaire = Questionnaire(editor);
+            IPage page = (IPage)questionnaire.Children[0];
+
+            Select(editor, questionnaire);
+            Field<ToolStripItem>(editor, "_addPageMenuItem").PerformClick();
+            Select(editor, page);
+            Field<ToolStripItem>(editor, "_addGroupMenuItem").PerformClick();
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            Assert.Equal(2, questionnaire.Children.Count);
+            Assert.Equal(4, page.Children.Count);
+
+            INode textBox = page.Children.OfType<ITextBoxElement>().Single();
+            Select(editor, textBox);
+            object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+            TypeDescriptor.GetProperties(shown)["Text"].SetValue(shown, "Your name");
+            Shot("edited");
+            Assert.Equal("Your name", textBox.Text);
+
+            Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
+            Assert.NotEqual("Your name", textBox.Text);
+            Field<ToolStripItem>(editor, "_mnuEditRedo").PerformClick();
+            Assert.Equal("Your name", textBox.Text);
+
+            Call(editor, "DoCopy");
+            Select(editor, page);
+            Call(editor, "DoPaste");
+            Assert.Equal(2, page.Children.OfType<ITextBoxElement>().Count());
+        }
+
+        [Fact]
+        public void QuestionnaireSavedToAFileOpensAgainFromTheRecentList()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IQuestionnaire questionnaire = Questionnaire(editor);
+            questionnaire.Text = "Saved survey";
+            string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                SaveAsCommand save = new SaveAsCommand(questionnaire, null, null, editor);
+                Assert.True((bool)typeof(SaveAsCommand).GetMethod("DoSaveToFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(save, new object[] { file }));
+
+                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First();
+                Assert.Equal(file, recent.Location);
+                ((IEditorPlugin)PlugIn).CreateOpenRecentCommand(recent).Execute();
+                Application.DoEvents();
+
+                IQuestionnaire reopened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
+                Assert.NotSame(questionnaire, reopened);
+                Assert.Equal("Saved survey", reopened.Text);
+                Assert.Equal(questionnaire.Children[0].Children[0].Id, reopened.Children[0].Children[0].Id);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void TaskListShowsTheQuestionnairesMessages()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            ShowTaskListCommand.Instance.Execute();
+            Call(editor, "DoUpdateTaskList");
+            Shot("tasks");
+            Assert.Equal(Questionnaire(editor).GetMessages().Count, ShowTaskListCommand.Instance.TaskList.Tasks.Count);
+        }
+
+        [Fact]
+        public void LayoutAndScriptEditorsOpenForAPage()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+
+            Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
+            Shot("layout");
+            Control layout = Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page];
+            Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+
+            Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
+            Shot("script");
+            Control script = Field<IDictionary<IPage, Control>>(editor, "_scriptEditors")[page];
+            Assert.True(ShowScriptEditorCommand.Instance.Window.ContainsControl(script));
+        }
+
+        [Fact]
+        public void StylesToolbarListsTheClassesOfTheStyleSheet()
+        {
+            string css = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".css");
+            File.WriteAllText(css, ".title { color: red; }\np.note, .warning { font-weight: bold; }\n");
+            try
+            {
+                ComboBox combo = Field<ComboBox>(ToolbarsFacade.Instance.StylesToolbar, "_styleCombo");
+                combo.Text = css;
+                Call(ToolbarsFacade.Instance.StylesToolbar, "LoadStylesheet", css);
+                Assert.Equal(new[] { "note", "title", "warning" }, StylesFacade.Instance.Styles.Cast<object>().Select(s => s.ToString()).OrderBy(s => s));
+            }
+            finally
+            {
+                File.Delete(css);
+            }
+        }
+
+        [Fact]
+        public void OptionsPageSavesTheEditorSettings()
+        {
+            Control page = ((IConfigurablePlugin)PlugIn).GetConfigurationEditor();
+            SettingsFacade.Instance.UndoLevels = 7;
+            Assert.Empty(((Zenleza.OC.Design.Common.LegacyFramework.IPersistableControl)page).Persist().ErrorMessages);
+            Assert.Contains("7", File.ReadAllText(Zenleza.OC.OCMS.Plugins.LocationStaticClass.CombinePathForSetting("InterviewEditorConfig.xml")));
         }
     }
 }

@@ -134,24 +134,29 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Security
         }
 
         /// <summary>
-        /// Write access includes read access.
+        /// Write access includes read access; on an activity it is shown and run as Execute (and
+        /// View).
         /// </summary>
         public void GrantWriteAccess(IRole role)
         {
             AddPermission(role, new Permission(PermissionType.Read, AccessType.Allow), false);
+            AddPermission(role, new Permission(PermissionType.View, AccessType.Allow), false);
+            AddPermission(role, new Permission(PermissionType.Execute, AccessType.Allow), false);
             AddPermission(role, new Permission(PermissionType.Write, AccessType.Allow));
         }
 
         /// <summary>
-        /// Read access only: a write permission of the role is taken away.
+        /// Read access only (Read and View): a write or execute permission of the role is taken
+        /// away.
         /// </summary>
         public void GrantReadAccess(IRole role)
         {
             var binding = GetOrCreateBinding(role);
-            foreach (var existing in binding.Permissions.Cast<IPermission>().Where(p => p.PermissionType == PermissionType.Write).ToArray())
+            foreach (var existing in binding.Permissions.Cast<IPermission>().Where(p => p.PermissionType == PermissionType.Write || p.PermissionType == PermissionType.Execute).ToArray())
             {
                 binding.Permissions.Remove(existing);
             }
+            AddPermission(role, new Permission(PermissionType.View, AccessType.Allow), false);
             AddPermission(role, new Permission(PermissionType.Read, AccessType.Allow));
         }
 
