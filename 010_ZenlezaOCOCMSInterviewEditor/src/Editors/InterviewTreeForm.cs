@@ -337,14 +337,16 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             _interview.TextChanged += InterviewTextChanged;
             _interview.Saved += InterviewCommited;
             _interview.NodeSelected += InterviewNodeSelected;
-            _interview.Children.NodeAdded += OnPageAdded;
-            _interview.Children.NodeRemoved += OnPageDeleted;
 
             ITreeSelectionService selectionService = (ITreeSelectionService) _serviceContainer.GetService(typeof (ITreeSelectionService));
             selectionService.SelectionChanged += SelectionServiceSelectionChanged;
 
             ShowScriptEditorCommand.Instance.WindowClosed += OnScriptWindowClosed;
             Rootnodes.Add(Builder.Build(interview, _commandStack));
+            // Subscribed after the tree is built, so that a new page has its tree node before its
+            // layout editor passes its selection to the tree.
+            _interview.Children.NodeAdded += OnPageAdded;
+            _interview.Children.NodeRemoved += OnPageDeleted;
             ToolbarsFacade.Instance.StylesToolbar.Enable();
 
             _workAnimation1.SendToBack();
@@ -499,7 +501,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             _pageContextMenu.Items.Add(_mnuShowScript.CloneMenuStrip());
             _pageContextMenu.Items.Add(_mnuShowProperties.CloneMenuStrip());
             _pageContextMenu.Items.Add(new ToolStripSeparator());
-            _pageContextMenu.Items.Add(_mnuConvertPage);
+            _pageContextMenu.Items.Add(_mnuConvertPage.CloneMenuStrip());
 
             _groupContextMenu.Items.AddRange(GenerateMenuContent(_groupAddMenuItem, _addBelow, AddElement, true).Items);
             _groupContextMenu.Items.AddRange(GetGroupMenuItemClone());
@@ -562,7 +564,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
                                                              new ToolStripSeparator()
                                                          }
                 );
-            _questionnaireContextMenu.Items.Add(_mnuConvertInterview);
+            _questionnaireContextMenu.Items.Add(_mnuConvertInterview.CloneMenuStrip());
 
             _optionContextMenu.Items.Add(_removeMenuItem.CloneMenuStrip());
             _optionContextMenu.Items.Add(new ToolStripSeparator());

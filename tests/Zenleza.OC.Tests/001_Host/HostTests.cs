@@ -17,7 +17,8 @@ using Zenleza.OC.OCMS.Plugins.Services.Impl;
 
 namespace Zenleza.OC.Tests.Host
 {
-    public class HostTests : IClassFixture<HostFixture>
+    [Collection("Host")]
+    public class HostTests
     {
         /// <summary>
         /// The editor plug-ins by registered name and assembly; those built so far sit beside the

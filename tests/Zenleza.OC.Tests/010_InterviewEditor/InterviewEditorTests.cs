@@ -25,7 +25,8 @@ namespace Zenleza.OC.Tests.InterviewEditor
     /// The questionnaire editor as the designer loads it: File > New > Questionnaire opens the
     /// tree editor, and each job runs through the editor's menus and the host's windows.
     /// </summary>
-    public class InterviewEditorTests : IClassFixture<HostFixture>
+    [Collection("Host")]
+    public class InterviewEditorTests
     {
         private readonly HostFixture _host;
 
@@ -46,10 +47,6 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Application.DoEvents();
         }
 
-        private static void Shot(string name)
-        {
-            System.Diagnostics.Process.Start("import", "-window root /tmp/ie/" + name + ".png").WaitForExit();
-        }
 
         private IPlugin PlugIn
         {
@@ -76,21 +73,16 @@ namespace Zenleza.OC.Tests.InterviewEditor
 
         private static void AddElement(InterviewTreeForm editor, Type type)
         {
+            string addMenu = Field<ToolStripItem>(editor, "_groupAddMenuItem").Name;
             IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
-            ((ToolStripItem)menuMap.First(m => m.Value.Type == type && ((ToolStripItem)m.Key).Text.Length > 0 && IsAddItem(editor, m.Key)).Key).PerformClick();
+            ((ToolStripItem)menuMap.First(m => m.Value.Type == type && ((ToolStripItem)m.Key).OwnerItem != null && ((ToolStripItem)m.Key).OwnerItem.Name == addMenu).Key).PerformClick();
             Application.DoEvents();
-        }
-
-        private static bool IsAddItem(InterviewTreeForm editor, object item)
-        {
-            return ((ToolStripItem)item).OwnerItem == Field<ToolStripMenuItem>(editor, "_elementAddMenuItem");
         }
 
         [Fact]
         public void NewQuestionnaireHasOnePageWithAHeader()
         {
             InterviewTreeForm editor = NewQuestionnaire();
-            Shot("new");
             IPage page = Assert.IsAssignableFrom<IPage>(Assert.Single(Questionnaire(editor).Children));
             Assert.IsAssignableFrom<IHeaderElement>(Assert.Single(page.Children));
         }
@@ -117,7 +109,6 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Select(editor, textBox);
             object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
             TypeDescriptor.GetProperties(shown)["Text"].SetValue(shown, "Your name");
-            Shot("edited");
             Assert.Equal("Your name", textBox.Text);
 
             Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
@@ -165,7 +156,6 @@ namespace Zenleza.OC.Tests.InterviewEditor
             InterviewTreeForm editor = NewQuestionnaire();
             ShowTaskListCommand.Instance.Execute();
             Call(editor, "DoUpdateTaskList");
-            Shot("tasks");
             Assert.Equal(Questionnaire(editor).GetMessages().Count, ShowTaskListCommand.Instance.TaskList.Tasks.Count);
         }
 
@@ -177,12 +167,10 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Select(editor, page);
 
             Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
-            Shot("layout");
             Control layout = Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page];
             Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
 
             Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
-            Shot("script");
             Control script = Field<IDictionary<IPage, Control>>(editor, "_scriptEditors")[page];
             Assert.True(ShowScriptEditorCommand.Instance.Window.ContainsControl(script));
         }
@@ -191,13 +179,13 @@ namespace Zenleza.OC.Tests.InterviewEditor
         public void StylesToolbarListsTheClassesOfTheStyleSheet()
         {
             string css = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".css");
-            File.WriteAllText(css, ".title { color: red; }\np.note, .warning { font-weight: bold; }\n");
+            File.WriteAllText(css, "/* site */\n.OC_title { color: red; }\n/** Small print **/ p.OC_note { font-size: 8pt; }\n.plain { }\n");
             try
             {
                 ComboBox combo = Field<ComboBox>(ToolbarsFacade.Instance.StylesToolbar, "_styleCombo");
                 combo.Text = css;
                 Call(ToolbarsFacade.Instance.StylesToolbar, "LoadStylesheet", css);
-                Assert.Equal(new[] { "note", "title", "warning" }, StylesFacade.Instance.Styles.Cast<object>().Select(s => s.ToString()).OrderBy(s => s));
+                Assert.Equal(new[] { "note", "title" }, StylesFacade.Instance.Styles.Cast<Style>().Select(s => s.Name).OrderBy(s => s));
             }
             finally
             {

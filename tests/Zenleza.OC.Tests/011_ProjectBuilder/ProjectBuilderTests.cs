@@ -30,16 +30,15 @@ namespace Zenleza.OC.Tests.ProjectBuilder
     /// The project builder as the host loads it: File > New, editing in the grid, saving and
     /// opening again, and the exports.
     /// </summary>
+    [Collection("Host")]
     public class ProjectBuilderTests
     {
-        /// <summary>
-        /// One host for these tests, left running as the program leaves it: the settings folder
-        /// is fixed at its first use in the process, so removing it would take it from the host
-        /// tests that follow.
-        /// </summary>
-        private static readonly Lazy<HostFixture> SharedHost = new Lazy<HostFixture>(() => new HostFixture());
+        private readonly HostFixture _host;
 
-        private readonly HostFixture _host = SharedHost.Value;
+        public ProjectBuilderTests(HostFixture host)
+        {
+            _host = host;
+        }
 
         [Fact]
         public void FileNewOpensTheGridWithRoleTransactionGroupAndInterviewActivity()

@@ -25,7 +25,8 @@ namespace Zenleza.OC.Tests.WorkflowEditor
     /// dialog, File > New > Project opens the tree editor, and each job runs through the editor's
     /// menus, context menus, tool bar and property panels.
     /// </summary>
-    public class WorkflowEditorTests : IClassFixture<HostFixture>
+    [Collection("Host")]
+    public class WorkflowEditorTests
     {
         private readonly HostFixture _host;
 
