@@ -320,7 +320,10 @@ namespace Zenleza.OC.Tests.ProjectBuilder
 
         private static void Click(ProjectDesigner designer, string name)
         {
-            ToolStripItem item = Flatten(designer.MainMenu.Items).Single(i => i.Name == name);
+            // Once the main window is shown, the host merges the active designer's menu into its
+            // own, so the item is taken from the designer rather than from its menu strip.
+            var item = (ToolStripItem)typeof(ProjectDesigner).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)
+                                                              .GetValue(designer);
             // The menus above the item open first, as they do for the user, so their handlers
             // set which entries are enabled.
             var owners = new Stack<ToolStripDropDownItem>();

@@ -130,6 +130,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
                 if (item.Tag == args.Node)
                 {
                     Remove(item);
+                    // The row goes with its node (an undo makes a new one); kept, it still paints.
+                    item.Dispose();
                     break;
                 }
             }

@@ -297,6 +297,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
                 if (phase.Transaction == args.Node)
                 {
                     Remove(phase);
+                    phase.Dispose();
                     break;
                 }
             }
