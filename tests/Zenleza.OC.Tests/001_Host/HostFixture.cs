@@ -40,7 +40,6 @@ namespace Zenleza.OC.Tests.Host
         {
             ConfigurationService.Instance.LoadReload();
             Application = new OcmsApplication();
-            Application.GetMainForm().Disposed += delegate { Console.Error.WriteLine("MAINFORM DISPOSED\n" + Environment.StackTrace); };
 
             // The plug-in facade loads once per process; other tests may have used it already.
             SetPlugInsLoaded(false);
