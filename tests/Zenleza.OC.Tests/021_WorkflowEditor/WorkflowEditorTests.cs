@@ -444,6 +444,25 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void ScratchAddInterview()
+        {
+            Editor editor = NewProject();
+            AddPhase(editor);
+            Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+            Click(editor, Selected(editor), "ctxActivitySetAddActivity");
+            TreeNode activityNode = Selected(editor);
+            bool shown = false;
+            WhenShown<InterviewSelector>(d =>
+                {
+                    shown = true;
+                    Console.WriteLine("SHOWN " + d.Text);
+                    d.Close();
+                });
+            Click(editor, activityNode, "ctxActivityAddInterview");
+            Assert.True(shown);
+        }
+
+        [Fact]
         public void InheritedDenyCannotBeChangedOnTheChild()
         {
             PermissionDefinition inherited = new PermissionDefinition(PermissionValue.Deny, PermissionValue.Undefined, PermissionValue.Undefined);
