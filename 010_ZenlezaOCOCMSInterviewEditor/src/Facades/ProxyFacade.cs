@@ -43,7 +43,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
             }
 
             IConfigurationService configService = (IConfigurationService)OcmsFrameworkFacade.Instance.GetService(typeof(IConfigurationService));
-            AttachInterviewCommand command = new AttachInterviewCommand(proxy.Properties["servername"], GetCredentials(proxy),
+            // The selector takes no null login: a proxy without one starts from an empty login.
+            AttachInterviewCommand command = new AttachInterviewCommand(proxy.Properties["servername"],
+                GetCredentials(proxy) ?? new Credentials(string.Empty, string.Empty, null, false, false),
                 configService.GetConfigurationSection(InterviewEditorPlugin.ResourceDialogConfigSectionName, false), OcmsFrameworkFacade.Instance.MainForm);
             command.Execute();
             if (command.ID == null)

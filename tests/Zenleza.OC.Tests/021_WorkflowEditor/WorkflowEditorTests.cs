@@ -5,10 +5,14 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Zenleza.OC.Core;
+using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.WorkflowEditor;
 using Zenleza.OC.OCMS.WorkflowEditor.Acl;
@@ -444,22 +448,37 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void ScratchAddInterview()
+        public void AddInterviewAttachesTheQuestionnairePickedInTheSelector()
         {
-            Editor editor = NewProject();
-            AddPhase(editor);
-            Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
-            Click(editor, Selected(editor), "ctxActivitySetAddActivity");
-            TreeNode activityNode = Selected(editor);
-            bool shown = false;
-            WhenShown<InterviewSelector>(d =>
-                {
-                    shown = true;
-                    Console.WriteLine("SHOWN " + d.Text);
-                    d.Close();
-                });
-            Click(editor, activityNode, "ctxActivityAddInterview");
-            Assert.True(shown);
+            string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Questionnaire));
+            try
+            {
+                Questionnaire questionnaire = new Questionnaire("Form", "Form") { ContentId = new ContentId("Form", ContentTypeIds.Questionnaire) };
+                Assert.True(ResourceStore.Save(questionnaire, file, null));
+                ContentId form = new ResourceSelectorFacade(ContentTypeIds.Questionnaire).GetResourcesFromFiles(new[] { file }).Cast<ContentId>().Single();
+                Editor editor = NewProject();
+                AddPhase(editor);
+                Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+                Click(editor, Selected(editor), "ctxActivitySetAddActivity");
+                TreeNode activityNode = Selected(editor);
+
+                WhenShown<InterviewSelector>(d =>
+                    {
+                        // Listed as a search on the server lists it.
+                        ListView list = Find<ListView>(d, "_resourceList");
+                        list.Items.Add(new ListViewItem(new[] { form.Name, form.FriendlyName, form.Description }) { Tag = form }).Selected = true;
+                        Find<Button>(d, "_selectButton").PerformClick();
+                    });
+                Click(editor, activityNode, "ctxActivityAddInterview");
+
+                Activity activity = (Activity)((IItemBaseTreeNode)activityNode).Item;
+                Assert.Equal("Questionnaire: Form", activity.PlanningRef);
+                Assert.Equal("Form", activityNode.Nodes.Cast<TreeNode>().Single().Text);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]
