@@ -182,7 +182,7 @@ namespace Zenleza.OC.Design.Common.Controls.ResourceSelector
             this.useCurrentUser.TabIndex = 2;
             this.useCurrentUser.Text = "Use Current Windows User";
             this.useCurrentUser.UseVisualStyleBackColor = true;
-            this.useCurrentUser.CheckStateChanged += new System.EventHandler(this.useCurrentUser_CheckStateChanged_1);
+            this.useCurrentUser.CheckedChanged += new System.EventHandler(this.useCurrentUser_CheckStateChanged_1);
             // 
             // use5xSecurity
             // 
@@ -194,7 +194,7 @@ namespace Zenleza.OC.Design.Common.Controls.ResourceSelector
             this.use5xSecurity.TabIndex = 3;
             this.use5xSecurity.Text = "Use Legacy 5.x Security";
             this.use5xSecurity.UseVisualStyleBackColor = true;
-            this.use5xSecurity.CheckStateChanged += new System.EventHandler(this.use5xSecurity_CheckStateChanged);
+            this.use5xSecurity.CheckedChanged += new System.EventHandler(this.use5xSecurity_CheckStateChanged);
             // 
             // _workAnimation
             // 
