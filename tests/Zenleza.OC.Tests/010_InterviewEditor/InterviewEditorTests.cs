@@ -7,12 +7,16 @@ using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Configuration;
+using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 using Zenleza.OC.OCMS.InterviewEditor.Commands;
+using Zenleza.OC.OCMS.InterviewEditor.Controls;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
 using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;
@@ -38,7 +42,12 @@ namespace Zenleza.OC.Tests.InterviewEditor
 
         private static T Field<T>(object owner, string name)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         private static void Call(object owner, string name, params object[] args)
@@ -47,6 +56,38 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Application.DoEvents();
         }
 
+
+        /// <summary>
+        /// Runs the action on the first visible form that the match finds, once, while a modal
+        /// dialog's loop runs.
+        /// </summary>
+        private static void WhenShown(Func<Form, bool> match, Action<Form> action)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+                {
+                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    if (form != null)
+                    {
+                        timer.Dispose();
+                        action(form);
+                    }
+                };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Answers the platform's open or save file dialog with the file.
+        /// </summary>
+        private static void WhenFileDialogShown(string file)
+        {
+            WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
+                {
+                    object dialog = Field<object>(f, "owner");
+                    Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                    Field<Button>(dialog, "openSaveButton").PerformClick();
+                });
+        }
 
         private IPlugin PlugIn
         {
@@ -123,7 +164,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
-        public void QuestionnaireSavedToAFileOpensAgainFromTheRecentList()
+        public void QuestionnaireSavedToAFileOpensAgainThroughOpenAndTheRecentList()
         {
             InterviewTreeForm editor = NewQuestionnaire();
             IQuestionnaire questionnaire = Questionnaire(editor);
@@ -131,18 +172,44 @@ namespace Zenleza.OC.Tests.InterviewEditor
             string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
-                SaveAsCommand save = new SaveAsCommand(questionnaire, null, null, editor);
-                Assert.True((bool)typeof(SaveAsCommand).GetMethod("DoSaveToFile", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(save, new object[] { file }));
+                WhenShown(f => f is SaveResourceDialog, d =>
+                    {
+                        ((SaveResourceDialog)d).ResourceLocationType = ResourceLocationType.File;
+                        WhenFileDialogShown(file);
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                ToolStripItem saveAs = Field<ToolStripItem>(editor, "_mnuSaveAs");
+                saveAs.PerformClick();
+                // The save runs on a background worker, which turns Save As off until it is done.
+                for (int i = 0; i < 200 && !(File.Exists(file) && saveAs.Enabled); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(25);
+                }
+                Assert.True(File.Exists(file));
 
                 RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First();
                 Assert.Equal(file, recent.Location);
                 ((IEditorPlugin)PlugIn).CreateOpenRecentCommand(recent).Execute();
                 Application.DoEvents();
-
                 IQuestionnaire reopened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
-                Assert.NotSame(questionnaire, reopened);
-                Assert.Equal("Saved survey", reopened.Text);
-                Assert.Equal(questionnaire.Children[0].Children[0].Id, reopened.Children[0].Children[0].Id);
+
+                WhenShown(f => f is InterviewSelector, d =>
+                    {
+                        WhenFileDialogShown(file);
+                        ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
+                    });
+                _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
+                Application.DoEvents();
+                IQuestionnaire opened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
+
+                foreach (IQuestionnaire loaded in new[] { reopened, opened })
+                {
+                    Assert.NotSame(questionnaire, loaded);
+                    Assert.Equal("Saved survey", loaded.Text);
+                    Assert.Equal(questionnaire.Children[0].Children[0].Id, loaded.Children[0].Children[0].Id);
+                }
+                Assert.NotSame(reopened, opened);
             }
             finally
             {
@@ -167,12 +234,26 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Select(editor, page);
 
             Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
-            Control layout = Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page];
+            Control layout = Assert.IsType<GraphicalLayoutEditor>(Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page]);
             Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
 
             Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
             Control script = Field<IDictionary<IPage, Control>>(editor, "_scriptEditors")[page];
             Assert.True(ShowScriptEditorCommand.Instance.Window.ContainsControl(script));
+
+            // A questionnaire with a free-layout page opens with the text layout editor, whose
+            // source goes back to the page's BuildTable when it is checked on save.
+            page.IsFreeLayout = true;
+            new ShowInterviewEditorCommand(Questionnaire(editor)).Execute();
+            InterviewTreeForm free = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+            Assert.NotSame(editor, free);
+            Select(free, page);
+            Call(free, "mnuEditLayout_Click", null, EventArgs.Empty);
+            TextLayoutControl text = Assert.IsType<TextLayoutControl>(Field<Dictionary<INode, Control>>(free, "_layoutEditorCache")[page]);
+            Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(text));
+            Field<RichTextBox>(text, "BuildTableText").Text = "<table><tr/></table>";
+            Call(free, "CheckValidateXml");
+            Assert.Equal("<table><tr/></table>", page.BuildTable);
         }
 
         [Fact]
