@@ -22,6 +22,7 @@ using Zenleza.OC.OCMS.InterviewEditor.Facades;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;
 using Zenleza.OC.OCMS.Plugins.Services.Impl;
 using Zenleza.OC.Tests.Host;
+using static Zenleza.OC.Tests.Host.HostDriver;
 
 namespace Zenleza.OC.Tests.InterviewEditor
 {
@@ -40,54 +41,12 @@ namespace Zenleza.OC.Tests.InterviewEditor
             _host.Application.GetMainForm().Show();
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            Type type = owner.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            {
-                type = type.BaseType;
-            }
-            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static void Call(object owner, string name, params object[] args)
         {
             owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
             Application.DoEvents();
         }
 
-
-        /// <summary>
-        /// Runs the action on the first visible form that the match finds, once, while a modal
-        /// dialog's loop runs.
-        /// </summary>
-        private static void WhenShown(Func<Form, bool> match, Action<Form> action)
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-                {
-                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
-                    if (form != null)
-                    {
-                        timer.Dispose();
-                        action(form);
-                    }
-                };
-            timer.Start();
-        }
-
-        /// <summary>
-        /// Answers the platform's open or save file dialog with the file.
-        /// </summary>
-        private static void WhenFileDialogShown(string file)
-        {
-            WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
-                {
-                    object dialog = Field<object>(f, "owner");
-                    Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                    Field<Button>(dialog, "openSaveButton").PerformClick();
-                });
-        }
 
         private IPlugin PlugIn
         {

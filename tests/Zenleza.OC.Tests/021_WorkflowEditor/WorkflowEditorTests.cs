@@ -20,6 +20,7 @@ using Zenleza.OC.OCMS.WorkflowEditor.Components;
 using Zenleza.OC.OCMS.WorkflowEditor.Dialogs;
 using Zenleza.OC.OCMS.WorkflowEditor.Editors;
 using Zenleza.OC.Tests.Host;
+using static Zenleza.OC.Tests.Host.HostDriver;
 using Editor = Zenleza.OC.OCMS.WorkflowEditor.Editors.WorkflowEditor;
 
 namespace Zenleza.OC.Tests.WorkflowEditor
@@ -41,16 +42,6 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         #region Driving the editor
-
-        private static T Field<T>(object owner, string name)
-        {
-            Type type = owner.GetType();
-            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            {
-                type = type.BaseType;
-            }
-            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
 
         private ToolStripItem PlugInMenuItem(string name)
         {
@@ -163,43 +154,6 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             ((TabControl)page.Parent).SelectedTab = page;
             Application.DoEvents();
             return control;
-        }
-
-        /// <summary>
-        /// Runs the action on the first form that the match finds open, once, while a modal
-        /// dialog's loop runs.
-        /// </summary>
-        private static void WhenShown(Func<Form, bool> match, Action<Form> action)
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-                {
-                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
-                    if (form != null)
-                    {
-                        timer.Dispose();
-                        action(form);
-                    }
-                };
-            timer.Start();
-        }
-
-        private static void WhenShown<T>(Action<T> action) where T : Form
-        {
-            WhenShown(f => f is T, f => action((T)f));
-        }
-
-        /// <summary>
-        /// Answers the platform's open or save file dialog with the file.
-        /// </summary>
-        private static void WhenFileDialogShown(string file)
-        {
-            WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
-                {
-                    object dialog = Field<object>(f, "owner");
-                    Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
-                    Field<Button>(dialog, "openSaveButton").PerformClick();
-                });
         }
 
         private static Phase AddPhase(Editor editor)

@@ -1,0 +1,61 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Zenleza.OC.Tests.Host
+{
+    /// <summary>
+    /// What the editor tests share to drive the host: private fields, and dialogs answered while
+    /// their modal loop runs.
+    /// </summary>
+    internal static class HostDriver
+    {
+        internal static T Field<T>(object owner, string name)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Runs the action on the first visible form that the match finds, once, while a modal
+        /// dialog's loop runs.
+        /// </summary>
+        internal static void WhenShown(Func<Form, bool> match, Action<Form> action)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+                {
+                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    if (form != null)
+                    {
+                        timer.Dispose();
+                        action(form);
+                    }
+                };
+            timer.Start();
+        }
+
+        internal static void WhenShown<T>(Action<T> action) where T : Form
+        {
+            WhenShown(f => f is T, f => action((T)f));
+        }
+
+        /// <summary>
+        /// Answers the platform's open or save file dialog with the file.
+        /// </summary>
+        internal static void WhenFileDialogShown(string file)
+        {
+            WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
+                {
+                    object dialog = Field<object>(f, "owner");
+                    Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
+                    Field<Button>(dialog, "openSaveButton").PerformClick();
+                });
+        }
+    }
+}
