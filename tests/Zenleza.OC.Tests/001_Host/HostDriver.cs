@@ -30,7 +30,16 @@ namespace Zenleza.OC.Tests.Host
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
                 {
-                    Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    Form form;
+                    try
+                    {
+                        form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // A background save opened or closed a form meanwhile: look again on the next tick.
+                        return;
+                    }
                     if (form != null)
                     {
                         timer.Dispose();
