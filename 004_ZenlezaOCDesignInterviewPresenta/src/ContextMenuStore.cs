@@ -94,6 +94,16 @@ namespace Zenleza.OC.Design.Interview.Presentation
         /// </summary>
         /// <param name="node">The node.</param>
         /// <param name="parameters">The parameters.</param>
+        public object Visit(IFileElement node, params object[] parameters)
+        {
+            return ElementContextMenu;
+        }
+
+        /// <summary>
+        /// Visits the specified node.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        /// <param name="parameters">The parameters.</param>
         public object Visit(IQuestionnaire node, params object[] parameters)
         {
             return QuestionnaireContextMenu;

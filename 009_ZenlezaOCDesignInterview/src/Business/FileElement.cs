@@ -260,8 +260,8 @@ namespace Zenleza.OC.Design.Interview.Business
 
 		public override object Accept(NodeVisitor visitor, object[] parameters)
 		{
-			// NodeVisitor has no overload for file elements, so no visitor acts on them.
-			return null;
+			// The cast selects the visitor overload for file elements.
+			return visitor.Visit((IFileElement)this, parameters);
 		}
 		#endregion 
 

@@ -42,6 +42,11 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
             return new FilestoreProperties(node, (CommandStack)parameters[0]);
         }
 
+        public object Visit(IFileElement node, params object[] parameters)
+        {
+            return new FileElementProperties(node, (CommandStack)parameters[0]);
+        }
+
         public object Visit(IDynamicDropDownElement node, params object[] parameters)
         {
             return new DynamicDropDownProperties(node, (CommandStack)parameters[0]);

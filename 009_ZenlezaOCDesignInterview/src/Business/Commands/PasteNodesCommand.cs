@@ -148,6 +148,10 @@ namespace Zenleza.OC.Design.Interview.Business.Commands {
             return null;
         }
 
+        object NodeVisitor.Visit(IFileElement node, params object[] parameters) {
+            return null;
+        }
+
         object NodeVisitor.Visit(Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements.IDynamicDropDownElement node, params object[] parameters) {
             return null;
         }

@@ -272,6 +272,14 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
         }
 
         #endregion IFileStoreElement
+        #region IFileElement
+
+        object NodeVisitor.Visit(IFileElement node, params object[] parameters)
+        {
+            return null;
+        }
+
+        #endregion IFileElement
 
         #region IDynamicDropDownElement
 

@@ -37,6 +37,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 		object Visit(IPage node, params object[] parameters);
 		object Visit(IHTMLElement node, params object[] parameters);
 		object Visit(IFilestoreElement node, params object[] parameters);
+		object Visit(IFileElement node, params object[] parameters);
 		object Visit(IDynamicDropDownElement node, params object[] parameters);
 		object Visit(IAnnotationElement node, params object[] parameters);
 		

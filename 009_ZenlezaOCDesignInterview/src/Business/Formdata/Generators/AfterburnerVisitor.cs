@@ -436,6 +436,13 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         {
             return null;
         }
+        /// <summary>
+        /// Visit an element, but return null because this element is not custom enabled
+        /// </summary>        
+        public object Visit(IFileElement node, params object[] parameters)
+        {
+            return null;
+        }
     #endregion
 
         /// <summary>

@@ -423,6 +423,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
             return null;
         }
 
+        public Object Visit(IFileElement node, params object[] parameters)
+        {
+            return null;
+        }
+
         public Object Visit(IDynamicDropDownElement node, params object[] parameters)
         {
             XmlElement Field = parameters[0] as XmlElement;

@@ -478,6 +478,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
             return null;
         }
 
+        public object Visit(IFileElement node, params object[] parameters)
+        {
+            return null;
+        }
+
 
         /// <summary>
         /// Unlike the static drop-down, no Translations are written; only the variable itself is
