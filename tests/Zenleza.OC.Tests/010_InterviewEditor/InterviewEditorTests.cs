@@ -123,6 +123,44 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void FileElementShowsItsPropertiesAndMenuAndIsCutPastedAndUndone()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.FileElement));
+            IFileElement file = page.Children.OfType<IFileElement>().Single();
+
+            Select(editor, file);
+            object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+            Assert.NotNull(TypeDescriptor.GetProperties(shown)["AcceptedFileTypes"]);
+            TypeDescriptor.GetProperties(shown)["Events_UploadComplete"].SetValue(shown, "uploaded()");
+            Assert.Equal("uploaded()", file.Events_UploadComplete);
+            Assert.Same(Field<ContextMenuStrip>(editor, "_elementContextMenu"), Field<TreeView>(editor, "_tree").ContextMenuStrip);
+
+            Call(editor, "DoCut");
+            Assert.Empty(page.Children.OfType<IFileElement>());
+            Select(editor, page);
+            Call(editor, "DoPaste");
+            Assert.Equal("uploaded()", page.Children.OfType<IFileElement>().Single().Events_UploadComplete);
+            Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
+            Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
+            Assert.Same(file, page.Children.OfType<IFileElement>().Single());
+
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                INode reopened = (INode)ResourceStore.GetQuestionnaire(path);
+                Assert.Equal("uploaded()", reopened.Preorder.OfType<IFileElement>().Single().Events_UploadComplete);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void QuestionnaireSavedToAFileOpensAgainThroughOpenAndTheRecentList()
         {
             InterviewTreeForm editor = NewQuestionnaire();

@@ -50,6 +50,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 		public const string DISPLAY_TEXT_QUESTION_TYPE = "Display Text";
 		public const string DISPLAY_VARIABLE_QUESTION_TYPE = "DisplayVariable";
 		public const string EMAIL_QUESTION_TYPE = "Email";
+		public const string FILE_QUESTION_TYPE = "File";
 		public const string FILESTORE_QUESTION_TYPE = "FileStore";
 		public const string GROUP_QUESTION_TYPE = "Group";
 		public const string HELPTEXT_QUESTION_TYPE = "HelpText";
@@ -885,6 +886,8 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 						el.AddMessage(message);
 					}
 					return el;
+				case FILE_QUESTION_TYPE:
+					return new FileElement(questionnaireQuestion, positioner, defaultLayout);
 				case CODEPICKER_QUESTION_TYPE:
 					return new CodepickerElement(questionnaireQuestion, positioner, defaultLayout);
 				case HTML_QUESTION_TYPE:
