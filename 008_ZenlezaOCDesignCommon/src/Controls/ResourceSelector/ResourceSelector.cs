@@ -414,8 +414,8 @@ namespace Zenleza.OC.Design.Common.Controls.ResourceSelector
         public Credentials Credentials
         {
             // Built from the backing fields, not the boxes, so it reflects the last assigned
-            // values or the last completed search.
-            get { return new Credentials(Username, Password, Domain,UseWindowsAuthentication, UseCurrentWindowsUser); }
+            // values or the last completed search; null when neither gave a user name.
+            get { return Username == null ? null : new Credentials(Username, Password, Domain,UseWindowsAuthentication, UseCurrentWindowsUser); }
             set
             {
                 // The value must not be null. UseCurrentWindowsUser is applied last, so when both
