@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 
@@ -7,6 +8,7 @@ namespace Zenleza.OC.Design.Interview.Interface.Nodes
     /// <summary>
     /// A role of a workflow project; permissions are granted to roles.
     /// </summary>
+    [TypeConverter(typeof(RoleTypeConverter))]
     public interface IRole : INode
     {
         event RoleEventHandler Deleted;

@@ -117,8 +117,8 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
             var id = item.Id;
             var name = item.Text;
             // Invitation tasks are named after the invitee role, e.g. "Send invitation to "
-            // followed by the role's text.
-            if (item is CommitInvitationActivity) {
+            // followed by the role's text; without a role they keep their own text.
+            if (item is CommitInvitationActivity && ((CommitInvitationActivity)item).EmailInvitationActivity.InviteeRole != null) {
                 var commitInvitationActivity = (CommitInvitationActivity)item;
                 name = InvitationText + commitInvitationActivity.EmailInvitationActivity.InviteeRole.Text;
             }
@@ -140,8 +140,8 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
 
         private XElement InitialiseProject() {
             // The project name is the last path segment of the export file name, split on
-            // backslashes.
-            var names = ExportFileName.Split(new char[] { '\\' });
+            // backslashes and slashes.
+            var names = ExportFileName.Split(new char[] { '\\', '/' });
             var xElementProject = new XElement(Ns + "Project");
             xElementProject.Add(new XElement(Ns + "Name", names[names.Length - 1]));
             xElementProject.Add(new XElement(Ns + "Author", Author));
