@@ -56,12 +56,14 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             // When the role has no binding, Undo restores a read-deny permission instead of an
             // empty list.
             _previousPermissions = existingBinding != null ? existingBinding.GetPermissions() : new[] {noAccess};
+            // Read as the grid draws it: None keeps a Read entry (see SetPermissions), while read
+            // access adds View.
             var permission = WorkflowPermissions.None;
             if (_workflowItem.HasPermission(_role, PermissionType.Write))
             {
                 permission = WorkflowPermissions.Write;
             }
-            else if (_workflowItem.HasPermission(_role, PermissionType.Read))
+            else if (_workflowItem.HasPermission(_role, PermissionType.View))
             {
                 permission = WorkflowPermissions.Read;
             }
