@@ -93,6 +93,12 @@ namespace Zenleza.OC.Design.Common.Controls.PropertyViewer
 
         private void SetMenus(IList<MultipleItemContainer<string, ToolStripItem[]>> menuList)
         {
+            // Mono leaves an item in the menu it came from when another menu takes it, and does
+            // not paint it in the new one, so the old menus give their items back first.
+            foreach (ToolStripMenuItem top in _menuStrip.Items)
+            {
+                top.DropDownItems.Clear();
+            }
             _menuStrip.Items.Clear();
             if (menuList != null)
             {
