@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,15 +8,17 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
 using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
-using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
+using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 using Zenleza.OC.OCMS.Plugins;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;
+using Zenleza.OC.OCMS.Plugins.Services.Impl;
 using Zenleza.OC.OCMS.ProjectBuilder;
 using Zenleza.OC.OCMS.ProjectBuilder.Commands;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls;
@@ -23,6 +26,7 @@ using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl.EventHandlers;
 using Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow;
 using Zenleza.OC.Tests.Host;
+using static Zenleza.OC.Tests.Host.HostDriver;
 
 namespace Zenleza.OC.Tests.ProjectBuilder
 {
@@ -100,14 +104,23 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             var activity = (ActivityBaseControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
             var column = (RoleControl)grid.Columns[0];
 
-            typeof(Item).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(activity, new object[] { new ColumnEventArgs(activity, column, false) });
+            Action clickCell = () => typeof(Item).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                                                 .Invoke(activity, new object[] { new ColumnEventArgs(activity, column, false) });
+            clickCell();
             Assert.False(activity.Activity.HasPermission(column.Role, PermissionType.Write));
 
             Click(designer, "_mnuUndo");
             Assert.True(activity.Activity.HasPermission(column.Role, PermissionType.Write));
             Click(designer, "_mnuRedo");
             Assert.False(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+
+            // No access is followed by read access (drawn from View), then by write access.
+            Assert.False(activity.Activity.HasPermission(column.Role, PermissionType.View));
+            clickCell();
+            Assert.True(activity.Activity.HasPermission(column.Role, PermissionType.View));
+            Assert.False(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+            clickCell();
+            Assert.True(activity.Activity.HasPermission(column.Role, PermissionType.Write));
             Close(designer);
         }
 
@@ -167,6 +180,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             string folder = Path.Combine(Path.GetTempPath(), "pb-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             string file = Path.Combine(folder, "Saved" + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Project));
+            bool watchMessages = true;
             try
             {
                 var saveAs = new SaveAsCommand(grid.Project, null, folder, designer);
@@ -177,15 +191,26 @@ namespace Zenleza.OC.Tests.ProjectBuilder
 
                 ProjectDesigner opened = OpenedBy(() => _host.Application.OpenFile(file));
                 Assert.Equal(saved, Describe(Grid(opened).Project));
+                AnswerSelectorWithFile(file);
+                ProjectDesigner openedFromMenu = OpenedBy(_host.Application.GetMenuItem("openWorkflow", PlugIn).PerformClick);
+                Assert.Equal(saved, Describe(Grid(openedFromMenu).Project));
 
-                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First(i => i.Location == file);
-                ProjectDesigner reopened = OpenedBy(() => PlugIn.CreateOpenRecentCommand(recent).Execute());
-                Assert.Equal(saved, Describe(Grid(reopened).Project));
+                // Save As keeps the path on the recent list, File > Open the file's address
+                // (file:///...). A missing file would be reported in a message box.
+                WhenShown(f => watchMessages && f.GetType().Name == "MessageBoxForm", f => f.Close());
+                foreach (string location in new[] { file, new Uri(file).AbsoluteUri })
+                {
+                    RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First(i => i.Location == location);
+                    ProjectDesigner reopened = OpenedBy(() => PlugIn.CreateOpenRecentCommand(recent).Execute());
+                    Assert.Equal(saved, Describe(Grid(reopened).Project));
+                    Close(reopened);
+                }
                 Close(opened);
-                Close(reopened);
+                Close(openedFromMenu);
             }
             finally
             {
+                watchMessages = false;
                 Close(designer);
                 Directory.Delete(folder, true);
             }
@@ -220,7 +245,46 @@ namespace Zenleza.OC.Tests.ProjectBuilder
         }
 
         [Fact]
-        public void EditInterviewOpensTheAttachedQuestionnaireInTheQuestionnaireEditor()
+        public void MsProjectExportNamesTheInvitationAfterTheInviteeChosenInThePropertiesWindow()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            GroupControl group = (GroupControl)((ItemContainer)grid[0])[0];
+            Select(grid, group[0]);
+            Click(designer, "_mnuAddInvitation");
+            var invitation = (IEmailInvitationActivity)group[1].Tag;
+            string folder = Path.Combine(Path.GetTempPath(), "pb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string plan = Path.Combine(folder, "Plan.xml");
+            try
+            {
+                // Without an invitee the sending step keeps its own name.
+                new ExportToMsProjectCommand(grid.Project, plan).Execute();
+                Assert.Equal(new[] { "Plan.xml", "New group", "New activity", invitation.Text, invitation.CommitActivity.Text },
+                             TaskNames(plan).Take(5));
+
+                _host.Application.GetMenuItem("mnuShowProperties").PerformClick();
+                Select(grid, group[1]);
+                PropertyGrid properties = PropertyViewerService.Instance.PropertyViewer.PropertyGrid;
+                GridItem inviteeRole = GridItems(properties.SelectedGridItem).Single(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == "InviteeRole");
+                var context = (ITypeDescriptorContext)inviteeRole;
+                IRole role = Assert.IsAssignableFrom<IRole>(Assert.Single(inviteeRole.PropertyDescriptor.Converter.GetStandardValues(context).Cast<object>()));
+                Assert.Same(role, inviteeRole.PropertyDescriptor.Converter.ConvertFrom(context, null, role.Id));
+                inviteeRole.PropertyDescriptor.SetValue(context.Instance, role);
+                Assert.Same(role, invitation.InviteeRole);
+
+                new ExportToMsProjectCommand(grid.Project, plan).Execute();
+                Assert.Contains("Send invitation to " + role.Text, TaskNames(plan));
+            }
+            finally
+            {
+                Close(designer);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void QuestionnaireFileChosenInTheSelectorIsAttachedAndOpensInTheQuestionnaireEditor()
         {
             string folder = Path.Combine(Path.GetTempPath(), "pb-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -230,11 +294,18 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             {
                 var questionnaire = new Questionnaire("Form", "Form") { ContentId = new ContentId("Form", ContentTypeIds.Questionnaire) };
                 Assert.True(ResourceStore.Save(questionnaire, file, null));
-                ContentId form = new ResourceSelectorFacade(ContentTypeIds.Questionnaire).GetResourcesFromFiles(new[] { file })
-                                                                                        .Cast<ContentId>().Single();
                 ProjectControl grid = Grid(designer);
-                var activity = (CustomInterviewActivityControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
-                new AttachInterviewCommand(activity.CustomInterviewActivity, form).Execute();
+                GroupControl group = (GroupControl)((ItemContainer)grid[0])[0];
+                var activity = (CustomInterviewActivityControl)group[0];
+
+                // The questionnaire is taken from a file in the selector, with no server search.
+                Select(grid, activity);
+                AnswerSelectorWithFile(file);
+                Click(designer, "_mnuAttachInterview");
+                Assert.Equal(file, activity.CustomInterviewActivity.InterviewId.Name);
+                AnswerSelectorWithFile(file);
+                Click(designer, "_mnuAddActivityAndAttach");
+                Assert.Equal(file, ((CustomInterviewActivityControl)group[1]).CustomInterviewActivity.InterviewId.Name);
                 Select(grid, activity);
 
                 Form[] before = _host.Application.GetMainForm().MdiChildren;
@@ -274,6 +345,26 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 SettingsFacade.Instance.SaveSettings();
                 File.Delete(layout);
             }
+        }
+
+        [Fact]
+        public void PropertiesWindowMenusHoldTheDesignersFileAndEditEntries()
+        {
+            ProjectDesigner designer = NewProject();
+            _host.Application.GetMenuItem("mnuShowProperties").PerformClick();
+            // Each selection hands the same entries to the properties window again.
+            designer.ShowProjectProperties();
+            designer.ShowProjectProperties();
+
+            MenuStrip menus = Field<MenuStrip>(PropertyViewerService.Instance.PropertyViewer, "_menuStrip");
+            Assert.Equal(new[] { "&File", "&Edit" }, menus.Items.Cast<ToolStripItem>().Select(i => i.Text));
+            foreach (ToolStripMenuItem top in menus.Items)
+            {
+                Assert.Equal(3, top.DropDownItems.Count);
+                // Mono paints an entry only in the menu it belongs to.
+                Assert.All(top.DropDownItems.Cast<ToolStripItem>(), i => Assert.Same(top.DropDown, i.GetCurrentParent()));
+            }
+            Close(designer);
         }
 
         private static ProjectBuilderPlugin PlugIn
@@ -338,6 +429,47 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             }
             Assert.True(item.Enabled, name + " is disabled");
             item.PerformClick();
+        }
+
+        /// <summary>
+        /// Answers the next resource selector with a file, as Open from file does.
+        /// </summary>
+        private static void AnswerSelectorWithFile(string file)
+        {
+            WhenShown(f => f is ResourceSelector, d =>
+                {
+                    WhenFileDialogShown(file);
+                    ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
+                });
+        }
+
+        /// <summary>
+        /// The project name and the task names of an MS Project export, in file order.
+        /// </summary>
+        private static IEnumerable<string> TaskNames(string file)
+        {
+            return XElement.Load(file).Descendants().Where(e => e.Name.LocalName == "Name").Select(e => e.Value);
+        }
+
+        private static IEnumerable<GridItem> GridItems(GridItem item)
+        {
+            while (item.Parent != null)
+            {
+                item = item.Parent;
+            }
+            return GridItemsBelow(item);
+        }
+
+        private static IEnumerable<GridItem> GridItemsBelow(GridItem item)
+        {
+            yield return item;
+            foreach (GridItem child in item.GridItems)
+            {
+                foreach (GridItem below in GridItemsBelow(child))
+                {
+                    yield return below;
+                }
+            }
         }
 
         private static IEnumerable<ToolStripItem> Flatten(ToolStripItemCollection items)
