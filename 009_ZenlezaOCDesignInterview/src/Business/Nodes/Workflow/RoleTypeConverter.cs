@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 
 namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
