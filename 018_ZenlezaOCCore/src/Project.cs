@@ -213,12 +213,13 @@ namespace Zenleza.OC.Core
 
         public void InitNew()
         {
-            // The purposes and roles collections start empty rather than null, so ProjectPurposes
-            // and Roles can be read without throwing straight after initialisation. Both dates get
-            // the current UTC time.
+            // The purposes, roles and variables collections start empty rather than null, so
+            // ProjectPurposes, Roles and Variables can be read without throwing straight after
+            // initialisation. Both dates get the current UTC time.
             InitNew(this, null);
             _projectPurposes = new NamedEntityCollection();
             _roles = new NamedEntityCollection();
+            ProjectVariables = new ProjectVariablesCollection(null);
             _dateModified = DateTime.UtcNow;
             _dateCreated = DateTime.UtcNow;
         }

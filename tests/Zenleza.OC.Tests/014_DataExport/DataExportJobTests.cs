@@ -24,6 +24,9 @@ namespace Zenleza.OC.Tests.DataExport
             + "<fd:FooterHtml Enable='true'><fd:FooterSetting Height='20' />"
             + "<fd:FooterContent><p>Id {ProjectVariables[Transactions[7].TransactionId]}</p></fd:FooterContent></fd:FooterHtml>";
 
+        private const string PageNumber =
+            "<fd:PageNumber Enable='true' FontType='Verdana' FontSize='6'><fd:PageNumberFooterSetting FooterAlignment='Right' Height='10' /></fd:PageNumber>";
+
         private const string PersonSchema =
             "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:test:person' xmlns:p='urn:test:person' elementFormDefault='qualified'>"
             + "<xs:element name='Person'><xs:complexType><xs:sequence>"
@@ -50,7 +53,7 @@ namespace Zenleza.OC.Tests.DataExport
 
         private static string HtmlMerge(string documents)
         {
-            return HtmlMergeStart + HeaderAndFooter + "</fd:Output><fd:Input><fd:Documents>" + documents + "</fd:Documents></fd:Input></fd:HtmlMerge>";
+            return HtmlMergeStart + HeaderAndFooter + PageNumber + "</fd:Output><fd:Input><fd:Documents>" + documents + "</fd:Documents></fd:Input></fd:HtmlMerge>";
         }
 
         [Fact]
@@ -120,6 +123,17 @@ namespace Zenleza.OC.Tests.DataExport
             var ex = Assert.Throws<FormDataValidationException>(() => Export("Broken", new Dictionary<string, string>()));
 
             Assert.Contains(expected, ex.Message);
+        }
+
+        [Fact]
+        public void PdfFormDataWithoutPageNumberIsRefused()
+        {
+            _loader.AddExportType("NoPages", "HtmlMerge", HtmlMergeStart.Replace("format='html'", "format='pdf'") + HeaderAndFooter
+                + "</fd:Output><fd:Input><fd:Documents /></fd:Input></fd:HtmlMerge>");
+
+            var ex = Assert.Throws<FormDataValidationException>(() => Export("NoPages", new Dictionary<string, string>()));
+
+            Assert.Contains("PageNumber", ex.Message);
         }
     }
 }

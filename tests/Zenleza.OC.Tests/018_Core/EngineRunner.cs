@@ -66,7 +66,8 @@ namespace Zenleza.OC.Tests.Core
         /// Serves the questionnaire from the resource directory, as the engine's questionnaire
         /// manager does when the registry names one (Mono's machine registry is kept in this
         /// domain's folder), runs it as the interview of the first activity and answers its first
-        /// page. Returns the first page, the next page number and the first page again.
+        /// page. Returns the first page, the next page number, the first page again and the
+        /// project variable named like the first question.
         /// </summary>
         public string[] RunQuestionnaire(string name, string questionnaireXml, string answers)
         {
@@ -96,7 +97,7 @@ namespace Zenleza.OC.Tests.Core
                 project.StartProject();
                 XmlNode page = activity.GetInterviewPage(0, false);
                 int next = activity.SetInterviewAnswers(answers);
-                return new[] { page.OuterXml, next.ToString(), activity.GetInterviewPage(0, true).OuterXml };
+                return new[] { page.OuterXml, next.ToString(), activity.GetInterviewPage(0, true).OuterXml, project.Variables["Applicant"] };
             }
         }
 

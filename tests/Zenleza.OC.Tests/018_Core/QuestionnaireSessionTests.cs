@@ -9,10 +9,10 @@ namespace Zenleza.OC.Tests.Core
             "<dataroot><Questionnaires><Questionnaire><QuestionnaireName>Intake</QuestionnaireName><QuestionnairePages>" +
             "<QuestionnairePage><PageNo>0</PageNo><PageDescription>Who applies</PageDescription><QuestionnaireQuestions>" +
             "<QuestionnaireQuestion><QuestionName>Applicant</QuestionName><QuestionText>Name</QuestionText>" +
-            "<QuestionType>3</QuestionType><Required>1</Required><VariableMode>0</VariableMode>" +
+            "<QuestionType>3</QuestionType><Required>1</Required><VariableMode>1</VariableMode><VariableName>Applicant</VariableName>" +
             "</QuestionnaireQuestion></QuestionnaireQuestions></QuestionnairePage>" +
             "<QuestionnairePage><PageNo>1</PageNo><QuestionnaireQuestions>" +
-            "<QuestionnaireQuestion><QuestionName>Start</QuestionName><QuestionType>6</QuestionType><VariableMode>0</VariableMode>" +
+            "<QuestionnaireQuestion><QuestionName>Start</QuestionName><QuestionType>6</QuestionType><VariableMode>0</VariableMode><VariableName />" +
             "</QuestionnaireQuestion></QuestionnaireQuestions></QuestionnairePage>" +
             "</QuestionnairePages></Questionnaire></Questionnaires></dataroot>";
 
@@ -36,10 +36,12 @@ namespace Zenleza.OC.Tests.Core
                 Assert.Equal("Text", question.GetAttribute("Kind"));
                 Assert.Equal("-1", question.GetAttribute("Required"));
                 Assert.Equal("", question.GetAttribute("Answer"));
-                // The answer moves the interview on to page 1 and stays with the activity's session.
+                // The answer moves the interview on to page 1, stays with the activity's session and
+                // is written to the project variable that the question names.
                 Assert.Equal("1", result[1]);
                 page.LoadXml(result[2]);
                 Assert.Equal("Ada", ((XmlElement)page.SelectSingleNode("InterviewPage/Question")).GetAttribute("Answer"));
+                Assert.Equal("Ada", result[3]);
             }
         }
     }

@@ -92,6 +92,19 @@ namespace Zenleza.OC.Tests.Core
         }
 
         [Fact]
+        public void ActionUrl_NamingAnUnsetVariable_ReadsAsNull()
+        {
+            Project project = CreateProject(null);
+            var set = (ItemBase)((ItemBase)project.Children.Single()).Children.Single();
+            var action = (Action)((ItemBase)set.Children.First()).Children.Single();
+            action.Url = "@ReturnUrl";
+
+            Assert.Null(action.Url);
+            project.Variables["ReturnUrl"] = "http://127.0.0.1/done";
+            Assert.Equal("http://127.0.0.1/done", action.Url);
+        }
+
+        [Fact]
         public void ItemWithoutAcl_IsWrittenWithoutAclElement()
         {
             Project project = CreateProject(null);
