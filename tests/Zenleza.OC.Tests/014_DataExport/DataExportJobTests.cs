@@ -7,6 +7,7 @@ using System.Xml;
 using Xunit;
 using Zenleza.DataExport;
 using Zenleza.DataExport.Configuration;
+using Zenleza.OC.Tests.Host;
 using File = Zenleza.DataExport.File;
 
 namespace Zenleza.OC.Tests.DataExport
@@ -97,6 +98,34 @@ namespace Zenleza.OC.Tests.DataExport
             Assert.Equal("person.xml", file.DefaultFileName);
             Assert.Equal("Ada", instance.SelectSingleNode("/p:Person/p:Name", ns).InnerText);
             Assert.Equal("3", instance.SelectSingleNode("/p:Person/p:Children", ns).InnerText);
+        }
+
+        [Fact]
+        public void PdfMergeConvertsAndMergesTheDocumentsThroughPdfServer2()
+        {
+            using (OcServerFixture server = OcServerFixture.OnFreePort())
+            {
+                _factory.Configuration.Server.Services.PdfServerUrl = server.Url + "/PdfServer2/PdfServer2.asmx";
+                _loader.AddExportType("Inner", "XsltReceipt", "<Content><p>Inner part</p></Content>");
+                _loader.AddExportType("Letter", "PdfMerge",
+                    "<fd:PdfMerge xmlns:fd='http://www.zenleza.com/Exports/PdfMerge'><fd:Output defaultFileName='letter.pdf'>"
+                    + "<fd:PageNumber Enable='true' FontType='Arial' FontSize='8'>"
+                    + "<fd:FooterSetting BottomMargin='10' FooterAlignment='Center' Height='10' LeftMargin='15' RightMargin='15' /></fd:PageNumber>"
+                    + "<fd:HeaderHtml Enable='true'><fd:HeaderContent><p>For +{Hashtable[Name]}</p></fd:HeaderContent>"
+                    + "<fd:HeaderSetting Height='8' LeftMargin='15' RightMargin='15' TopMargin='5' /></fd:HeaderHtml>"
+                    + "</fd:Output><fd:Input><fd:Documents>"
+                    + "<fd:Document type='fixed'><html><body><p>Outer part</p></body></html></fd:Document>"
+                    + "<fd:Document type='export'>Inner</fd:Document>"
+                    + "</fd:Documents></fd:Input></fd:PdfMerge>");
+
+                File file = Export("Letter", new Dictionary<string, string> { { "Name", "Ada" } });
+
+                // One page for each document, merged into one PDF.
+                string pdf = Encoding.ASCII.GetString(file.Data);
+                Assert.Equal("application/pdf", file.MimeType);
+                Assert.StartsWith("%PDF-", pdf);
+                Assert.Contains("/Count 2", pdf);
+            }
         }
 
         [Fact]
