@@ -7,6 +7,7 @@ using System.Xml;
 using Xunit;
 using Zenleza.DataExport;
 using Zenleza.DataExport.Configuration;
+using Zenleza.OC.Tests.Host;
 using File = Zenleza.DataExport.File;
 
 namespace Zenleza.OC.Tests.DataExport
@@ -23,6 +24,9 @@ namespace Zenleza.OC.Tests.DataExport
             + "<fd:HeaderContent><h1>{ProjectVariables[Project.Text]}</h1></fd:HeaderContent></fd:HeaderHtml>"
             + "<fd:FooterHtml Enable='true'><fd:FooterSetting Height='20' />"
             + "<fd:FooterContent><p>Id {ProjectVariables[Transactions[7].TransactionId]}</p></fd:FooterContent></fd:FooterHtml>";
+
+        private const string PageNumber =
+            "<fd:PageNumber Enable='true' FontType='Verdana' FontSize='6'><fd:PageNumberFooterSetting FooterAlignment='Right' Height='10' /></fd:PageNumber>";
 
         private const string PersonSchema =
             "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:test:person' xmlns:p='urn:test:person' elementFormDefault='qualified'>"
@@ -50,7 +54,7 @@ namespace Zenleza.OC.Tests.DataExport
 
         private static string HtmlMerge(string documents)
         {
-            return HtmlMergeStart + HeaderAndFooter + "</fd:Output><fd:Input><fd:Documents>" + documents + "</fd:Documents></fd:Input></fd:HtmlMerge>";
+            return HtmlMergeStart + HeaderAndFooter + PageNumber + "</fd:Output><fd:Input><fd:Documents>" + documents + "</fd:Documents></fd:Input></fd:HtmlMerge>";
         }
 
         [Fact]
@@ -97,6 +101,34 @@ namespace Zenleza.OC.Tests.DataExport
         }
 
         [Fact]
+        public void PdfMergeConvertsAndMergesTheDocumentsThroughPdfServer2()
+        {
+            using (OcServerFixture server = OcServerFixture.OnFreePort())
+            {
+                _factory.Configuration.Server.Services.PdfServerUrl = server.Url + "/PdfServer2/PdfServer2.asmx";
+                _loader.AddExportType("Inner", "XsltReceipt", "<Content><p>Inner part</p></Content>");
+                _loader.AddExportType("Letter", "PdfMerge",
+                    "<fd:PdfMerge xmlns:fd='http://www.zenleza.com/Exports/PdfMerge'><fd:Output defaultFileName='letter.pdf'>"
+                    + "<fd:PageNumber Enable='true' FontType='Arial' FontSize='8'>"
+                    + "<fd:FooterSetting BottomMargin='10' FooterAlignment='Center' Height='10' LeftMargin='15' RightMargin='15' /></fd:PageNumber>"
+                    + "<fd:HeaderHtml Enable='true'><fd:HeaderContent><p>For +{Hashtable[Name]}</p></fd:HeaderContent>"
+                    + "<fd:HeaderSetting Height='8' LeftMargin='15' RightMargin='15' TopMargin='5' /></fd:HeaderHtml>"
+                    + "</fd:Output><fd:Input><fd:Documents>"
+                    + "<fd:Document type='fixed'><html><body><p>Outer part</p></body></html></fd:Document>"
+                    + "<fd:Document type='export'>Inner</fd:Document>"
+                    + "</fd:Documents></fd:Input></fd:PdfMerge>");
+
+                File file = Export("Letter", new Dictionary<string, string> { { "Name", "Ada" } });
+
+                // One page for each document, merged into one PDF.
+                string pdf = Encoding.ASCII.GetString(file.Data);
+                Assert.Equal("application/pdf", file.MimeType);
+                Assert.StartsWith("%PDF-", pdf);
+                Assert.Contains("/Count 2", pdf);
+            }
+        }
+
+        [Fact]
         public void NestedExportDocumentRunsTheInnerDefinition()
         {
             _loader.AddExportType("Inner", "XsltReceipt", "<Content><p>Inner part</p></Content>");
@@ -120,6 +152,17 @@ namespace Zenleza.OC.Tests.DataExport
             var ex = Assert.Throws<FormDataValidationException>(() => Export("Broken", new Dictionary<string, string>()));
 
             Assert.Contains(expected, ex.Message);
+        }
+
+        [Fact]
+        public void PdfFormDataWithoutPageNumberIsRefused()
+        {
+            _loader.AddExportType("NoPages", "HtmlMerge", HtmlMergeStart.Replace("format='html'", "format='pdf'") + HeaderAndFooter
+                + "</fd:Output><fd:Input><fd:Documents /></fd:Input></fd:HtmlMerge>");
+
+            var ex = Assert.Throws<FormDataValidationException>(() => Export("NoPages", new Dictionary<string, string>()));
+
+            Assert.Contains("PageNumber", ex.Message);
         }
     }
 }
