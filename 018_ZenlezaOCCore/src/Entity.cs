@@ -7,8 +7,8 @@ using Zenleza.OC.Shared;
 namespace Zenleza.OC.Core
 {
 	/// <summary>
-	/// Base for tracked records. Modified, NewObject and Save all go through ChangeMonitor, so it
-	/// must be set before any of them is used.
+	/// Base for tracked records. Modified, NewObject and Save all go through ChangeMonitor; NewObject
+	/// and Save need it set, while Modified is false for a record that nothing monitors.
 	/// </summary>
 	public abstract class Entity : IEntity, INotifyPropertyChanged
 	{
@@ -34,7 +34,7 @@ namespace Zenleza.OC.Core
 
 		public bool Modified
 		{
-			get { return _monitor.Modified; }
+			get { return _monitor != null && _monitor.Modified; }
 		}
 
 		public bool NewObject

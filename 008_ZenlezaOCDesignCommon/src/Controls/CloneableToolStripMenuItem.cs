@@ -24,12 +24,14 @@ namespace Zenleza.OC.Design.Common.Controls
         }
 
         /// <summary>
-        /// A copy whose Click runs this item's Click handlers.
+        /// A copy whose Click runs this item's Click handlers and that is enabled while this item is
+        /// (a disabled item ignores the click).
         /// </summary>
         public CloneableToolStripMenuItem CloneMenuStrip()
         {
             CloneableToolStripMenuItem clone = CreateCopy();
             clone.Click += CloneClick;
+            EnabledChanged += delegate { clone.Enabled = Enabled; };
             return clone;
         }
 

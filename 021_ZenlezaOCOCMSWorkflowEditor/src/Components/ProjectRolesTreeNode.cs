@@ -14,7 +14,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 	/// Tree node for one project role that shows the role name and carries its own context menu,
 	/// which the setter lets callers replace.
 	/// </summary>
-	public class RoleTreeNode : TreeNode, IContextMenuTreeNode
+	public class RoleTreeNode : TreeNode, IContextMenuTreeNode, IEditableObjectTreeNode
 	{
 		private ContextMenuStrip _ctxMenuStrip;
 		private ProjectRole _role;
@@ -35,6 +35,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		{
 			get { return _ctxMenuStrip; }
 			set { _ctxMenuStrip = value; }
+		}
+
+		public object GetObject()
+		{
+			return _role;
 		}
 	}
 }

@@ -528,6 +528,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem9});
 			this.ctxWorkFlow.Name = "ctxWorkFlow";
 			resources.ApplyResources(this.ctxWorkFlow, "ctxWorkFlow");
+			this.ctxWorkFlow.Opening += new System.ComponentModel.CancelEventHandler(this.ctxWorkFlow_Popup);
 			// 
 			// ctxWorkFlowAddPhase
 			// 
@@ -564,6 +565,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem11});
 			this.ctxPurposes.Name = "ctxPurposes";
 			resources.ApplyResources(this.ctxPurposes, "ctxPurposes");
+			this.ctxPurposes.Opening += new System.ComponentModel.CancelEventHandler(this.ctxPurposes_Popup);
 			// 
 			// ctxPurposesAddPurpose
 			// 
@@ -587,6 +589,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem2});
 			this.ctxPhase.Name = "ctxPhase";
 			resources.ApplyResources(this.ctxPhase, "ctxPhase");
+			this.ctxPhase.Opening += new System.ComponentModel.CancelEventHandler(this.ctxPhase_Popup);
 			// 
 			// ctxPhaseAddActivitySet
 			// 
@@ -623,6 +626,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem5});
 			this.ctxActivitySet.Name = "ctxActivitySet";
 			resources.ApplyResources(this.ctxActivitySet, "ctxActivitySet");
+			this.ctxActivitySet.Opening += new System.ComponentModel.CancelEventHandler(this.ctxActivitySet_Popup);
 			// 
 			// ctxActivitySetAddActivity
 			// 
@@ -660,6 +664,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem7});
 			this.ctxActivity.Name = "ctxActivity";
 			resources.ApplyResources(this.ctxActivity, "ctxActivity");
+			this.ctxActivity.Opening += new System.ComponentModel.CancelEventHandler(this.ctxActivity_Popup);
 			// 
 			// ctxActivityAddInterview
 			// 
@@ -732,6 +737,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem10});
 			this.ctxPurpose.Name = "ctxPurpose";
 			resources.ApplyResources(this.ctxPurpose, "ctxPurpose");
+			this.ctxPurpose.Opening += new System.ComponentModel.CancelEventHandler(this.ctxPurpose_Popup);
 			// 
 			// ctxPurposeRemove
 			// 
@@ -753,6 +759,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             this.menuItem8});
 			this.ctxAction.Name = "ctxAction";
 			resources.ApplyResources(this.ctxAction, "ctxAction");
+			this.ctxAction.Opening += new System.ComponentModel.CancelEventHandler(this.ctxAction_Popup);
 			// 
 			// ctxActionRemove
 			// 
@@ -868,10 +875,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 			resources.ApplyResources(this, "$this");
 			this.AccessibleRole = System.Windows.Forms.AccessibleRole.Window;
 			this.AllowDrop = true;
-			this.Controls.Add(this.mainMenu1);
 			this.Controls.Add(this.pnlEditor);
 			this.Controls.Add(this.spltVertical);
 			this.Controls.Add(this.pnlProjectTree);
+			this.Controls.Add(this.mainMenu1);
 			this.KeyPreview = true;
 			this.MainMenuStrip = this.mainMenu1;
 			this.Name = "WorkflowEditor";
@@ -2349,7 +2356,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 		private bool clearEditorPanel()
 		{
 
-			foreach (Control c in pnlEditor.Controls)
+			foreach (Control c in new ArrayList(pnlEditor.Controls))
 			{
 				if (c is Zenleza.OC.Design.Common.LegacyFramework.IPersistableControl)
 				{
