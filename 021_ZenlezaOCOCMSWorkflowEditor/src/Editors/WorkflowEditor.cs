@@ -1957,7 +1957,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
         }
         private RoleTreeNode createRoleTreeNode(ProjectRole role)
 	    {
-	        return new RoleTreeNode(role, ctxRole) { SelectedImageIndex = IMG_ROLE, ImageIndex = IMG_ROLE };
+	        RoleTreeNode node = new RoleTreeNode(role, ctxRole) { SelectedImageIndex = IMG_ROLE, ImageIndex = IMG_ROLE };
+	        // The node shows the role's name, which the role's editor and a label edit change.
+	        role.OnChange += delegate { node.Text = role.Name; };
+	        return node;
 	    }
 	    #endregion
 
@@ -2560,6 +2563,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 						if (obj is ItemBase)
 						{
 							renameItem((ItemBase)obj, e.Label);
+						}
+						else if (obj is ProjectRole)
+						{
+							_commands.Execute(new ChangeItemNameCommand((ProjectRole)obj, e.Label));
 						}
 						else if (obj is NamedEntity)
 						{
