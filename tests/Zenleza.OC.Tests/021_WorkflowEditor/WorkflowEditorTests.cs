@@ -96,18 +96,24 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         /// <summary>
-        /// Selects the node and clicks the item of its context menu.
+        /// Selects the node and opens its context menu as a right click does.
         /// </summary>
-        private static void Click(Editor editor, TreeNode node, string item)
+        private static ContextMenuStrip Opened(Editor editor, TreeNode node)
         {
             TreeView tree = Tree(editor);
             tree.SelectedNode = node;
             tree.Focus();
-            ToolStripItem menuItem = tree.ContextMenuStrip.Items[item];
-            // As opening the context menu does.
-            menuItem.Owner.GetType().GetMethod("OnOpening", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(menuItem.Owner, new object[] { new System.ComponentModel.CancelEventArgs() });
-            menuItem.PerformClick();
+            typeof(ContextMenuStrip).GetMethod("OnOpening", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tree.ContextMenuStrip, new object[] { new System.ComponentModel.CancelEventArgs() });
+            return tree.ContextMenuStrip;
+        }
+
+        /// <summary>
+        /// Selects the node and clicks the item of its context menu.
+        /// </summary>
+        private static void Click(Editor editor, TreeNode node, string item)
+        {
+            Opened(editor, node).Items[item].PerformClick();
             Application.DoEvents();
         }
 
@@ -304,6 +310,109 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Click(editor, Content(editor), "ctxCutCopyPaste_Paste");
             Assert.Equal(2, project.Children.Count);
             Assert.Equal(2, Content(editor).Nodes.Count);
+        }
+
+        [Fact]
+        public void ContextMenusOfferWhatTheClickedItemTakes()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            AddPhase(editor);
+            TreeNode phaseNode = Selected(editor);
+            Click(editor, phaseNode, "ctxPhaseAddActivitySet");
+            TreeNode setNode = Selected(editor);
+            Click(editor, setNode, "ctxActivitySetAddActivity");
+            TreeNode activityNode = Selected(editor);
+            Click(editor, activityNode, "ctxActivityAddAction");
+
+            ContextMenuStrip menu = Opened(editor, activityNode);
+            Assert.False(menu.Items["ctxActivityAddInterview"].Enabled);
+            Assert.True(menu.Items["ctxActivityAddAction"].Enabled);
+            menu.Items["ctxCutCopyPaste_Copy"].PerformClick();
+            Assert.False(Opened(editor, phaseNode).Items["ctxCutCopyPaste_Paste"].Enabled);
+            Assert.True(Opened(editor, setNode).Items["ctxCutCopyPaste_Paste"].Enabled);
+
+            // The Edit menu opened away from the tree disables its items; the context menu's
+            // paste still pastes.
+            Field<Panel>(editor, "pnlEditor").Focus();
+            Field<ToolStripMenuItem>(editor, "mnuEdit").ShowDropDown();
+            Field<ToolStripMenuItem>(editor, "mnuEdit").HideDropDown();
+            Click(editor, setNode, "ctxCutCopyPaste_Paste");
+            Assert.Equal(2, ((ActivitySet)((IItemBaseTreeNode)setNode).Item).Children.Count);
+        }
+
+        [Fact]
+        public void RolesAreRenamedInTheirEditorAndByLabelEdit()
+        {
+            Editor editor = NewProject();
+            TreeNode roleNode = Roles(editor).Nodes[0];
+            ProjectRole role = ((RoleTreeNode)roleNode).Role;
+            Tree(editor).SelectedNode = roleNode;
+            TextBox name = Find<TextBox>(Field<Panel>(editor, "pnlEditor"), "_nameBox");
+
+            name.Focus();
+            name.Text = "Approver";
+            Tree(editor).Focus();
+            Application.DoEvents();
+            Assert.Equal("Approver", role.Name);
+            Assert.Equal("Approver", roleNode.Text);
+
+            typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(Tree(editor), new object[] { new NodeLabelEditEventArgs(roleNode, "Reviewer") });
+            Assert.Equal("Reviewer", role.Name);
+        }
+
+        [Fact]
+        public void SwitchingNodesTakesThePreviousEditorsOutOfThePanel()
+        {
+            Editor editor = NewProject();
+            Panel panel = Field<Panel>(editor, "pnlEditor");
+
+            // The role's editor leaves its error provider's window in the panel beside it.
+            Tree(editor).SelectedNode = Roles(editor).Nodes[0];
+            Tree(editor).SelectedNode = Tree(editor).Nodes[0];
+            Tree(editor).SelectedNode = Purposes(editor);
+            Application.DoEvents();
+
+            Assert.Empty(panel.Controls);
+        }
+
+        [Fact]
+        public void MenuStripLeavesThePropertyTabsUncovered()
+        {
+            Editor editor = NewProject();
+
+            Assert.True(Field<MenuStrip>(editor, "mainMenu1").Bottom <= Field<Panel>(editor, "pnlEditor").Top);
+        }
+
+        [Fact]
+        public void ClosingAChangedProjectAsksToSaveAndCloses()
+        {
+            Editor editor = NewProject();
+            AddPhase(editor);
+
+            WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single(b => b.Text == "No").PerformClick());
+            editor.Close();
+            Application.DoEvents();
+
+            Assert.True(editor.IsDisposed);
+        }
+
+        [Fact]
+        public void OptionsPageDrawsItsButtonsInsideTheirGroups()
+        {
+            using (OCMS.Plugins.Dialogs.Options options = new OCMS.Plugins.Dialogs.Options())
+            {
+                options.Show();
+                Button reset = options.Controls.Find("resetDialogsButton", true).OfType<Button>().Single();
+                Button clear = options.Controls.Find("cmdClearFileHistory", true).OfType<Button>().Single();
+                TabPage page = (TabPage)reset.FindForm().Parent;
+                ((TabControl)page.Parent).SelectedTab = page;
+                Application.DoEvents();
+
+                Assert.True(reset.Right <= reset.Parent.ClientSize.Width && reset.Bottom <= reset.Parent.ClientSize.Height);
+                Assert.True(clear.Right <= clear.Parent.ClientSize.Width && clear.Bottom <= clear.Parent.ClientSize.Height);
+            }
         }
 
         [Fact]
