@@ -2847,10 +2847,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
         {
 			if (!(_clickedNode is ActivityTreeNode))
 			{
-				foreach(MenuItem item in ctxActivity.Items)
-				{
-					item.Enabled= false;
-				}
+				// A label edit that ended on another node took the clicked node: no menu, rather
+				// than one whose items stay disabled for the next activity.
+				((CancelEventArgs)e).Cancel = true;
 				return;
 			}
 			

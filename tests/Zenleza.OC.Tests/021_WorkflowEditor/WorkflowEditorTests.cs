@@ -537,6 +537,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 Activity activity = (Activity)((IItemBaseTreeNode)activityNode).Item;
                 Assert.Equal("Questionnaire: Form", activity.PlanningRef);
                 Assert.Equal("Form", activityNode.Nodes.Cast<TreeNode>().Single().Text);
+                Assert.False(Opened(editor, activityNode).Items["ctxActivityAddAction"].Enabled);
             }
             finally
             {
