@@ -61,6 +61,10 @@ namespace Zenleza.OC.Design.Common.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                _timer.Dispose();
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
@@ -175,7 +179,7 @@ namespace Zenleza.OC.Design.Common.Controls
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);
-            if (Enabled)
+            if (Enabled && Visible)
                 _timer.Start();
             else
                 _timer.Stop();

@@ -11,12 +11,12 @@ namespace Zenleza.OC.Tests.Host
 {
     /// <summary>
     /// Starts the host as Program.Main does, with the settings in a fresh folder (two languages
-    /// on offer) and the plug-ins that sit beside the tests registered under a test registry key.
+    /// on offer) and the plug-ins that sit beside the tests registered under the designer's key,
+    /// where 010 reads its settings. The test run keeps Mono's registry apart from the user's by
+    /// its own HOME (see .ci/run).
     /// </summary>
     public sealed class HostFixture : IDisposable
     {
-        public const string RegistryRoot = @"Software\Zenleza\OCMS.Tests";
-
         private readonly string _configFolder;
 
         public HostFixture()
@@ -44,8 +44,7 @@ namespace Zenleza.OC.Tests.Host
             // The plug-in facade loads once per process; other tests may have used it already.
             SetPlugInsLoaded(false);
 
-            Registry.CurrentUser.DeleteSubKeyTree(RegistryRoot, false);
-            using (RegistryKey rootKey = Registry.CurrentUser.CreateSubKey(RegistryRoot))
+            using (RegistryKey rootKey = Registry.CurrentUser.CreateSubKey(Program.RegistryRoot))
             {
                 Application.LoadPlugIns(Program.RegisterPlugIns(rootKey, AppDomain.CurrentDomain.BaseDirectory));
             }
@@ -61,7 +60,6 @@ namespace Zenleza.OC.Tests.Host
         {
             SetPlugInsLoaded(false);
             Application.GetMainForm().Dispose();
-            Registry.CurrentUser.DeleteSubKeyTree(RegistryRoot, false);
             Directory.Delete(_configFolder, true);
         }
     }
