@@ -28,6 +28,7 @@ namespace Zenleza.OC.OCMS
             ConfigurationService.Instance.LoadReload();
 
             OcmsApplication application = new OcmsApplication();
+            Application.ThreadException += application.ShowThreadException;
 
             try
             {

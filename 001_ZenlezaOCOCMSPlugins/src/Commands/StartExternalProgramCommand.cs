@@ -37,9 +37,16 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
                 Trace.Unindent();
                 // Null starts the program with no arguments; an empty string still uses the
                 // two-argument overload.
+                Uri address;
                 if (parameters != null)
                 {
                     Process.Start(programPath, parameters);
+                }
+                else if (Environment.OSVersion.Platform == PlatformID.Unix
+                         && Uri.TryCreate(programPath, UriKind.Absolute, out address) && !address.IsFile)
+                {
+                    // Mono opens no web address itself; the desktop's URL opener does.
+                    Process.Start("xdg-open", programPath);
                 }
                 else
                 {

@@ -440,35 +440,35 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
         {
             get
             {
-                return _GetStringValueFromRegistry("FaqLink", "www.zenleza.com/PP/PD/V6.0/FAQ", LINKS_REGISTRY_SUB_KEY);
+                return _GetStringValueFromRegistry("FaqLink", "http://www.zenleza.com/PP/PD/V6.0/FAQ", LINKS_REGISTRY_SUB_KEY);
             }
         }
         public string FeaturesLink
         {
             get
             {
-                return _GetStringValueFromRegistry("FeaturesLink", "www.zenleza.com/PP/6.0/Features", LINKS_REGISTRY_SUB_KEY);
+                return _GetStringValueFromRegistry("FeaturesLink", "http://www.zenleza.com/PP/6.0/Features", LINKS_REGISTRY_SUB_KEY);
             }
         }
         public string ReportBugLink
         {
             get
             {
-                return _GetStringValueFromRegistry("ReportBugLink", "www.zenleza.com/PP/6.0/ReportForm", LINKS_REGISTRY_SUB_KEY);
+                return _GetStringValueFromRegistry("ReportBugLink", "http://www.zenleza.com/PP/6.0/ReportForm", LINKS_REGISTRY_SUB_KEY);
             }
         }
         public string TrainingLink
         {
             get
             {
-                return _GetStringValueFromRegistry("TrainingLink", "www.zenleza.com/Training", LINKS_REGISTRY_SUB_KEY);
+                return _GetStringValueFromRegistry("TrainingLink", "http://www.zenleza.com/Training", LINKS_REGISTRY_SUB_KEY);
             }
         }
         public string DocumentationOnlineLink
         {
             get
             {
-                return _GetStringValueFromRegistry("DocumentationOnline", "www.zenleza.com/PP/PD/V6.0/OnlineDoc", LINKS_REGISTRY_SUB_KEY);
+                return _GetStringValueFromRegistry("DocumentationOnline", "http://www.zenleza.com/PP/PD/V6.0/OnlineDoc", LINKS_REGISTRY_SUB_KEY);
             }
         }
         #endregion

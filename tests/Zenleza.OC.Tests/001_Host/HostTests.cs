@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -11,6 +12,7 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.OCMS.Domain;
 using Zenleza.OC.OCMS.Plugins;
+using Zenleza.OC.OCMS.Plugins.Commands;
 using Zenleza.OC.OCMS.Plugins.Dialogs;
 using Zenleza.OC.OCMS.Plugins.RecentInformation;
 using Zenleza.OC.OCMS.Plugins.Services.Impl;
@@ -114,6 +116,32 @@ namespace Zenleza.OC.Tests.Host
                 Thread.CurrentThread.CurrentUICulture = uiCulture;
                 CultureInfo.DefaultThreadCurrentUICulture = null;
             }
+        }
+
+        [Fact]
+        public void ExceptionThatReachesTheMessageLoopIsShownAndTheDesignerStaysOpen()
+        {
+            Win32Exception error = Assert.Throws<Win32Exception>(
+                () => new StartExternalProgramCommand(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).Execute());
+            string shown = null;
+            // As Program.Main does before it runs the message loop.
+            Application.ThreadException += _host.Application.ShowThreadException;
+            try
+            {
+                HostDriver.WhenShown(f => f.GetType().Name == "MessageBoxForm", f =>
+                    {
+                        shown = HostDriver.Field<string>(f, "msgbox_text");
+                        f.Close();
+                    });
+                Application.OnThreadException(error);
+            }
+            finally
+            {
+                Application.ThreadException -= _host.Application.ShowThreadException;
+            }
+
+            Assert.Contains(error.Message, shown);
+            Assert.False(_host.Application.GetMainForm().IsDisposed);
         }
 
         private static bool IsFrom(CommandMenuItem item, IPlugin plugIn)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -230,6 +231,34 @@ namespace Zenleza.OC.Tests.InterviewEditor
             finally
             {
                 File.Delete(css);
+            }
+        }
+
+        [Fact]
+        public void HelpLinkOpensItsWebAddressInTheBrowser()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N"));
+            string browser = Path.Combine(folder, "browser");
+            string opened = Path.Combine(folder, "opened");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > '" + opened + "'\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            string oldBrowser = Environment.GetEnvironmentVariable("BROWSER");
+            Environment.SetEnvironmentVariable("BROWSER", browser);
+            try
+            {
+                _host.Application.GetMenuItem("mnuFaqLink", PlugIn).PerformClick();
+                for (int i = 0; i < 200 && !File.Exists(opened); i++)
+                {
+                    System.Threading.Thread.Sleep(25);
+                }
+                Assert.Equal(SettingsFacade.Instance.FaqLink, File.ReadAllText(opened).Trim());
+                Assert.StartsWith("http://", SettingsFacade.Instance.FaqLink);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", oldBrowser);
+                Directory.Delete(folder, true);
             }
         }
 

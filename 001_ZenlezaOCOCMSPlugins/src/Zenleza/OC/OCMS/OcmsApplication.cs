@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
@@ -343,6 +344,15 @@ namespace Zenleza.OC.OCMS
             }
 
             MessageBox.Show(_mainForm, message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// An exception that a window's event lets through to the message loop is shown, and the
+        /// designer stays open.
+        /// </summary>
+        public void ShowThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            ShowPlugInError("The action could not be completed.", "Error", e.Exception);
         }
 
         /// <summary>
