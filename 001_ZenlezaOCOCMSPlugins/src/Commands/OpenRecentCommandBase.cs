@@ -90,10 +90,15 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
         protected static string ConvertToRightPath(string filename)
         {
             // A name without any slash, or a local file that exists (on Linux its path holds
-            // slashes), comes back unchanged; a name ending in a slash gives an empty string.
+            // slashes), comes back unchanged, a file:/// address as its local path; a name ending
+            // in a slash gives an empty string.
             if (System.IO.File.Exists(filename))
             {
                 return filename;
+            }
+            if (filename.StartsWith(System.Uri.UriSchemeFile + ":", System.StringComparison.OrdinalIgnoreCase))
+            {
+                return new System.Uri(filename).LocalPath;
             }
             string[] path=filename.Split('/');
             return path[path.Length - 1];

@@ -23,9 +23,9 @@ namespace Zenleza.OC.Tests.Host
 
         /// <summary>
         /// Runs the action on the first visible form that the match finds, once, while a modal
-        /// dialog's loop runs.
+        /// dialog's loop runs; disposing the returned timer stops the watch.
         /// </summary>
-        internal static void WhenShown(Func<Form, bool> match, Action<Form> action)
+        internal static Timer WhenShown(Func<Form, bool> match, Action<Form> action)
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
@@ -47,6 +47,7 @@ namespace Zenleza.OC.Tests.Host
                     }
                 };
             timer.Start();
+            return timer;
         }
 
         internal static void WhenShown<T>(Action<T> action) where T : Form

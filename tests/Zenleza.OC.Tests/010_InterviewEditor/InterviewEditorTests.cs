@@ -148,11 +148,8 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 }
                 Assert.True(File.Exists(file));
 
-                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First();
-                Assert.Equal(file, recent.Location);
-                ((IEditorPlugin)PlugIn).CreateOpenRecentCommand(recent).Execute();
-                Application.DoEvents();
-                IQuestionnaire reopened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
+                string assembly = PlugIn.GetType().Assembly.GetName().Name;
+                Assert.Equal(file, RecentInfoContainer.GetRecentInfoItems(assembly).First().Location);
 
                 WhenShown(f => f is InterviewSelector, d =>
                     {
@@ -162,6 +159,18 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
                 Application.DoEvents();
                 IQuestionnaire opened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
+
+                // File > Open keeps the file's address (file:///...) on the recent list.
+                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems(assembly).First();
+                Assert.Equal(new Uri(file).AbsoluteUri, recent.Location);
+                string missing = null;
+                using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { missing = f.Text; f.Close(); }))
+                {
+                    ((IEditorPlugin)PlugIn).CreateOpenRecentCommand(recent).Execute();
+                }
+                Application.DoEvents();
+                Assert.Null(missing);
+                IQuestionnaire reopened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
 
                 foreach (IQuestionnaire loaded in new[] { reopened, opened })
                 {
