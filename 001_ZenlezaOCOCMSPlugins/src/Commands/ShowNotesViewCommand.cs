@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
 
 namespace Zenleza.OC.OCMS.Plugins.Commands
@@ -45,6 +46,32 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+        }
+
+        /// <summary>
+        /// Each open editor that keeps notes gets its tab: an edit goes back to the editor, and
+        /// the tab goes when the editor closes.
+        /// </summary>
+        protected override void OnLoaded(EventArgs e)
+        {
+            base.OnLoaded(e);
+            foreach (Form form in OcmsFrameworkFacade.Instance.MainForm.MdiChildren)
+            {
+                IHasNotes notes = form as IHasNotes;
+                if (notes != null)
+                {
+                    NotesEditorControl control = new NotesEditorControl(notes, form);
+                    control.Changed += delegate { notes.Notes = control.Notes; };
+                    form.FormClosed += delegate
+                        {
+                            if (PlaceHolderWindow != null)
+                            {
+                                PlaceHolderWindow.RemoveControl(control);
+                            }
+                        };
+                    PlaceHolderWindow.AddControl(control);
+                }
+            }
         }
 
         /// <summary>

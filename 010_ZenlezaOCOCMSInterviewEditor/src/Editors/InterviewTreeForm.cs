@@ -62,7 +62,7 @@ using TreeNodeCollection = System.Windows.Forms.TreeNodeCollection;
 
 namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 {
-    public sealed class InterviewTreeForm : DockContent
+    public sealed class InterviewTreeForm : DockContent, IHasNotes
     {
         private const string DirtyStateSymbol = " *";
         private readonly IDictionary<IPage, Control> _scriptEditors = new Dictionary<IPage, Control>();
@@ -658,6 +658,20 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         private bool IsSelecting { get; set; }
 
         public string HelpNamespace { get; set; }
+
+        /// <summary>
+        /// The questionnaire's notes, kept and saved with its metadata; a change marks the
+        /// editor dirty.
+        /// </summary>
+        public string Notes
+        {
+            get { return _interview.MetaData["Notes"]; }
+            set
+            {
+                _interview.MetaData["Notes"] = value;
+                DirtyState = true;
+            }
+        }
 
         private INode SelectedNode
         {

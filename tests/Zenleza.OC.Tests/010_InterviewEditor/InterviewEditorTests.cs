@@ -272,6 +272,26 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void NotesWindowKeepsTheNotesOfEachOpenQuestionnaire()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            _host.Application.GetMenuItem("mnuShowNotes").PerformClick();
+            Application.DoEvents();
+            MultipleWindowPlaceHolderForm window = Application.OpenForms.OfType<NotesEditorForm>().Single();
+            try
+            {
+                NotesEditorControl notes = window.HostedControls.OfType<NotesEditorControl>().Single(c => c.SourceForm == editor);
+                Field<TextBox>(notes, "notesTextBox").Text = "Ask *twice*";
+                Assert.Equal("Ask *twice*", Questionnaire(editor).MetaData["Notes"]);
+                Assert.EndsWith(" *", notes.Text);
+            }
+            finally
+            {
+                window.Close();
+            }
+        }
+
+        [Fact]
         public void OptionsPageSavesTheEditorSettings()
         {
             Control page = ((IConfigurablePlugin)PlugIn).GetConfigurationEditor();
