@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using System.Xml;
 
 namespace Zenleza.OC.Design.Common.CustomProperties
 {
@@ -56,11 +57,16 @@ namespace Zenleza.OC.Design.Common.CustomProperties
         }
 
         /// <summary>
-        /// The element whose XML attributes are copied onto the rendered element.
+        /// The element whose XML attributes are copied onto the rendered element: a child of the
+        /// "attributes" property, so that the property's own name attribute is not among them.
         /// </summary>
         public CustomProperty Attributes
         {
-            get { return GetCustomProperty("attributes"); }
+            get
+            {
+                XmlNode property = GetCustomProperty("attributes").Xml;
+                return new CustomProperty(property.FirstChild ?? property.AppendChild(property.OwnerDocument.CreateElement("attributes")));
+            }
         }
     }
 }

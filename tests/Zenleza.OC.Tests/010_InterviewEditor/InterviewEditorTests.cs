@@ -177,6 +177,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                     Assert.NotSame(questionnaire, loaded);
                     Assert.Equal("Saved survey", loaded.Text);
                     Assert.Equal(questionnaire.Children[0].Children[0].Id, loaded.Children[0].Children[0].Id);
+                    Assert.DoesNotContain(loaded.GetMessages(), m => m.Text.Contains("name=attributes"));
                 }
                 Assert.NotSame(reopened, opened);
             }
