@@ -11,7 +11,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
 {
     /// <summary>
     /// Edits the script of one page; the text is written back to the page (as an undoable
-    /// command of the questionnaire's editor) when the script window flushes it.
+    /// command of the questionnaire's editor) when the script window flushes it, and when the
+    /// page flushes its cache before it is saved or copied.
     /// </summary>
     public class ScriptEditorControl : UserControl, IHasSourceForm
     {
@@ -44,6 +45,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             Name = "ScriptEditorControl";
 
             _page.TextChanged += PageTextChanged;
+            _page.FlushCache += PageFlushCache;
             PageTextChanged(this, EventArgs.Empty);
         }
 
@@ -84,6 +86,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             if (disposing)
             {
                 _page.TextChanged -= PageTextChanged;
+                _page.FlushCache -= PageFlushCache;
             }
             base.Dispose(disposing);
         }
@@ -91,6 +94,26 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
         private void ScriptTextChanged(object sender, EventArgs e)
         {
             _hasChanges = true;
+        }
+
+        /// <summary>
+        /// A background save flushes the page on its worker thread; the text is written on the
+        /// window's thread.
+        /// </summary>
+        private void PageFlushCache(object sender, EventArgs e)
+        {
+            if (!_hasChanges)
+            {
+                return;
+            }
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(FlushScript));
+            }
+            else
+            {
+                FlushScript();
+            }
         }
 
         private void PageTextChanged(object sender, EventArgs e)

@@ -210,6 +210,10 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
             Control script = Field<IDictionary<IPage, Control>>(editor, "_scriptEditors")[page];
             Assert.True(ShowScriptEditorCommand.Instance.Window.ContainsControl(script));
+            // The script typed is stored when the page flushes before it is saved.
+            Field<TextBox>(script, "_scriptText").Text = "var ok = true;";
+            page.OnFlushCache();
+            Assert.Equal("var ok = true;", page.Script);
 
             // A questionnaire with a free-layout page opens with the text layout editor, whose
             // source goes back to the page's BuildTable when it is checked on save.
