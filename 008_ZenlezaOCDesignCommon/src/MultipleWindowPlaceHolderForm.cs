@@ -69,10 +69,11 @@ namespace Zenleza.OC.Design.Common
 			TabPage page = FindPage(control);
 			if (page != null)
 			{
-				_tabs.TabPages.Remove(page);
-				// The control is taken off the page before the page is disposed, so disposing the
-				// page does not dispose the control too.
+				// The control is taken off the page first, so that disposing the page does not
+				// dispose it too, and so that the focus leaves it while its page is still a tab
+				// (Mono cannot move the focus off a last tab that is already removed).
 				page.Controls.Remove(control);
+				_tabs.TabPages.Remove(page);
 				page.Dispose();
 			}
 		}

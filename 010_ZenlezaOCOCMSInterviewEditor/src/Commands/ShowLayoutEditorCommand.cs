@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
@@ -37,6 +38,19 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
             form.Bounds = new Rectangle((int)SettingsFacade.Instance.LayoutWindow.Left, (int)SettingsFacade.Instance.LayoutWindow.Top,
                                         (int)SettingsFacade.Instance.LayoutWindow.Width, (int)SettingsFacade.Instance.LayoutWindow.Height);
             return form;
+        }
+
+        /// <summary>
+        /// The editors are taken out before the window closes: they belong to their questionnaire
+        /// editors, which show them again, and are not disposed with the window.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (!e.Cancel)
+            {
+                Window.RemoveAllControls();
+            }
         }
 
         protected override void OnApplicationClosing(EventArgs e)

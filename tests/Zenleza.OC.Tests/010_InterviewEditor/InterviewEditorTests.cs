@@ -231,6 +231,30 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void LayoutWindowOpensAgainAfterItClosedAndClosesWithItsEditor()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
+            Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
+            ShowLayoutEditorCommand.Instance.Window.Close();
+            ShowScriptEditorCommand.Instance.Window.Close();
+            Application.DoEvents();
+
+            Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
+            Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
+            Control layout = Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page];
+            Assert.False(layout.IsDisposed);
+            Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+
+            editor.Close();
+            Application.DoEvents();
+            Assert.True(editor.IsDisposed);
+            Assert.False(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+        }
+
+        [Fact]
         public void StylesToolbarListsTheClassesOfTheStyleSheet()
         {
             string css = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".css");
