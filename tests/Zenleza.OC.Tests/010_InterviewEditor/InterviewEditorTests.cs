@@ -225,9 +225,15 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(free, "mnuEditLayout_Click", null, EventArgs.Empty);
             TextLayoutControl text = Assert.IsType<TextLayoutControl>(Field<Dictionary<INode, Control>>(free, "_layoutEditorCache")[page]);
             Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(text));
-            Field<RichTextBox>(text, "BuildTableText").Text = "<table><tr/></table>";
-            Call(free, "CheckValidateXml");
-            Assert.Equal("<table><tr/></table>", page.BuildTable);
+            // Several top-level elements, as the editor's own check allows.
+            Field<RichTextBox>(text, "BuildTableText").Text = "<table><tr/></table><p/>";
+            string refused = null;
+            using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { refused = Field<string>(f, "msgbox_text"); f.Close(); }))
+            {
+                Call(free, "CheckValidateXml");
+            }
+            Assert.Null(refused);
+            Assert.Equal("<table><tr/></table><p/>", page.BuildTable);
         }
 
         [Fact]

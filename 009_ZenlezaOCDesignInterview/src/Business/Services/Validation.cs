@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
@@ -63,8 +64,9 @@ namespace Zenleza.OC.Design.Interview.Business.Services
         }
 
         /// <summary>
-        /// Checks that the value is well-formed XML. On failure message holds the parser's
-        /// message; on success it holds the value.
+        /// Checks that the value is well-formed XML: a document, or a fragment of several
+        /// top-level elements as a page's layout text holds. On failure message holds the
+        /// parser's message; on success it holds the value.
         /// </summary>
         public static bool ValidateXML(string value, bool allowEmpty, out string message)
         {
@@ -79,8 +81,12 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             }
             try
             {
-                var document = new XmlDocument();
-                document.LoadXml(value);
+                using (XmlReader reader = XmlReader.Create(new StringReader(value), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Auto }))
+                {
+                    while (reader.Read())
+                    {
+                    }
+                }
                 return true;
             }
             catch (XmlException e)
