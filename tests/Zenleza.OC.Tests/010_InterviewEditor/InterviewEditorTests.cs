@@ -111,6 +111,14 @@ namespace Zenleza.OC.Tests.InterviewEditor
             object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
             TypeDescriptor.GetProperties(shown)["Text"].SetValue(shown, "Your name");
             Assert.Equal("Your name", textBox.Text);
+            // An invalid value is refused with its reason.
+            string refusal = null;
+            using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { refusal = Field<string>(f, "msgbox_text"); f.Close(); }))
+            {
+                Assert.ThrowsAny<Exception>(() => TypeDescriptor.GetProperties(shown)["Id"].SetValue(shown, "bad id!"));
+            }
+            Assert.Equal("The id contains a character that is not allowed.", refusal);
+            Assert.NotEqual("bad id!", textBox.Id);
 
             Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
             Assert.NotEqual("Your name", textBox.Text);

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using System.Windows.Forms;
 using Zenleza.OC.Design.Common.Controls.PropertyViewer.PropertyBag;
 using Zenleza.OC.Design.Common.LegacyFramework;
 
@@ -79,7 +80,11 @@ namespace Zenleza.OC.Design.Common.Controls.PropertyViewer
             }
             catch (TargetInvocationException te)
             {
-                throw te.GetBaseException();
+                // The property grid under Mono swallows what a setter throws, so the refusal is
+                // shown here before it goes on to the caller.
+                Exception error = te.GetBaseException();
+                MessageBox.Show(error.Message, e.Property.Name, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                throw error;
             }
         }
     }

@@ -3,7 +3,7 @@ using Zenleza.OC.Design.Interview.Business.Services;
 
 namespace Zenleza.OC.Design.Interview.Interface.Exceptions {
     /// <summary>
-    /// Carries a status and its format arguments; the exception message stays the default one.
+    /// Carries a status and its format arguments; the message is the status code's error text.
     /// </summary>
     public class ValidationException : ApplicationException {
         private readonly object[] _args;
@@ -19,6 +19,10 @@ namespace Zenleza.OC.Design.Interview.Interface.Exceptions {
         /// </summary>
         public ValidationException(StatusInfo status)
             : this(status, new object[] { }) {
+        }
+
+        public override string Message {
+            get { return OCMS.Localization.ResourceFacade.Instance.GetText("ErrorTexts", _statusInfo.Code.ToString()); }
         }
 
         public StatusInfo Status {
