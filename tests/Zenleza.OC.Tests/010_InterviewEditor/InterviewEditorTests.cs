@@ -279,6 +279,11 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 combo.Text = css;
                 Call(ToolbarsFacade.Instance.StylesToolbar, "LoadStylesheet", css);
                 Assert.Equal(new[] { "note", "title" }, StylesFacade.Instance.Styles.Cast<Style>().Select(s => s.Name).OrderBy(s => s));
+
+                // The style sheet that ships beside the program offers its classes too.
+                combo.Text = SettingsFacade.Instance.DefaultStyleSheet;
+                Call(ToolbarsFacade.Instance.StylesToolbar, "LoadStylesheet", combo.Text);
+                Assert.Contains("Header", StylesFacade.Instance.Styles.Cast<Style>().Select(s => s.Name));
             }
             finally
             {
