@@ -565,6 +565,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
                                                          }
                 );
             _questionnaireContextMenu.Items.Add(_mnuConvertInterview.CloneMenuStrip());
+            // The convert items stay hidden on the menu bar, which merges into the host's, and
+            // show in the context menus.
+            _pageContextMenu.Items[_mnuConvertPage.Name].Available = _questionnaireContextMenu.Items[_mnuConvertInterview.Name].Available = true;
 
             _optionContextMenu.Items.Add(_removeMenuItem.CloneMenuStrip());
             _optionContextMenu.Items.Add(new ToolStripSeparator());
@@ -1247,7 +1250,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             // _mnuShowProperties
             // 
             _mnuShowProperties.IsClick = false;
-            _mnuShowProperties.MergeAction = MergeAction.Replace;
+            // Inserted, not put in place of the host's item: Mono does not bring back a replaced
+            // item when the merge is reverted.
+            _mnuShowProperties.MergeAction = MergeAction.Insert;
             _mnuShowProperties.MergeIndex = 0;
             _mnuShowProperties.Name = "_mnuShowProperties";
             resources.ApplyResources(_mnuShowProperties, "_mnuShowProperties");
@@ -1512,8 +1517,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             resources.ApplyResources(this, "$this");
             AccessibleRole = AccessibleRole.Window;
             Controls.Add(_workAnimation1);
-            Controls.Add(_ocmsMainMenu);
             Controls.Add(_tree);
+            Controls.Add(_ocmsMainMenu);
             MainMenuStrip = _ocmsMainMenu;
             MaximizeBox = false;
             MinimizeBox = false;

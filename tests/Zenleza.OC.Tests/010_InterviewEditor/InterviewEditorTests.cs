@@ -269,6 +269,27 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void FreeLayoutPageConvertsToTheCurrentLayoutFromItsContextMenu()
+        {
+            IQuestionnaire questionnaire = Questionnaire(NewQuestionnaire());
+            IPage page = (IPage)questionnaire.Children[0];
+            page.IsFreeLayout = true;
+            new ShowInterviewEditorCommand(questionnaire).Execute();
+            InterviewTreeForm editor = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+            Select(editor, page);
+
+            TreeView tree = Field<TreeView>(editor, "_tree");
+            TreeNode node = (TreeNode)editor.GetType().GetProperty("SelectedTreenode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            ToolStripItem convert = node.ContextMenuStrip.Items["_mnuConvertPage"];
+            Assert.True(convert.Available && convert.Enabled);
+            convert.PerformClick();
+            Assert.False(page.IsFreeLayout);
+
+            // The editor's menu bar sits above the tree, not over its first rows.
+            Assert.True(tree.Top >= Field<MenuStrip>(editor, "_ocmsMainMenu").Bottom || !Field<MenuStrip>(editor, "_ocmsMainMenu").Visible);
+        }
+
+        [Fact]
         public void StylesToolbarListsTheClassesOfTheStyleSheet()
         {
             string css = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".css");
