@@ -175,6 +175,22 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             _host = (IDesignerHost)ds.GetService(typeof(IDesignerHost));
             _undoService = new UndoService(_host);
 
+            // Mono's designer host gives a control the site name as its text when it is added;
+            // the element keeps the text it shows.
+            IComponentChangeService textService = (IComponentChangeService)_host.GetService(typeof(IComponentChangeService));
+            string addedText = null;
+            textService.ComponentAdding += delegate(object sender, ComponentEventArgs e)
+                {
+                    addedText = e.Component is ILayoutElement && e.Component is Control ? ((Control)e.Component).Text : null;
+                };
+            textService.ComponentAdded += delegate(object sender, ComponentEventArgs e)
+                {
+                    if (addedText != null && e.Component is Control)
+                    {
+                        ((Control)e.Component).Text = addedText;
+                    }
+                };
+
             this._host.AddService(typeof(System.Drawing.Design.IToolboxService), new ToolBoxService(_host));
             this._host.AddService(typeof(INameCreationService), new NameCreationService(_host));
             this._host.AddService(typeof(Zenleza.OC.OCMS.InterviewEditor.Services.IUndoService), _undoService);

@@ -30,8 +30,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Services
 
         /// <summary>
         /// A node without a property displayable gets one made from this editor's services, so
-        /// that its property object is built for the editor's command stack; other objects are
-        /// shown as they are.
+        /// that its property object is built for the editor's command stack, and so does an
+        /// object whose type names its displayable; other objects are shown as they are.
         /// </summary>
         public void SetDisplayedObjects(ICollection list, IList<MultipleItemContainer<string, ToolStripItem[]>> menuList)
         {
@@ -48,9 +48,18 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Services
                     }
 
                     INode node = item as INode;
+                    PropertyDisplayableAttribute displayableType =
+                        (PropertyDisplayableAttribute)System.Attribute.GetCustomAttribute(item.GetType(), typeof(PropertyDisplayableAttribute));
                     if (displayableObject.PropertyDisplayable == null && node != null)
                     {
                         displayableObject.PropertyDisplayable = new INodePropertyDisplayable(node, _serviceContainer);
+                    }
+                    else if (displayableObject.PropertyDisplayable == null && displayableType != null)
+                    {
+                        // A layout element is shown through the displayable its type names: the
+                        // properties of its node.
+                        displayableObject.PropertyDisplayable =
+                            (IPropertyDisplayable)Activator.CreateInstance(displayableType.PropertyDisplayableType, item, _serviceContainer);
                     }
                     displayed.Add(displayableObject.PropertyDisplayable != null ? (object)displayableObject.PropertyDisplayable : item);
                 }

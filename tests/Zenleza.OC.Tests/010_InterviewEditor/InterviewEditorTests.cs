@@ -214,6 +214,13 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
             Control layout = Assert.IsType<GraphicalLayoutEditor>(Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page]);
             Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+            // The header shows its text there, and selected there it shows its node's properties.
+            Control header = (Control)((Zenleza.OC.Design.Interview.Interface.Layout.ILayoutable)page.Children[0]).CoreLayoutElement;
+            Assert.Equal(page.Children[0].Text, header.Text);
+            ((Zenleza.OC.Design.Common.Controls.PropertyViewer.IPropertyGridService)Field<System.ComponentModel.Design.IServiceContainer>(editor, "_serviceContainer")
+                .GetService(typeof(Zenleza.OC.Design.Common.Controls.PropertyViewer.IPropertyGridService))).SetDisplayedObjects(new[] { header }, null);
+            object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+            Assert.Equal(page.Children[0].Id, TypeDescriptor.GetProperties(shown)["Id"].GetValue(shown));
 
             Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
             Control script = Field<IDictionary<IPage, Control>>(editor, "_scriptEditors")[page];

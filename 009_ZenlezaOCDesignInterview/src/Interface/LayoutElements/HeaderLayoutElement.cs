@@ -58,6 +58,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 			{
 				((INode)this.BaseElement).TextChanged += new EventHandler(this.BaseElement_TextChanged);
 			}
+			this._UpdateText();
 			base.OnBaseElementChanged(sender,e);
 		}
 
