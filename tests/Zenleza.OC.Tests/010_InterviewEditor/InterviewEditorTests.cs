@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -110,6 +111,14 @@ namespace Zenleza.OC.Tests.InterviewEditor
             object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
             TypeDescriptor.GetProperties(shown)["Text"].SetValue(shown, "Your name");
             Assert.Equal("Your name", textBox.Text);
+            // An invalid value is refused with its reason.
+            string refusal = null;
+            using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { refusal = Field<string>(f, "msgbox_text"); f.Close(); }))
+            {
+                Assert.ThrowsAny<Exception>(() => TypeDescriptor.GetProperties(shown)["Id"].SetValue(shown, "bad id!"));
+            }
+            Assert.Equal("The id contains a character that is not allowed.", refusal);
+            Assert.NotEqual("bad id!", textBox.Id);
 
             Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
             Assert.NotEqual("Your name", textBox.Text);
@@ -185,11 +194,8 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 }
                 Assert.True(File.Exists(file));
 
-                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First();
-                Assert.Equal(file, recent.Location);
-                ((IEditorPlugin)PlugIn).CreateOpenRecentCommand(recent).Execute();
-                Application.DoEvents();
-                IQuestionnaire reopened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
+                string assembly = PlugIn.GetType().Assembly.GetName().Name;
+                Assert.Equal(file, RecentInfoContainer.GetRecentInfoItems(assembly).First().Location);
 
                 WhenShown(f => f is InterviewSelector, d =>
                     {
@@ -200,11 +206,24 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 Application.DoEvents();
                 IQuestionnaire opened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
 
+                // File > Open keeps the file's address (file:///...) on the recent list.
+                RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems(assembly).First();
+                Assert.Equal(new Uri(file).AbsoluteUri, recent.Location);
+                string missing = null;
+                using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { missing = f.Text; f.Close(); }))
+                {
+                    ((IEditorPlugin)PlugIn).CreateOpenRecentCommand(recent).Execute();
+                }
+                Application.DoEvents();
+                Assert.Null(missing);
+                IQuestionnaire reopened = Questionnaire(_host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last());
+
                 foreach (IQuestionnaire loaded in new[] { reopened, opened })
                 {
                     Assert.NotSame(questionnaire, loaded);
                     Assert.Equal("Saved survey", loaded.Text);
                     Assert.Equal(questionnaire.Children[0].Children[0].Id, loaded.Children[0].Children[0].Id);
+                    Assert.DoesNotContain(loaded.GetMessages(), m => m.Text.Contains("name=attributes"));
                 }
                 Assert.NotSame(reopened, opened);
             }
@@ -233,10 +252,21 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
             Control layout = Assert.IsType<GraphicalLayoutEditor>(Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page]);
             Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+            // The header shows its text there, and selected there it shows its node's properties.
+            Control header = (Control)((Zenleza.OC.Design.Interview.Interface.Layout.ILayoutable)page.Children[0]).CoreLayoutElement;
+            Assert.Equal(page.Children[0].Text, header.Text);
+            ((Zenleza.OC.Design.Common.Controls.PropertyViewer.IPropertyGridService)Field<System.ComponentModel.Design.IServiceContainer>(editor, "_serviceContainer")
+                .GetService(typeof(Zenleza.OC.Design.Common.Controls.PropertyViewer.IPropertyGridService))).SetDisplayedObjects(new[] { header }, null);
+            object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+            Assert.Equal(page.Children[0].Id, TypeDescriptor.GetProperties(shown)["Id"].GetValue(shown));
 
             Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
             Control script = Field<IDictionary<IPage, Control>>(editor, "_scriptEditors")[page];
             Assert.True(ShowScriptEditorCommand.Instance.Window.ContainsControl(script));
+            // The script typed is stored when the page flushes before it is saved.
+            Field<TextBox>(script, "_scriptText").Text = "var ok = true;";
+            page.OnFlushCache();
+            Assert.Equal("var ok = true;", page.Script);
 
             // A questionnaire with a free-layout page opens with the text layout editor, whose
             // source goes back to the page's BuildTable when it is checked on save.
@@ -248,9 +278,60 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(free, "mnuEditLayout_Click", null, EventArgs.Empty);
             TextLayoutControl text = Assert.IsType<TextLayoutControl>(Field<Dictionary<INode, Control>>(free, "_layoutEditorCache")[page]);
             Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(text));
-            Field<RichTextBox>(text, "BuildTableText").Text = "<table><tr/></table>";
-            Call(free, "CheckValidateXml");
-            Assert.Equal("<table><tr/></table>", page.BuildTable);
+            // Several top-level elements, as the editor's own check allows.
+            Field<RichTextBox>(text, "BuildTableText").Text = "<table><tr/></table><p/>";
+            string refused = null;
+            using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { refused = Field<string>(f, "msgbox_text"); f.Close(); }))
+            {
+                Call(free, "CheckValidateXml");
+            }
+            Assert.Null(refused);
+            Assert.Equal("<table><tr/></table><p/>", page.BuildTable);
+        }
+
+        [Fact]
+        public void LayoutWindowOpensAgainAfterItClosedAndClosesWithItsEditor()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
+            Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
+            ShowLayoutEditorCommand.Instance.Window.Close();
+            ShowScriptEditorCommand.Instance.Window.Close();
+            Application.DoEvents();
+
+            Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
+            Call(editor, "mnuEditScript_Click", null, EventArgs.Empty);
+            Control layout = Field<Dictionary<INode, Control>>(editor, "_layoutEditorCache")[page];
+            Assert.False(layout.IsDisposed);
+            Assert.True(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+
+            editor.Close();
+            Application.DoEvents();
+            Assert.True(editor.IsDisposed);
+            Assert.False(ShowLayoutEditorCommand.Instance.Window.ContainsControl(layout));
+        }
+
+        [Fact]
+        public void FreeLayoutPageConvertsToTheCurrentLayoutFromItsContextMenu()
+        {
+            IQuestionnaire questionnaire = Questionnaire(NewQuestionnaire());
+            IPage page = (IPage)questionnaire.Children[0];
+            page.IsFreeLayout = true;
+            new ShowInterviewEditorCommand(questionnaire).Execute();
+            InterviewTreeForm editor = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+            Select(editor, page);
+
+            TreeView tree = Field<TreeView>(editor, "_tree");
+            TreeNode node = (TreeNode)editor.GetType().GetProperty("SelectedTreenode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            ToolStripItem convert = node.ContextMenuStrip.Items["_mnuConvertPage"];
+            Assert.True(convert.Available && convert.Enabled);
+            convert.PerformClick();
+            Assert.False(page.IsFreeLayout);
+
+            // The editor's menu bar sits above the tree, not over its first rows.
+            Assert.True(tree.Top >= Field<MenuStrip>(editor, "_ocmsMainMenu").Bottom || !Field<MenuStrip>(editor, "_ocmsMainMenu").Visible);
         }
 
         [Fact]
@@ -264,10 +345,63 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 combo.Text = css;
                 Call(ToolbarsFacade.Instance.StylesToolbar, "LoadStylesheet", css);
                 Assert.Equal(new[] { "note", "title" }, StylesFacade.Instance.Styles.Cast<Style>().Select(s => s.Name).OrderBy(s => s));
+
+                // The style sheet that ships beside the program offers its classes too.
+                combo.Text = SettingsFacade.Instance.DefaultStyleSheet;
+                Call(ToolbarsFacade.Instance.StylesToolbar, "LoadStylesheet", combo.Text);
+                Assert.Contains("Header", StylesFacade.Instance.Styles.Cast<Style>().Select(s => s.Name));
             }
             finally
             {
                 File.Delete(css);
+            }
+        }
+
+        [Fact]
+        public void HelpLinkOpensItsWebAddressInTheBrowser()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N"));
+            string browser = Path.Combine(folder, "browser");
+            string opened = Path.Combine(folder, "opened");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(browser, "#!/bin/sh\necho \"$1\" > '" + opened + "'\n");
+            Process.Start("chmod", "+x " + browser).WaitForExit();
+            string oldBrowser = Environment.GetEnvironmentVariable("BROWSER");
+            Environment.SetEnvironmentVariable("BROWSER", browser);
+            try
+            {
+                _host.Application.GetMenuItem("mnuFaqLink", PlugIn).PerformClick();
+                for (int i = 0; i < 200 && !File.Exists(opened); i++)
+                {
+                    System.Threading.Thread.Sleep(25);
+                }
+                Assert.Equal(SettingsFacade.Instance.FaqLink, File.ReadAllText(opened).Trim());
+                Assert.StartsWith("http://", SettingsFacade.Instance.FaqLink);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", oldBrowser);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void NotesWindowKeepsTheNotesOfEachOpenQuestionnaire()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            _host.Application.GetMenuItem("mnuShowNotes").PerformClick();
+            Application.DoEvents();
+            MultipleWindowPlaceHolderForm window = Application.OpenForms.OfType<NotesEditorForm>().Single();
+            try
+            {
+                NotesEditorControl notes = window.HostedControls.OfType<NotesEditorControl>().Single(c => c.SourceForm == editor);
+                Field<TextBox>(notes, "notesTextBox").Text = "Ask *twice*";
+                Assert.Equal("Ask *twice*", Questionnaire(editor).MetaData["Notes"]);
+                Assert.EndsWith(" *", notes.Text);
+            }
+            finally
+            {
+                window.Close();
             }
         }
 
