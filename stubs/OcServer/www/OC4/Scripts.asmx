@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="OcServer.Services.Scripts, OcServer" %>
