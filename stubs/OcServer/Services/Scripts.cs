@@ -122,12 +122,12 @@ namespace OcServer.Services
             using (var provider = new CSharpCodeProvider())
             {
                 CompilerResults results = provider.CompileAssemblyFromSource(parameters, script.Code);
-                var message = new StringBuilder();
+                var message = new StringBuilder("Error compiling script " + script.Name + ":\n");
                 foreach (CompilerError error in results.Errors)
                 {
                     message.AppendFormat("Line {0}: {1} {2}\n", error.Line, error.ErrorNumber, error.ErrorText);
                 }
-                return new CompileResult(!results.Errors.HasErrors, script.Name, message.Length == 0 ? "Compiled" : message.ToString());
+                return results.Errors.HasErrors ? new CompileResult(false, script.Name, message.ToString()) : new CompileResult(true, script.Name, "Compiled");
             }
         }
     }

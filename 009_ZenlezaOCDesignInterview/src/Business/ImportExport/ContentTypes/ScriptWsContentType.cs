@@ -251,11 +251,15 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
                                        },
                                    compile);
                 // After the put, a second call compiles the script by name, using only the name
-                // sent in scriptData.
+                // sent in scriptData. A script that does not compile is reported with the server's message.
                 if (compile)
                 {
                     ScriptIdentifier identifier = new ScriptIdentifier {Name = scriptData.Name};
-                    service.Compile(new[] {identifier});
+                    CompileResult compileResult = service.Compile(new[] {identifier})[0];
+                    if (!compileResult.Success)
+                    {
+                        throw new UnspecifiedFriendlyException(new InvalidOperationException(compileResult.Message));
+                    }
                 }
             }
             catch (WebException e)
