@@ -7,6 +7,7 @@ namespace Zenleza.OC.Design.Interview.Business.Configuration {
     /// </summary>
     public class Configuration : ConfigurationSection {
         private static readonly ConfigurationProperty _serverResources;
+        private static Configuration _configuration;
 
         static Configuration() {
             _serverResources = new ConfigurationProperty("serverResources",
@@ -16,10 +17,11 @@ namespace Zenleza.OC.Design.Interview.Business.Configuration {
 
         /// <summary>
         /// Returns null when no "business" section is registered; the cast fails if that section
-        /// maps to another type.
+        /// maps to another type. The section is kept once read: under Mono the first web service
+        /// call hands ConfigurationManager to System.Web, which no longer sees the program's file.
         /// </summary>
         public static Configuration GetConfiguration() {
-            return (Configuration)ConfigurationManager.GetSection("business");
+            return _configuration ?? (_configuration = (Configuration)ConfigurationManager.GetSection("business"));
         }
 
         [ConfigurationProperty("serverResources")]
