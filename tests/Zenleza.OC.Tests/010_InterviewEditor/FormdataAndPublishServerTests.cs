@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.Design.Interview.Business.Formdata;
+using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Interface;
+using Zenleza.OC.OCMS.InterviewEditor.Editors;
+using Zenleza.OC.OCMS.Plugins.Services.Impl;
+using Zenleza.OC.Tests.Host;
+using static Zenleza.OC.Tests.Host.HostDriver;
+
+namespace Zenleza.OC.Tests.InterviewEditor
+{
+    /// <summary>
+    /// The questionnaire editor's server jobs on the OC server's replacement: Tools > Generate form
+    /// data and Publish and run, the server and login typed into the editor's server dialog.
+    /// </summary>
+    [Collection("Host")]
+    public class FormdataAndPublishServerTests
+    {
+        private static readonly Credentials User = new Credentials("designer", "secret", "", false, false);
+        private readonly HostFixture _host;
+
+        public FormdataAndPublishServerTests(HostFixture host)
+        {
+            _host = host;
+            _host.Application.GetMainForm().Show();
+        }
+
+        private InterviewTreeForm NewQuestionnaire()
+        {
+            _host.Application.GetMenuItem("mnuNewInterview", PlugInFacade.Instance.GetPlugIn("InterviewEditor")).PerformClick();
+            Application.DoEvents();
+            return _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+        }
+
+        /// <summary>
+        /// Clicks the editor's menu item, answering the server dialog with this machine and the
+        /// message box that reports the job.
+        /// </summary>
+        private static void ClickOnServer(InterviewTreeForm editor, string menuItem)
+        {
+            WhenShown<ServerUserNamePasswordDialog>(d =>
+                {
+                    Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
+                    Field<TextBox>(d, "_userNameBox").Text = User.UserName;
+                    Field<TextBox>(d, "_passwordBox").Text = User.Password;
+                    ((Button)d.AcceptButton).PerformClick();
+                });
+            WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
+            Field<ToolStripItem>(editor, menuItem).PerformClick();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void GeneratedFormDataIsStoredOnTheExportServerAndListedAndReadBack()
+        {
+            using (var server = new OcServerFixture())
+            {
+                InterviewTreeForm editor = NewQuestionnaire();
+                try
+                {
+                    ClickOnServer(editor, "_mnuGenerateFormData");
+
+                    Assert.NotEmpty(Directory.GetFiles(Path.Combine(server.DataFolder, "Exports")));
+                    var environment = (OcRuntimeContentEnvironment)ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, User);
+                    ContentId[] listed = environment.GetList(ContentTypeIds.Formdata, "").ToArray();
+                    Assert.NotEmpty(listed);
+                    var definition = (FormdataDefinition)environment.ExportContentItem(listed[0]);
+                    Assert.Equal(listed[0].Name, definition.Name);
+                    Assert.Contains("formdata", definition.Data);
+                }
+                finally
+                {
+                    editor.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void PublishAndRunStoresQuestionnaireFormDataAndWorkflowAndOpensTheRunAddress()
+        {
+            string bin = Path.Combine(Path.GetTempPath(), "browser-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(bin);
+            string opened = Path.Combine(bin, "opened");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + opened + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                using (var server = new OcServerFixture())
+                {
+                    InterviewTreeForm editor = NewQuestionnaire();
+                    IQuestionnaire questionnaire = Field<IQuestionnaire>(editor, "_interview");
+                    try
+                    {
+                        ClickOnServer(editor, "_mnuPublishAndRun");
+                    }
+                    finally
+                    {
+                        editor.Close();
+                    }
+
+                    var environment = ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, User);
+                    Assert.True(environment.Contains(new ContentId(questionnaire.Id, ContentTypeIds.Questionnaire)));
+                    Assert.True(environment.Contains(new ContentId(questionnaire.Id + "_Workflow", ContentTypeIds.Project)));
+                    Assert.NotEmpty(Directory.GetFiles(Path.Combine(server.DataFolder, "Exports")));
+                    for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.Contains(questionnaire.Id + "_Workflow", File.ReadAllText(opened));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(bin, true);
+            }
+        }
+    }
+}
