@@ -1,8 +1,10 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 
 namespace Zenleza.OC.Tests.Host
 {
@@ -25,6 +27,7 @@ namespace Zenleza.OC.Tests.Host
 
         private OcServerFixture(int port)
         {
+            KeepTestSettings();
             Port = port;
             DataFolder = Path.Combine(Path.GetTempPath(), "ocserver-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataFolder);
@@ -46,6 +49,22 @@ namespace Zenleza.OC.Tests.Host
                 Dispose();
                 throw new InvalidOperationException("The OcServer did not start on port " + port + ": " + error);
             }
+        }
+
+        /// <summary>
+        /// Under Mono, the configuration of System.Web, which the web-service clients start, takes
+        /// over the settings of the process and reads the runner's settings file rather than the
+        /// test domain's (the designer's, which names the Transfer binding); this starts it
+        /// beforehand and gives the domain its own settings back.
+        /// </summary>
+        private static void KeepTestSettings()
+        {
+            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
+            Type.GetType("System.Web.Configuration.WebConfigurationManager, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")
+                .GetMethod("Init", Static).Invoke(null, null);
+            Type manager = typeof(ConfigurationManager);
+            object own = Activator.CreateInstance(manager.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true);
+            manager.GetField("configSystem", Static).SetValue(null, own);
         }
 
         /// <summary>

@@ -1,0 +1,12 @@
+namespace OcServer.Services
+{
+    /// <summary>
+    /// One resource that DownloadResource is asked for.
+    /// </summary>
+    public class ResourceRequestDescriptor
+    {
+        public string ResourceType;
+        public string ResourceName;
+        public bool IncludeNestedResources;
+    }
+}

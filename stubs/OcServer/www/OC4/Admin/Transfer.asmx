@@ -1,0 +1,1 @@
+<%@ WebService Class="OcServer.Services.Transfer, OcServer" %>

@@ -1,0 +1,1 @@
+<%@ WebHandler Class="OcServer.Services.Preview, OcServer" %>
