@@ -65,13 +65,13 @@ namespace Zenleza.OC.Tests.InterviewEditor
             return Field<IQuestionnaire>(editor, "_interview");
         }
 
-        private static void Select(InterviewTreeForm editor, INode node)
+        internal static void Select(InterviewTreeForm editor, INode node)
         {
             editor.GetType().GetProperty("SelectedNode", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, node);
             Application.DoEvents();
         }
 
-        private static void AddElement(InterviewTreeForm editor, Type type)
+        internal static void AddElement(InterviewTreeForm editor, Type type)
         {
             string addMenu = Field<ToolStripItem>(editor, "_groupAddMenuItem").Name;
             IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
