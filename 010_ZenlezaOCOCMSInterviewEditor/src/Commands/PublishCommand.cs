@@ -97,10 +97,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
             {
                 return null;
             }
-            FileSystemDirectoryContentEnvironment templates = new FileSystemDirectoryContentEnvironment("Templates", _templateLocation);
-            foreach (ContentId id in templates.GetList(ContentTypeIds.Project, null))
+            foreach (string file in Directory.GetFiles(_templateLocation, "*" + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Project)))
             {
-                ProjectContentItem item = templates.Export(id) as ProjectContentItem;
+                ProjectContentItem item = FileSystemContentItemReader.Read(new ContentId(Path.GetFileNameWithoutExtension(file), ContentTypeIds.Project), file) as ProjectContentItem;
                 if (item != null && item.LegacyProject != null)
                 {
                     return item.LegacyProject;

@@ -1,6 +1,6 @@
 // Stands in for the export server's admin web service (ExportServer60/ExportServerAdminService.asmx): only the
 // methods the designer calls. Definitions (014's Admin.DataExportDefinition) are kept as one XML file per name
-// under <data>/Exports.
+// (escaped) under <data>/Exports.
 using System;
 using System.IO;
 using System.Linq;
@@ -69,7 +69,8 @@ namespace OcServer.Services
 
         private static string FileOf(string name)
         {
-            return Path.Combine(Folder, name + ".xml");
+            // Names such as "/Travel/Forms/template.xsn_Schema" hold slashes: the file name is the escaped name.
+            return Path.Combine(Folder, Uri.EscapeDataString(name) + ".xml");
         }
 
         private static DataExportDefinition Read(string file)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -41,10 +42,10 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         /// <summary>
-        /// Clicks the editor's menu item, answering the server dialog with this machine and the
-        /// message box that reports the job.
+        /// Clicks the editor's menu item, answering the server dialog with this machine; the
+        /// captions of the message boxes that the job shows are returned, each box closed.
         /// </summary>
-        private static void ClickOnServer(InterviewTreeForm editor, string menuItem)
+        private static List<string> ClickOnServer(InterviewTreeForm editor, string menuItem)
         {
             WhenShown<ServerUserNamePasswordDialog>(d =>
                 {
@@ -53,9 +54,23 @@ namespace Zenleza.OC.Tests.InterviewEditor
                     Field<TextBox>(d, "_passwordBox").Text = User.Password;
                     ((Button)d.AcceptButton).PerformClick();
                 });
-            WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Close());
-            Field<ToolStripItem>(editor, menuItem).PerformClick();
-            Application.DoEvents();
+            var captions = new List<string>();
+            using (var closer = new Timer { Interval = 50 })
+            {
+                closer.Tick += delegate
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().ToList().FirstOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                        if (box != null)
+                        {
+                            captions.Add(box.Text);
+                            box.Close();
+                        }
+                    };
+                closer.Start();
+                Field<ToolStripItem>(editor, menuItem).PerformClick();
+                Application.DoEvents();
+            }
+            return captions;
         }
 
         [Fact]
@@ -66,7 +81,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 InterviewTreeForm editor = NewQuestionnaire();
                 try
                 {
-                    ClickOnServer(editor, "_mnuGenerateFormData");
+                    Assert.Single(ClickOnServer(editor, "_mnuGenerateFormData"));
 
                     Assert.NotEmpty(Directory.GetFiles(Path.Combine(server.DataFolder, "Exports")));
                     var environment = (OcRuntimeContentEnvironment)ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, User);
@@ -74,7 +89,8 @@ namespace Zenleza.OC.Tests.InterviewEditor
                     Assert.NotEmpty(listed);
                     var definition = (FormdataDefinition)environment.ExportContentItem(listed[0]);
                     Assert.Equal(listed[0].Name, definition.Name);
-                    Assert.Contains("formdata", definition.Data);
+                    Assert.Equal(listed[0].FriendlyName, definition.Type);
+                    Assert.NotEmpty(definition.Data);
                 }
                 finally
                 {
@@ -101,7 +117,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                     IQuestionnaire questionnaire = Field<IQuestionnaire>(editor, "_interview");
                     try
                     {
-                        ClickOnServer(editor, "_mnuPublishAndRun");
+                        Assert.Empty(ClickOnServer(editor, "_mnuPublishAndRun"));
                     }
                     finally
                     {
