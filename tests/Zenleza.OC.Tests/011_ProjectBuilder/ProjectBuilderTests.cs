@@ -31,7 +31,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
     /// opening again, and the exports.
     /// </summary>
     [Collection("Host")]
-    public class ProjectBuilderTests
+    public partial class ProjectBuilderTests
     {
         private readonly HostFixture _host;
 
