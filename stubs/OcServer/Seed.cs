@@ -11,7 +11,7 @@ namespace OcServer
     public static class Seed
     {
         private const string Environment =
-@"<Environment previewUrl=""{0}/OC4/Preview.ashx"">
+@"<Environment previewUrl=""{0}/RmFrontEnd/Default.aspx"">
   <Services>
     <Service contentTypes=""Project,Questionnaire"">
       <Location type=""OcWs"">

@@ -41,10 +41,17 @@ namespace OcServer.Services
                     continue;
                 }
                 string questionnaireName = planning.InnerText.Substring(PlanningPrefix.Length);
-                XmlElement questionnaire = ResourceStore.Load("questionnaire", questionnaireName);
-                XmlNode text = questionnaire.SelectSingleNode("*/*[local-name()='QuestionnaireText']");
-                context.Response.Write("<li>Questionnaire: " + HttpUtility.HtmlEncode(questionnaireName) + " - "
-                                       + HttpUtility.HtmlEncode(text == null ? string.Empty : text.InnerText) + "</li>");
+                string text;
+                try
+                {
+                    XmlNode questionnaireText = ResourceStore.Load("questionnaire", questionnaireName).SelectSingleNode("*/*[local-name()='QuestionnaireText']");
+                    text = questionnaireText == null ? string.Empty : questionnaireText.InnerText;
+                }
+                catch (SoapException ex)
+                {
+                    text = ex.Message;
+                }
+                context.Response.Write("<li>Questionnaire: " + HttpUtility.HtmlEncode(questionnaireName) + " - " + HttpUtility.HtmlEncode(text) + "</li>");
             }
             context.Response.Write("</ul></body></html>");
         }

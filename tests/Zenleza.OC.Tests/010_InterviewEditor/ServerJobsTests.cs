@@ -110,7 +110,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 string project = Path.GetFileNameWithoutExtension(Directory.GetFiles(previews).Single());
                 // The preview uploads its project first, then the questionnaire of the same name.
                 Until(() => File.Exists(Path.Combine(server.DataFolder, "Resources", "questionnaire", project + ".xml")));
-                string page = new WebClient().DownloadString("http://" + OcServerFixture.Server + "/OC4/Preview.ashx?id=" + project);
+                string page = new WebClient().DownloadString("http://" + OcServerFixture.Server + "/RmFrontEnd/Default.aspx?id=" + project);
                 Assert.Contains("Questionnaire: " + project + " - Server survey, second version", page);
             }
         }

@@ -31,7 +31,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
     /// menus, context menus, tool bar and property panels.
     /// </summary>
     [Collection("Host")]
-    public class WorkflowEditorTests
+    public partial class WorkflowEditorTests
     {
         private readonly HostFixture _host;
 

@@ -1,1 +1,0 @@
-<%@ WebHandler Class="OcServer.Services.Preview, OcServer" %>

@@ -1,0 +1,144 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Xunit;
+using Zenleza.OC.Core;
+using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Configuration;
+using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
+using Zenleza.OC.AdminServiceWrapper;
+using Zenleza.OC.OCMS.WorkflowEditor;
+using Zenleza.OC.OCMS.WorkflowEditor.Components;
+using Zenleza.OC.OCMS.WorkflowEditor.Dialogs;
+using Zenleza.OC.Tests.Host;
+using static Zenleza.OC.Tests.Host.HostDriver;
+using Editor = Zenleza.OC.OCMS.WorkflowEditor.Editors.WorkflowEditor;
+
+namespace Zenleza.OC.Tests.WorkflowEditor
+{
+    /// <summary>
+    /// The workflow editor's jobs on the OC server's replacement, typed in as 127.0.0.1.
+    /// </summary>
+    public partial class WorkflowEditorTests
+    {
+        private static readonly Credentials Designer = new Credentials("designer", "secret", "", false, false);
+
+        [Fact]
+        public void ProjectSavedAsToTheServerOpensFromItSavesBackAndPreviews()
+        {
+            using (var server = new OcServerFixture())
+            {
+                Editor editor = NewProject();
+                AddPhase(editor).Name = "Review";
+                string name = Project(editor).Name;
+                string stored = Path.Combine(server.DataFolder, "Resources", "project", name + ".xml");
+                WhenShown<SaveResourceDialog>(d =>
+                    {
+                        d.ResourceLocationType = ResourceLocationType.Server;
+                        d.ServerName = OcServerFixture.Server;
+                        d.Credentials = Designer;
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                ClickMenu(editor, "mnuFileSaveAs");
+                Assert.Contains(">Review<", File.ReadAllText(stored));
+
+                WhenShown<ResourceSelector>(d =>
+                    {
+                        Find<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
+                        Find<TextBox>(d, "_usernameBox").Text = Designer.UserName;
+                        Find<TextBox>(d, "_passwordBox").Text = Designer.Password;
+                        Find<Button>(d, "_searchButton").PerformClick();
+                        ListView list = Find<ListView>(d, "_resourceList");
+                        for (int i = 0; i < 400 && list.Items.Count == 0; i++)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(25);
+                        }
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == name).Selected = true;
+                        Find<Button>(d, "_selectButton").PerformClick();
+                    });
+                PlugInMenuItem("openAdvanceWorkflow").PerformClick();
+                Application.DoEvents();
+                Editor opened = _host.Application.GetMainForm().MdiChildren.OfType<Editor>().Last();
+                Assert.NotSame(editor, opened);
+                Phase phase = (Phase)Project(opened).Children.Cast<object>().Single();
+                Assert.Equal("Review", phase.Name);
+
+                phase.Name = "Approval";
+                ClickMenu(opened, "mnuFileSave");
+                Assert.Contains(">Approval<", File.ReadAllText(stored));
+
+                WhenShown<AdvancedPrompt>(d => d.Close());
+                ClickMenu(opened, "previewProjectMenuItem");
+                string preview = Directory.GetFiles(Path.GetDirectoryName(stored)).Select(Path.GetFileNameWithoutExtension).Single(n => n != name);
+                string page = new WebClient().DownloadString("http://" + OcServerFixture.Server + "/RmFrontEnd/Default.aspx?id=" + preview);
+                Assert.Contains("Project: " + preview, page);
+            }
+        }
+    
+        /// <summary>
+        /// The property grid's side of a modal type editor.
+        /// </summary>
+        private sealed class ModalEditorHost : ITypeDescriptorContext, IWindowsFormsEditorService
+        {
+            public ModalEditorHost(object instance, PropertyDescriptor property)
+            {
+                Instance = instance;
+                PropertyDescriptor = property;
+            }
+
+            public object Instance { get; private set; }
+            public PropertyDescriptor PropertyDescriptor { get; private set; }
+            public IContainer Container { get { return null; } }
+            public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
+            public void DropDownControl(Control control) { }
+            public void CloseDropDown() { }
+            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
+        }
+
+        private static void WhenLoginShown()
+        {
+            WhenShown<ServerUserNamePasswordDialog>(d =>
+                {
+                    d.ServerName = OcServerFixture.Server;
+                    d.Credentials = Designer;
+                    ((IButtonControl)d.AcceptButton).PerformClick();
+                });
+        }
+
+        [Fact]
+        public void ProjectTypesAndCategoriesOnOfferAreTheServersProjectTypes()
+        {
+            using (var server = new OcServerFixture())
+            {
+                File.WriteAllText(Path.Combine(server.DataFolder, "Configuration", "ProjectTypes.xml"),
+                                  "<ProjectTypes><ProjectType>Permit</ProjectType><ProjectType>Complaint</ProjectType></ProjectTypes>");
+                Editor editor = NewProject();
+                Tree(editor).SelectedNode = Tree(editor).Nodes[0];
+                Application.DoEvents();
+                PrjCustPropEdit customProperties = OnTab<PrjCustPropEdit>(editor, "PrjCustPropEdit");
+                WhenLoginShown();
+                Find<Button>(customProperties, "_addProjectTypeButton").PerformClick();
+                Assert.Equal(new[] { "Permit", "Complaint" }, Field<ResourceDescriptor[]>(customProperties, "_projectTypes").Select(t => t.Name));
+                Assert.Equal("Permit", Field<ProjectCustomPropertiesWrapper>(customProperties, "_properties").ProjectTypes[0].Name);
+
+                var project = new Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Project();
+                PropertyDescriptor categories = TypeDescriptor.GetProperties(project)["Categories"];
+                var categoryEditor = (UITypeEditor)categories.GetEditor(typeof(UITypeEditor));
+                var host = new ModalEditorHost(project, categories);
+                WhenLoginShown();
+                categoryEditor.EditValue(host, host, new string[0]);
+                Assert.Equal(new[] { "Permit", "Complaint" }, Field<System.Collections.Generic.List<string>>(categoryEditor, "_predefinedCategories"));
+            }
+        }
+    }
+}
