@@ -26,7 +26,7 @@ namespace OcServer
         public static ResourceDescriptor[] Save(XmlElement resources)
         {
             var saved = new List<ResourceDescriptor>();
-            foreach (XmlElement resource in resources.SelectNodes("descendant-or-self::resource"))
+            foreach (XmlElement resource in resources.SelectNodes("descendant-or-self::*[local-name()='resource']"))
             {
                 string type = resource.GetAttribute("type").ToLowerInvariant();
                 XmlNodeList items = type == "questionnaire"

@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using Xunit;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Zenleza.OC.Tests.Host
 {
@@ -64,6 +68,38 @@ namespace Zenleza.OC.Tests.Host
                     object dialog = Field<object>(f, "owner");
                     Field<ComboBox>(dialog, "fileNameComboBox").Text = file;
                     Field<Button>(dialog, "openSaveButton").PerformClick();
+                });
+        }
+    
+        /// <summary>
+        /// Runs the message loop until the condition holds, for at most ten seconds.
+        /// </summary>
+        internal static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 400 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(25);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>
+        /// Answers the resource selector as a user does: signs in to the server, lists what it
+        /// holds and picks the named item.
+        /// </summary>
+        internal static void WhenPickedOnServer(string server, string userName, string password, string pick)
+        {
+            WhenShown<ResourceSelector>(d =>
+                {
+                    Field<ComboBox>(d, "_serverBox").Text = server;
+                    Field<TextBox>(d, "_usernameBox").Text = userName;
+                    Field<TextBox>(d, "_passwordBox").Text = password;
+                    Field<Button>(d, "_searchButton").PerformClick();
+                    ListView list = Field<ListView>(d, "_resourceList");
+                    Until(() => list.Items.Count > 0);
+                    list.Items.Cast<ListViewItem>().Single(i => i.Text == pick).Selected = true;
+                    Field<Button>(d, "_selectButton").PerformClick();
                 });
         }
     }

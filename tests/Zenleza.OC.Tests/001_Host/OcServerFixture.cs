@@ -5,6 +5,8 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 
 namespace Zenleza.OC.Tests.Host
 {
@@ -42,13 +44,20 @@ namespace Zenleza.OC.Tests.Host
                 RedirectStandardError = true
             };
             _process = Process.Start(start);
+            // What the server writes is read all along, so that a full pipe never stops it.
+            var error = new StringBuilder();
+            _process.ErrorDataReceived += (sender, e) => { lock (error) { error.AppendLine(e.Data); } };
+            _process.BeginErrorReadLine();
             string line = _process.StandardOutput.ReadLine();
             if (line == null || !line.StartsWith("OcServer listening"))
             {
-                string error = _process.StandardError.ReadToEnd();
                 Dispose();
-                throw new InvalidOperationException("The OcServer did not start on port " + port + ": " + error);
+                lock (error)
+                {
+                    throw new InvalidOperationException("The OcServer did not start on port " + port + ": " + error);
+                }
             }
+            new Thread(() => _process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
         }
 
         /// <summary>

@@ -4,13 +4,11 @@ using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Xunit;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
-using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.DatasourceObject;
@@ -47,16 +45,6 @@ namespace Zenleza.OC.Tests.InterviewEditor
             get { return _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last(); }
         }
 
-        private static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 400 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(25);
-            }
-            Assert.True(done());
-        }
-
         [Fact]
         public void QuestionnaireSavedAsToTheServerOpensFromItSavesAgainAndPreviews()
         {
@@ -81,17 +69,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 Until(() => File.Exists(stored) && saveAs.Enabled);
                 Assert.Contains("Server survey", File.ReadAllText(stored));
 
-                WhenShown<InterviewSelector>(d =>
-                    {
-                        Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
-                        Field<TextBox>(d, "_usernameBox").Text = "designer";
-                        Field<TextBox>(d, "_passwordBox").Text = "secret";
-                        Field<Button>(d, "_searchButton").PerformClick();
-                        ListView list = Field<ListView>(d, "_resourceList");
-                        Until(() => list.Items.Count > 0);
-                        list.Items.Cast<ListViewItem>().Single(i => i.Text == questionnaire.Id).Selected = true;
-                        Field<Button>(d, "_selectButton").PerformClick();
-                    });
+                WhenPickedOnServer(OcServerFixture.Server, "designer", "secret", questionnaire.Id);
                 _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
                 Application.DoEvents();
                 InterviewTreeForm opened = LastEditor;
@@ -130,8 +108,13 @@ namespace Zenleza.OC.Tests.InterviewEditor
             }
 
             public object Instance { get; private set; }
+
             public PropertyDescriptor PropertyDescriptor { get; private set; }
-            public IContainer Container { get { return null; } }
+
+            public IContainer Container
+            {
+                get { return null; }
+            }
 
             public object GetService(Type serviceType)
             {
@@ -143,10 +126,23 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 ((ListBox)control).SelectedItem = _pick;
             }
 
-            public void CloseDropDown() { }
-            public DialogResult ShowDialog(Form dialog) { return dialog.ShowDialog(); }
-            public bool OnComponentChanging() { return true; }
-            public void OnComponentChanged() { }
+            public void CloseDropDown()
+            {
+            }
+
+            public DialogResult ShowDialog(Form dialog)
+            {
+                return dialog.ShowDialog();
+            }
+
+            public bool OnComponentChanging()
+            {
+                return true;
+            }
+
+            public void OnComponentChanged()
+            {
+            }
         }
 
         [Fact]

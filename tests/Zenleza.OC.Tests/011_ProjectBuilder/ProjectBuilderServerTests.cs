@@ -1,13 +1,10 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
-using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
@@ -30,34 +27,6 @@ namespace Zenleza.OC.Tests.ProjectBuilder
     {
         private static readonly Credentials Designer = new Credentials("designer", "secret", "", false, false);
 
-        private static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 400 && !done(); i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(25);
-            }
-            Assert.True(done());
-        }
-
-        /// <summary>
-        /// Answers the resource selector: lists what the server holds and picks the named item.
-        /// </summary>
-        private static void WhenSelectorShown(string pick)
-        {
-            WhenShown<ResourceSelector>(d =>
-                {
-                    Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
-                    Field<TextBox>(d, "_usernameBox").Text = Designer.UserName;
-                    Field<TextBox>(d, "_passwordBox").Text = Designer.Password;
-                    Field<Button>(d, "_searchButton").PerformClick();
-                    ListView list = Field<ListView>(d, "_resourceList");
-                    Until(() => list.Items.Count > 0);
-                    list.Items.Cast<ListViewItem>().Single(i => i.Text == pick).Selected = true;
-                    Field<Button>(d, "_selectButton").PerformClick();
-                });
-        }
-
         [Fact]
         public void ProjectWithAQuestionnaireFromTheServerIsSavedAsToItAndOpensFromIt()
         {
@@ -69,7 +38,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 ProjectControl grid = Grid(designer);
                 var activity = (CustomInterviewActivityControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
                 Select(grid, activity);
-                WhenSelectorShown("Form");
+                WhenPickedOnServer(OcServerFixture.Server, Designer.UserName, Designer.Password, "Form");
                 Click(designer, "_mnuAttachInterview");
                 Assert.True(activity.Attached);
 
@@ -89,7 +58,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
 
                 ToolStripMenuItem open = _host.Application.GetFileOpenMenuItem().DropDownItems.OfType<CommandMenuItem>()
                                               .Single(i => i.Command is OpenWorkflowCommand);
-                WhenSelectorShown("Travel");
+                WhenPickedOnServer(OcServerFixture.Server, Designer.UserName, Designer.Password, "Travel");
                 ProjectDesigner opened = OpenedBy(open.PerformClick);
                 Assert.Equal(saved, Describe(Grid(opened).Project));
                 Assert.True(((CustomInterviewActivityControl)((ItemContainer)((ItemContainer)Grid(opened)[0])[0])[0]).Attached);

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Xunit;
@@ -12,7 +11,6 @@ using Zenleza.OC.Core;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
-using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.AdminServiceWrapper;
 using Zenleza.OC.OCMS.WorkflowEditor;
 using Zenleza.OC.OCMS.WorkflowEditor.Components;
@@ -49,21 +47,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 ClickMenu(editor, "mnuFileSaveAs");
                 Assert.Contains(">Review<", File.ReadAllText(stored));
 
-                WhenShown<ResourceSelector>(d =>
-                    {
-                        Find<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
-                        Find<TextBox>(d, "_usernameBox").Text = Designer.UserName;
-                        Find<TextBox>(d, "_passwordBox").Text = Designer.Password;
-                        Find<Button>(d, "_searchButton").PerformClick();
-                        ListView list = Find<ListView>(d, "_resourceList");
-                        for (int i = 0; i < 400 && list.Items.Count == 0; i++)
-                        {
-                            Application.DoEvents();
-                            Thread.Sleep(25);
-                        }
-                        list.Items.Cast<ListViewItem>().Single(i => i.Text == name).Selected = true;
-                        Find<Button>(d, "_selectButton").PerformClick();
-                    });
+                WhenPickedOnServer(OcServerFixture.Server, Designer.UserName, Designer.Password, name);
                 PlugInMenuItem("openAdvanceWorkflow").PerformClick();
                 Application.DoEvents();
                 Editor opened = _host.Application.GetMainForm().MdiChildren.OfType<Editor>().Last();
@@ -95,14 +79,40 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             }
 
             public object Instance { get; private set; }
+
             public PropertyDescriptor PropertyDescriptor { get; private set; }
-            public IContainer Container { get { return null; } }
-            public object GetService(Type serviceType) { return serviceType == typeof(IWindowsFormsEditorService) ? this : null; }
-            public void DropDownControl(Control control) { }
-            public void CloseDropDown() { }
-            public DialogResult ShowDialog(Form dialog) { return DialogResult.Cancel; }
-            public bool OnComponentChanging() { return true; }
-            public void OnComponentChanged() { }
+
+            public IContainer Container
+            {
+                get { return null; }
+            }
+
+            public object GetService(Type serviceType)
+            {
+                return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
+            }
+
+            public void DropDownControl(Control control)
+            {
+            }
+
+            public void CloseDropDown()
+            {
+            }
+
+            public DialogResult ShowDialog(Form dialog)
+            {
+                return DialogResult.Cancel;
+            }
+
+            public bool OnComponentChanging()
+            {
+                return true;
+            }
+
+            public void OnComponentChanged()
+            {
+            }
         }
 
         private static void WhenLoginShown()
