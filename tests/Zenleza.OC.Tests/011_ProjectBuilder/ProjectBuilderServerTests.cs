@@ -1,0 +1,69 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using Zenleza.OC.Design.Common;
+using Zenleza.OC.Design.Common.Configuration;
+using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
+using Zenleza.OC.OCMS.Plugins;
+using Zenleza.OC.OCMS.ProjectBuilder;
+using Zenleza.OC.OCMS.ProjectBuilder.Commands;
+using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl;
+using Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow;
+using Zenleza.OC.Tests.Host;
+using static Zenleza.OC.Tests.Host.HostDriver;
+
+namespace Zenleza.OC.Tests.ProjectBuilder
+{
+    /// <summary>
+    /// The project builder's jobs on the OC server's replacement, typed in as 127.0.0.1.
+    /// </summary>
+    public partial class ProjectBuilderTests
+    {
+        private static readonly Credentials Designer = new Credentials("designer", "secret", "", false, false);
+
+        [Fact]
+        public void ProjectWithAQuestionnaireFromTheServerIsSavedAsToItAndOpensFromIt()
+        {
+            using (var server = new OcServerFixture())
+            {
+                var form = new Questionnaire("Form", "Application form") { ContentId = new ContentId("Form", ContentTypeIds.Questionnaire) };
+                Assert.True(ResourceStore.Save(form, ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, Designer), null));
+                ProjectDesigner designer = NewProject();
+                ProjectControl grid = Grid(designer);
+                var activity = (CustomInterviewActivityControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
+                Select(grid, activity);
+                WhenPickedOnServer(OcServerFixture.Server, Designer.UserName, Designer.Password, "Form");
+                Click(designer, "_mnuAttachInterview");
+                Assert.True(activity.Attached);
+
+                string stored = Path.Combine(server.DataFolder, "Resources", "project", "Travel.xml");
+                WhenShown<SaveResourceDialog>(d =>
+                    {
+                        d.ResourceLocationType = ResourceLocationType.Server;
+                        d.ServerName = OcServerFixture.Server;
+                        d.Credentials = Designer;
+                        d.SuggestSaveName = "Travel";
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                Click(designer, "_mnuSaveAs");
+                Until(() => File.Exists(stored) && Field<ToolStripItem>(designer, "_mnuSaveAs").Enabled);
+                string saved = Describe(grid.Project);
+                Close(designer);
+
+                ToolStripMenuItem open = _host.Application.GetFileOpenMenuItem().DropDownItems.OfType<CommandMenuItem>()
+                                              .Single(i => i.Command is OpenWorkflowCommand);
+                WhenPickedOnServer(OcServerFixture.Server, Designer.UserName, Designer.Password, "Travel");
+                ProjectDesigner opened = OpenedBy(open.PerformClick);
+                Assert.Equal(saved, Describe(Grid(opened).Project));
+                Assert.True(((CustomInterviewActivityControl)((ItemContainer)((ItemContainer)Grid(opened)[0])[0])[0]).Attached);
+                Close(opened);
+            }
+        }
+    }
+}
