@@ -23,6 +23,8 @@ namespace Zenleza.OC.Tests.Host
         {
             _configFolder = Path.Combine(Path.GetTempPath(), "ocms-host-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configFolder);
+            // Web addresses that the designer opens (help links, previews) go to no real browser.
+            Environment.SetEnvironmentVariable("BROWSER", "true");
             Directory.CreateDirectory(Path.Combine(_configFolder, "Zenleza", "OCMS"));
             File.WriteAllText(Path.Combine(_configFolder, "Zenleza", "OCMS", "Ocms.xml"),
                 "<root><Cultures><SupportedCulture>en</SupportedCulture><SupportedCulture>de</SupportedCulture></Cultures></root>");
