@@ -9,6 +9,7 @@ using Zenleza.OC.Design.Common.Controls;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Formdata;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
 using Zenleza.OC.OCMS.Plugins.Services.Impl;
 using Zenleza.OC.Tests.Host;
@@ -18,7 +19,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
 {
     /// <summary>
     /// The questionnaire editor's server jobs on the OC server's replacement: Tools > Generate form
-    /// data, the server and login typed into the editor's server dialog.
+    /// data and Publish and run, the server and login typed into the editor's server dialog.
     /// </summary>
     [Collection("Host")]
     public class FormdataServerTests
@@ -94,6 +95,53 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 {
                     editor.Close();
                 }
+            }
+        }
+
+        [Fact]
+        public void PublishAndRunStoresQuestionnaireFormDataAndWorkflowAndOpensTheRunAddress()
+        {
+            string bin = Path.Combine(Path.GetTempPath(), "browser-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(bin);
+            string opened = Path.Combine(bin, "opened");
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" > '" + opened + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(bin, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                using (var server = new OcServerFixture())
+                {
+                    InterviewTreeForm editor = NewQuestionnaire();
+                    IQuestionnaire questionnaire = Field<IQuestionnaire>(editor, "_interview");
+                    try
+                    {
+                        Assert.Empty(ClickOnServer(editor, "_mnuPublishAndRun"));
+                    }
+                    finally
+                    {
+                        // The published questionnaire was never saved to a file: its save prompt is answered No.
+                        using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.DialogResult = DialogResult.No))
+                        {
+                            editor.Close();
+                        }
+                    }
+
+                    var environment = ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, User);
+                    Assert.True(environment.Contains(new ContentId(questionnaire.Id, ContentTypeIds.Questionnaire)));
+                    Assert.True(environment.Contains(new ContentId(questionnaire.Id + "_Workflow", ContentTypeIds.Project)));
+                    Assert.NotEmpty(Directory.GetFiles(Path.Combine(server.DataFolder, "Exports")));
+                    for (int i = 0; i < 100 && !File.Exists(opened); i++)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.Contains(questionnaire.Id + "_Workflow", File.ReadAllText(opened));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(bin, true);
             }
         }
     }
