@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using System.Web.Services.Protocols;
 using System.Xml;
 using OcServer.Services;
+using Zenleza.OC.Shared;
 
 namespace OcServer
 {

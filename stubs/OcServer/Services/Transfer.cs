@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Web.Services;
 using System.Xml;
 using System.Xml.Serialization;
+using Zenleza.OC.Shared;
 
 namespace OcServer.Services
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using Xunit;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
@@ -93,58 +92,6 @@ namespace Zenleza.OC.Tests.InterviewEditor
             }
         }
 
-        /// <summary>
-        /// The property grid's side of a drop-down type editor: the drop-down picks the named entry.
-        /// </summary>
-        private sealed class DropDownPick : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            private readonly string _pick;
-
-            public DropDownPick(object instance, PropertyDescriptor property, string pick)
-            {
-                Instance = instance;
-                PropertyDescriptor = property;
-                _pick = pick;
-            }
-
-            public object Instance { get; private set; }
-
-            public PropertyDescriptor PropertyDescriptor { get; private set; }
-
-            public IContainer Container
-            {
-                get { return null; }
-            }
-
-            public object GetService(Type serviceType)
-            {
-                return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            }
-
-            public void DropDownControl(Control control)
-            {
-                ((ListBox)control).SelectedItem = _pick;
-            }
-
-            public void CloseDropDown()
-            {
-            }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                return dialog.ShowDialog();
-            }
-
-            public bool OnComponentChanging()
-            {
-                return true;
-            }
-
-            public void OnComponentChanged()
-            {
-            }
-        }
-
         [Fact]
         public void DataSourceOfADynamicDropDownIsPickedFromTheServersList()
         {
@@ -164,7 +111,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
 
                 object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
                 PropertyDescriptor dataSource = TypeDescriptor.GetProperties(shown)["DataSource"];
-                var pick = new DropDownPick(shown, dataSource, "Customers");
+                var pick = new TypeEditorHost(shown, dataSource, "Customers");
                 WhenShown<ServerUserNamePasswordDialog>(d =>
                     {
                         d.ServerName = OcServerFixture.Server;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
-using System.Windows.Forms.Design;
 using Xunit;
 using Zenleza.OC.Core;
 using Zenleza.OC.Design.Common;
@@ -67,54 +66,6 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             }
         }
     
-        /// <summary>
-        /// The property grid's side of a modal type editor.
-        /// </summary>
-        private sealed class ModalEditorHost : ITypeDescriptorContext, IWindowsFormsEditorService
-        {
-            public ModalEditorHost(object instance, PropertyDescriptor property)
-            {
-                Instance = instance;
-                PropertyDescriptor = property;
-            }
-
-            public object Instance { get; private set; }
-
-            public PropertyDescriptor PropertyDescriptor { get; private set; }
-
-            public IContainer Container
-            {
-                get { return null; }
-            }
-
-            public object GetService(Type serviceType)
-            {
-                return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-            }
-
-            public void DropDownControl(Control control)
-            {
-            }
-
-            public void CloseDropDown()
-            {
-            }
-
-            public DialogResult ShowDialog(Form dialog)
-            {
-                return DialogResult.Cancel;
-            }
-
-            public bool OnComponentChanging()
-            {
-                return true;
-            }
-
-            public void OnComponentChanged()
-            {
-            }
-        }
-
         private static void WhenLoginShown()
         {
             WhenShown<ServerUserNamePasswordDialog>(d =>
@@ -144,7 +95,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 var project = new Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Project();
                 PropertyDescriptor categories = TypeDescriptor.GetProperties(project)["Categories"];
                 var categoryEditor = (UITypeEditor)categories.GetEditor(typeof(UITypeEditor));
-                var host = new ModalEditorHost(project, categories);
+                var host = new TypeEditorHost(project, categories);
                 WhenLoginShown();
                 categoryEditor.EditValue(host, host, new string[0]);
                 Assert.Equal(new[] { "Permit", "Complaint" }, Field<System.Collections.Generic.List<string>>(categoryEditor, "_predefinedCategories"));
