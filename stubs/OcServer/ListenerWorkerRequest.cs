@@ -1,3 +1,4 @@
+// Part of stubs/OcServer, the stand-in for the OC admin web services and the other servers the designer calls: one request of its self-host.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+// Part of stubs/OcServer, the stand-in for the OC admin web services: the resources that its Transfer service keeps.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

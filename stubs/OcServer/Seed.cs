@@ -1,3 +1,4 @@
+// Part of stubs/OcServer, the stand-in for the OC admin web services: the documents a new data folder starts with.
 using System;
 using System.IO;
 

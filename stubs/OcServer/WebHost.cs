@@ -1,3 +1,4 @@
+// Part of stubs/OcServer, the stand-in for the OC admin web services and the other servers the designer calls: its self-host.
 using System;
 using System.Net;
 using System.Threading;

@@ -1,3 +1,4 @@
+// Stands in for the OC admin AccessConfiguration web service (OC4/AccessConfiguration/AccessConfiguration.asmx).
 using System.IO;
 using System.Web.Services;
 using System.Xml;

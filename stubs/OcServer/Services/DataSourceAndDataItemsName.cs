@@ -1,3 +1,4 @@
+// Part of the stand-in for the OC admin Transfer web service: a data source in its answers.
 namespace OcServer.Services
 {
     /// <summary>

@@ -1,3 +1,4 @@
+// Part of the stand-in for the OC admin Transfer web service: the answer of GetListOfInputParamsFromDataSources.
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;

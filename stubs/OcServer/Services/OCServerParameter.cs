@@ -1,3 +1,4 @@
+// Part of the stand-in for the OC admin ServerParameters web service: a parameter in its answers.
 namespace OcServer.Services
 {
     /// <summary>

@@ -1,3 +1,4 @@
+// Stands in for PdfServer2 (PdfServer2/PdfServer2.asmx), the HTML-to-PDF server: a plain renderer over PDFsharp.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+// Stands in for the OC runtime front end's preview page (RmFrontEnd/Default.aspx): a plain page naming what was uploaded.
 using System.Web;
 using System.Web.Services.Protocols;
 using System.Xml;

@@ -1,3 +1,4 @@
+// Part of the stand-in for the OC admin Transfer web service: a resource that DownloadResource is asked for.
 namespace OcServer.Services
 {
     /// <summary>

@@ -1,3 +1,4 @@
+// Stands in for the OC admin sign-in service (OC4/Admin/Security.asmx): a plain stand-in that lets every user in.
 using System;
 using System.Web.Services;
 

@@ -1,3 +1,4 @@
+// Stands in for the OC admin ServerParameters web service (OC4/Admin/ServerParameters.asmx).
 using System.IO;
 using System.Web.Services;
 using System.Xml;

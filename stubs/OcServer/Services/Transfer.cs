@@ -1,3 +1,4 @@
+// Stands in for the OC admin Transfer web service (OC4/Admin/Transfer.asmx): stores, lists and returns the uploaded resources.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
