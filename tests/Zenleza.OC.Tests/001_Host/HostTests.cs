@@ -78,7 +78,7 @@ namespace Zenleza.OC.Tests.Host
         }
 
         [Fact]
-        public void ReopenedResourceMovesToTheTopOnce()
+        public void ReopenedResourceMovesToTheTopOnceAndTheListKeepsTen()
         {
             RecentInfoItem first = RecentInfoContainer.CreateRecentInfoItemFromContentIdInfo("A", null, "/tmp/a.xml", null);
             RecentInfoItem second = RecentInfoContainer.CreateRecentInfoItemFromContentIdInfo("B", null, "/tmp/b.xml", null);
@@ -88,6 +88,14 @@ namespace Zenleza.OC.Tests.Host
                 RecentInfoContainer.CreateRecentInfoItemFromContentIdInfo("a", null, "/tmp/A.xml", null), null, "Recent.Order");
 
             Assert.Equal(new[] { "a", "B" }, RecentInfoContainer.GetRecentInfoItems("Recent.Order").Select(i => i.Name));
+
+            for (int i = 0; i < 9; i++)
+            {
+                _host.Application.AddResourceToList(
+                    RecentInfoContainer.CreateRecentInfoItemFromContentIdInfo("N" + i, null, "/tmp/n" + i + ".xml", null), null, "Recent.Order");
+            }
+            Assert.Equal(10, RecentInfoContainer.GetRecentInfoItems("Recent.Order").Count);
+            Assert.Equal("a", RecentInfoContainer.GetRecentInfoItems("Recent.Order").Last().Name);
         }
 
         [Fact]
