@@ -251,9 +251,8 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
         /// <exception cref="XmlDataConversionException">The exception is thrown when Xml NonPositive Integer value can not be converted to corresponding generic int value.</exception>
         public string FormatNonPositiveInteger(string inputData)
         {
-            // Because of this text check, "0" is rejected although zero is non-positive, and "-0"
-            // is accepted and written as "0".
-            if (!inputData.StartsWith("-")) // inputData String value has to start with "-" for non positive integer to be valid.
+            // Zero, or a value that starts with "-", is non-positive; "-0" is written as "0".
+            if (!inputData.StartsWith("-") && inputData != "0")
             {
                 var exceptionStr = string.Format("The NonPositiveInteger input data: {0} can not be converted to a valid xml NonPositiveInteger value!", inputData);
                 throw new XmlDataConversionException(exceptionStr);

@@ -40,5 +40,21 @@ namespace Zenleza.OC.Tests.SchemaTransformations
             Assert.Equal(values, back);
             Assert.Contains("1970-05-17", instance.OuterXml);
         }
+
+        [Fact]
+        public void PrefilledInstanceTakesZeroAsNonPositiveInteger()
+        {
+            var schema = new XmlSchemaSet();
+            schema.Add(null, XmlReader.Create(new StringReader(
+                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:test:balance' elementFormDefault='qualified'>"
+                + "<xs:element name='Balance' type='xs:nonPositiveInteger' /></xs:schema>")));
+            schema.Compile();
+            var balance = new XmlQualifiedName("Balance", "urn:test:balance");
+
+            XmlDocument instance = new XmlInstanceGenerator(schema, true)
+                .GeneratePrefilledXmlInstance(new Dictionary<string, string> { { "Balance", "0" } }, CultureInfo.InvariantCulture, balance);
+
+            Assert.Equal("0", instance.DocumentElement.InnerText);
+        }
     }
 }
