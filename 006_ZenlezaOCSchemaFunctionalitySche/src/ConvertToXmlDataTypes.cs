@@ -101,9 +101,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 // Parses with the configured culture, so the day/month order follows it:
                 // "02/03/2020" is 2 March for en-GB and February 3 for en-US.
                 dateTimeInAll = DateTime.Parse(inputData, info);
-                // Calling ToString without a culture uses the current thread culture for the
-                // format symbols, so the result depends on thread settings as well as the pattern.
-                return dateTimeInAll.ToString(xmlDateTimeFormat);
+                return dateTimeInAll.ToString(xmlDateTimeFormat, CultureInfo.InvariantCulture);
             }
             catch(Exception exception)
             {
@@ -127,7 +125,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 // A time-only string still parses and takes today's date, so "10:30" yields
                 // today's date.
                 dateTimeInAll = DateTime.Parse(inputData, info);
-                return dateTimeInAll.ToString(xmlDateFormat);
+                return dateTimeInAll.ToString(xmlDateFormat, CultureInfo.InvariantCulture);
             }
             catch(Exception exception)
             {
@@ -150,7 +148,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 DateTimeFormatInfo info = internalCultureInfo.DateTimeFormat;
                 // A date-only string parses to midnight and yields "00:00:00".
                 dateTimeInAll = DateTime.Parse(inputData, info);
-                return dateTimeInAll.ToString(xmlTimeFormat);
+                return dateTimeInAll.ToString(xmlTimeFormat, CultureInfo.InvariantCulture);
             }
             catch(Exception exception)
             {

@@ -41,20 +41,36 @@ namespace Zenleza.OC.Tests.SchemaTransformations
             Assert.Contains("1970-05-17", instance.OuterXml);
         }
 
-        [Fact]
-        public void PrefilledInstanceTakesZeroAsNonPositiveInteger()
+        private static string PrefilledValue(string type, string value)
         {
             var schema = new XmlSchemaSet();
             schema.Add(null, XmlReader.Create(new StringReader(
-                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:test:balance' elementFormDefault='qualified'>"
-                + "<xs:element name='Balance' type='xs:nonPositiveInteger' /></xs:schema>")));
+                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:test:value' elementFormDefault='qualified'>"
+                + "<xs:element name='Value' type='xs:" + type + "' /></xs:schema>")));
             schema.Compile();
-            var balance = new XmlQualifiedName("Balance", "urn:test:balance");
+            return new XmlInstanceGenerator(schema, true).GeneratePrefilledXmlInstance(new Dictionary<string, string> { { "Value", value } },
+                CultureInfo.InvariantCulture, new XmlQualifiedName("Value", "urn:test:value")).DocumentElement.InnerText;
+        }
 
-            XmlDocument instance = new XmlInstanceGenerator(schema, true)
-                .GeneratePrefilledXmlInstance(new Dictionary<string, string> { { "Balance", "0" } }, CultureInfo.InvariantCulture, balance);
+        [Fact]
+        public void PrefilledInstanceTakesZeroAsNonPositiveInteger()
+        {
+            Assert.Equal("0", PrefilledValue("nonPositiveInteger", "0"));
+        }
 
-            Assert.Equal("0", instance.DocumentElement.InnerText);
+        [Fact]
+        public void PrefilledDateTimeIsWrittenInXmlFormWhateverTheThreadCulture()
+        {
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                Assert.Equal("2026-12-14T10:30:00", PrefilledValue("dateTime", "12/14/2026 10:30"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
