@@ -149,7 +149,7 @@ namespace Zenleza.OC.Shared {
                 }
 
                 foreach (INamedEntity e in _list) {
-                    if (string.Compare(e.Name, key, true) == 0) {
+                    if (string.Compare(e.Name, key, System.StringComparison.InvariantCultureIgnoreCase) == 0) {
                         entry = e;
                         break;
                     }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using Xunit;
 using Zenleza.OC.Core;
@@ -102,6 +104,28 @@ namespace Zenleza.OC.Tests.Core
             Assert.Null(action.Url);
             project.Variables["ReturnUrl"] = "http://127.0.0.1/done";
             Assert.Equal("http://127.0.0.1/done", action.Url);
+        }
+
+        [Fact]
+        public void PurposeRule_FindsItsPurposesUnderATurkishCulture()
+        {
+            Project project = CreateProject(null);
+            var set = (ItemBase)((ItemBase)project.Children.Single()).Children.Single();
+            var review = (ItemBase)set.Children.Last();
+            review.PurposeRule = "Archive";
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("tr-TR");
+            try
+            {
+                // The rule is upper-cased to "ARCHIVE" before the purpose is looked up.
+                review.CheckPurposes();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.True(review.Active);
         }
 
         [Fact]
