@@ -40,5 +40,37 @@ namespace Zenleza.OC.Tests.SchemaTransformations
             Assert.Equal(values, back);
             Assert.Contains("1970-05-17", instance.OuterXml);
         }
+
+        private static string PrefilledValue(string type, string value)
+        {
+            var schema = new XmlSchemaSet();
+            schema.Add(null, XmlReader.Create(new StringReader(
+                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:test:value' elementFormDefault='qualified'>"
+                + "<xs:element name='Value' type='xs:" + type + "' /></xs:schema>")));
+            schema.Compile();
+            return new XmlInstanceGenerator(schema, true).GeneratePrefilledXmlInstance(new Dictionary<string, string> { { "Value", value } },
+                CultureInfo.InvariantCulture, new XmlQualifiedName("Value", "urn:test:value")).DocumentElement.InnerText;
+        }
+
+        [Fact]
+        public void PrefilledInstanceTakesZeroAsNonPositiveInteger()
+        {
+            Assert.Equal("0", PrefilledValue("nonPositiveInteger", "0"));
+        }
+
+        [Fact]
+        public void PrefilledDateTimeIsWrittenInXmlFormWhateverTheThreadCulture()
+        {
+            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+            try
+            {
+                Assert.Equal("2026-12-14T10:30:00", PrefilledValue("dateTime", "12/14/2026 10:30"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }
