@@ -54,15 +54,18 @@ namespace Zenleza.OC.Core
         {
             get
             {
-                // Only a value of the form "@name" is resolved, as the variable "name" from
+                // A value of the form "@name" is resolved, as the variable "name" from
                 // Owner.Variables. For example, "@ReturnUrl" reads Variables["ReturnUrl"]. Any
-                // other stored value, or no value, reads back as null.
+                // other stored value reads back as it is; no value reads back as null.
                 if (StaticData.TryGetValue("Url", out string url) && !string.IsNullOrEmpty(url))
+                {
                     if (url[0] == '@')
                     {
                         var variableName = url.Substring(1);
                         return Owner.Variables[variableName];
                     }
+                    return url;
+                }
 
                 return null;
             }

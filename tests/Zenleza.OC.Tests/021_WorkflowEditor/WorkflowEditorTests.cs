@@ -168,6 +168,15 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             return (Phase)((IItemBaseTreeNode)Tree(editor).SelectedNode).Item;
         }
 
+        private static OC.Core.Action AddAction(Editor editor)
+        {
+            AddPhase(editor);
+            Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+            Click(editor, Selected(editor), "ctxActivitySetAddActivity");
+            Click(editor, Selected(editor), "ctxActivityAddAction");
+            return (OC.Core.Action)((IItemBaseTreeNode)Selected(editor)).Item;
+        }
+
         #endregion
 
         [Fact]
@@ -243,6 +252,32 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Application.DoEvents();
 
             Assert.Equal("Review", phase.Name);
+        }
+
+        [Fact]
+        public void ActionPanelKeepsATypedUrl()
+        {
+            Editor editor = NewProject();
+            OC.Core.Action action = AddAction(editor);
+            TextBox url = Find<TextBox>(Panel(editor), "txtUrl");
+
+            url.Focus();
+            url.Text = "http://127.0.0.1/form";
+            Tree(editor).Focus();
+            Application.DoEvents();
+
+            Assert.Equal("http://127.0.0.1/form", action.Url);
+            Assert.Equal("http://127.0.0.1/form", url.Text);
+        }
+
+        [Fact]
+        public void ActionPanelShowsTheFieldsItSharesWithTheOtherItems()
+        {
+            Editor editor = NewProject();
+            AddAction(editor);
+            Button editRule = Find<Button>(Panel(editor), "_editPurposeRuleButton");
+
+            Assert.True(editRule.Bottom <= editRule.Parent.ClientSize.Height);
         }
 
         [Fact]
