@@ -261,10 +261,9 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             OC.Core.Action action = AddAction(editor);
             TextBox url = Find<TextBox>(Panel(editor), "txtUrl");
 
-            url.Focus();
             url.Text = "http://127.0.0.1/form";
-            Tree(editor).Focus();
-            Application.DoEvents();
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(url, new object[] { new KeyEventArgs(Keys.Return) });
 
             Assert.Equal("http://127.0.0.1/form", action.Url);
             Assert.Equal("http://127.0.0.1/form", url.Text);
