@@ -502,6 +502,24 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void PurposesOverviewShowsSaveBesideCancel()
+        {
+            Editor editor = NewProject();
+            System.Drawing.Rectangle save = System.Drawing.Rectangle.Empty;
+            System.Drawing.Rectangle cancel = System.Drawing.Rectangle.Empty;
+
+            WhenShown<PurposesOverview>(d =>
+                {
+                    save = Find<Button>(d, "_saveButton").Bounds;
+                    cancel = Find<Button>(d, "_cancelButton").Bounds;
+                    Find<Button>(d, "_cancelButton").PerformClick();
+                });
+            ClickMenu(editor, "mnuPurposesOverview");
+
+            Assert.False(save.IsEmpty || save.IntersectsWith(cancel));
+        }
+
+        [Fact]
         public void ProjectSavedAsAFileComesBackThroughOpenAndOpenRecent()
         {
             Editor editor = NewProject();
