@@ -168,6 +168,15 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             return (Phase)((IItemBaseTreeNode)Tree(editor).SelectedNode).Item;
         }
 
+        private static OC.Core.Action AddAction(Editor editor)
+        {
+            AddPhase(editor);
+            Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+            Click(editor, Selected(editor), "ctxActivitySetAddActivity");
+            Click(editor, Selected(editor), "ctxActivityAddAction");
+            return (OC.Core.Action)((IItemBaseTreeNode)Selected(editor)).Item;
+        }
+
         #endregion
 
         [Fact]
@@ -243,6 +252,31 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Application.DoEvents();
 
             Assert.Equal("Review", phase.Name);
+        }
+
+        [Fact]
+        public void ActionPanelKeepsATypedUrl()
+        {
+            Editor editor = NewProject();
+            OC.Core.Action action = AddAction(editor);
+            TextBox url = Find<TextBox>(Panel(editor), "txtUrl");
+
+            url.Text = "http://127.0.0.1/form";
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(url, new object[] { new KeyEventArgs(Keys.Return) });
+
+            Assert.Equal("http://127.0.0.1/form", action.Url);
+            Assert.Equal("http://127.0.0.1/form", url.Text);
+        }
+
+        [Fact]
+        public void ActionPanelShowsTheFieldsItSharesWithTheOtherItems()
+        {
+            Editor editor = NewProject();
+            AddAction(editor);
+            Button editRule = Find<Button>(Panel(editor), "_editPurposeRuleButton");
+
+            Assert.True(editRule.Bottom <= editRule.Parent.ClientSize.Height);
         }
 
         [Fact]
@@ -465,6 +499,24 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             ClickMenu(editor, "mnuPurposesOverview");
 
             Assert.Equal(purpose, phase.PurposeRule);
+        }
+
+        [Fact]
+        public void PurposesOverviewShowsSaveBesideCancel()
+        {
+            Editor editor = NewProject();
+            System.Drawing.Rectangle save = System.Drawing.Rectangle.Empty;
+            System.Drawing.Rectangle cancel = System.Drawing.Rectangle.Empty;
+
+            WhenShown<PurposesOverview>(d =>
+                {
+                    save = Find<Button>(d, "_saveButton").Bounds;
+                    cancel = Find<Button>(d, "_cancelButton").Bounds;
+                    Find<Button>(d, "_cancelButton").PerformClick();
+                });
+            ClickMenu(editor, "mnuPurposesOverview");
+
+            Assert.False(save.IsEmpty || save.IntersectsWith(cancel));
         }
 
         [Fact]
