@@ -377,9 +377,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
 
             if (eVarLayoutElement != null)
             {
-                // Re-adding the component under the variable's Id makes the designer name match
-                // the variable.
-                this._host.Container.Add(eVarLayoutElement, ((VariableLayoutElement)eVarLayoutElement).BaseElement.Id);
+                // Renaming the component's site after the variable's Id makes the designer name
+                // match the variable.
+                eVarLayoutElement.Site.Name = eVarLayoutElement.BaseElement.Id;
                 ((VariableElement)((VariableLayoutElement)eVarLayoutElement).BaseElement).IDChanged += new EventHandler(BaseElement_TextChanged);
             }
         }
@@ -388,9 +388,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
         {
             VariableElement varElement = (VariableElement)sender;
 
-            // When a variable's ID changes, the layout element is added again under the new Id so
-            // its designer name follows it.
-            this._host.Container.Add(varElement.CoreLayoutElement, varElement.Id);
+            // When a variable's ID changes, the layout element's site is renamed so its designer
+            // name follows it.
+            ((IComponent)varElement.CoreLayoutElement).Site.Name = varElement.Id;
             _UpdateText();
         }
 

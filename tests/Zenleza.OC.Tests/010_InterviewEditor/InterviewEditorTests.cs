@@ -132,6 +132,21 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void VariableIsAddedToAPageAndItsLayoutFollowsItsNewId()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.VariableElement));
+            IVariableElement variable = page.Children.OfType<IVariableElement>().Single();
+
+            Select(editor, variable);
+            object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+            TypeDescriptor.GetProperties(shown)["Id"].SetValue(shown, "Age");
+            Assert.Equal("Age", ((IComponent)variable.CoreLayoutElement).Site.Name);
+        }
+
+        [Fact]
         public void FileElementShowsItsPropertiesAndMenuAndIsCutPastedAndUndone()
         {
             InterviewTreeForm editor = NewQuestionnaire();
