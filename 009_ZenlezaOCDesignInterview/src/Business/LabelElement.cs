@@ -194,6 +194,15 @@ namespace Zenleza.OC.Design.Interview.Business
 
             VariableName = backendQuestion.VariableName;
 
+            // The number format that ConvertToBackendObject writes for labels other than static text.
+            if (ElementType != LabelElementTypeChoices.Text || DisplayMode != DisplayModeChoices.Static)
+            {
+                var custom = new QuestionCustomProperties(backendQuestion.CustomProperties);
+                IsThousandSeparator = custom.IsThousandSeparator;
+                DecimalDigit = custom.DecimalDigit;
+                CustomFormat = custom.CustomAnswerFormat;
+            }
+
             // Answers are loaded as options only for variable-bound labels, matching CanAdd, which
             // refuses children for Static.
             if (DisplayMode != DisplayModeChoices.Static)

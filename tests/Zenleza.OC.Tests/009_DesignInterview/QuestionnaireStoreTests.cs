@@ -1,8 +1,11 @@
 using System.IO;
 using System.Linq;
 using Xunit;
+using Zenleza.OC.Design.Interview.Business;
+using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
+using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 
 namespace Zenleza.OC.Tests.DesignInterview
@@ -21,6 +24,26 @@ namespace Zenleza.OC.Tests.DesignInterview
             Assert.Equal(Describe(questionnaire), Describe(reopened));
             var size = (IInputElement)((INode)reopened).Preorder.First(n => n.Id == "Size");
             Assert.Equal("CustomerSize", size.VariableName);
+        }
+
+        [Fact]
+        public void A_number_label_keeps_its_format_when_saved_and_opened()
+        {
+            var questionnaire = QuestionnaireFixtures.CreateQuestionnaire("OrderForm");
+            var page = questionnaire.Children[0];
+            var label = new LabelElement("Total", "Total", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
+            new AddItemsCommand(label, page, 0, true).Execute();
+            label.ElementType = LabelElementTypeChoices.Integer;
+            label.DisplayMode = DisplayModeChoices.GetFromProjectVariable;
+            label.IsThousandSeparator = false;
+            label.DecimalDigit = 2;
+            var path = Path.Combine(QuestionnaireFixtures.NewFolder(), "OrderForm.ocqx");
+
+            Assert.True(ResourceStore.Save(questionnaire, path, null));
+            var reopened = ((INode)ResourceStore.GetQuestionnaire(path)).Preorder.OfType<ILabelElement>().Single();
+
+            Assert.False(reopened.IsThousandSeparator);
+            Assert.Equal(2, reopened.DecimalDigit);
         }
 
         private static string[] Describe(IQuestionnaire questionnaire)
