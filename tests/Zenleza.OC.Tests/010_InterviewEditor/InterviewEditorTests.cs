@@ -147,6 +147,18 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void RadioButtonOptionAddedToAPageBringsItsRadioButtonElement()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonOption));
+
+            IRadioButtonElement radio = page.Children.OfType<IRadioButtonElement>().Single();
+            Assert.NotEmpty(((INode)radio).Children.OfType<IRadioButtonOption>());
+        }
+
+        [Fact]
         public void FileElementShowsItsPropertiesAndMenuAndIsCutPastedAndUndone()
         {
             InterviewTreeForm editor = NewQuestionnaire();

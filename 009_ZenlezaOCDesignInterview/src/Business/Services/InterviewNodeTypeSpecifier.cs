@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 
@@ -69,6 +70,13 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             if (container != null && container.CoreLayoutElement != null)
             {
                 positioner = container.CoreLayoutElement.GetLayoutPositioner();
+            }
+
+            // As in the layout editor (Actions.Create), a radio button option is made inside a new
+            // radio button element, which it brings along when it is added.
+            if (typeof (IRadioButtonOption).IsAssignableFrom(_type))
+            {
+                return QuestionnaireFactory.Instance.LookupElement(typeof (RadioButtonElement).FullName).CreateInstance(parent, defaultLayout).Children[0];
             }
 
             var constructor = _type.GetConstructor(ConstructorTypes);
