@@ -23,6 +23,10 @@ namespace Zenleza.DataExport.HtmlMerge
             }
             
             var formData = (HtmlMergeFormData) (fd);
+
+            // A CSS address that the form data writer gave as "{ProjectVariables[name]}" is filled
+            // in here, as the header and footer are below.
+            formData.OutputFormatInfo.CssUrl = new System.Uri(Formdata.ProjectVariableTagReplacer.ReplaceProjectVariableTagsWithValues(context.GetProjectVariables(), formData.OutputFormatInfo.CssUrl.ToString()), System.UriKind.RelativeOrAbsolute);
             
             //Construct HeaderHtml and FooterHtml, sets project variables
             formData.HeaderHtmlInfo.ConstructHeaderHtml(context.GetProjectVariables(), GetHtmlHeader(formData),GetHtmlFooter(), formData.OutputFormatInfo.Format);

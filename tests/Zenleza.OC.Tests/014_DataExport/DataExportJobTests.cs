@@ -80,6 +80,17 @@ namespace Zenleza.OC.Tests.DataExport
         }
 
         [Fact]
+        public void HtmlMergeFillsInACssUrlGivenAsAProjectVariable()
+        {
+            _loader.AddExportType("Styled", "HtmlMerge", HtmlMerge("<fd:Document type='fixed' documentName='one.html'><Content><p>First</p></Content></fd:Document>")
+                .Replace("receipt.css", "{ProjectVariables[HtmlReceiptStyleSheet]}"));
+
+            string html = Encoding.UTF8.GetString(Export("Styled", new Dictionary<string, string> { { "HtmlReceiptStyleSheet", "styles/receipt.css" } }).Data);
+
+            Assert.Contains("href=\"styles/receipt.css\"", html);
+        }
+
+        [Fact]
         public void SchemaExportFillsTheInstanceFromProjectVariables()
         {
             _loader.AddExportType("Person", "SchemaExport",
