@@ -255,28 +255,20 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void ActionPanelKeepsATypedUrl()
+        public void ActionPanelShowsAllItsFieldsAndKeepsATypedUrl()
         {
             Editor editor = NewProject();
             OC.Core.Action action = AddAction(editor);
-            TextBox url = Find<TextBox>(Panel(editor), "txtUrl");
+            Button editRule = Find<Button>(Panel(editor), "_editPurposeRuleButton");
+            Assert.True(editRule.Bottom <= editRule.Parent.ClientSize.Height);
 
+            TextBox url = Find<TextBox>(Panel(editor), "txtUrl");
             url.Text = "http://127.0.0.1/form";
             typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(url, new object[] { new KeyEventArgs(Keys.Return) });
 
             Assert.Equal("http://127.0.0.1/form", action.Url);
             Assert.Equal("http://127.0.0.1/form", url.Text);
-        }
-
-        [Fact]
-        public void ActionPanelShowsTheFieldsItSharesWithTheOtherItems()
-        {
-            Editor editor = NewProject();
-            AddAction(editor);
-            Button editRule = Find<Button>(Panel(editor), "_editPurposeRuleButton");
-
-            Assert.True(editRule.Bottom <= editRule.Parent.ClientSize.Height);
         }
 
         [Fact]

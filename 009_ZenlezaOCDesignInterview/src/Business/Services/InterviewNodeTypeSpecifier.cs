@@ -61,6 +61,13 @@ namespace Zenleza.OC.Design.Interview.Business.Services
         /// </summary>
         public INode CreateInstance(INode parent, DefaultLayoutStore defaultLayout)
         {
+            // As in the layout editor (Actions.Create), a radio button option is made inside a new
+            // radio button element, which it brings along when it is added.
+            if (typeof (IRadioButtonOption).IsAssignableFrom(_type))
+            {
+                return QuestionnaireFactory.Instance.LookupElement(typeof (RadioButtonElement).FullName).CreateInstance(parent, defaultLayout).Children[0];
+            }
+
             ILayoutPositioner positioner = null;
             var container = parent as ILayoutableContainer;
             if (container == null && parent != null)
@@ -70,13 +77,6 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             if (container != null && container.CoreLayoutElement != null)
             {
                 positioner = container.CoreLayoutElement.GetLayoutPositioner();
-            }
-
-            // As in the layout editor (Actions.Create), a radio button option is made inside a new
-            // radio button element, which it brings along when it is added.
-            if (typeof (IRadioButtonOption).IsAssignableFrom(_type))
-            {
-                return QuestionnaireFactory.Instance.LookupElement(typeof (RadioButtonElement).FullName).CreateInstance(parent, defaultLayout).Children[0];
             }
 
             var constructor = _type.GetConstructor(ConstructorTypes);
