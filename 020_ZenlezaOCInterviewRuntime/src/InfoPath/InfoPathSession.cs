@@ -161,7 +161,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
                 var hasChanged = false;
                 foreach (var variable in variables)
                 {
-                    if (cachedVariables[variable.Key] != null)
+                    if (cachedVariables.ContainsKey(variable.Key))
                     {
                         // Compares by string value, so a variable is written only when its text
                         // differs from the cached one.
