@@ -26,6 +26,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             // This is set after the default constructor has run InitializeComponent, which empties
             // the box.
             this.BuildTableText.Text = ((ILayoutableContainer)this._page).BuildTable;
+            // The page's layout is sited as the graphical editor's design surface sites it; the
+            // commands that add, remove and convert the page's elements work in its container.
+            new System.ComponentModel.Container().Add((System.ComponentModel.IComponent)((ILayoutableContainer)this._page).CoreLayoutElement);
             this.SizeChanged += new EventHandler(this.onSizeChanged);
 
             this._UpdateText();

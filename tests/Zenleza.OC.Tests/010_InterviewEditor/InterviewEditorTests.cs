@@ -362,6 +362,43 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void ElementsOfAPageKeptInFreeLayoutAreRemovedAndConverted()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                // Saved by an editor of version 2, opened, and kept in free layout.
+                string version = "\"ocmsversion\" value=\"" + Questionnaire(editor).SavedVersion + "\"";
+                File.WriteAllText(path, File.ReadAllText(path).Replace(version, "\"ocmsversion\" value=\"2.0\""));
+                using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single(b => b.Text == "No").PerformClick()))
+                {
+                    new ShowInterviewEditorCommand(ResourceStore.GetQuestionnaire(path)).Execute();
+                }
+                InterviewTreeForm free = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                INode freePage = Questionnaire(free).Children[0];
+                Assert.True(((IPage)freePage).IsFreeLayout);
+
+                Select(free, freePage.Children[1]);
+                Call(free, "DoRemove");
+                Select(free, freePage.Children[1]);
+                Call(free, "DoConvert", typeof(Zenleza.OC.Design.Interview.Business.TextAreaElement));
+                Assert.Equal(new[] { "Header0", "TextBox1" }, freePage.Children.Select(n => n.Id));
+                Assert.IsAssignableFrom<ITextAreaElement>(freePage.Children[1]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void StylesToolbarListsTheClassesOfTheStyleSheet()
         {
             string css = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".css");
