@@ -159,6 +159,34 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void NewRadioButtonsOptionsTakeARowEachInTheirOrderSaveAfterSave()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            // The options of each layout row that holds any.
+            Func<IPage, string[]> optionRows = p => System.Xml.Linq.XElement.Parse(p.Layout).Elements("tr")
+                .Select(tr => string.Join(",", tr.Descendants("insert").Select(i => (string)i.Attribute("answer")).Where(a => a != null)))
+                .Where(r => r.Length > 0).ToArray();
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                Assert.Equal(new[] { "id1", "id2" }, optionRows(page));
+
+                IQuestionnaire reopened = ResourceStore.GetQuestionnaire(path);
+                new ShowInterviewEditorCommand(reopened).Execute();
+                Assert.True(ResourceStore.Save(reopened, path, null));
+                Assert.Equal(new[] { "id1", "id2" }, optionRows((IPage)reopened.Children[0]));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void FileElementShowsItsPropertiesAndMenuAndIsCutPastedAndUndone()
         {
             InterviewTreeForm editor = NewQuestionnaire();

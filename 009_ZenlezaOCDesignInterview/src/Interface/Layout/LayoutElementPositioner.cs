@@ -10,6 +10,12 @@ namespace Zenleza.OC.Design.Interview.Interface.Layout
     {
         private readonly ILayoutContainer _container;
 
+        /// <summary>
+        /// The first row below the core elements placed here; they join the container only when
+        /// their node is added.
+        /// </summary>
+        private int _placedRow;
+
         public LayoutElementPositioner(ILayoutContainer container)
         {
             if (container == null)
@@ -26,7 +32,7 @@ namespace Zenleza.OC.Design.Interview.Interface.Layout
 
         public int GetLastRow()
         {
-            return _container.GetLastRow();
+            return Math.Max(_container.GetLastRow(), _placedRow);
         }
 
         /// <summary>
@@ -43,6 +49,12 @@ namespace Zenleza.OC.Design.Interview.Interface.Layout
             int gridX = _container.GridSizeX;
             int gridY = _container.GridSizeY;
             control.SetBounds(part.Left * gridX, (firstRow + part.Top) * gridY, part.Width * gridX, part.Height * gridY);
+            // The next node placed here (a new radio button's next option) goes below this core
+            // element; labels stand beside it.
+            if (element is ILayoutElementCore)
+            {
+                _placedRow = Math.Max(_placedRow, firstRow + part.Top + part.Height);
+            }
         }
     }
 }
