@@ -159,6 +159,34 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void NewRadioButtonsOptionsTakeARowEachInTheirOrderSaveAfterSave()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            // The options of each layout row that holds any.
+            Func<IPage, string[]> optionRows = p => System.Xml.Linq.XElement.Parse(p.Layout).Elements("tr")
+                .Select(tr => string.Join(",", tr.Descendants("insert").Select(i => (string)i.Attribute("answer")).Where(a => a != null)))
+                .Where(r => r.Length > 0).ToArray();
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                Assert.Equal(new[] { "id1", "id2" }, optionRows(page));
+
+                IQuestionnaire reopened = ResourceStore.GetQuestionnaire(path);
+                new ShowInterviewEditorCommand(reopened).Execute();
+                Assert.True(ResourceStore.Save(reopened, path, null));
+                Assert.Equal(new[] { "id1", "id2" }, optionRows((IPage)reopened.Children[0]));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void FileElementShowsItsPropertiesAndMenuAndIsCutPastedAndUndone()
         {
             InterviewTreeForm editor = NewQuestionnaire();
@@ -359,6 +387,43 @@ namespace Zenleza.OC.Tests.InterviewEditor
 
             // The editor's menu bar sits above the tree, not over its first rows.
             Assert.True(tree.Top >= Field<MenuStrip>(editor, "_ocmsMainMenu").Bottom || !Field<MenuStrip>(editor, "_ocmsMainMenu").Visible);
+        }
+
+        [Fact]
+        public void ElementsOfAPageKeptInFreeLayoutAreRemovedAndConverted()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                // Saved by an editor of version 2, opened, and kept in free layout.
+                string version = "\"ocmsversion\" value=\"" + Questionnaire(editor).SavedVersion + "\"";
+                File.WriteAllText(path, File.ReadAllText(path).Replace(version, "\"ocmsversion\" value=\"2.0\""));
+                using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single(b => b.Text == "No").PerformClick()))
+                {
+                    new ShowInterviewEditorCommand(ResourceStore.GetQuestionnaire(path)).Execute();
+                }
+                InterviewTreeForm free = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                INode freePage = Questionnaire(free).Children[0];
+                Assert.True(((IPage)freePage).IsFreeLayout);
+
+                Select(free, freePage.Children[1]);
+                Call(free, "DoRemove");
+                Select(free, freePage.Children[1]);
+                Call(free, "DoConvert", typeof(Zenleza.OC.Design.Interview.Business.TextAreaElement));
+                Assert.Equal(new[] { "Header0", "TextBox1" }, freePage.Children.Select(n => n.Id));
+                Assert.IsAssignableFrom<ITextAreaElement>(freePage.Children[1]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Fact]
