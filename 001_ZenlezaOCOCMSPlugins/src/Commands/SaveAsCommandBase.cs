@@ -253,7 +253,8 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
         {
             Trace.WriteLine("Inside dosaveFile running thread: " + Thread.CurrentThread.ManagedThreadId);
             // The file dialog needs an STA thread. When the command runs off the main thread, a
-            // dedicated STA thread shows it, and Join blocks until the save is finished.
+            // dedicated STA thread shows it (under Mono through the window's thread), and Join blocks
+            // until the save is finished.
             if(IsDiffThread)
             {   
                 Thread workThread = new Thread(startRunningThread);
@@ -293,7 +294,7 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
             // The result is reset before each attempt, so a cancelled dialog reports failure even
             // after an earlier success.
             _saveSuccesfull = false;
-            _suggestedFilename = saveForm.ShowSetDialog();           
+            _suggestedFilename = ShowOnWindowThread(saveForm.ShowSetDialog);
             // A null or empty name means the user cancelled the location dialog, so nothing is
             // saved.
             if (string.IsNullOrEmpty(_suggestedFilename))
@@ -339,7 +340,7 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
             f.InitialDirectory = _suggestedPath;
 
             // The file dialog is owned by the save form so it appears above that top-most window.
-            DialogResult result = f.ShowDialog(saveForm);
+            DialogResult result = ShowOnWindowThread(() => f.ShowDialog(saveForm));
 
             if (result == DialogResult.OK)
             {   
@@ -350,6 +351,15 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
                 // Cancelling the file dialog only marks a second pass; no save is attempted.
                 isSecondCalled = true;
             }
+        }
+
+        /// <summary>
+        /// Mono's WinForms keeps one X connection for all threads, so there a dialog of a save run
+        /// off the window's thread is shown on the window's thread.
+        /// </summary>
+        private T ShowOnWindowThread<T>(Func<T> show)
+        {
+            return Type.GetType("Mono.Runtime") != null && _mdiParent.InvokeRequired ? (T)_mdiParent.Invoke(show) : show();
         }
 
         #endregion

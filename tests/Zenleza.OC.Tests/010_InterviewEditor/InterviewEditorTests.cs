@@ -261,6 +261,37 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void SaveAsShowsItsDialogsOnTheEditorsThread()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".xml");
+            // Mono's WinForms has one X connection for all threads: a dialog shown from the save's
+            // worker races the editor's thread on it. The watches run on the editor's thread.
+            var shownOffThread = new List<bool>();
+            try
+            {
+                WhenShown(f => f is SaveResourceDialog, d =>
+                    {
+                        shownOffThread.Add(d.InvokeRequired);
+                        ((SaveResourceDialog)d).ResourceLocationType = ResourceLocationType.File;
+                        WhenShown(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", f =>
+                            {
+                                shownOffThread.Add(f.InvokeRequired);
+                                WhenFileDialogShown(file);
+                            });
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                Field<ToolStripItem>(editor, "_mnuSaveAs").PerformClick();
+                Until(() => File.Exists(file));
+                Assert.Equal(new[] { false, false }, shownOffThread);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void TaskListShowsTheQuestionnairesMessages()
         {
             InterviewTreeForm editor = NewQuestionnaire();
