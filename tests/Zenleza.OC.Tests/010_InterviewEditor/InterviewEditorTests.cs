@@ -289,6 +289,39 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void QuestionnaireOpenedFromTheFileItWasSavedToIsSavedBackToThatFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            string folder = Path.Combine(Path.GetTempPath(), "_" + Path.GetFileName(file));
+            try
+            {
+                // Saved as Save As to a file saves it, then opened from that file by File > Open.
+                Assert.True(ResourceStore.Save(Questionnaire(NewQuestionnaire()), file, null));
+                WhenShown(f => f is InterviewSelector, d =>
+                    {
+                        WhenFileDialogShown(file);
+                        ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
+                    });
+                _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
+                Application.DoEvents();
+                InterviewTreeForm editor = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                Questionnaire(editor).Text = "Saved again";
+
+                Field<ToolStripItem>(editor, "_mnuSave").PerformClick();
+                Until(() => File.ReadAllText(file).Contains("Saved again") || Directory.Exists(folder));
+                Assert.False(Directory.Exists(folder));
+            }
+            finally
+            {
+                File.Delete(file);
+                if (Directory.Exists(folder))
+                {
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
         public void TaskListShowsTheQuestionnairesMessages()
         {
             InterviewTreeForm editor = NewQuestionnaire();

@@ -190,13 +190,6 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
     {
       lock (_fileEnvironments)
       {
-        // A cached environment returned here leaves iNodeId.Location unchanged. Only a newly
-        // created one sets it below.
-        if (_fileEnvironments.ContainsKey("file://" + filename))
-        {
-          return _fileEnvironments["file://" + filename];
-        }
-
         SingleINodeFileSystemContentEnvironment environment = new SingleINodeFileSystemContentEnvironment(filename, iNodeId);
         _fileEnvironments[environment.Name] = environment;
         _files[environment.Name] = filename;
