@@ -24,9 +24,6 @@ namespace OcServer
         {
             _context = context;
             _physicalDir = physicalDir;
-            // Each connection is closed after its answer: under Mono the Transfer service's WCF
-            // client hangs when it sends a request on a connection that the listener kept open.
-            _context.Response.KeepAlive = false;
             var body = new MemoryStream();
             if (context.Request.HasEntityBody)
             {

@@ -15,6 +15,7 @@ using Zenleza.OC.Core;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using UnauthorizedAccessException = Zenleza.OC.Design.Common.Exceptions.UnauthorizedAccessException;
 using XmlDictionary = Zenleza.OC.Shared.Util.XmlDictionary;
@@ -214,6 +215,25 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             return wsdl;
         }
 
+        /// <summary>
+        /// Makes a transfer call without the caller's synchronization context. Mono's WCF client
+        /// waits for an asynchronous request whose end Mono's HttpWebRequest may post to that
+        /// context; on the window's thread, blocked in that wait, it never ran and the call timed out.
+        /// </summary>
+        private static T WithoutSynchronizationContext<T>(Func<T> call)
+        {
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                return call();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
         public static string CreateServiceUrl(string server, string transport, string resource, int port)
         {
             return port == 80 ? String.Format("{0}://{1}/{2}", transport, server, resource) : String.Format("{0}://{1}:{3}/{2}", transport, server, resource, port);
@@ -282,7 +302,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
                 var request = new[] { CreateResourceRequestDescriptor(resourceName, resourceType) };
                 var service = CreateOcAdminTransferWebservice(_server);
 
-                resources = service.DownloadResource(_ocTransferSecurityToken, request);
+                resources = WithoutSynchronizationContext(() => service.DownloadResource(_ocTransferSecurityToken, request));
             }
             catch (FaultException faultEx)
             {
@@ -383,7 +403,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
                 // The XmlElement is converted to XElement by serializing and reparsing it.
                 var body = new UploadResourceRequestBody(_ocTransferSecurityToken, XElement.Parse(dom.OuterXml));
-                var response = client.UploadResource(new UploadResourceRequest(body));
+                var response = WithoutSynchronizationContext(() => client.UploadResource(new UploadResourceRequest(body)));
 
                 return response.Body.UploadResourceResult ?? new ResourceDescriptor[] { };
             }
@@ -442,23 +462,23 @@ namespace Zenleza.OC.Design.Interview.Business.Services
                         var wsFilters = new ArrayOfString();
 
                         if (metadataFilter == null)
-                            resources = service.GetResourceList1(_ocTransferSecurityToken, resourceType, searchString, wsData);
+                            resources = WithoutSynchronizationContext(() => service.GetResourceList1(_ocTransferSecurityToken, resourceType, searchString, wsData));
                         else
                         {
                             wsFilters.AddRange(metadataFilter);
-                            resources = service.GetResourceList2(_ocTransferSecurityToken, resourceType, searchString, wsData, wsFilters);
+                            resources = WithoutSynchronizationContext(() => service.GetResourceList2(_ocTransferSecurityToken, resourceType, searchString, wsData, wsFilters));
                         }
                     }
                     catch (System.Web.Services.Protocols.SoapException)
                     {
                         // A server without the metadata operations still returns a list, but
                         // without the requested metadata.
-                        resources = service.GetResourceList(_ocTransferSecurityToken, resourceType, searchString);
+                        resources = WithoutSynchronizationContext(() => service.GetResourceList(_ocTransferSecurityToken, resourceType, searchString));
                     }
                 }
                 else
                 {
-                    resources = service.GetResourceList(_ocTransferSecurityToken, resourceType, searchString);
+                    resources = WithoutSynchronizationContext(() => service.GetResourceList(_ocTransferSecurityToken, resourceType, searchString));
                 }
             }
             catch (WebException webEx)
@@ -784,7 +804,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             var client = factory.CreateChannel();
 
             var datasourceRequestBody = new GetListOfInputParamsFromDataSourcesRequestBody(datasource, prefixInput);
-            var datasourceResponse = client.GetListOfInputParamsFromDataSources(new GetListOfInputParamsFromDataSourcesRequest(datasourceRequestBody));
+            var datasourceResponse = WithoutSynchronizationContext(() => client.GetListOfInputParamsFromDataSources(new GetListOfInputParamsFromDataSourcesRequest(datasourceRequestBody)));
             // ToArray throws if the service returns a null result.
             var paramList = datasourceResponse.Body.GetListOfInputParamsFromDataSourcesResult.ToArray();
 
