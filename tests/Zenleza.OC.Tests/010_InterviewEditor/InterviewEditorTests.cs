@@ -159,6 +159,23 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void TextBoxConvertedToRadioButtonOptionBecomesARadioButtonElement()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Select(editor, page.Children[1]);
+            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
+            ((ToolStripItem)menuMap.First(m => m.Value.Type == typeof(Zenleza.OC.Design.Interview.Business.RadioButtonOption) && ((ToolStripItem)m.Key).OwnerItem != null && ((ToolStripItem)m.Key).OwnerItem.Name == "_mnuConvert").Key).PerformClick();
+            Application.DoEvents();
+
+            IRadioButtonElement radio = Assert.IsAssignableFrom<IRadioButtonElement>(page.Children[1]);
+            Assert.Equal("TextBox0", ((INode)radio).Id);
+            Assert.NotEmpty(((INode)radio).Children.OfType<IRadioButtonOption>());
+        }
+
+        [Fact]
         public void NewRadioButtonsOptionsTakeARowEachInTheirOrderSaveAfterSave()
         {
             InterviewTreeForm editor = NewQuestionnaire();

@@ -35,7 +35,9 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
         public ConvertElementCommand(Element element, System.Type convertToType, DefaultLayoutStore defaultLayout)
         {
             _element = element;
-            _convertToType = convertToType;
+            // As Add does, a radio button option is made inside a new radio button element, so an
+            // element converted to a radio button option becomes that radio button element.
+            _convertToType = convertToType == typeof (RadioButtonOption) ? typeof (RadioButtonElement) : convertToType;
             _defaultLayout = defaultLayout;
         }
 
