@@ -65,5 +65,35 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 Close(opened);
             }
         }
+
+        [Fact]
+        public void ProjectWithAnInfoPathActivityWithoutAFormIsSavedAsToTheServer()
+        {
+            using (var server = new OcServerFixture())
+            {
+                ProjectDesigner designer = NewProject();
+                ProjectControl grid = Grid(designer);
+                Select(grid, (ItemContainer)((ItemContainer)grid[0])[0]);
+                Click(designer, "_mnuAddInfoPathActivity");
+
+                string stored = Path.Combine(server.DataFolder, "Resources", "project", "Travel.xml");
+                string error = null;
+                Timer messages = WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { error = Field<string>(f, "msgbox_text"); f.Close(); });
+                WhenShown<SaveResourceDialog>(d =>
+                    {
+                        d.ResourceLocationType = ResourceLocationType.Server;
+                        d.ServerName = OcServerFixture.Server;
+                        d.Credentials = Designer;
+                        d.SuggestSaveName = "Travel";
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                Click(designer, "_mnuSaveAs");
+                Until(() => (File.Exists(stored) || error != null) && Field<ToolStripItem>(designer, "_mnuSaveAs").Enabled);
+                messages.Dispose();
+                Close(designer);
+                Assert.Null(error);
+                Assert.True(File.Exists(Path.Combine(server.DataFolder, "Resources", "questionnaire", "WorkflowDesigner_DefaultQuestionnaire.xml")));
+            }
+        }
     }
 }

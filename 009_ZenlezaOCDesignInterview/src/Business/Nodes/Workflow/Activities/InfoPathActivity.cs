@@ -81,6 +81,11 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 			return "infopath";
 		}
 
+		public override void ApplyTemplate(TemplateFactory templateFactory, bool forceOverwrite)
+		{
+			// The default questionnaire template is no InfoPath form, so none is set here.
+		}
+
 		public string GetResourcesBaseDir()
 		{
 			// Template ids and missing ids have no loadable InfoPath item, so the method returns
