@@ -220,6 +220,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 				// no entry in the repository.
 				_projects.Add(new ProjectInformation(
 					ProjectInformation.ProjectType.Server, server, res, credentials, securityToken));
+				SettingsFacade.Instance.AddProject(name);
 
 				// The owner role is added after registration, so it goes through the same command
 				// path as edits made to a managed project.
@@ -256,6 +257,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 			ProjectFile file = new ProjectFile(fileName);
 			Project res = file.Project;
 			_projects.Add(new ProjectInformation(ProjectInformation.ProjectType.File, fileName, res, null, null));
+			SettingsFacade.Instance.AddFile(fileName);
 			AddOwnerRoleIfMissing(res);
 			return res;
 		}
@@ -518,6 +520,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 			{Id = Guid.NewGuid(), Name = _fileName, TimeofSave = DateTime.Now, Location = _fileName, FriendlyName = _fileName + " - File"} : new RecentInfoItem()
 			{Id = Guid.NewGuid(), Name = project.Name, TimeofSave = DateTime.Now, Credentials = _credentials, ServerName = _serverName, FriendlyName = project.Name + " - " + _serverName};
 			WorkflowEditor.HostApp.AddResourceToList(ri);
+			if (isfile) SettingsFacade.Instance.AddFile(_fileName); else SettingsFacade.Instance.AddProject(project.Name);
 		}
 
 		#endregion Project repository utilities

@@ -555,6 +555,42 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void SavedProjectFileEnablesTheClearFileHistoryButtonWhichClearsIt()
+        {
+            Editor editor = NewProject();
+            string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                WhenShown<SaveResourceDialog>(d =>
+                    {
+                        d.ResourceLocationType = ResourceLocationType.File;
+                        WhenFileDialogShown(file);
+                        ((IButtonControl)d.AcceptButton).PerformClick();
+                    });
+                ClickMenu(editor, "mnuFileSaveAs");
+                Assert.True(File.Exists(file));
+
+                using (OCMS.Plugins.Dialogs.Options options = new OCMS.Plugins.Dialogs.Options())
+                {
+                    options.Show();
+                    Button clear = options.Controls.Find("cmdClearFileHistory", true).OfType<Button>().Single();
+                    TabPage page = (TabPage)clear.FindForm().Parent;
+                    ((TabControl)page.Parent).SelectedTab = page;
+                    Application.DoEvents();
+
+                    Assert.True(clear.Enabled);
+                    clear.PerformClick();
+                    Assert.False(clear.Enabled);
+                }
+                Assert.Empty(SettingsFacade.Instance.GetRecentFileList());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void AddInterviewAttachesTheQuestionnairePickedInTheSelector()
         {
             string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Questionnaire));
