@@ -520,7 +520,14 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 			{Id = Guid.NewGuid(), Name = _fileName, TimeofSave = DateTime.Now, Location = _fileName, FriendlyName = _fileName + " - File"} : new RecentInfoItem()
 			{Id = Guid.NewGuid(), Name = project.Name, TimeofSave = DateTime.Now, Credentials = _credentials, ServerName = _serverName, FriendlyName = project.Name + " - " + _serverName};
 			WorkflowEditor.HostApp.AddResourceToList(ri);
-			if (isfile) SettingsFacade.Instance.AddFile(_fileName); else SettingsFacade.Instance.AddProject(project.Name);
+			if (isfile)
+			{
+				SettingsFacade.Instance.AddFile(_fileName);
+			}
+			else
+			{
+				SettingsFacade.Instance.AddProject(project.Name);
+			}
 		}
 
 		#endregion Project repository utilities
