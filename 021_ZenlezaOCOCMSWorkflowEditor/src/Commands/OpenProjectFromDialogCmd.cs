@@ -62,6 +62,12 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
             {
                 get { return _key; }
             }
+
+            // The status bar names the resource being opened by its id.
+            public override string ToString()
+            {
+                return _key.ToString();
+            }
         }
 
         private class FileProjectId : ObjectID

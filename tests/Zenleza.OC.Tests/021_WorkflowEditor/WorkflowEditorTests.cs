@@ -539,6 +539,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 Editor opened = _host.Application.GetMainForm().MdiChildren.OfType<Editor>().Last();
                 Assert.NotSame(editor, opened);
                 Assert.Equal("Review", ((Phase)Project(opened).Children.Cast<object>().Single()).Name);
+                Assert.Equal(file + " opened.", _host.Application.StatusBarText);
 
                 ToolStripItem recent = ((IEditorPlugin)PlugInFacade.Instance.GetPlugIn("WorkflowEditor")).ResentMenu.DropDownItems[0];
                 recent.PerformClick();
