@@ -77,7 +77,7 @@ namespace Zenleza.OC.Design.Interview.Business
             DisableValidation = false;
         }
 
-        public RadioButtonElement(IRadioButtonElement copyFrom) : base(copyFrom)
+        public RadioButtonElement(IRadioButtonElement copyFrom) : this((ISymbolicInputElement) copyFrom)
         {
             DisableValidation = true;
             DisableValidation = false;

@@ -620,7 +620,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             // Sorting groups the types with equal MergeIndex, so the separator test needs to
             // compare only neighbours.
             Array.Sort(elements, new InterviewNodeTypeSpecifierCompare());
-            parentMenuItem.DropDownItems.Add(_addGroupMenuItem.CloneMenuStrip());
+            if (eventHandler != ConvertElement)
+                parentMenuItem.DropDownItems.Add(_addGroupMenuItem.CloneMenuStrip());
 
             foreach (IInterviewNodeTypeSpecifier specifier in elements)
             {

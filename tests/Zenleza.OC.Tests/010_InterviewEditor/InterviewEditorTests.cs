@@ -176,6 +176,34 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void RadioButtonConvertedToRadioButtonOptionKeepsItsOptions()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            Select(editor, page.Children[1]);
+            Call(editor, "DoConvert", typeof(Zenleza.OC.Design.Interview.Business.RadioButtonOption));
+
+            Assert.Equal(new[] { "id1", "id2" }, page.Children[1].Children.OfType<IRadioButtonOption>().Select(o => o.Id));
+        }
+
+        [Fact]
+        public void ConvertToListsOnlyElementTypes()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Select(editor, page.Children[1]);
+            TreeNode node = (TreeNode)editor.GetType().GetProperty("SelectedTreenode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
+
+            // Each entry converts the element; the copy of Add Group threw on the text box.
+            Assert.All(((ToolStripDropDownItem)node.ContextMenuStrip.Items["_mnuConvert"]).DropDownItems.OfType<ToolStripMenuItem>(), i => Assert.True(menuMap.ContainsKey(i), i.Text));
+        }
+
+        [Fact]
         public void NewRadioButtonsOptionsTakeARowEachInTheirOrderSaveAfterSave()
         {
             InterviewTreeForm editor = NewQuestionnaire();
