@@ -182,7 +182,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
             IPage page = (IPage)Questionnaire(editor).Children[0];
             Select(editor, page);
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
-            // The options of each layout row that holds any.
+            // The options of each layout row that holds any: an option's button and its text.
             Func<IPage, string[]> optionRows = p => System.Xml.Linq.XElement.Parse(p.Layout).Elements("tr")
                 .Select(tr => string.Join(",", tr.Descendants("insert").Select(i => (string)i.Attribute("answer")).Where(a => a != null)))
                 .Where(r => r.Length > 0).ToArray();
@@ -190,16 +190,35 @@ namespace Zenleza.OC.Tests.InterviewEditor
             try
             {
                 Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
-                Assert.Equal(new[] { "id1", "id2" }, optionRows(page));
+                Assert.Equal(new[] { "id1,id1", "id2,id2" }, optionRows(page));
 
                 IQuestionnaire reopened = ResourceStore.GetQuestionnaire(path);
                 new ShowInterviewEditorCommand(reopened).Execute();
                 Assert.True(ResourceStore.Save(reopened, path, null));
-                Assert.Equal(new[] { "id1", "id2" }, optionRows((IPage)reopened.Children[0]));
+                Assert.Equal(new[] { "id1,id1", "id2,id2" }, optionRows((IPage)reopened.Children[0]));
             }
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void NewRadioButtonsOptionTextsLieOnTheLayoutPage()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            Select(editor, page);
+            Call(editor, "mnuEditLayout_Click", null, EventArgs.Empty);
+            // The page surface spans the page's columns, so the texts beside the options show on it.
+            Control surface = (Control)page.CoreLayoutElement;
+            foreach (IRadioButtonOption option in ((INode)page.Children.OfType<IRadioButtonElement>().Single()).Children)
+            {
+                Control text = (Control)((Zenleza.OC.Design.Interview.Business.RadioButtonOption)option).LabelExtenderLayoutElement;
+                Assert.Same(surface, text.Parent);
+                Assert.InRange(text.Right, 1, surface.ClientSize.Width);
             }
         }
 

@@ -67,6 +67,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
             }
             _page = page;
             _page.CoreLayoutElement = this;
+            Width = _page.Columns * _page.GridSizeX;
             Text = _page.Text;
             _page.TextChanged += Page_TextChanged;
         }
