@@ -621,7 +621,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             // compare only neighbours.
             Array.Sort(elements, new InterviewNodeTypeSpecifierCompare());
             if (eventHandler != ConvertElement)
-                parentMenuItem.DropDownItems.Add(_addGroupMenuItem.CloneMenuStrip());
+                parentMenuItem.DropDownItems.Add((eventHandler == AddElementBelow ? _menuItem24 : _addGroupMenuItem).CloneMenuStrip());
 
             foreach (IInterviewNodeTypeSpecifier specifier in elements)
             {

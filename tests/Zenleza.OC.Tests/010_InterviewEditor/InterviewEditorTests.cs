@@ -204,6 +204,21 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void AddBelowGroupOnATextBoxAddsAGroupAfterIt()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Select(editor, page.Children[1]);
+            TreeNode node = (TreeNode)editor.GetType().GetProperty("SelectedTreenode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            ((ToolStripDropDownItem)node.ContextMenuStrip.Items["_mnuAddBelow"]).DropDownItems.OfType<ToolStripMenuItem>().First().PerformClick();
+            Application.DoEvents();
+
+            Assert.IsAssignableFrom<IGroup>(page.Children[2]);
+        }
+
+        [Fact]
         public void NewRadioButtonsOptionsTakeARowEachInTheirOrderSaveAfterSave()
         {
             InterviewTreeForm editor = NewQuestionnaire();
