@@ -35,6 +35,10 @@ namespace Zenleza.OC.Design.Interview.Business
         public CheckBoxElement(ICheckBoxElement copyFrom)
             : base((ISymbolicInputElement)copyFrom)
         {
+            foreach (IOption opt in ((Zenleza.OC.Design.Interview.Business.Nodes.INode)copyFrom).Children)
+            {
+                Children.Add(new Option(opt));
+            }
             Children.IsReadOnly = true;
         }
 

@@ -84,11 +84,10 @@ namespace Zenleza.OC.Design.Interview.Business
     }
 
     /// <summary>
-    /// Options are not copied here, and _Init is not called, so this copy gets no placeholder
-    /// options.
+    /// Options are copied as from any symbolic input element; the default text is kept.
     /// </summary>
     public DropDownElement(IDropDownElement copyFrom)
-      : base(copyFrom)
+      : this((ISymbolicInputElement)copyFrom)
     {
       DisableValidation = true;
       // Add values

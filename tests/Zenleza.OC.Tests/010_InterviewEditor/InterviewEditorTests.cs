@@ -219,6 +219,25 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void DropDownAndCheckBoxConvertedToTheirOwnTypeKeepTheirOptions()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
+            foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.DropDownElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
+            {
+                Select(editor, page);
+                AddElement(editor, type);
+                string[] options = page.Children.Last().Children.Select(o => o.Id).ToArray();
+                Select(editor, page.Children.Last());
+                ((ToolStripItem)menuMap.First(m => m.Value.Type == type && ((ToolStripItem)m.Key).OwnerItem != null && ((ToolStripItem)m.Key).OwnerItem.Name == "_mnuConvert").Key).PerformClick();
+                Application.DoEvents();
+
+                Assert.Equal(options, page.Children.Last().Children.Select(o => o.Id));
+            }
+        }
+
+        [Fact]
         public void NewRadioButtonsOptionsTakeARowEachInTheirOrderSaveAfterSave()
         {
             InterviewTreeForm editor = NewQuestionnaire();
