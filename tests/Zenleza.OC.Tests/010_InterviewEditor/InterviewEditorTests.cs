@@ -166,26 +166,11 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Select(editor, page);
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
             Select(editor, page.Children[1]);
-            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
-            ((ToolStripItem)menuMap.First(m => m.Value.Type == typeof(Zenleza.OC.Design.Interview.Business.RadioButtonOption) && ((ToolStripItem)m.Key).OwnerItem != null && ((ToolStripItem)m.Key).OwnerItem.Name == "_mnuConvert").Key).PerformClick();
-            Application.DoEvents();
+            ClickConvertTo(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonOption));
 
             IRadioButtonElement radio = Assert.IsAssignableFrom<IRadioButtonElement>(page.Children[1]);
             Assert.Equal("TextBox0", ((INode)radio).Id);
             Assert.NotEmpty(((INode)radio).Children.OfType<IRadioButtonOption>());
-        }
-
-        [Fact]
-        public void RadioButtonConvertedToRadioButtonOptionKeepsItsOptions()
-        {
-            InterviewTreeForm editor = NewQuestionnaire();
-            IPage page = (IPage)Questionnaire(editor).Children[0];
-            Select(editor, page);
-            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
-            Select(editor, page.Children[1]);
-            Call(editor, "DoConvert", typeof(Zenleza.OC.Design.Interview.Business.RadioButtonOption));
-
-            Assert.Equal(new[] { "id1", "id2" }, page.Children[1].Children.OfType<IRadioButtonOption>().Select(o => o.Id));
         }
 
         [Fact]
@@ -219,22 +204,28 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
-        public void DropDownAndCheckBoxConvertedToTheirOwnTypeKeepTheirOptions()
+        public void RadioButtonDropDownAndCheckBoxConvertedToTheirOwnTypeKeepTheirOptions()
         {
             InterviewTreeForm editor = NewQuestionnaire();
             IPage page = (IPage)Questionnaire(editor).Children[0];
-            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
-            foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.DropDownElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
+            foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement), typeof(Zenleza.OC.Design.Interview.Business.DropDownElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
             {
                 Select(editor, page);
                 AddElement(editor, type);
                 string[] options = page.Children.Last().Children.Select(o => o.Id).ToArray();
                 Select(editor, page.Children.Last());
-                ((ToolStripItem)menuMap.First(m => m.Value.Type == type && ((ToolStripItem)m.Key).OwnerItem != null && ((ToolStripItem)m.Key).OwnerItem.Name == "_mnuConvert").Key).PerformClick();
-                Application.DoEvents();
+                ClickConvertTo(editor, type);
 
                 Assert.Equal(options, page.Children.Last().Children.Select(o => o.Id));
             }
+        }
+
+        /// <summary>Clicks the type's item in the editor's Convert to menu.</summary>
+        private static void ClickConvertTo(InterviewTreeForm editor, Type type)
+        {
+            IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
+            ((ToolStripItem)menuMap.First(m => m.Value.Type == type && ((ToolStripItem)m.Key).OwnerItem != null && ((ToolStripItem)m.Key).OwnerItem.Name == "_mnuConvert").Key).PerformClick();
+            Application.DoEvents();
         }
 
         [Fact]
