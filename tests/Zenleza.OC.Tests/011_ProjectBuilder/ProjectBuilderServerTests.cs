@@ -43,15 +43,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 Assert.True(activity.Attached);
 
                 string stored = Path.Combine(server.DataFolder, "Resources", "project", "Travel.xml");
-                WhenShown<SaveResourceDialog>(d =>
-                    {
-                        d.ResourceLocationType = ResourceLocationType.Server;
-                        d.ServerName = OcServerFixture.Server;
-                        d.Credentials = Designer;
-                        d.SuggestSaveName = "Travel";
-                        ((IButtonControl)d.AcceptButton).PerformClick();
-                    });
-                Click(designer, "_mnuSaveAs");
+                SaveAsToServer(designer, "Travel");
                 Until(() => File.Exists(stored) && Field<ToolStripItem>(designer, "_mnuSaveAs").Enabled);
                 string saved = Describe(grid.Project);
                 Close(designer);
@@ -79,21 +71,27 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 string stored = Path.Combine(server.DataFolder, "Resources", "project", "Travel.xml");
                 string error = null;
                 Timer messages = WhenShown(f => f.GetType().Name == "MessageBoxForm", f => { error = Field<string>(f, "msgbox_text"); f.Close(); });
-                WhenShown<SaveResourceDialog>(d =>
-                    {
-                        d.ResourceLocationType = ResourceLocationType.Server;
-                        d.ServerName = OcServerFixture.Server;
-                        d.Credentials = Designer;
-                        d.SuggestSaveName = "Travel";
-                        ((IButtonControl)d.AcceptButton).PerformClick();
-                    });
-                Click(designer, "_mnuSaveAs");
+                SaveAsToServer(designer, "Travel");
                 Until(() => (File.Exists(stored) || error != null) && Field<ToolStripItem>(designer, "_mnuSaveAs").Enabled);
                 messages.Dispose();
                 Close(designer);
                 Assert.Null(error);
                 Assert.True(File.Exists(Path.Combine(server.DataFolder, "Resources", "questionnaire", "WorkflowDesigner_DefaultQuestionnaire.xml")));
             }
+        }
+
+        /// <summary>Starts the designer's Save As and answers its dialog with the replacement server and a name.</summary>
+        private static void SaveAsToServer(ProjectDesigner designer, string name)
+        {
+            WhenShown<SaveResourceDialog>(d =>
+                {
+                    d.ResourceLocationType = ResourceLocationType.Server;
+                    d.ServerName = OcServerFixture.Server;
+                    d.Credentials = Designer;
+                    d.SuggestSaveName = name;
+                    ((IButtonControl)d.AcceptButton).PerformClick();
+                });
+            Click(designer, "_mnuSaveAs");
         }
     }
 }

@@ -520,13 +520,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
-                WhenShown<SaveResourceDialog>(d =>
-                    {
-                        d.ResourceLocationType = ResourceLocationType.File;
-                        WhenFileDialogShown(file);
-                        ((IButtonControl)d.AcceptButton).PerformClick();
-                    });
-                ClickMenu(editor, "mnuFileSaveAs");
+                SaveAsToFile(editor, file);
                 Assert.True(File.Exists(file));
 
                 WhenShown<ResourceSelector>(d =>
@@ -555,6 +549,18 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             }
         }
 
+        /// <summary>Runs the editor's Save As and answers its dialogs with a file.</summary>
+        private static void SaveAsToFile(Editor editor, string file)
+        {
+            WhenShown<SaveResourceDialog>(d =>
+                {
+                    d.ResourceLocationType = ResourceLocationType.File;
+                    WhenFileDialogShown(file);
+                    ((IButtonControl)d.AcceptButton).PerformClick();
+                });
+            ClickMenu(editor, "mnuFileSaveAs");
+        }
+
         [Fact]
         public void SavedProjectFileEnablesTheClearFileHistoryButtonWhichClearsIt()
         {
@@ -562,13 +568,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ".xml");
             try
             {
-                WhenShown<SaveResourceDialog>(d =>
-                    {
-                        d.ResourceLocationType = ResourceLocationType.File;
-                        WhenFileDialogShown(file);
-                        ((IButtonControl)d.AcceptButton).PerformClick();
-                    });
-                ClickMenu(editor, "mnuFileSaveAs");
+                SaveAsToFile(editor, file);
                 Assert.True(File.Exists(file));
 
                 using (OCMS.Plugins.Dialogs.Options options = new OCMS.Plugins.Dialogs.Options())
