@@ -252,7 +252,7 @@ namespace Zenleza.OC.Design.Interview.Presentation
                 Expand();
 
             if (TreeView != null)
-                TreeView.SelectedNode = treeNode;
+                ((MultiSelectTreeView)TreeView).SelectNode(treeNode);
 
         }
 

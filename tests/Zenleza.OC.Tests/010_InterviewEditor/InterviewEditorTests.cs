@@ -147,6 +147,20 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void AddedElementIsSelectedAndShownInTheProperties()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+
+            INode textBox = page.Children.OfType<ITextBoxElement>().Single();
+            Assert.Same(textBox, editor.GetType().GetProperty("SelectedNode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor));
+            object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+            Assert.Equal(textBox.Id, TypeDescriptor.GetProperties(shown)["Id"].GetValue(shown));
+        }
+
+        [Fact]
         public void RadioButtonOptionAddedToAPageBringsItsRadioButtonElement()
         {
             InterviewTreeForm editor = NewQuestionnaire();
