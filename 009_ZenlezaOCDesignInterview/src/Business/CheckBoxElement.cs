@@ -35,7 +35,7 @@ namespace Zenleza.OC.Design.Interview.Business
         public CheckBoxElement(ICheckBoxElement copyFrom)
             : base((ISymbolicInputElement)copyFrom)
         {
-            foreach (IOption opt in ((Zenleza.OC.Design.Interview.Business.Nodes.INode)copyFrom).Children)
+            foreach (IOption opt in ((INode)copyFrom).Children)
             {
                 Children.Add(new Option(opt));
             }
@@ -90,7 +90,7 @@ namespace Zenleza.OC.Design.Interview.Business
 
             // Each source option is copied before normalising, so the source element keeps its own
             // children.
-            foreach (IOption opt in ((Zenleza.OC.Design.Interview.Business.Nodes.INode)copyFrom).Children)
+            foreach (IOption opt in ((INode)copyFrom).Children)
             {
                 Children.Add(new Option(opt));
             }

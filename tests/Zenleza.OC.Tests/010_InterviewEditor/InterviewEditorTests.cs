@@ -188,7 +188,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
-        public void ConvertToListsOnlyElementTypes()
+        public void TextBoxMenusConvertOnlyToElementTypesAndAddAGroupBelowIt()
         {
             InterviewTreeForm editor = NewQuestionnaire();
             IPage page = (IPage)Questionnaire(editor).Children[0];
@@ -198,22 +198,11 @@ namespace Zenleza.OC.Tests.InterviewEditor
             TreeNode node = (TreeNode)editor.GetType().GetProperty("SelectedTreenode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
             IDictionary<object, IInterviewNodeTypeSpecifier> menuMap = Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap");
 
-            // Each entry converts the element; the copy of Add Group threw on the text box.
+            // Each Convert to entry converts the element; the copy of Add Group threw on the text box.
             Assert.All(((ToolStripDropDownItem)node.ContextMenuStrip.Items["_mnuConvert"]).DropDownItems.OfType<ToolStripMenuItem>(), i => Assert.True(menuMap.ContainsKey(i), i.Text));
-        }
-
-        [Fact]
-        public void AddBelowGroupOnATextBoxAddsAGroupAfterIt()
-        {
-            InterviewTreeForm editor = NewQuestionnaire();
-            IPage page = (IPage)Questionnaire(editor).Children[0];
-            Select(editor, page);
-            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
-            Select(editor, page.Children[1]);
-            TreeNode node = (TreeNode)editor.GetType().GetProperty("SelectedTreenode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            // Add below's Group adds after the text box, not into it.
             ((ToolStripDropDownItem)node.ContextMenuStrip.Items["_mnuAddBelow"]).DropDownItems.OfType<ToolStripMenuItem>().First().PerformClick();
             Application.DoEvents();
-
             Assert.IsAssignableFrom<IGroup>(page.Children[2]);
         }
 
