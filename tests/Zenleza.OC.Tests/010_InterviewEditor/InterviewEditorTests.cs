@@ -279,6 +279,41 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void CheckBoxPastedIntoAGroupTakesARowBelowAnOptionAddedThere()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
+            {
+                Select(editor, page);
+                AddElement(editor, type);
+            }
+            Select(editor, page);
+            Field<ToolStripItem>(editor, "_addGroupMenuItem").PerformClick();
+            IGroup group = page.Children.OfType<IGroup>().Single();
+            Select(editor, group);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            Select(editor, ((INode)group).Children[0]);
+            Field<ToolStripItem>(editor, "_addOptionMenuItem").PerformClick();
+            // The check box's row on the page is the added option's row in the group.
+            Select(editor, page.Children.OfType<ICheckBoxElement>().Single());
+            Call(editor, "DoCut");
+            Select(editor, group);
+            Call(editor, "DoPaste");
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                Assert.All(System.Xml.Linq.XElement.Parse(group.Layout).Descendants("td"), td => Assert.True(
+                    td.Elements("insert").Select(i => (string)i.Attribute("name") + "/" + (string)i.Attribute("answer")).Distinct().Count() <= 1, td.ToString()));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void FileElementShowsItsPropertiesAndMenuAndIsCutPastedAndUndone()
         {
             InterviewTreeForm editor = NewQuestionnaire();

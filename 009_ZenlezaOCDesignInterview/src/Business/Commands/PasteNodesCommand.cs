@@ -1,7 +1,10 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
+using Zenleza.OC.Design.Interview.Interface.Layout;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 
@@ -163,6 +166,14 @@ namespace Zenleza.OC.Design.Interview.Business.Commands {
         #endregion
 
         public override void Execute() {
+            // The pasted nodes keep the rows they had where they were cut or copied; together they
+            // go below all the rows the target's container shows, options included.
+            ILayoutableContainer container = target as ILayoutableContainer ?? target.FindContainer();
+            Control[] controls = nodesToMove.OfType<ILayoutable>().SelectMany(n => n.GetLayoutElements()).OfType<Control>().ToArray();
+            if (container != null && controls.Length > 0) {
+                int offset = container.CoreLayoutElement.GetLastRow() * container.CoreLayoutElement.GridSizeY - controls.Min(c => c.Top);
+                Array.ForEach(controls, c => c.Top += offset);
+            }
             var addCommand = new AddItemsCommand(nodesToMove, target, index, true, false);
             // The add must run before visiting, since the Parent == null checks only tell pasted
             // from unpasted elements once the pasted nodes are in the tree.
