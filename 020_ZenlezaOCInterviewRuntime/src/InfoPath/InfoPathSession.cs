@@ -117,6 +117,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
                 ms.Write(buffer, 0, bytesRead);
                 bytesRead = infoPathTemplateStream.Read(buffer, 0, 1024);
             }
+            infoPathTemplateStream.Close();
 
             // GetBuffer returns the whole internal buffer, which can be longer than the bytes
             // written; those trailing bytes are also saved to disk later.
@@ -155,8 +156,9 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
             if (_cachingEnabled)
             {
                 // Variables from the cached form are the baseline, so only new or changed values
-                // are written back; the cache is replaced only when something changed.
-                var cachedVariables = projectVariableGenerator.GenerateProjectVariables(_formXmlInstanceCache, formReferenceName, culture);
+                // are written back; the cache is replaced only when something changed. With no
+                // cached form there is no baseline, and every variable counts as new.
+                var cachedVariables = _formXmlInstanceCache == null ? new Dictionary<string, string>() : projectVariableGenerator.GenerateProjectVariables(_formXmlInstanceCache, formReferenceName, culture);
 
                 var hasChanged = false;
                 foreach (var variable in variables)

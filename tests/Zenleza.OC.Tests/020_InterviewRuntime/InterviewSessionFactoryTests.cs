@@ -60,18 +60,28 @@ namespace Zenleza.OC.Tests.InterviewRuntime
         }
 
         /// <summary>
-        /// The host's part, run in a domain with the host's settings (Data/host.config: template server and culture):
-        /// the engine's activity with caching on gets its session from the factory over the stored form and takes a submission.
+        /// The host's part, run in a domain with the host's settings (Data/host.config: engine, template server and culture):
+        /// the engine's activity with caching on gets its session from the factory over the stored form and takes a submission,
+        /// or serves its pages and submissions to the web host's requests.
         /// </summary>
         public class PermitHost : MarshalByRefObject
         {
-            public string[] Submit(string storedForm, string submittedForm)
+            private Project _project;
+            private ItemBase _activity;
+
+            private static ItemBase CreatePermitActivity(Project project)
             {
-                Project project = XmlProjectRoundTripTests.CreateProject(null);
                 var phase = (IItemBase)project.Children.Single();
                 var activity = (ItemBase)((IItemBase)phase.Children.Single()).Children.Cast<IItemBase>().First();
                 activity.PlanningRef = "infopath: /Permit/Forms/template.xsn";
                 activity.StaticData["CachingEnabled"] = "true";
+                return activity;
+            }
+
+            public string[] Submit(string storedForm, string submittedForm)
+            {
+                Project project = XmlProjectRoundTripTests.CreateProject(null);
+                ItemBase activity = CreatePermitActivity(project);
 
                 IInterviewSession session = CreateFactory().CreateSession(activity, storedForm);
                 var submitted = new XmlDocument();
@@ -80,6 +90,66 @@ namespace Zenleza.OC.Tests.InterviewRuntime
                 session.SetInterviewAnswers(submitted, 0, project, ref changed);
                 return new[] { changed.ToString(), project.Variables["p:Permit[1].p:Neighbour[2].p:Name"], session.SessionString };
             }
+
+            /// <summary>
+            /// One request of the web host on the activity: its own context, to which the project is bound as the
+            /// host's project store binds it; the project is started by the first request.
+            /// </summary>
+            private string Request(Func<ItemBase, string> work)
+            {
+                using (IOcExecutionContext context = OCServer.Instance.CreateContext())
+                {
+                    if (_project == null)
+                        _project = XmlProjectRoundTripTests.CreateProject(null);
+                    foreach (IItemBase item in _project.Subtree())
+                        item.AttachExecutionContext(context);
+                    if (_activity == null)
+                    {
+                        _activity = CreatePermitActivity(_project);
+                        _project.StartProject();
+                    }
+                    return work(_activity);
+                }
+            }
+
+            public string Page()
+            {
+                return Request(activity => activity.GetInterviewPage(0, false).OuterXml);
+            }
+
+            public string Submit(string form)
+            {
+                return Request(activity => activity.SetInterviewAnswers(form).ToString());
+            }
+
+            public string Variable(string name)
+            {
+                return _project.Variables[name];
+            }
+        }
+
+        // Under Mono, unloading the domain now and then crashes the run later (SIGSEGV in the next
+        // tests' schema work), so the domain is made once and left to the end of the run.
+        private static AppDomain _hostDomain;
+
+        /// <summary>
+        /// Serves the permit template from the replacement's template folder and gives a new host in the host's domain.
+        /// </summary>
+        private static PermitHost CreateHost(OcServerFixture server)
+        {
+            string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "020_InterviewRuntime", "Data");
+            string library = Path.Combine(server.DataFolder, "SharePoint", "Permit", "Forms");
+            Directory.CreateDirectory(library);
+            File.Copy(Path.Combine(data, "Permit.xsn"), Path.Combine(library, "template.xsn"));
+            if (_hostDomain == null)
+            {
+                _hostDomain = AppDomain.CreateDomain("host", null, new AppDomainSetup
+                {
+                    ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                    ConfigurationFile = Path.Combine(data, "host.config")
+                });
+            }
+            return (PermitHost)_hostDomain.CreateInstanceAndUnwrap(typeof(PermitHost).Assembly.FullName, typeof(PermitHost).FullName);
         }
 
         [Fact]
@@ -87,22 +157,41 @@ namespace Zenleza.OC.Tests.InterviewRuntime
         {
             using (var server = new OcServerFixture())
             {
-                string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "020_InterviewRuntime", "Data");
-                string library = Path.Combine(server.DataFolder, "SharePoint", "Permit", "Forms");
-                Directory.CreateDirectory(library);
-                File.Copy(Path.Combine(data, "Permit.xsn"), Path.Combine(library, "template.xsn"));
-                // Under Mono, unloading the domain now and then crashes the run later (SIGSEGV in the next
-                // tests' schema work), so the domain is left to the end of the run.
-                AppDomain domain = AppDomain.CreateDomain("host", null, new AppDomainSetup
-                {
-                    ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-                    ConfigurationFile = Path.Combine(data, "host.config")
-                });
-                var host = (PermitHost)domain.CreateInstanceAndUnwrap(typeof(PermitHost).Assembly.FullName, typeof(PermitHost).FullName);
+                PermitHost host = CreateHost(server);
                 // The stored form has one neighbour; the submission adds a second.
                 string[] result = host.Submit(PermitForm("Ada"), PermitForm("Ada", "Bo"));
 
                 Assert.Equal(new[] { "True", "Bo", PermitForm("Ada", "Bo") }, result);
+            }
+        }
+
+        [Fact]
+        public void CachedInfoPathForm_SubmittedAgainInNewRequests_WritesTheChangedValueAndTheNewRow()
+        {
+            using (var server = new OcServerFixture())
+            {
+                PermitHost host = CreateHost(server);
+                host.Page();
+                Assert.Equal("-1", host.Submit(PermitForm("Ada")));
+                // The second submission resets the finished activity, which drops the stored form.
+                host.Page();
+                Assert.Equal("-1", host.Submit(PermitForm("Ann", "Bo")));
+
+                Assert.Equal("Ann", host.Variable("p:Permit[1].p:Neighbour[1].p:Name"));
+                Assert.Equal("Bo", host.Variable("p:Permit[1].p:Neighbour[2].p:Name"));
+            }
+        }
+
+        [Fact]
+        public void InfoPathSessionsBeyondTheSecond_GetTheirPages()
+        {
+            using (var server = new OcServerFixture())
+            {
+                PermitHost host = CreateHost(server);
+                // Each request builds its own session, which downloads the template.
+                string[] pages = Enumerable.Range(0, 4).Select(i => host.Page()).ToArray();
+
+                Assert.All(pages, page => Assert.Contains("<p:Site />", page));
             }
         }
     }
