@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -158,6 +159,24 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Assert.Same(textBox, editor.GetType().GetProperty("SelectedNode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor));
             object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
             Assert.Equal(textBox.Id, TypeDescriptor.GetProperties(shown)["Id"].GetValue(shown));
+        }
+
+        [Fact]
+        public void RightClickedPageTakesTheCheckBoxAddedAfterATextBox()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            TreeView tree = Field<TreeView>(editor, "_tree");
+            Rectangle bounds = tree.Nodes[0].Nodes[0].Bounds;
+            MouseEventArgs rightClick = new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + bounds.Height / 2, 0);
+            // Under Mono the first right click also selects the page in the native tree, on its mouse up.
+            Call(tree, "OnMouseDown", rightClick);
+            Call(tree, "OnMouseUp", rightClick);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Call(tree, "OnMouseDown", rightClick);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement));
+
+            Assert.IsAssignableFrom<ICheckBoxElement>(page.Children.Last());
         }
 
         [Fact]

@@ -168,11 +168,11 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView
         {
             base.OnMouseDown(e);
             TreeNode node = GetNodeAt(e.X, e.Y);
-            // Clicking the node that the native tree already holds as selected clears the native
-            // selection and raises SelectionChanged without touching SelectedNodes. GetNodeAt
-            // returns null on empty space, so this branch is also taken there when the native tree
-            // has nothing selected.
-            if (node == base.SelectedNode)
+            // A click, other than a right click, on the node that the native tree already holds as
+            // selected clears the native selection and raises SelectionChanged without touching
+            // SelectedNodes. GetNodeAt returns null on empty space, so this branch is also taken
+            // there when the native tree has nothing selected.
+            if (node == base.SelectedNode && e.Button != MouseButtons.Right)
             {
                 // get out of edit mode when click on the empty area
                 base.SelectedNode = null;
