@@ -913,11 +913,11 @@ namespace Zenleza.OC.Core
             // deleted before the entity itself.
             if (!(this is Project))
             {
-                foreach (IPredecessorRef predecessor in Successors)
+                foreach (IPredecessorRef predecessor in Successors.Cast<IPredecessorRef>().ToList())
                     predecessor.Delete();
-                foreach (IPredecessorRef successor in Predecessors)
+                foreach (IPredecessorRef successor in Predecessors.Cast<IPredecessorRef>().ToList())
                     successor.Delete();
-                foreach (PurposeRef purpose in Purposes)
+                foreach (PurposeRef purpose in Purposes.Cast<PurposeRef>().ToList())
                     purpose.Delete();
                 foreach (ItemBase child in Children)
                     child.Delete();
