@@ -63,7 +63,7 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
 
         /// <summary>
         /// Puts the entry at the top of the assembly's list; an entry for the same resource
-        /// (same name, server and location) is replaced.
+        /// (same name and server, and for a file the same location) is replaced.
         /// </summary>
         internal static void AddRecentInfoItem(string assemblyName, RecentInfoItem item)
         {
@@ -124,7 +124,7 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
         {
             return String.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase)
                    && String.Equals(first.ServerName ?? String.Empty, second.ServerName ?? String.Empty, StringComparison.OrdinalIgnoreCase)
-                   && String.Equals(first.Location ?? String.Empty, second.Location ?? String.Empty, StringComparison.OrdinalIgnoreCase);
+                   && (!String.IsNullOrEmpty(first.ServerName) || String.Equals(first.Location ?? String.Empty, second.Location ?? String.Empty, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>

@@ -80,6 +80,23 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             }
         }
 
+        [Fact]
+        public void ProjectSavedAsToTheServerAndOpenedFromItIsOnceOnTheRecentMenu()
+        {
+            using (var server = new OcServerFixture())
+            {
+                ProjectDesigner designer = NewProject();
+                SaveAsToServer(designer, "Trip");
+                Until(() => File.Exists(Path.Combine(server.DataFolder, "Resources", "project", "Trip.xml")) && Field<ToolStripItem>(designer, "_mnuSaveAs").Enabled);
+                Close(designer);
+
+                WhenPickedOnServer(OcServerFixture.Server, Designer.UserName, Designer.Password, "Trip");
+                Close(OpenedBy(_host.Application.GetFileOpenMenuItem().DropDownItems.OfType<CommandMenuItem>()
+                                        .Single(i => i.Command is OpenWorkflowCommand).PerformClick));
+                Assert.Single(PlugIn.ResentMenu.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "Trip - " + OcServerFixture.Server);
+            }
+        }
+
         /// <summary>Starts the designer's Save As and answers its dialog with the replacement server and a name.</summary>
         private static void SaveAsToServer(ProjectDesigner designer, string name)
         {
