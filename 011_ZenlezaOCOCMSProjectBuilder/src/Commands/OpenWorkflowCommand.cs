@@ -42,8 +42,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
         protected override ResourceData GetResourcesFromServer(string server, Credentials credentials, string searchText)
         {
             // The server and credentials are kept so that a later OpenResource can stamp them on
-            // the project and on its recent-list entry. A project opened from files after a server
-            // search still gets the values from that last search.
+            // the project and on its recent-list entry.
             _credentials = credentials;
             _server = server;
             return _resourceSelectorFacade.GetResourcesFromServer(server, credentials, searchText);
@@ -51,6 +50,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
 
         protected override IEnumerable GetResourcesFromFiles(string[] filenames)
         {
+            _server = null;
             return _resourceSelectorFacade.GetResourcesFromFiles(filenames);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -5,10 +6,12 @@ using Xunit;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.OCMS.Plugins;
+using Zenleza.OC.OCMS.Plugins.RecentInformation;
 using Zenleza.OC.OCMS.ProjectBuilder;
 using Zenleza.OC.OCMS.ProjectBuilder.Commands;
 using Zenleza.OC.Design.Common.LegacyFramework;
@@ -94,6 +97,41 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 Close(OpenedBy(_host.Application.GetFileOpenMenuItem().DropDownItems.OfType<CommandMenuItem>()
                                         .Single(i => i.Command is OpenWorkflowCommand).PerformClick));
                 Assert.Single(PlugIn.ResentMenu.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "Trip - " + OcServerFixture.Server);
+            }
+        }
+
+        [Fact]
+        public void ProjectOpenedFromAFileAfterAServerSearchReopensFromTheRecentMenuAsThatFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "pb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (new OcServerFixture())
+                {
+                    string file = Path.Combine(folder, "Local" + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Project));
+                    ProjectDesigner designer = NewProject();
+                    Assert.True(ResourceStore.Save(Grid(designer).Project, file, null));
+                    Close(designer);
+
+                    WhenShown<ResourceSelector>(d =>
+                        {
+                            Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
+                            Field<Button>(d, "_searchButton").PerformClick();
+                            Until(() => Field<Button>(d, "_searchButton").Enabled);
+                            WhenFileDialogShown(file);
+                            Field<Button>(d, "_btnOpenFromFile").PerformClick();
+                        });
+                    Close(OpenedBy(_host.Application.GetMenuItem("openWorkflow", PlugIn).PerformClick));
+
+                    RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First();
+                    Assert.EndsWith(" - File", recent.FriendlyName);
+                    Close(OpenedBy(() => PlugIn.CreateOpenRecentCommand(recent).Execute()));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 
