@@ -53,6 +53,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
 
         protected override IEnumerable GetResourcesFromFiles(string[] filenames)
         {
+            _server = null;
             return _resourceSelectorFacade.GetResourcesFromFiles(filenames);
         }
 
@@ -69,8 +70,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
                                                                                                        contentIdInfo.Location,
                                                                                                        _credentuals);
             // Opening a resource relies on _server and _credentuals having been set by
-            // GetResourcesFromServer; for items picked from files they keep whatever the last
-            // server query stored, or stay null if no server query ran.
+            // GetResourcesFromServer; for items picked from files the server is null.
             IQuestionnaire questionnaire = ResourceStore.GetQuestionnaire(contentIdInfo);
             // The questionnaire carries the server and login it came from, so the editor knows
             // where it was loaded from.

@@ -8,11 +8,13 @@ using System.Windows.Forms;
 using Xunit;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
+using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.DatasourceObject;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
+using Zenleza.OC.OCMS.Plugins.RecentInformation;
 using Zenleza.OC.OCMS.Plugins.Services.Impl;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
 using Zenleza.OC.Tests.Host;
@@ -89,6 +91,38 @@ namespace Zenleza.OC.Tests.InterviewEditor
                 Until(() => File.Exists(Path.Combine(server.DataFolder, "Resources", "questionnaire", project + ".xml")));
                 string page = new WebClient().DownloadString("http://" + OcServerFixture.Server + "/RmFrontEnd/Default.aspx?id=" + project);
                 Assert.Contains("Questionnaire: " + project + " - Server survey, second version", page);
+            }
+        }
+
+        [Fact]
+        public void QuestionnaireOpenedFromAFileAfterAServerSearchIsOnTheRecentListAsThatFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                using (new OcServerFixture())
+                {
+                    _host.Application.GetMenuItem("mnuNewInterview", PlugIn).PerformClick();
+                    Application.DoEvents();
+                    Assert.True(ResourceStore.Save(Field<IQuestionnaire>(LastEditor, "_interview"), file, null));
+
+                    WhenShown<ResourceSelector>(d =>
+                        {
+                            Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
+                            Field<Button>(d, "_searchButton").PerformClick();
+                            Until(() => Field<Button>(d, "_searchButton").Enabled);
+                            WhenFileDialogShown(file);
+                            Field<Button>(d, "_btnOpenFromFile").PerformClick();
+                        });
+                    _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
+                    Application.DoEvents();
+
+                    Assert.EndsWith(" - File", RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First().FriendlyName);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 
