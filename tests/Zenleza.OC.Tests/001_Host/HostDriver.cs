@@ -103,5 +103,20 @@ namespace Zenleza.OC.Tests.Host
                     Field<Button>(d, "_selectButton").PerformClick();
                 });
         }
+
+        /// <summary>
+        /// Answers the resource selector with a search on the server, then a pick from the file.
+        /// </summary>
+        internal static void WhenOpenedFromFileAfterSearch(string server, string file)
+        {
+            WhenShown<ResourceSelector>(d =>
+                {
+                    Field<ComboBox>(d, "_serverBox").Text = server;
+                    Field<Button>(d, "_searchButton").PerformClick();
+                    Until(() => Field<Button>(d, "_searchButton").Enabled);
+                    WhenFileDialogShown(file);
+                    Field<Button>(d, "_btnOpenFromFile").PerformClick();
+                });
+        }
     }
 }

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Xunit;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
-using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.DatasourceObject;
@@ -106,14 +105,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                     Application.DoEvents();
                     Assert.True(ResourceStore.Save(Field<IQuestionnaire>(LastEditor, "_interview"), file, null));
 
-                    WhenShown<ResourceSelector>(d =>
-                        {
-                            Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
-                            Field<Button>(d, "_searchButton").PerformClick();
-                            Until(() => Field<Button>(d, "_searchButton").Enabled);
-                            WhenFileDialogShown(file);
-                            Field<Button>(d, "_btnOpenFromFile").PerformClick();
-                        });
+                    WhenOpenedFromFileAfterSearch(OcServerFixture.Server, file);
                     _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
                     Application.DoEvents();
 

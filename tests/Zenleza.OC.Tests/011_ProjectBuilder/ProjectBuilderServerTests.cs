@@ -6,7 +6,6 @@ using Xunit;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.Controls;
-using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
@@ -114,14 +113,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                     Assert.True(ResourceStore.Save(Grid(designer).Project, file, null));
                     Close(designer);
 
-                    WhenShown<ResourceSelector>(d =>
-                        {
-                            Field<ComboBox>(d, "_serverBox").Text = OcServerFixture.Server;
-                            Field<Button>(d, "_searchButton").PerformClick();
-                            Until(() => Field<Button>(d, "_searchButton").Enabled);
-                            WhenFileDialogShown(file);
-                            Field<Button>(d, "_btnOpenFromFile").PerformClick();
-                        });
+                    WhenOpenedFromFileAfterSearch(OcServerFixture.Server, file);
                     Close(OpenedBy(_host.Application.GetMenuItem("openWorkflow", PlugIn).PerformClick));
 
                     RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First();
