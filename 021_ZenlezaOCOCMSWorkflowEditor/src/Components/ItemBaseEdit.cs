@@ -567,11 +567,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
             predecessorsGrid.DragEnter += decessorsDragEnter;
             successorsGrid.DragEnter += decessorsDragEnter;
 
-            KeyEventHandler gridKeyUp = new KeyEventHandler(Grid_KeyUp);
-
-            predecessorsGrid.KeyUp += gridKeyUp;
-            successorsGrid.KeyUp += gridKeyUp;
-
             lstPurposes.DragEnter += new DragEventHandler(Purposes_DragEnter);
             lstPurposes.DragDrop += new DragEventHandler(Purposes_DragDrop);
             attemptAutoClose.CheckStateChanged += new EventHandler(attemptAutoClose_CheckStateChanged);
@@ -599,9 +594,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
             DragEventHandler decessorsDragEnter = new DragEventHandler(X_Decessors_DragEnter);
             predecessorsGrid.DragEnter -= decessorsDragEnter;
             successorsGrid.DragEnter -= decessorsDragEnter;
-            KeyEventHandler gridKeyUp = new KeyEventHandler(Grid_KeyUp);
-            predecessorsGrid.KeyUp -= gridKeyUp;
-            successorsGrid.KeyUp -= gridKeyUp;
 
             lstPurposes.DragEnter -= new DragEventHandler(Purposes_DragEnter);
             lstPurposes.DragDrop -= new DragEventHandler(Purposes_DragDrop);
@@ -1408,6 +1400,20 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
                     }
                 }
             }
+        }
+        /// <summary>
+        /// Delete in either grid is taken before the grid sees it: Mono's DataGrid otherwise
+        /// removes the selected rows from its own copy of the list and hands KeyUp to its edit box,
+        /// so the links stayed in the item, and a second Delete threw on the emptied copy.
+        /// </summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData == Keys.Delete && (predecessorsGrid.ContainsFocus || successorsGrid.ContainsFocus))
+            {
+                Grid_KeyUp(predecessorsGrid.ContainsFocus ? predecessorsGrid : successorsGrid, new KeyEventArgs(keyData));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
         private void browseScriptRefButton_Click(object sender, EventArgs e)
         {

@@ -293,6 +293,25 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void DeleteKeyInThePredecessorsGridRemovesThePredecessor()
+        {
+            Editor editor = NewProject();
+            Phase first = AddPhase(editor);
+            Phase second = AddPhase(editor);
+            new OC.Core.PredecessorRef().InitNew(second, first);
+            Tree(editor).SelectedNode = Content(editor).Nodes[1];
+            DataGrid grid = Find<DataGrid>(OnTab<ItemBaseEdit>(editor, "itemBaseEdit1"), "predecessorsGrid");
+            grid.Select(0);
+            grid.Focus();
+
+            // The key as the message loop hands it on.
+            Message delete = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+            grid.PreProcessMessage(ref delete);
+
+            Assert.Equal(0, second.Predecessors.Count);
+        }
+
+        [Fact]
         public void StaticDataTabAddsAPair()
         {
             Editor editor = NewProject();
