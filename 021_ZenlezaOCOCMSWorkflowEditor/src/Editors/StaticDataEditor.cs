@@ -46,7 +46,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 			this.dataGrid1.Name = "dataGrid1";
 			this.dataGrid1.Size = new System.Drawing.Size(336, 216);
 			this.dataGrid1.TabIndex = 0;
-			this.dataGrid1.KeyUp += new System.Windows.Forms.KeyEventHandler(this.dataGrid1_KeyUp);
 			this.dataGrid1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.dataGrid1_MouseUp);
 			// 
 			// bottomPanel
@@ -304,6 +303,21 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             {
                 RemoveSelectedRows();
             }
+        }
+
+        /// <summary>
+        /// Delete with rows selected is taken before the grid sees it: Mono's DataGrid otherwise
+        /// removes the selected rows from the bound array itself, which throws, and hands KeyUp to
+        /// its edit box.
+        /// </summary>
+        protected override bool ProcessCmdKey( ref Message msg, Keys keyData )
+        {
+            if ( keyData == Keys.Delete && dataGrid1.ContainsFocus && GetDataGridSelectedRows( dataGrid1 ).Length > 0 )
+            {
+                dataGrid1_KeyUp( dataGrid1, new KeyEventArgs( keyData ) );
+                return true;
+            }
+            return base.ProcessCmdKey( ref msg, keyData );
         }
 
         private void dataGrid1_MouseUp( object sender, MouseEventArgs e )

@@ -300,15 +300,18 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Phase second = AddPhase(editor);
             new OC.Core.PredecessorRef().InitNew(second, first);
             Tree(editor).SelectedNode = Content(editor).Nodes[1];
-            DataGrid grid = Find<DataGrid>(OnTab<ItemBaseEdit>(editor, "itemBaseEdit1"), "predecessorsGrid");
-            grid.Select(0);
-            grid.Focus();
-
-            // The key as the message loop hands it on.
-            Message delete = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-            grid.PreProcessMessage(ref delete);
+            PressDeleteOnFirstRow(Find<DataGrid>(OnTab<ItemBaseEdit>(editor, "itemBaseEdit1"), "predecessorsGrid"));
 
             Assert.Equal(0, second.Predecessors.Count);
+        }
+
+        /// <summary>Selects the grid's first row and hands Delete on as the message loop does.</summary>
+        private static void PressDeleteOnFirstRow(DataGrid grid)
+        {
+            grid.Select(0);
+            grid.Focus();
+            Message delete = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+            grid.PreProcessMessage(ref delete);
         }
 
         [Fact]
@@ -321,6 +324,19 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Find<Button>(staticData, "addButton").PerformClick();
             Assert.Equal(1, phase.StaticData.Count);
             Assert.Equal(1, ((Array)Find<DataGrid>(staticData, "dataGrid1").DataSource).Length);
+        }
+
+        [Fact]
+        public void DeleteKeyInTheStaticDataGridRemovesThePair()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            StaticDataEditor staticData = OnTab<StaticDataEditor>(editor, "staticDataEditor1");
+            Find<Button>(staticData, "addButton").PerformClick();
+
+            PressDeleteOnFirstRow(Find<DataGrid>(staticData, "dataGrid1"));
+
+            Assert.Equal(0, phase.StaticData.Count);
         }
 
         [Fact]
