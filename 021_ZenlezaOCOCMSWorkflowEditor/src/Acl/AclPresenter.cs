@@ -83,7 +83,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 			this.aclDataGrid.Name = "aclDataGrid";
 			this.aclDataGrid.Size = new System.Drawing.Size(384, 304);
 			this.aclDataGrid.TabIndex = 0;
-			this.aclDataGrid.KeyUp += new System.Windows.Forms.KeyEventHandler(this.aclDataGrid_KeyUp);
 			this.aclDataGrid.MouseUp += new System.Windows.Forms.MouseEventHandler(this.aclDataGrid_MouseUp);
 			this.aclDataGrid.DragDrop += new System.Windows.Forms.DragEventHandler(this.aclDataGrid_DragDrop);
 			this.aclDataGrid.DragEnter += new System.Windows.Forms.DragEventHandler(this.aclDataGrid_DragEnter);
@@ -386,6 +385,21 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 			{
 				RemoveSelectedRoles();
 			}
+		}
+
+		/// <summary>
+		/// Delete with rows selected is taken before the grid sees it: Mono's DataGrid otherwise
+		/// removes the selected rows from the bound array itself, which throws, and hands KeyUp to
+		/// its edit box.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.Delete && aclDataGrid.ContainsFocus && GetDataGridSelectedRows(aclDataGrid).Length > 0)
+			{
+				aclDataGrid_KeyUp(aclDataGrid, new KeyEventArgs(keyData));
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private void aclDataGrid_MouseUp(object sender, MouseEventArgs e)

@@ -315,6 +315,25 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void DeleteKeyInTheSecurityGridRemovesTheRole()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            AclPresenter acl = OnTab<AclPresenter>(editor, "aclPresenter1");
+            WhenShown<SelectRoleDialog>(d =>
+                {
+                    Find<ListBox>(d, "_rolesList").SelectedIndex = 0;
+                    Find<Button>(d, "_okButton").PerformClick();
+                });
+            Find<Button>(acl, "addRoleButton").PerformClick();
+            Assert.Single(phase.Acl.Entries.Cast<AclEntry>());
+
+            PressDeleteOnFirstRow(Find<DataGrid>(acl, "aclDataGrid"));
+
+            Assert.Empty(phase.Acl.Entries.Cast<AclEntry>());
+        }
+
+        [Fact]
         public void StaticDataTabAddsAPair()
         {
             Editor editor = NewProject();
