@@ -293,6 +293,47 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void DeleteKeyInThePredecessorsGridRemovesThePredecessor()
+        {
+            Editor editor = NewProject();
+            Phase first = AddPhase(editor);
+            Phase second = AddPhase(editor);
+            new OC.Core.PredecessorRef().InitNew(second, first);
+            Tree(editor).SelectedNode = Content(editor).Nodes[1];
+            PressDeleteOnFirstRow(Find<DataGrid>(OnTab<ItemBaseEdit>(editor, "itemBaseEdit1"), "predecessorsGrid"));
+
+            Assert.Equal(0, second.Predecessors.Count);
+        }
+
+        /// <summary>Selects the grid's first row and hands Delete on as the message loop does.</summary>
+        private static void PressDeleteOnFirstRow(DataGrid grid)
+        {
+            grid.Select(0);
+            grid.Focus();
+            Message delete = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+            grid.PreProcessMessage(ref delete);
+        }
+
+        [Fact]
+        public void DeleteKeyInTheSecurityGridRemovesTheRole()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            AclPresenter acl = OnTab<AclPresenter>(editor, "aclPresenter1");
+            WhenShown<SelectRoleDialog>(d =>
+                {
+                    Find<ListBox>(d, "_rolesList").SelectedIndex = 0;
+                    Find<Button>(d, "_okButton").PerformClick();
+                });
+            Find<Button>(acl, "addRoleButton").PerformClick();
+            Assert.Single(phase.Acl.Entries.Cast<AclEntry>());
+
+            PressDeleteOnFirstRow(Find<DataGrid>(acl, "aclDataGrid"));
+
+            Assert.Empty(phase.Acl.Entries.Cast<AclEntry>());
+        }
+
+        [Fact]
         public void StaticDataTabAddsAPair()
         {
             Editor editor = NewProject();
@@ -302,6 +343,19 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Find<Button>(staticData, "addButton").PerformClick();
             Assert.Equal(1, phase.StaticData.Count);
             Assert.Equal(1, ((Array)Find<DataGrid>(staticData, "dataGrid1").DataSource).Length);
+        }
+
+        [Fact]
+        public void DeleteKeyInTheStaticDataGridRemovesThePair()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            StaticDataEditor staticData = OnTab<StaticDataEditor>(editor, "staticDataEditor1");
+            Find<Button>(staticData, "addButton").PerformClick();
+
+            PressDeleteOnFirstRow(Find<DataGrid>(staticData, "dataGrid1"));
+
+            Assert.Equal(0, phase.StaticData.Count);
         }
 
         [Fact]
