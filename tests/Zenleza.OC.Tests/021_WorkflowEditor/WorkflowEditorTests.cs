@@ -272,7 +272,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void SecurityTabAddsARoleAndGrantsItRead()
+        public void SecurityTabAddsARoleGrantsItReadAndDeleteRemovesIt()
         {
             Editor editor = NewProject();
             Phase phase = AddPhase(editor);
@@ -290,6 +290,9 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             AclEntry granted = phase.Acl.Entries.Cast<AclEntry>().Single();
             Assert.Equal(OC.Shared.PermissionType.Read, granted.Permission);
             Assert.Equal(OC.Shared.AccessType.Allow, granted.Type);
+
+            PressDeleteOnFirstRow(grid);
+            Assert.Empty(phase.Acl.Entries.Cast<AclEntry>());
         }
 
         [Fact]
@@ -315,26 +318,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void DeleteKeyInTheSecurityGridRemovesTheRole()
-        {
-            Editor editor = NewProject();
-            Phase phase = AddPhase(editor);
-            AclPresenter acl = OnTab<AclPresenter>(editor, "aclPresenter1");
-            WhenShown<SelectRoleDialog>(d =>
-                {
-                    Find<ListBox>(d, "_rolesList").SelectedIndex = 0;
-                    Find<Button>(d, "_okButton").PerformClick();
-                });
-            Find<Button>(acl, "addRoleButton").PerformClick();
-            Assert.Single(phase.Acl.Entries.Cast<AclEntry>());
-
-            PressDeleteOnFirstRow(Find<DataGrid>(acl, "aclDataGrid"));
-
-            Assert.Empty(phase.Acl.Entries.Cast<AclEntry>());
-        }
-
-        [Fact]
-        public void StaticDataTabAddsAPair()
+        public void StaticDataTabAddsAPairAndDeleteRemovesIt()
         {
             Editor editor = NewProject();
             Phase phase = AddPhase(editor);
@@ -343,18 +327,8 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Find<Button>(staticData, "addButton").PerformClick();
             Assert.Equal(1, phase.StaticData.Count);
             Assert.Equal(1, ((Array)Find<DataGrid>(staticData, "dataGrid1").DataSource).Length);
-        }
-
-        [Fact]
-        public void DeleteKeyInTheStaticDataGridRemovesThePair()
-        {
-            Editor editor = NewProject();
-            Phase phase = AddPhase(editor);
-            StaticDataEditor staticData = OnTab<StaticDataEditor>(editor, "staticDataEditor1");
-            Find<Button>(staticData, "addButton").PerformClick();
 
             PressDeleteOnFirstRow(Find<DataGrid>(staticData, "dataGrid1"));
-
             Assert.Equal(0, phase.StaticData.Count);
         }
 
