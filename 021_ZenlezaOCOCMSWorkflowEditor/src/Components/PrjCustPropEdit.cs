@@ -175,7 +175,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 			this._projectTypesGrid.HeaderForeColor = System.Drawing.SystemColors.ControlText;
 			this._projectTypesGrid.Name = "_projectTypesGrid";
 			this.toolTip1.SetToolTip(this._projectTypesGrid, resources.GetString("_projectTypesGrid.ToolTip"));
-			this._projectTypesGrid.KeyUp += new System.Windows.Forms.KeyEventHandler(this._projectTypesGrid_KeyUp);
 			// 
 			// _addProjectTypeButton
 			// 
@@ -944,6 +943,20 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 			{
 				removeSelectedTypes();
 			}
+		}
+
+		/// <summary>
+		/// Delete with rows selected is taken before the grid sees it: Mono's DataGrid hands KeyUp
+		/// to its edit box, so the types stayed, and the key went on to other windows' shortcuts.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if(keyData == Keys.Delete && _projectTypesGrid.ContainsFocus && getDataGridSelectedRows(_projectTypesGrid).Length > 0)
+			{
+				_projectTypesGrid_KeyUp(_projectTypesGrid, new KeyEventArgs(keyData));
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
 		}
 
 		private void _flashTheme_KeyUp(object sender, KeyEventArgs e)

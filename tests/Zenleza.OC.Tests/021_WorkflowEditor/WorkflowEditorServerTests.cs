@@ -77,7 +77,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void ProjectTypesAndCategoriesOnOfferAreTheServersProjectTypes()
+        public void ProjectTypesAndCategoriesOnOfferAreTheServersProjectTypesAndDeleteRemovesAType()
         {
             using (var server = new OcServerFixture())
             {
@@ -91,6 +91,8 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 Find<Button>(customProperties, "_addProjectTypeButton").PerformClick();
                 Assert.Equal(new[] { "Permit", "Complaint" }, Field<ResourceDescriptor[]>(customProperties, "_projectTypes").Select(t => t.Name));
                 Assert.Equal("Permit", Field<ProjectCustomPropertiesWrapper>(customProperties, "_properties").ProjectTypes[0].Name);
+                PressDeleteOnFirstRow(Find<DataGrid>(customProperties, "_projectTypesGrid"));
+                Assert.Equal(0, Field<ProjectCustomPropertiesWrapper>(customProperties, "_properties").ProjectTypes.Count);
 
                 var project = new Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Project();
                 PropertyDescriptor categories = TypeDescriptor.GetProperties(project)["Categories"];
