@@ -17,6 +17,7 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
+using Zenleza.OC.OCMS.InterviewEditor;
 using Zenleza.OC.OCMS.InterviewEditor.Commands;
 using Zenleza.OC.OCMS.InterviewEditor.Controls;
 using Zenleza.OC.OCMS.InterviewEditor.Editors;
@@ -330,6 +331,47 @@ namespace Zenleza.OC.Tests.InterviewEditor
             {
                 File.Delete(path);
             }
+        }
+
+        [Fact]
+        public void CheckBoxDraggedIntoAGroupTakesARowBelowAnOptionAddedThereAndUndoes()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
+            {
+                Select(editor, page);
+                AddElement(editor, type);
+            }
+            Select(editor, page);
+            Field<ToolStripItem>(editor, "_addGroupMenuItem").PerformClick();
+            IGroup group = page.Children.OfType<IGroup>().Single();
+            Select(editor, group);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
+            Select(editor, ((INode)group).Children[0]);
+            Field<ToolStripItem>(editor, "_addOptionMenuItem").PerformClick();
+            INode checkBox = page.Children.OfType<ICheckBoxElement>().Single();
+            Select(editor, checkBox);
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+            string pageLayout = page.Layout;
+            // The tree's drag of the check box, dropped on the group's node.
+            TreeView tree = Field<TreeView>(editor, "_tree");
+            TreeNode groupNode = tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => ((Zenleza.OC.Design.Interview.Presentation.InterviewTreeNode)n).Node == group);
+            InterviewItemCacheMapper mapper = new InterviewItemCacheMapper();
+            mapper.StoreData(new NodeCollection(new[] { checkBox }), CopyCutOperation.Copy);
+            Point at = tree.PointToScreen(new Point(groupNode.Bounds.X + 2, groupNode.Bounds.Y + groupNode.Bounds.Height / 2));
+            editor.GetType().GetField("_dragSource", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(editor, page);
+            Call(editor, "HandleDragDrop", new DragEventArgs(new DataObject(mapper), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.Move), true);
+            Assert.Same(group, checkBox.Parent);
+            Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+            Assert.All(System.Xml.Linq.XElement.Parse(group.Layout).Descendants("td"), td => Assert.True(
+                td.Elements("insert").Select(i => (string)i.Attribute("name") + "/" + (string)i.Attribute("answer")).Distinct().Count() <= 1, td.ToString()));
+            Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
+            Assert.Same(page, checkBox.Parent);
+            Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+            File.Delete(path);
+            Assert.Equal(pageLayout, page.Layout);
         }
 
         [Fact]

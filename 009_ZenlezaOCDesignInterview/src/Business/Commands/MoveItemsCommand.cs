@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface;
@@ -203,6 +205,14 @@ namespace Zenleza.OC.Design.Interview.Business.Commands {
                 foreach (INode nodeToMove in nodesToMove) {
                     nodeToMove.Accept(this);
                 }
+            }
+            // Moved out of another container, the nodes go, together, below all the rows the target's
+            // container shows, as pasted nodes do; the shift is undone with the move.
+            ILayoutableContainer container = target as ILayoutableContainer ?? target.FindContainer();
+            Control[] controls = nodesToMove.OfType<ILayoutable>().SelectMany(n => n.GetLayoutElements()).OfType<Control>().ToArray();
+            if (_relativeLayout && container != null && controls.Length > 0 && container != (source as ILayoutableContainer ?? source.FindContainer())) {
+                int offset = container.CoreLayoutElement.GetLastRow() * container.CoreLayoutElement.GridSizeY - controls.Min(c => c.Top);
+                Array.ForEach(controls, c => Commands.Add(new SetValueCommand(c, c.Top + offset, "Top")));
             }
             Commands.Add(removeCommand);
             // Relative layout is passed through from the caller; the final false is the same value
