@@ -541,6 +541,32 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void PageOfAQuestionnaireOpenedFromAFileIsRenamedInTheTreeByItsTitle()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(NewQuestionnaire()), file, null));
+                WhenShown(f => f is InterviewSelector, d =>
+                    {
+                        WhenFileDialogShown(file);
+                        ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
+                    });
+                _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
+                Application.DoEvents();
+                InterviewTreeForm editor = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                Select(editor, Questionnaire(editor).Children[0]);
+                object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
+                TypeDescriptor.GetProperties(shown)["Text"].SetValue(shown, "Contact");
+                Assert.Equal("Contact", Field<TreeView>(editor, "_tree").Nodes[0].Nodes[0].Text);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void TaskListShowsTheQuestionnairesMessages()
         {
             InterviewTreeForm editor = NewQuestionnaire();

@@ -42,7 +42,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
             _metaData = new MetaDataDictionary(MetaDataConstants.GetStaticDataMetaDataConstants());
         }
 
-        public Page(QuestionnairePage backendPage) : base(backendPage.Name, backendPage.Description, backendPage.Description)
+        public Page(QuestionnairePage backendPage) : base(backendPage.Name, backendPage.Description)
         {
             PageCustomProperties properties;
             properties = new PageCustomProperties(backendPage.CustomProperties);
