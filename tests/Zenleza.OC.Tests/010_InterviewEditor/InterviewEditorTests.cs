@@ -303,18 +303,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
         {
             InterviewTreeForm editor = NewQuestionnaire();
             IPage page = (IPage)Questionnaire(editor).Children[0];
-            foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
-            {
-                Select(editor, page);
-                AddElement(editor, type);
-            }
-            Select(editor, page);
-            Field<ToolStripItem>(editor, "_addGroupMenuItem").PerformClick();
-            IGroup group = page.Children.OfType<IGroup>().Single();
-            Select(editor, group);
-            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
-            Select(editor, ((INode)group).Children[0]);
-            Field<ToolStripItem>(editor, "_addOptionMenuItem").PerformClick();
+            IGroup group = AddCheckBoxAndAGroupWithAnAddedOption(editor, page);
             // The check box's row on the page is the added option's row in the group.
             Select(editor, page.Children.OfType<ICheckBoxElement>().Single());
             Call(editor, "DoCut");
@@ -324,8 +313,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
             try
             {
                 Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
-                Assert.All(System.Xml.Linq.XElement.Parse(group.Layout).Descendants("td"), td => Assert.True(
-                    td.Elements("insert").Select(i => (string)i.Attribute("name") + "/" + (string)i.Attribute("answer")).Distinct().Count() <= 1, td.ToString()));
+                AssertOneElementACell(group);
             }
             finally
             {
@@ -333,11 +321,12 @@ namespace Zenleza.OC.Tests.InterviewEditor
             }
         }
 
-        [Fact]
-        public void CheckBoxDraggedIntoAGroupTakesARowBelowAnOptionAddedThereAndUndoes()
+        /// <summary>
+        /// Adds a text box and a check box to the page, then a group with a radio button whose added option
+        /// stands on the check box's row.
+        /// </summary>
+        private static IGroup AddCheckBoxAndAGroupWithAnAddedOption(InterviewTreeForm editor, IPage page)
         {
-            InterviewTreeForm editor = NewQuestionnaire();
-            IPage page = (IPage)Questionnaire(editor).Children[0];
             foreach (Type type in new[] { typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement), typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement) })
             {
                 Select(editor, page);
@@ -350,6 +339,21 @@ namespace Zenleza.OC.Tests.InterviewEditor
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.RadioButtonElement));
             Select(editor, ((INode)group).Children[0]);
             Field<ToolStripItem>(editor, "_addOptionMenuItem").PerformClick();
+            return group;
+        }
+
+        private static void AssertOneElementACell(IGroup group)
+        {
+            Assert.All(System.Xml.Linq.XElement.Parse(group.Layout).Descendants("td"), td => Assert.True(
+                td.Elements("insert").Select(i => (string)i.Attribute("name") + "/" + (string)i.Attribute("answer")).Distinct().Count() <= 1, td.ToString()));
+        }
+
+        [Fact]
+        public void CheckBoxDraggedIntoAGroupTakesARowBelowAnOptionAddedThereAndUndoes()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            IGroup group = AddCheckBoxAndAGroupWithAnAddedOption(editor, page);
             INode checkBox = page.Children.OfType<ICheckBoxElement>().Single();
             Select(editor, checkBox);
             string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
@@ -365,8 +369,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(editor, "HandleDragDrop", new DragEventArgs(new DataObject(mapper), 0, at.X, at.Y, DragDropEffects.All, DragDropEffects.Move), true);
             Assert.Same(group, checkBox.Parent);
             Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
-            Assert.All(System.Xml.Linq.XElement.Parse(group.Layout).Descendants("td"), td => Assert.True(
-                td.Elements("insert").Select(i => (string)i.Attribute("name") + "/" + (string)i.Attribute("answer")).Distinct().Count() <= 1, td.ToString()));
+            AssertOneElementACell(group);
             Field<ToolStripItem>(editor, "_mnuEditUndo").PerformClick();
             Assert.Same(page, checkBox.Parent);
             Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
