@@ -517,16 +517,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
             string folder = Path.Combine(Path.GetTempPath(), "_" + Path.GetFileName(file));
             try
             {
-                // Saved as Save As to a file saves it, then opened from that file by File > Open.
-                Assert.True(ResourceStore.Save(Questionnaire(NewQuestionnaire()), file, null));
-                WhenShown(f => f is InterviewSelector, d =>
-                    {
-                        WhenFileDialogShown(file);
-                        ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
-                    });
-                _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
-                Application.DoEvents();
-                InterviewTreeForm editor = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                InterviewTreeForm editor = SavedAndOpenedByFileOpen(file);
                 Questionnaire(editor).Text = "Saved again";
 
                 Field<ToolStripItem>(editor, "_mnuSave").PerformClick();
@@ -543,21 +534,29 @@ namespace Zenleza.OC.Tests.InterviewEditor
             }
         }
 
+        /// <summary>
+        /// A new questionnaire saved to the file as Save As to a file saves it, then opened from that file by File > Open.
+        /// </summary>
+        private InterviewTreeForm SavedAndOpenedByFileOpen(string file)
+        {
+            Assert.True(ResourceStore.Save(Questionnaire(NewQuestionnaire()), file, null));
+            WhenShown(f => f is InterviewSelector, d =>
+                {
+                    WhenFileDialogShown(file);
+                    ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
+                });
+            _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
+            Application.DoEvents();
+            return _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+        }
+
         [Fact]
         public void PageOfAQuestionnaireOpenedFromAFileIsRenamedInTheTreeByItsTitle()
         {
             string file = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
             try
             {
-                Assert.True(ResourceStore.Save(Questionnaire(NewQuestionnaire()), file, null));
-                WhenShown(f => f is InterviewSelector, d =>
-                    {
-                        WhenFileDialogShown(file);
-                        ((Button)d.Controls.Find("_btnOpenFromFile", true).Single()).PerformClick();
-                    });
-                _host.Application.GetMenuItem("mnuOpenInterview", PlugIn).PerformClick();
-                Application.DoEvents();
-                InterviewTreeForm editor = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                InterviewTreeForm editor = SavedAndOpenedByFileOpen(file);
                 Select(editor, Questionnaire(editor).Children[0]);
                 object shown = PropertyViewerService.Instance.PropertyViewer.PropertyGrid.SelectedObject;
                 TypeDescriptor.GetProperties(shown)["Text"].SetValue(shown, "Contact");
