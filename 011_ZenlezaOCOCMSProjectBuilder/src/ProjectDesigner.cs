@@ -220,6 +220,23 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
             get { return _mnuMain; }
         }
 
+        /// <summary>
+        /// Mono runs the shortcut keys of every window's menu under the main window, not only of
+        /// the active one, so the File and Edit menus take their keys only while this window is
+        /// active.
+        /// </summary>
+        protected override void OnActivated(EventArgs e)
+        {
+            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = true;
+            base.OnActivated(e);
+        }
+
+        protected override void OnDeactivate(EventArgs e)
+        {
+            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = false;
+            base.OnDeactivate(e);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (_components != null))

@@ -318,6 +318,21 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void DeleteInATextBoxStaysInTheEditorWithAProjectBuilderOpen()
+        {
+            _host.Application.GetFileNewMenuItem().DropDownItems.OfType<CommandMenuItem>()
+                 .Single(i => i.Command is OCMS.ProjectBuilder.Commands.NewWorkflowCommand).PerformClick();
+            var designer = _host.Application.GetMainForm().MdiChildren.OfType<OCMS.ProjectBuilder.ProjectDesigner>().Last();
+            TextBox description = Find<TextBox>(Panel(NewProject()), "txtDescription");
+            description.Focus();
+            Message delete = Message.Create(description.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+
+            Assert.False(description.PreProcessMessage(ref delete));
+            designer.SetDirtyState(false);
+            designer.Close();
+        }
+
+        [Fact]
         public void StaticDataTabAddsAPairAndDeleteRemovesIt()
         {
             Editor editor = NewProject();
