@@ -384,6 +384,27 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             DoUpdateTaskList();
         }
 
+        /// <summary>
+        /// Mono runs the shortcut keys of every window's menus under the main window, not only of
+        /// the active one, so the File and Edit menus and the tree's context menus take their keys
+        /// only while this window is active.
+        /// </summary>
+        protected override void OnActivated(EventArgs e)
+        {
+            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = _questionnaireContextMenu.Enabled =
+                _pageContextMenu.Enabled = _groupContextMenu.Enabled = _elementContextMenu.Enabled =
+                _optionContextMenu.Enabled = _ctxTextBox.Enabled = _ctxMultiSelect.Enabled = true;
+            base.OnActivated(e);
+        }
+
+        protected override void OnDeactivate(EventArgs e)
+        {
+            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = _questionnaireContextMenu.Enabled =
+                _pageContextMenu.Enabled = _groupContextMenu.Enabled = _elementContextMenu.Enabled =
+                _optionContextMenu.Enabled = _ctxTextBox.Enabled = _ctxMultiSelect.Enabled = false;
+            base.OnDeactivate(e);
+        }
+
         private void DoUpdateTaskList()
         {
             if (ShowTaskListCommand.Instance.TaskList != null)

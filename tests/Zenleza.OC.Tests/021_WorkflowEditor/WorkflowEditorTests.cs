@@ -333,6 +333,23 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void DeleteInATextBoxStaysInTheEditorWithAQuestionnaireOpen()
+        {
+            _host.Application.GetMenuItem("mnuNewInterview", PlugInFacade.Instance.GetPlugIn("InterviewEditor")).PerformClick();
+            var questionnaire = _host.Application.GetMainForm().MdiChildren.OfType<OCMS.InterviewEditor.Editors.InterviewTreeForm>().Last();
+            INode page = Field<INode>(questionnaire, "_interview").Children[0];
+            InterviewEditor.InterviewEditorTests.Select(questionnaire, page);
+            InterviewEditor.InterviewEditorTests.AddElement(questionnaire, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            InterviewEditor.InterviewEditorTests.Select(questionnaire, page.Children[1]);
+            TextBox description = Find<TextBox>(Panel(NewProject()), "txtDescription");
+            description.Focus();
+            Message delete = Message.Create(description.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+
+            Assert.False(description.PreProcessMessage(ref delete));
+            Assert.Equal(2, page.Children.Count);
+        }
+
+        [Fact]
         public void StaticDataTabAddsAPairAndDeleteRemovesIt()
         {
             Editor editor = NewProject();
