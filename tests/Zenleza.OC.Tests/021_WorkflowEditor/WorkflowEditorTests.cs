@@ -308,45 +308,39 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Assert.Equal(0, second.Predecessors.Count);
         }
 
-        /// <summary>Selects the grid's first row and hands Delete on as the message loop does.</summary>
+        /// <summary>Selects the grid's first row and presses Delete there.</summary>
         private static void PressDeleteOnFirstRow(DataGrid grid)
         {
             grid.Select(0);
-            grid.Focus();
-            Message delete = Message.Create(grid.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-            grid.PreProcessMessage(ref delete);
+            PressDelete(grid);
+        }
+
+        /// <summary>Focuses the control and hands Delete on as the message loop does; true when it was taken as a command.</summary>
+        private static bool PressDelete(Control control)
+        {
+            control.Focus();
+            Message delete = Message.Create(control.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
+            return control.PreProcessMessage(ref delete);
         }
 
         [Fact]
-        public void DeleteInATextBoxStaysInTheEditorWithAProjectBuilderOpen()
+        public void DeleteInATextBoxStaysInTheEditorWithAProjectBuilderAndAQuestionnaireOpen()
         {
             _host.Application.GetFileNewMenuItem().DropDownItems.OfType<CommandMenuItem>()
                  .Single(i => i.Command is OCMS.ProjectBuilder.Commands.NewWorkflowCommand).PerformClick();
             var designer = _host.Application.GetMainForm().MdiChildren.OfType<OCMS.ProjectBuilder.ProjectDesigner>().Last();
-            TextBox description = Find<TextBox>(Panel(NewProject()), "txtDescription");
-            description.Focus();
-            Message delete = Message.Create(description.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-
-            Assert.False(description.PreProcessMessage(ref delete));
-            designer.SetDirtyState(false);
-            designer.Close();
-        }
-
-        [Fact]
-        public void DeleteInATextBoxStaysInTheEditorWithAQuestionnaireOpen()
-        {
             _host.Application.GetMenuItem("mnuNewInterview", PlugInFacade.Instance.GetPlugIn("InterviewEditor")).PerformClick();
             var questionnaire = _host.Application.GetMainForm().MdiChildren.OfType<OCMS.InterviewEditor.Editors.InterviewTreeForm>().Last();
             INode page = Field<INode>(questionnaire, "_interview").Children[0];
             InterviewEditor.InterviewEditorTests.Select(questionnaire, page);
             InterviewEditor.InterviewEditorTests.AddElement(questionnaire, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
             InterviewEditor.InterviewEditorTests.Select(questionnaire, page.Children[1]);
-            TextBox description = Find<TextBox>(Panel(NewProject()), "txtDescription");
-            description.Focus();
-            Message delete = Message.Create(description.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
 
-            Assert.False(description.PreProcessMessage(ref delete));
+            // Neither the project builder's Edit > Delete nor the questionnaire's Remove takes the key.
+            Assert.False(PressDelete(Find<TextBox>(Panel(NewProject()), "txtDescription")));
             Assert.Equal(2, page.Children.Count);
+            designer.SetDirtyState(false);
+            designer.Close();
         }
 
         [Fact]
