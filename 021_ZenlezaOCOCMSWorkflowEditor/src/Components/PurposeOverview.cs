@@ -707,6 +707,20 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		{
 			applyFilter();
 		}
+
+		/// <summary>
+		/// Delete with rows selected is taken before the grid sees it and does nothing: Mono's
+		/// DataGrid otherwise removes the selected rows from the view, which allows no delete and
+		/// throws, so the dialog closed and left the main window disabled.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			if (keyData == Keys.Delete && _purposesOverviewGrid.ContainsFocus && _purposesOverviewGrid.IsSelected(_purposesOverviewGrid.CurrentRowIndex))
+			{
+				return true;
+			}
+			return base.ProcessCmdKey(ref msg, keyData);
+		}
 		#endregion
 
 		/// <summary>

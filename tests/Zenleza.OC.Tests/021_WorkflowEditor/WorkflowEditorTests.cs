@@ -530,7 +530,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void PurposesOverviewEditsARule()
+        public void PurposesOverviewEditsARuleAndDeleteRemovesNoRow()
         {
             Editor editor = NewProject();
             Phase phase = AddPhase(editor);
@@ -539,7 +539,12 @@ namespace Zenleza.OC.Tests.WorkflowEditor
 
             WhenShown<PurposesOverview>(d =>
                 {
-                    Find<DataGrid>(d, "_purposesOverviewGrid")[0, 2] = purpose;
+                    DataGrid grid = Find<DataGrid>(d, "_purposesOverviewGrid");
+                    grid.Focus();
+                    // A click on the row header ends the edit that focusing started.
+                    grid.EndEdit(grid.TableStyles[0].GridColumnStyles[0], 0, true);
+                    PressDeleteOnFirstRow(grid);
+                    grid[0, 2] = purpose;
                     Find<Button>(d, "_saveButton").PerformClick();
                 });
             ClickMenu(editor, "mnuPurposesOverview");
