@@ -52,13 +52,11 @@ namespace Zenleza.DataExport
         {
             get
             {
-                return CharacterEncoding != null ? CharacterEncoding.EncodingName : null;
+                return CharacterEncoding != null ? CharacterEncoding.WebName : null;
             }
             set
             {
                 // Throws if value is null or if the platform does not recognise the encoding name.
-                // The getter gives back the display name, which may not be accepted here, so a
-                // round trip can fail.
                 CharacterEncoding = Encoding.GetEncoding(value);
             }
         }

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.IO;
 using System.Text;
 using System.Xml;
+using System.Xml.Serialization;
 using Xunit;
 using Zenleza.DataExport;
 using Zenleza.DataExport.Configuration;
@@ -109,6 +110,11 @@ namespace Zenleza.OC.Tests.DataExport
             Assert.Equal("person.xml", file.DefaultFileName);
             Assert.Equal("Ada", instance.SelectSingleNode("/p:Person/p:Name", ns).InnerText);
             Assert.Equal("3", instance.SelectSingleNode("/p:Person/p:Children", ns).InnerText);
+            // The export server hands the file on in its XML form, which must give back its encoding.
+            var serializer = new XmlSerializer(typeof(File));
+            var xml = new StringWriter();
+            serializer.Serialize(xml, file);
+            Assert.Equal("utf-8", ((File)serializer.Deserialize(new StringReader(xml.ToString()))).CharacterEncoding.WebName);
         }
 
         [Fact]
