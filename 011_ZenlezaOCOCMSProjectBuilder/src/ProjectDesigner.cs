@@ -785,6 +785,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         /// </summary>
         private void GroupControl1SelectionChanged(object sender, EventArgs e)
         {
+            SetEditMenuItems();
             IWorkflowNode[] selection = _groupControl1.GetSelectedNodes();
             OcmsFrameworkFacade.Instance.ShowProperties(selection, _menuToTransfer);
 
@@ -804,6 +805,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         /// </summary>
         private void GroupControl1HeaderEnter(object sender, EventArgs e)
         {
+            SetEditMenuItems();
             if ( (_groupControl1.SelectedColumn == null) && _groupControl1.IsSelected(_groupControl1))
             {
                 ShowProjectProperties();
@@ -820,11 +822,13 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
 
         private void GroupControl1ListEnter(object sender, EventArgs e)
         {
+            SetEditMenuItems();
             OcmsFrameworkFacade.Instance.ShowProperties(_groupControl1.GetSelectedNodes(), _menuToTransfer);
         }
 
         private void GroupControl1ColumnSelectionChanged(object sender, EventArgs e)
         {
+            SetEditMenuItems();
             if (_groupControl1.SelectedColumn == null && _groupControl1.IsSelected(_groupControl1))
             {  
                 ShowProjectProperties();
@@ -901,7 +905,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         /// <summary>
         /// The order of the assignments matters: _mnuDelete reads _mnuCopy, and the dividers and
         /// the Edit/Detach items read values set just above. The last if/else block overrides
-        /// _mnuAdd again according to the type of the active selection.
+        /// _mnuAdd again according to the type of the active selection. It runs on every change of
+        /// selection or focus in the grid too, so that the shortcut keys do what the items show.
         /// </summary>
         private void SetEditMenuItems()
         {
@@ -915,7 +920,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
                 = (selection.Length > 0) &&
                     (_groupControl1.ActiveSelection.ParentContainer != null);
 
-            _mnuDelete.Enabled = _mnuCopy.Enabled || (_groupControl1.SelectedColumn != null);
+            // As in DeleteItems, a selected role is deleted only while the header has focus.
+            _mnuDelete.Enabled = _mnuCopy.Enabled || (_groupControl1.HeaderHasFocus && _groupControl1.SelectedColumn != null);
             _mnuPaste.Enabled = PasteTo();
 
             _mnuAttachInterview.Enabled = questionnaireSelected &&
@@ -1024,6 +1030,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         private void MnuCopyClick(object sender, EventArgs e)
         {
             CopyItems();
+            SetEditMenuItems();
         }
 
         /// <summary>

@@ -56,6 +56,16 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             GroupControl group = Assert.IsType<GroupControl>(Assert.Single(Items(transaction)));
             CustomInterviewActivityControl activity = Assert.IsType<CustomInterviewActivityControl>(Assert.Single(Items(group)));
             Assert.True(activity.Activity.HasPermission(column.Role, PermissionType.Write));
+
+            // New selects the project row with the list focused, where Delete leaves the project
+            // and its selected role; on an activity it removes the activity.
+            Control list = grid.Controls.OfType<ContainerSubControl>().Single();
+            WorkflowEditor.WorkflowEditorTests.PressDelete(list);
+            Assert.Same(transaction, Assert.Single(Items(grid)));
+            Assert.Same(column, Assert.Single(grid.Columns));
+            Select(grid, activity);
+            WorkflowEditor.WorkflowEditorTests.PressDelete(list);
+            Assert.Empty(group.WorkflowGroup.Children);
             Close(designer);
         }
 
@@ -403,10 +413,13 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             return Enumerable.Range(0, container.Count).Select(i => container[i]).ToList();
         }
 
+        /// <summary>
+        /// Selects the item as a press on it does: the active row first, then the selection.
+        /// </summary>
         private static void Select(GroupList grid, Item item)
         {
-            grid.SetSelectedItems(item);
             grid.ActiveSelection = item;
+            grid.SetSelectedItems(item);
         }
 
         private static void Click(ProjectDesigner designer, string name)

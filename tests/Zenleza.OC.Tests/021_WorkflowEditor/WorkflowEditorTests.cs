@@ -316,7 +316,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         /// <summary>Focuses the control and hands Delete on as the message loop does; true when it was taken as a command.</summary>
-        private static bool PressDelete(Control control)
+        internal static bool PressDelete(Control control)
         {
             control.Focus();
             Message delete = Message.Create(control.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);

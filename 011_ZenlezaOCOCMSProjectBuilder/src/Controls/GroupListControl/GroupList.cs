@@ -610,10 +610,11 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
         {
             SelectedColumn = null;
 
-            // SetSelectedItems raises SelectionChanged, which focuses the list body, so focus is
-            // handed back to the header at the end. Keep this order.
-            SetSelectedItems(this);
+            // SetSelectedItems raises SelectionChanged, whose handlers read the active row set
+            // before it, and focuses the list body, so focus is handed back to the header at the
+            // end. Keep this order.
             ActiveSelection = this;
+            SetSelectedItems(this);
             _header.Focus();
         }
 
@@ -779,8 +780,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                     // ancestor that has one. On the last item nothing changes.
                     if (nodeItem != null && nodeItem.Count > 0)
                     {
-                        SetSelectedItems(nodeItem[0]);
                         ActiveSelection = nodeItem[0];
+                        SetSelectedItems(nodeItem[0]);
                     }
                     else
                     {
@@ -791,8 +792,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                             int index = parentItem.IndexOf(item);
                             if (index < parentItem.Count - 1)
                             {
-                                SetSelectedItems(parentItem[index + 1]);
                                 ActiveSelection = parentItem[index + 1];
+                                SetSelectedItems(parentItem[index + 1]);
                                 break;
                             }
                             item = parentItem;
