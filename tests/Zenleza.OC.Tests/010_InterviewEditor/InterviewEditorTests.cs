@@ -163,20 +163,25 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
-        public void RightClickedPageTakesTheCheckBoxAddedAfterATextBox()
+        public void ClickedPageTakesTheElementsAddedAfterATextBox()
         {
             InterviewTreeForm editor = NewQuestionnaire();
             IPage page = (IPage)Questionnaire(editor).Children[0];
             TreeView tree = Field<TreeView>(editor, "_tree");
             Rectangle bounds = tree.Nodes[0].Nodes[0].Bounds;
             MouseEventArgs rightClick = new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + bounds.Height / 2, 0);
+            MouseEventArgs leftClick = new MouseEventArgs(MouseButtons.Left, 1, rightClick.X, rightClick.Y, 0);
             // Under Mono the first right click also selects the page in the native tree, on its mouse up.
             Call(tree, "OnMouseDown", rightClick);
             Call(tree, "OnMouseUp", rightClick);
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            Call(tree, "OnMouseDown", leftClick);
+            Call(tree, "OnMouseUp", leftClick);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.LabelElement));
+            Assert.IsAssignableFrom<ILabelElement>(page.Children.Last());
+
             Call(tree, "OnMouseDown", rightClick);
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement));
-
             Assert.IsAssignableFrom<ICheckBoxElement>(page.Children.Last());
         }
 

@@ -168,11 +168,11 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView
         {
             base.OnMouseDown(e);
             TreeNode node = GetNodeAt(e.X, e.Y);
-            // A click, other than a right click, on the node that the native tree already holds as
-            // selected clears the native selection and raises SelectionChanged without touching
-            // SelectedNodes. GetNodeAt returns null on empty space, so this branch is also taken
-            // there when the native tree has nothing selected.
-            if (node == base.SelectedNode && e.Button != MouseButtons.Right)
+            // A click, other than a right click, on a node in SelectedNodes that the native tree
+            // also holds as selected clears the native selection and raises SelectionChanged without
+            // touching SelectedNodes. GetNodeAt returns null on empty space, so this branch is also
+            // taken there when the native tree has nothing selected.
+            if (node == base.SelectedNode && e.Button != MouseButtons.Right && (node == null || SelectedNodes.Contains(node)))
             {
                 // get out of edit mode when click on the empty area
                 base.SelectedNode = null;
@@ -181,9 +181,11 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView
             }
             else
             {
-                // A right click on an unselected node selects it before any context menu opens. A
-                // right click on a node that is already selected leaves a multi-selection intact.
-                if (node != null && e.Button == MouseButtons.Right)
+                // A right click on a node not in SelectedNodes selects it before any context menu
+                // opens, and so does a left click on one that the native tree still holds as selected
+                // (another node was selected by code since), which the native tree does not select
+                // again. A right click on a node in SelectedNodes leaves a multi-selection intact.
+                if (node != null && (e.Button == MouseButtons.Right || node == base.SelectedNode))
                 {
                     if (!SelectedNodes.Contains(node))
                         SelectNode(node);
