@@ -56,5 +56,17 @@ namespace Zenleza.OC.Tests.DesignInterview
             Assert.Equal(new[] { "S", "L" }, options);
             Assert.Equal(2, page.Preorder.Count(n => n is IDropDownElement));
         }
+
+        [Fact]
+        public void A_refused_page_condition_is_named_in_words()
+        {
+            INode page = QuestionnaireFixtures.CreateQuestionnaire("Condition").Children[0];
+
+            // A page condition is a purpose rule, so a script comparison is refused with the text the
+            // property grid shows.
+            var refused = Assert.Throws<SetValueCommand.InvalidPropertyValueException>(
+                () => new CommandStack().Execute(new SetValueCommand(page, "1 == 1", "Condition")));
+            Assert.Equal("The condition is not valid: \"and\" or \"or\" is expected between purpose names.", refused.Message);
+        }
     }
 }
