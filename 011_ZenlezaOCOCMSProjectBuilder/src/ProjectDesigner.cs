@@ -220,21 +220,23 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
             get { return _mnuMain; }
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            Activated += EnableMenus;
+            Deactivate += EnableMenus;
+            MdiParent.MdiChildActivate += EnableMenus;
+        }
+
         /// <summary>
         /// Mono runs the shortcut keys of every window's menu under the main window, not only of
         /// the active one, so the File and Edit menus take their keys only while this window is
-        /// active.
+        /// the main window's active child. Mono raises no Activated on the child that comes to the
+        /// front when a maximized child closes, only the main window's MdiChildActivate.
         /// </summary>
-        protected override void OnActivated(EventArgs e)
+        private void EnableMenus(object sender, EventArgs e)
         {
-            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = true;
-            base.OnActivated(e);
-        }
-
-        protected override void OnDeactivate(EventArgs e)
-        {
-            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = false;
-            base.OnDeactivate(e);
+            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = MdiParent.ActiveMdiChild == this;
         }
 
         protected override void Dispose(bool disposing)
@@ -1216,6 +1218,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
 
         private void ProjectDesigner_Closed(object sender, EventArgs e)
         {
+            MdiParent.MdiChildActivate -= EnableMenus;
             OcmsFrameworkFacade.Instance.ClearProperties();
         }
 

@@ -387,22 +387,15 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         /// <summary>
         /// Mono runs the shortcut keys of every window's menus under the main window, not only of
         /// the active one, so the File and Edit menus and the tree's context menus take their keys
-        /// only while this window is active.
+        /// only while this window is the main window's active child. Mono raises no Activated on
+        /// the child that comes to the front when a maximized child closes, only the main window's
+        /// MdiChildActivate.
         /// </summary>
-        protected override void OnActivated(EventArgs e)
+        private void EnableMenus(object sender, EventArgs e)
         {
             _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = _questionnaireContextMenu.Enabled =
                 _pageContextMenu.Enabled = _groupContextMenu.Enabled = _elementContextMenu.Enabled =
-                _optionContextMenu.Enabled = _ctxTextBox.Enabled = _ctxMultiSelect.Enabled = true;
-            base.OnActivated(e);
-        }
-
-        protected override void OnDeactivate(EventArgs e)
-        {
-            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = _questionnaireContextMenu.Enabled =
-                _pageContextMenu.Enabled = _groupContextMenu.Enabled = _elementContextMenu.Enabled =
-                _optionContextMenu.Enabled = _ctxTextBox.Enabled = _ctxMultiSelect.Enabled = false;
-            base.OnDeactivate(e);
+                _optionContextMenu.Enabled = _ctxTextBox.Enabled = _ctxMultiSelect.Enabled = MdiParent.ActiveMdiChild == this;
         }
 
         private void DoUpdateTaskList()
@@ -2172,6 +2165,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 
         protected override void OnClosed(EventArgs e)
         {
+            MdiParent.MdiChildActivate -= EnableMenus;
             base.OnClosed(e);
             DoUpdateTaskList();
         }
@@ -2179,6 +2173,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            Activated += EnableMenus;
+            Deactivate += EnableMenus;
+            MdiParent.MdiChildActivate += EnableMenus;
             DoUpdateTaskList();
         }
 

@@ -323,6 +323,35 @@ namespace Zenleza.OC.Tests.ProjectBuilder
         }
 
         [Fact]
+        public void MenusWorkInTheWindowThatAClosedMaximizedWindowBringsToTheFront()
+        {
+            Form main = _host.Application.GetMainForm();
+            main.Show();
+            // Mono brings the first visible window to the front when a maximized one closes, so the
+            // windows that other tests left open are hidden meanwhile (and shown again at normal size).
+            Form[] others = main.MdiChildren;
+            Array.ForEach(others, f => f.Hide());
+            ProjectDesigner designer = NewProject();
+            designer.WindowState = FormWindowState.Maximized;
+            ToolStripItem newQuestionnaire = _host.Application.GetMenuItem("mnuNewInterview", PlugInFacade.Instance.GetPlugIn("InterviewEditor"));
+            newQuestionnaire.PerformClick();
+            main.ActiveMdiChild.Close();
+            Select(Grid(designer), ((ItemContainer)((ItemContainer)Grid(designer)[0])[0])[0]);
+            Click(designer, "_mnuCopy");
+
+            // The reverse: the project builder, picked again, closes and the questionnaire comes to the front.
+            newQuestionnaire.PerformClick();
+            var questionnaire = (OCMS.InterviewEditor.Editors.InterviewTreeForm)main.ActiveMdiChild;
+            designer.Activate();
+            Close(designer);
+            InterviewEditor.InterviewEditorTests.Select(questionnaire, Field<INode>(questionnaire, "_interview").Children[0]);
+            Assert.True(Field<ToolStripItem>(questionnaire, "_groupAddMenuItem").Enabled);
+            questionnaire.WindowState = FormWindowState.Normal;
+            questionnaire.Close();
+            Array.ForEach(others, f => f.Show());
+        }
+
+        [Fact]
         public void OptionsPageKeepsTheLayoutPath()
         {
             string layout = Path.GetTempFileName();
