@@ -335,8 +335,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 				return;
 			}
 			// Enabled only when the current row is also selected. This is refreshed on mouse-up,
-			// not on keyboard navigation.
-			removeRoleButton.Enabled = (aclDataGrid.CurrentRowIndex >= 0) && aclDataGrid.IsSelected(aclDataGrid.CurrentRowIndex);
+			// not on keyboard navigation. Mono's grid keeps CurrentRowIndex 0 when the list is empty.
+			removeRoleButton.Enabled = (aclDataGrid.CurrentRowIndex >= 0) && aclDataGrid.CurrentRowIndex < aclView.Entries.Count && aclDataGrid.IsSelected(aclDataGrid.CurrentRowIndex);
 		}
 		#endregion
 

@@ -256,8 +256,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
         private void SetRemoveButtonEnabled()
         {
             // Remove is enabled only when the current row is also selected. This is re-evaluated
-            // only on mouse-up.
-            removeButton.Enabled = dataGrid1.CurrentRowIndex >= 0 && dataGrid1.IsSelected( dataGrid1.CurrentRowIndex );
+            // only on mouse-up. Mono's grid keeps CurrentRowIndex 0 when the list is empty.
+            removeButton.Enabled = dataGrid1.CurrentRowIndex >= 0 && dataGrid1.CurrentRowIndex < model.ToArray().Length && dataGrid1.IsSelected( dataGrid1.CurrentRowIndex );
         }
 
         private int[] GetDataGridSelectedRows( DataGrid grid )

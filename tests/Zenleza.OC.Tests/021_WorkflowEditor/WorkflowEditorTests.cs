@@ -293,6 +293,8 @@ namespace Zenleza.OC.Tests.WorkflowEditor
 
             PressDeleteOnFirstRow(grid);
             Assert.Empty(phase.Acl.Entries.Cast<AclEntry>());
+            MouseUp(grid);
+            Assert.False(Find<Button>(acl, "removeRoleButton").Enabled);
         }
 
         [Fact]
@@ -321,6 +323,13 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             control.Focus();
             Message delete = Message.Create(control.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
             return control.PreProcessMessage(ref delete);
+        }
+
+        /// <summary>Releases the left button over the control as the end of a click there does.</summary>
+        private static void MouseUp(Control control)
+        {
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
         }
 
         [Fact]
@@ -356,6 +365,8 @@ namespace Zenleza.OC.Tests.WorkflowEditor
 
             PressDeleteOnFirstRow(Find<DataGrid>(staticData, "dataGrid1"));
             Assert.Equal(0, phase.StaticData.Count);
+            MouseUp(Find<DataGrid>(staticData, "dataGrid1"));
+            Assert.False(Find<Button>(staticData, "removeButton").Enabled);
         }
 
         [Fact]
