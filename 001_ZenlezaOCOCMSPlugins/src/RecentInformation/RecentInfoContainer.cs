@@ -63,7 +63,8 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
 
         /// <summary>
         /// Puts the entry at the top of the assembly's list; an entry for the same resource
-        /// (same name and server, and for a file the same location) is replaced.
+        /// (same name and server, or for a file the same location, as a path or a file://
+        /// address) is replaced.
         /// </summary>
         internal static void AddRecentInfoItem(string assemblyName, RecentInfoItem item)
         {
@@ -122,9 +123,20 @@ namespace Zenleza.OC.OCMS.Plugins.RecentInformation
 
         private static bool IsSameResource(RecentInfoItem first, RecentInfoItem second)
         {
-            return String.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase)
-                   && String.Equals(first.ServerName ?? String.Empty, second.ServerName ?? String.Empty, StringComparison.OrdinalIgnoreCase)
-                   && (!String.IsNullOrEmpty(first.ServerName) || String.Equals(first.Location ?? String.Empty, second.Location ?? String.Empty, StringComparison.OrdinalIgnoreCase));
+            return String.Equals(first.ServerName ?? String.Empty, second.ServerName ?? String.Empty, StringComparison.OrdinalIgnoreCase)
+                   && (String.IsNullOrEmpty(first.ServerName)
+                       ? String.Equals(FilePath(first.Location), FilePath(second.Location), StringComparison.OrdinalIgnoreCase)
+                       : String.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Save As records a file by its path, File > Open and Save by its content location (the
+        /// path behind "file://") and the resource's own name.
+        /// </summary>
+        private static string FilePath(string location)
+        {
+            string prefix = Uri.UriSchemeFile + Uri.SchemeDelimiter;
+            return location != null && location.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) ? location.Substring(prefix.Length) : location ?? String.Empty;
         }
 
         /// <summary>

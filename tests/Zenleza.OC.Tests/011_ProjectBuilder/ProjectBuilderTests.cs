@@ -188,6 +188,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                                                          .Invoke(saveAs, new object[] { file }));
                 designer.SetSaveMenuItemEnable(true);
                 string saved = Describe(grid.Project);
+                RecentInfoItem savedAs = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First(i => i.Location == file);
 
                 ProjectDesigner opened = OpenedBy(() => _host.Application.OpenFile(file));
                 Assert.Equal(saved, Describe(Grid(opened).Project));
@@ -196,11 +197,12 @@ namespace Zenleza.OC.Tests.ProjectBuilder
                 Assert.Equal(saved, Describe(Grid(openedFromMenu).Project));
 
                 // Save As keeps the path on the recent list, File > Open the file's address
-                // (file:///...). A missing file would be reported in a message box.
+                // (file:///...) in its place. A missing file would be reported in a message box.
+                RecentInfoItem openedAs = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").Single(i => i.Location.EndsWith(file));
+                Assert.Equal(new Uri(file).AbsoluteUri, openedAs.Location);
                 WhenShown(f => watchMessages && f.GetType().Name == "MessageBoxForm", f => f.Close());
-                foreach (string location in new[] { file, new Uri(file).AbsoluteUri })
+                foreach (RecentInfoItem recent in new[] { savedAs, openedAs })
                 {
-                    RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First(i => i.Location == location);
                     ProjectDesigner reopened = OpenedBy(() => PlugIn.CreateOpenRecentCommand(recent).Execute());
                     Assert.Equal(saved, Describe(Grid(reopened).Project));
                     Close(reopened);
