@@ -711,11 +711,13 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		/// <summary>
 		/// Delete with rows selected is taken before the grid sees it and does nothing: Mono's
 		/// DataGrid otherwise removes the selected rows from the view, which allows no delete and
-		/// throws, so the dialog closed and left the main window disabled.
+		/// throws, so the dialog closed and left the main window disabled. Mono's grid keeps
+		/// CurrentRowIndex 0 when the view is empty.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			if (keyData == Keys.Delete && _purposesOverviewGrid.ContainsFocus && _purposesOverviewGrid.IsSelected(_purposesOverviewGrid.CurrentRowIndex))
+			if (keyData == Keys.Delete && _purposesOverviewGrid.ContainsFocus && _purposesOverviewGrid.CurrentRowIndex < ((DataView)_purposesOverviewGrid.DataSource).Count
+				&& _purposesOverviewGrid.IsSelected(_purposesOverviewGrid.CurrentRowIndex))
 			{
 				return true;
 			}

@@ -564,7 +564,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void PurposesOverviewShowsSaveBesideCancel()
+        public void PurposesOverviewShowsSaveBesideCancelAndTakesDeleteInItsEmptyGrid()
         {
             Editor editor = NewProject();
             System.Drawing.Rectangle save = System.Drawing.Rectangle.Empty;
@@ -574,6 +574,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 {
                     save = Find<Button>(d, "_saveButton").Bounds;
                     cancel = Find<Button>(d, "_cancelButton").Bounds;
+                    PressDelete(Find<DataGrid>(d, "_purposesOverviewGrid"));
                     Find<Button>(d, "_cancelButton").PerformClick();
                 });
             ClickMenu(editor, "mnuPurposesOverview");
