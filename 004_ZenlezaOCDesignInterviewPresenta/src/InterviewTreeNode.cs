@@ -247,12 +247,13 @@ namespace Zenleza.OC.Design.Interview.Presentation
             InterviewTreeNode treeNode = treeViewBuilder.Build(args.Node, commandStack);
             Nodes.Insert(index, treeNode);
 
-            // Expands and selects the new node so the user sees what was added.
+            // Expands and selects the new node alone so the user sees what was added, also while
+            // Ctrl and Shift are still held from an element's shortcut key.
             if (!IsExpanded)
                 Expand();
 
             if (TreeView != null)
-                ((MultiSelectTreeView)TreeView).SelectNode(treeNode);
+                ((MultiSelectTreeView)TreeView).SelectNode(treeNode, false, false);
 
         }
 

@@ -154,7 +154,17 @@ namespace Zenleza.OC.Tests.InterviewEditor
             InterviewTreeForm editor = NewQuestionnaire();
             IPage page = (IPage)Questionnaire(editor).Children[0];
             Select(editor, page);
-            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            // Added by its shortcut key Ctrl+Shift+F: Mono's keyboard state still holds Ctrl and Shift.
+            byte[] keys = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
+            keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0x80;
+            try
+            {
+                AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            }
+            finally
+            {
+                keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0;
+            }
 
             INode textBox = page.Children.OfType<ITextBoxElement>().Single();
             Assert.Same(textBox, editor.GetType().GetProperty("SelectedNode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor));
