@@ -2839,6 +2839,15 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 
         private void AddElement(object sender, EventArgs e)
         {
+            // Mono offers a shortcut key to every menu item in turn, not first to the tree's context
+            // menu, so the page menu's Add item takes it whatever is selected; an element gets the
+            // new one below it, as its own menu's Add below does with the same key.
+            if (SelectedNode is IElement)
+            {
+                AddElementBelow(sender, e);
+                return;
+            }
+
             IInterviewNodeTypeSpecifier specifier = _menuMap[sender];
 
             INode element = specifier.CreateInstance(SelectedNode, _defaultLayout);

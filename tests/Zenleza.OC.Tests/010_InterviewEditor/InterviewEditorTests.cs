@@ -193,6 +193,9 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(tree, "OnMouseDown", rightClick);
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement));
             Assert.IsAssignableFrom<ICheckBoxElement>(page.Children.Last());
+            // Ctrl+Shift+T with the new check box selected, which Mono hands to the page menu's Add > Label.
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.LabelElement));
+            Assert.IsAssignableFrom<ILabelElement>(page.Children.Last());
         }
 
         [Fact]
