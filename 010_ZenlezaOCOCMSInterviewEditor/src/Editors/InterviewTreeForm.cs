@@ -393,9 +393,27 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         /// </summary>
         private void EnableMenus(object sender, EventArgs e)
         {
-            _mnuFile.DropDown.Enabled = _mnuEdit.DropDown.Enabled = _questionnaireContextMenu.Enabled =
-                _pageContextMenu.Enabled = _groupContextMenu.Enabled = _elementContextMenu.Enabled =
-                _optionContextMenu.Enabled = _ctxTextBox.Enabled = _ctxMultiSelect.Enabled = MdiParent.ActiveMdiChild == this;
+            bool active = MdiParent.ActiveMdiChild == this;
+            foreach (ToolStrip menu in new ToolStrip[] { _mnuFile.DropDown, _mnuEdit.DropDown, _questionnaireContextMenu,
+                _pageContextMenu, _groupContextMenu, _elementContextMenu, _optionContextMenu, _ctxTextBox, _ctxMultiSelect })
+            {
+                EnableMenu(menu, active);
+            }
+        }
+
+        /// <summary>
+        /// Mono keeps the items of a disabled menu's submenus (Add, Add below) enabled for their
+        /// keys, so each submenu is set as well.
+        /// </summary>
+        private static void EnableMenu(ToolStrip menu, bool enabled)
+        {
+            menu.Enabled = enabled;
+            foreach (ToolStripItem item in menu.Items)
+            {
+                ToolStripDropDownItem dropDownItem = item as ToolStripDropDownItem;
+                if (dropDownItem != null && dropDownItem.HasDropDownItems)
+                    EnableMenu(dropDownItem.DropDown, enabled);
+            }
         }
 
         private void DoUpdateTaskList()
@@ -2837,11 +2855,16 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         private void AddElement(object sender, EventArgs e)
         {
             // Mono offers a shortcut key to every menu item in turn, not first to the tree's context
-            // menu, so the page menu's Add item takes it whatever is selected; an element gets the
-            // new one below it, as its own menu's Add below does with the same key.
+            // menu, so the page menu's Add item takes it whatever is selected. As the menus offer it,
+            // an element gets the new one below it (its own menu's Add below has the same key), and
+            // only a page or a group takes one in.
             if (SelectedNode is IElement)
             {
                 AddElementBelow(sender, e);
+                return;
+            }
+            if (!(SelectedNode is IPage || SelectedNode is IGroup))
+            {
                 return;
             }
 

@@ -154,17 +154,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
             InterviewTreeForm editor = NewQuestionnaire();
             IPage page = (IPage)Questionnaire(editor).Children[0];
             Select(editor, page);
-            // Added by its shortcut key Ctrl+Shift+F: Mono's keyboard state still holds Ctrl and Shift.
-            byte[] keys = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
-            keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0x80;
-            try
-            {
-                AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
-            }
-            finally
-            {
-                keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0;
-            }
+            PressShortcut(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
 
             INode textBox = page.Children.OfType<ITextBoxElement>().Single();
             Assert.Same(textBox, editor.GetType().GetProperty("SelectedNode", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor));
@@ -193,9 +183,35 @@ namespace Zenleza.OC.Tests.InterviewEditor
             Call(tree, "OnMouseDown", rightClick);
             AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.CheckBoxElement));
             Assert.IsAssignableFrom<ICheckBoxElement>(page.Children.Last());
-            // Ctrl+Shift+T with the new check box selected, which Mono hands to the page menu's Add > Label.
-            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.LabelElement));
+            // An element's key adds below the selected element, and does nothing on the questionnaire.
+            PressShortcut(editor, typeof(Zenleza.OC.Design.Interview.Business.LabelElement));
             Assert.IsAssignableFrom<ILabelElement>(page.Children.Last());
+            Select(editor, Questionnaire(editor));
+            PressShortcut(editor, typeof(Zenleza.OC.Design.Interview.Business.LabelElement));
+            Assert.Single(Questionnaire(editor).Children);
+        }
+
+        /// <summary>
+        /// Presses the element type's shortcut key in the tree as the message loop hands it on,
+        /// with Ctrl and Shift held in Mono's keyboard state.
+        /// </summary>
+        private static void PressShortcut(InterviewTreeForm editor, Type type)
+        {
+            Keys shortcut = (Keys)Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap").Values.First(s => s.Type == type).Shortcut;
+            byte[] keys = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
+            keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0x80;
+            try
+            {
+                Control tree = Field<Control>(editor, "_tree");
+                tree.Focus();
+                Message key = Message.Create(tree.Handle, 0x100, (IntPtr)(shortcut & Keys.KeyCode), IntPtr.Zero);
+                tree.PreProcessMessage(ref key);
+                Application.DoEvents();
+            }
+            finally
+            {
+                keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0;
+            }
         }
 
         [Fact]
