@@ -226,13 +226,16 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
             Activated += EnableMenus;
             Deactivate += EnableMenus;
             MdiParent.MdiChildActivate += EnableMenus;
+            Application.Idle += EnableMenus;
         }
 
         /// <summary>
         /// Mono runs the shortcut keys of every window's menu under the main window, not only of
         /// the active one, so the File and Edit menus take their keys only while this window is
         /// the main window's active child. Mono raises no Activated on the child that comes to the
-        /// front when a maximized child closes, only the main window's MdiChildActivate.
+        /// front when a maximized child closes, only the main window's MdiChildActivate, and then
+        /// neither Deactivate nor MdiChildActivate when another child is picked in the Window menu,
+        /// so the menus follow on idle too.
         /// </summary>
         private void EnableMenus(object sender, EventArgs e)
         {
@@ -1226,6 +1229,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         private void ProjectDesigner_Closed(object sender, EventArgs e)
         {
             MdiParent.MdiChildActivate -= EnableMenus;
+            Application.Idle -= EnableMenus;
             OcmsFrameworkFacade.Instance.ClearProperties();
         }
 

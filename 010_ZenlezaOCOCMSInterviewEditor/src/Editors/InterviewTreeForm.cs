@@ -389,7 +389,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         /// the active one, so the File and Edit menus and the tree's context menus take their keys
         /// only while this window is the main window's active child. Mono raises no Activated on
         /// the child that comes to the front when a maximized child closes, only the main window's
-        /// MdiChildActivate.
+        /// MdiChildActivate, and then neither Deactivate nor MdiChildActivate when another child is
+        /// picked in the Window menu, so the menus follow on idle too.
         /// </summary>
         private void EnableMenus(object sender, EventArgs e)
         {
@@ -2166,6 +2167,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         protected override void OnClosed(EventArgs e)
         {
             MdiParent.MdiChildActivate -= EnableMenus;
+            Application.Idle -= EnableMenus;
             base.OnClosed(e);
             DoUpdateTaskList();
         }
@@ -2176,6 +2178,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             Activated += EnableMenus;
             Deactivate += EnableMenus;
             MdiParent.MdiChildActivate += EnableMenus;
+            Application.Idle += EnableMenus;
             DoUpdateTaskList();
         }
 

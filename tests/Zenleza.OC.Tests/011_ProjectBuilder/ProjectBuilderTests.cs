@@ -352,10 +352,18 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             // The reverse: the project builder, picked again, closes and the questionnaire comes to the front.
             newQuestionnaire.PerformClick();
             var questionnaire = (OCMS.InterviewEditor.Editors.InterviewTreeForm)main.ActiveMdiChild;
+            ProjectDesigner other = NewProject();
             designer.Activate();
             Close(designer);
             InterviewEditor.InterviewEditorTests.Select(questionnaire, Field<INode>(questionnaire, "_interview").Children[0]);
             Assert.True(Field<ToolStripItem>(questionnaire, "_groupAddMenuItem").Enabled);
+
+            // Another window picked in the Window menu then takes the keys, once the host is idle.
+            main.MainMenuStrip.MdiWindowListItem.DropDownItems.Cast<ToolStripItem>().Last().PerformClick();
+            Application.RaiseIdle(EventArgs.Empty);
+            Assert.Same(other, main.ActiveMdiChild);
+            Assert.False(Field<ToolStripItem>(questionnaire, "_groupAddMenuItem").Enabled);
+            Close(other);
             questionnaire.WindowState = FormWindowState.Normal;
             questionnaire.Close();
             Array.ForEach(others, f => f.Show());
