@@ -308,6 +308,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
             // The form is clean exactly when the stack is back at the position stored by the last
             // clean SetState. Any other position, after an undo or after a redo, marks it dirty.
             DirtyState = (commandStackEventArgs.State == _state) ? false : true;
+            // An add selects its node before its command is on the stack, so Undo and Redo are set again here.
+            DoUpdateMenuItems();
         }
 
         /// <summary>

@@ -163,6 +163,20 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void AddedElementIsUndoneAndRedoneFromTheTreesContextMenu()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            IPage page = (IPage)Questionnaire(editor).Children[0];
+            Select(editor, page);
+            AddElement(editor, typeof(Zenleza.OC.Design.Interview.Business.TextBoxElement));
+            ToolStripItemCollection menu = Field<TreeView>(editor, "_tree").ContextMenuStrip.Items;
+            menu["_mnuEditUndo"].PerformClick();
+            Assert.Empty(page.Children.OfType<ITextBoxElement>());
+            menu["_mnuEditRedo"].PerformClick();
+            Assert.Single(page.Children.OfType<ITextBoxElement>());
+        }
+
+        [Fact]
         public void ClickedPageTakesTheElementsAddedAfterATextBox()
         {
             InterviewTreeForm editor = NewQuestionnaire();
