@@ -1246,11 +1246,14 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
 
         /// <summary>
         /// Dirty means different from the baseline state, not merely changed. Undoing back to the
-        /// state that was last saved therefore clears the marker again.
+        /// state that was last saved therefore clears the marker again. Undo and Redo follow the
+        /// stack here too, so that their shortcut keys do what the Edit menu would show.
         /// </summary>
         private void CommandStackStateChanged(object sender, CommandStackEventArgs commandStackEventArgs)
         {
             DirtyState = (commandStackEventArgs.State != _state);
+            _mnuUndo.Enabled = _commandStack.CanUndo;
+            _mnuRedo.Enabled = _commandStack.CanRedo;
         }
 
         /// <summary>
