@@ -418,13 +418,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 		private void changeDescription()
 		{
 			_isChanging = true;
-			if (_project.Description != null)
+			// A project without a description matches the empty box.
+			if ((_project.Description ?? string.Empty) == txtDescription.Text)
 			{
-				if (_project.Description == txtDescription.Text)
-				{
-					_isChanging = false;
-					return;
-				}
+				_isChanging = false;
+				return;
 			}
 			ChangeItemDescriptionCommand cmd = new ChangeItemDescriptionCommand(_project, txtDescription.Text, null);
 			_cmdStack.Execute(cmd);

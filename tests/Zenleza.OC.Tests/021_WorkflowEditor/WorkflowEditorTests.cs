@@ -487,6 +487,15 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             Application.DoEvents();
 
             Assert.True(editor.IsDisposed);
+
+            // Closing validates the empty description box, which must not count as a change.
+            Editor unchanged = NewProject();
+            using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick()))
+            {
+                unchanged.Close();
+                Application.DoEvents();
+            }
+            Assert.True(unchanged.IsDisposed);
         }
 
         [Fact]
