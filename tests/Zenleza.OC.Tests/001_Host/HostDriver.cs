@@ -105,6 +105,27 @@ namespace Zenleza.OC.Tests.Host
         }
 
         /// <summary>
+        /// Focuses the control and hands the key on as the message loop does, with its Ctrl and Shift
+        /// held in Mono's keyboard state; true when it was taken as a command.
+        /// </summary>
+        internal static bool Press(Control control, Keys keyData)
+        {
+            byte[] keys = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
+            keys[(int)Keys.ControlKey] = (byte)((keyData & Keys.Control) != 0 ? 0x80 : 0);
+            keys[(int)Keys.ShiftKey] = (byte)((keyData & Keys.Shift) != 0 ? 0x80 : 0);
+            try
+            {
+                control.Focus();
+                Message key = Message.Create(control.Handle, 0x100, (IntPtr)(keyData & Keys.KeyCode), IntPtr.Zero);
+                return control.PreProcessMessage(ref key);
+            }
+            finally
+            {
+                keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0;
+            }
+        }
+
+        /// <summary>
         /// Answers the resource selector with a search on the server, then a pick from the file.
         /// </summary>
         internal static void WhenOpenedFromFileAfterSearch(string server, string file)

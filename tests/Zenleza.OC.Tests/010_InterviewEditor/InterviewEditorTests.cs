@@ -206,26 +206,12 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         /// <summary>
-        /// Presses the element type's shortcut key in the tree as the message loop hands it on,
-        /// with Ctrl and Shift held in Mono's keyboard state.
+        /// Presses the element type's shortcut key in the tree.
         /// </summary>
         private static void PressShortcut(InterviewTreeForm editor, Type type)
         {
-            Keys shortcut = (Keys)Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap").Values.First(s => s.Type == type).Shortcut;
-            byte[] keys = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
-            keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0x80;
-            try
-            {
-                Control tree = Field<Control>(editor, "_tree");
-                tree.Focus();
-                Message key = Message.Create(tree.Handle, 0x100, (IntPtr)(shortcut & Keys.KeyCode), IntPtr.Zero);
-                tree.PreProcessMessage(ref key);
-                Application.DoEvents();
-            }
-            finally
-            {
-                keys[(int)Keys.ControlKey] = keys[(int)Keys.ShiftKey] = 0;
-            }
+            Press(Field<Control>(editor, "_tree"), (Keys)Field<IDictionary<object, IInterviewNodeTypeSpecifier>>(editor, "_menuMap").Values.First(s => s.Type == type).Shortcut);
+            Application.DoEvents();
         }
 
         [Fact]

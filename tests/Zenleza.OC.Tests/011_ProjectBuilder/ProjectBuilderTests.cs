@@ -60,11 +60,11 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             // New selects the project row with the list focused, where Delete leaves the project
             // and its selected role; on an activity it removes the activity.
             Control list = grid.Controls.OfType<ContainerSubControl>().Single();
-            WorkflowEditor.WorkflowEditorTests.PressDelete(list);
+            Press(list, Keys.Delete);
             Assert.Same(transaction, Assert.Single(Items(grid)));
             Assert.Same(column, Assert.Single(grid.Columns));
             Select(grid, activity);
-            WorkflowEditor.WorkflowEditorTests.PressDelete(list);
+            Press(list, Keys.Delete);
             Assert.Empty(group.WorkflowGroup.Children);
             Close(designer);
         }
@@ -106,9 +106,9 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             // The keys of Undo and Redo follow the stack, not the state of the Edit menu when it
             // last opened (Redo off then).
             Control list = grid.Controls.OfType<ContainerSubControl>().Single();
-            PressCtrl(list, Keys.Z);
+            Press(list, Keys.Control | Keys.Z);
             Assert.Single(grid.Project.GetRoles());
-            PressCtrl(list, Keys.Y);
+            Press(list, Keys.Control | Keys.Y);
             Assert.Equal(2, grid.Project.GetRoles().Length);
             Close(designer);
         }
@@ -488,26 +488,6 @@ namespace Zenleza.OC.Tests.ProjectBuilder
             }
             Assert.True(item.Enabled, name + " is disabled");
             item.PerformClick();
-        }
-
-        /// <summary>
-        /// Presses Ctrl and the key in the control as the message loop hands it on, with Ctrl held
-        /// in Mono's keyboard state.
-        /// </summary>
-        private static void PressCtrl(Control control, Keys key)
-        {
-            byte[] keys = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
-            keys[(int)Keys.ControlKey] = 0x80;
-            try
-            {
-                control.Focus();
-                Message message = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
-                control.PreProcessMessage(ref message);
-            }
-            finally
-            {
-                keys[(int)Keys.ControlKey] = 0;
-            }
         }
 
         /// <summary>

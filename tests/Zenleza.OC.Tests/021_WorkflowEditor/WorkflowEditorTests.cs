@@ -314,15 +314,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         private static void PressDeleteOnFirstRow(DataGrid grid)
         {
             grid.Select(0);
-            PressDelete(grid);
-        }
-
-        /// <summary>Focuses the control and hands Delete on as the message loop does; true when it was taken as a command.</summary>
-        internal static bool PressDelete(Control control)
-        {
-            control.Focus();
-            Message delete = Message.Create(control.Handle, 0x100, (IntPtr)Keys.Delete, IntPtr.Zero);
-            return control.PreProcessMessage(ref delete);
+            Press(grid, Keys.Delete);
         }
 
         /// <summary>Releases the left button over the control as the end of a click there does.</summary>
@@ -346,7 +338,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             InterviewEditor.InterviewEditorTests.Select(questionnaire, page.Children[1]);
 
             // Neither the project builder's Edit > Delete nor the questionnaire's Remove takes the key.
-            Assert.False(PressDelete(Find<TextBox>(Panel(NewProject()), "txtDescription")));
+            Assert.False(Press(Find<TextBox>(Panel(NewProject()), "txtDescription"), Keys.Delete));
             Assert.Equal(2, page.Children.Count);
             designer.SetDirtyState(false);
             designer.Close();
@@ -583,7 +575,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 {
                     save = Find<Button>(d, "_saveButton").Bounds;
                     cancel = Find<Button>(d, "_cancelButton").Bounds;
-                    PressDelete(Find<DataGrid>(d, "_purposesOverviewGrid"));
+                    Press(Find<DataGrid>(d, "_purposesOverviewGrid"), Keys.Delete);
                     Find<Button>(d, "_cancelButton").PerformClick();
                 });
             ClickMenu(editor, "mnuPurposesOverview");
