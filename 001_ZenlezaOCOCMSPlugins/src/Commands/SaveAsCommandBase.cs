@@ -207,6 +207,7 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
             Trace.WriteLine("_StartSave");
             // If the user cancels the file dialog, the flag is set and the location dialog is
             // shown once more, so the user can pick a different target.
+            isSecondCalled = false;
             _StartSave();
 
             if (isSecondCalled)
