@@ -105,9 +105,15 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
                 (IConfigurationService)serviceProvider.GetService(typeof(IConfigurationService));
             if (configurationService != null)
             {
-                // The stored size is applied without DPI scaling, while OnClosing stores it
-                // divided down to 96 DPI.
-                propertiesViewerForm.Size = new System.Drawing.Size(configurationService.PropertyWindow.Width, configurationService.PropertyWindow.Height);
+                // OnClosing stores the size normalized to 96 DPI, so it is scaled back to the
+                // current DPI here.
+                float dpiX;
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
+                {
+                    dpiX = graphics.DpiX;
+                }
+                double scaleFactor = dpiX / 96.0F;
+                propertiesViewerForm.Size = new System.Drawing.Size(Convert.ToInt32(configurationService.PropertyWindow.Width * scaleFactor), Convert.ToInt32(configurationService.PropertyWindow.Height * scaleFactor));
             }
 
             return propertiesViewerForm;
