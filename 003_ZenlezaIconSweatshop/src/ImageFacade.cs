@@ -42,9 +42,12 @@ namespace Zenleza.IconSweatshop
             using (Stream s = Assembly.GetCallingAssembly().GetManifestResourceStream(icon))
             {
                 if (s == null) { throw new FileNotFoundException("Cannot load resource.", icon); }
-                // Image.FromStream needs its stream kept open for the life of the image; the
-                // stream here is disposed once the using block ends.
-                i = Image.FromStream(s);
+                // Image.FromStream needs its stream kept open for the life of the image, so a
+                // copy independent of the stream is cached instead.
+                using (Image loaded = Image.FromStream(s))
+                {
+                    i = new Bitmap(loaded);
+                }
             }
 
             ImageCache.Add(icon, i);
