@@ -220,7 +220,7 @@ namespace Zenleza.OC.Design.Interview.Presentation
         {
             IIconService iconService = (IIconService)serviceProvider.GetService(typeof(IIconService));
 
-            if (serviceProvider != null)
+            if (iconService != null)
             {
                 return iconService.GetIconIndex(Node);
             }
