@@ -249,11 +249,12 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 					
                     
 					XmlSchemaElement schemaElement = firstPossibility as XmlSchemaElement;
+                    schemaElement = (schemaElement.RefName != XmlQualifiedName.Empty) ? SchemaUtilities.GetSchemaElementFromSchemaSet(this.schemaSet, schemaElement.RefName) : schemaElement;
                     string prefix = this.GetNamespacePrefix(schemaElement.QualifiedName.Namespace);
 
                     string xpath = BuildLocationPath(data.XPathLocationPath, prefix, schemaElement.Name, -1);
                     int elementCount;
-                    if (schemaElement.SchemaType is XmlSchemaComplexType)
+                    if (SchemaUtilities.GetSchemaTypeFromElement(this.schemaSet, schemaElement) is XmlSchemaComplexType)
                     {                        
                         // The count is taken with an unnumbered path, so it counts every matching
                         // element below the current path.
@@ -394,9 +395,10 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
                     #region Read ref. element
 
-                    // Unlike in a sequence, a reference here is not resolved, so the element's own
-                    // declaration is used as it stands.
+                    // As in a sequence, a reference is resolved first so that the path, type and
+                    // count use the referenced element's own name and namespace.
                     XmlSchemaElement refSchemaElement = xmlSchemaObject as XmlSchemaElement;
+                    refSchemaElement = (refSchemaElement.RefName != XmlQualifiedName.Empty) ? SchemaUtilities.GetSchemaElementFromSchemaSet(this.schemaSet, refSchemaElement.RefName) : refSchemaElement;
                     #endregion
                     
                     XmlSchemaType refSchemaElementType = SchemaUtilities.GetSchemaTypeFromElement(this.schemaSet, refSchemaElement);
