@@ -529,12 +529,9 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 }
                 else
                 {
-                    // An extension without a particle is treated as an error, even though it may
-                    // add only attributes.
-                    string errorMessage =
-                        string.Format("Particle on XmlSchemaComplexContentExtension is null. Data: {0}",
-                                      data);
-                    throw new ApplicationException(errorMessage);
+                    // An extension without a particle adds only attributes, which have already
+                    // been parsed above, so there is nothing more to record.
+                    return;
                 }
             }
             else
@@ -609,12 +606,9 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 }
                 else
                 {
-                    // A restriction without a particle is also an error, including one that only
-                    // narrows attributes.
-                    string errorMessage =
-                        string.Format("Particle on XmlSchemaComplexContentRestriction is null. Data: {0}",
-                                      data);
-                    throw new ApplicationException(errorMessage);
+                    // A restriction without a particle has empty content or only narrows
+                    // attributes, which have already been parsed above.
+                    return;
                 }
             }
             else
