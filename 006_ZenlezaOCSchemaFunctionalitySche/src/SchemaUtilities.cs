@@ -26,10 +26,12 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
             if (schemaElement.RefName == XmlQualifiedName.Empty)
             {
                 // A named type wins; otherwise the element has an anonymous inline type, whose
-                // QualifiedName is empty.
+                // QualifiedName is empty, or no type at all, which also gives an empty name.
                 result = schemaElement.SchemaTypeName != XmlQualifiedName.Empty
 							 ? schemaElement.SchemaTypeName
-							 : schemaElement.SchemaType.QualifiedName;
+							 : schemaElement.SchemaType != null
+								 ? schemaElement.SchemaType.QualifiedName
+								 : XmlQualifiedName.Empty;
             }
             else
             {
@@ -586,13 +588,15 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 {
                     if (!((XmlSchemaSimpleTypeRestriction)simpleType.Content).BaseTypeName.IsEmpty)
                     {
-                        // Assumes the base name is a built-in XSD type; GetBuiltInSimpleType
-                        // returns null for a user type, and reading TypeCode from it would then
-                        // throw.
+                        // Only a built-in XSD base type is resolved here; GetBuiltInSimpleType
+                        // returns null for a user type, and the type code then stays None.
                         var baseSchemaType =
                             XmlSchemaSimpleType.GetBuiltInSimpleType(
                                 ((XmlSchemaSimpleTypeRestriction)simpleType.Content).BaseTypeName);
-                        tTypeCode = baseSchemaType.TypeCode;
+                        if (baseSchemaType != null)
+                        {
+                            tTypeCode = baseSchemaType.TypeCode;
+                        }
                     }
                 }
             }
