@@ -94,9 +94,10 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
             }
             if (node is XmlElement)
             {
-                // InnerXml keeps any child markup and escaped entities as they appear in the
-                // source, not the text value.
-                variableValue = node.InnerXml;
+                // InnerText gives the element's text value, with entities resolved. An element
+                // with child elements (wildcard content) keeps its markup, which the instance
+                // generator writes back as InnerXml.
+                variableValue = node.SelectSingleNode("*") == null ? node.InnerText : node.InnerXml;
             }
             else if (node is XmlAttribute)
             {
