@@ -70,6 +70,8 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
         private ProjectDataProvider dataProvider;
 
+        private bool projectVariablesContainRootElement;
+
         #endregion Fields
         #region CTORS
 
@@ -78,9 +80,10 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
         {
             this.dataProvider = null;
             // This flag is static, so it is shared by every generator in the process, and each new
-            // generator overwrites it. It decides whether the first element is written into the
-            // data key paths.
+            // generator overwrites it. Each generator keeps its own copy, which decides whether the
+            // first element is written into the data key paths.
             XmlInstanceGenerationData.ProjectVariablesContainRootElement = projectVariableContainsRootElementName;
+            this.projectVariablesContainRootElement = projectVariableContainsRootElementName;
         }
 
         #endregion CTORS
@@ -119,8 +122,8 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
             XmlDocument xInstance = this.CreateXmlDocumetWithDefaults(rootXmlElementName, null);
             var projectRootNode = xInstance.DocumentElement;
-            // The provider stays on this generator after the call returns, so later calls on the
-            // same object still read from this dictionary.
+            // The provider stays on this generator after the call returns, until a later generate
+            // call on the same object replaces or clears it.
             this.dataProvider = new ProjectDataProvider(projectDataDictionary, cultureInfo);
             this.GenerateXmlInstance(startSchemaElementName, projectRootNode);
             return xInstance;
@@ -290,6 +293,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
             var xInstance = this.CreateXmlDocumetWithDefaults(rootXmlElementName, processingInstructions);
             var projectRootNode = xInstance.DocumentElement;
+            this.dataProvider = null;
             this.GenerateXmlInstance(startSchemaElementName, projectRootNode);
             return xInstance;
         }
@@ -353,6 +357,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
             var projectRootNode = xInstance.DocumentElement;
             // With no data provider, only the structure is built: simple values stay empty and
             // nillable elements are marked nil.
+            this.dataProvider = null;
             foreach (var schemaElement in startSchemaElementNameList)
             {
                 this.GenerateXmlInstance(schemaElement, projectRootNode);
@@ -451,9 +456,9 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
                     // on choice sequences use first element only! all other will be ignored.
                     uint maxInstances;
-                    // Only an inline complex type is checked here, so an element that refers to a
-                    // named complex type is generated once.
-                    if (schemaElement.SchemaType is XmlSchemaComplexType)
+                    // Both inline and named complex types may repeat; simple elements are
+                    // generated once.
+                    if (SchemaUtilities.GetSchemaTypeFromElement(this.schemaSet, schemaElement) is XmlSchemaComplexType)
                     {
                         maxInstances = this.GetMaxInstanceCount(schemaElement, data.CumelativePrefix);
                     }
@@ -685,7 +690,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
         {
             // When the data keys leave out the root element, the first element is kept out of the
             // path so that keys begin at its children.
-            var instanceGenData = new XmlInstanceGenerationData() { ParentNode = parentElement, CumelativePrefix = string.Empty, InstanceIndex = 1, ExcludeCurrentElementInCumelativePath = !XmlInstanceGenerationData.ProjectVariablesContainRootElement };
+            var instanceGenData = new XmlInstanceGenerationData() { ParentNode = parentElement, CumelativePrefix = string.Empty, InstanceIndex = 1, ExcludeCurrentElementInCumelativePath = !this.projectVariablesContainRootElement };
             base.ParseSchemaSet(startSchemaElementName, ref instanceGenData);
         }
 
