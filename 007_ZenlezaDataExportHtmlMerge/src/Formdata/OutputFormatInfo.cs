@@ -38,9 +38,9 @@ namespace Zenleza.DataExport.HtmlMerge.Formdata
             if (format.ToLower() == "pdf")
             {
                 const string baseUrl = "http://127.0.0.1";
-                return new Uri(new Uri(baseUrl), new Uri(cssUrl, UriKind.Relative));
+                return new Uri(new Uri(baseUrl), new Uri(cssUrl, UriKind.RelativeOrAbsolute));
             }
-            return new Uri(cssUrl, UriKind.Relative);
+            return new Uri(cssUrl, UriKind.RelativeOrAbsolute);
         }
     }
 }
