@@ -35,7 +35,7 @@ namespace Zenleza.OC.Design.Common.Configuration
 			}
 
 			string dir = Path.GetDirectoryName(_file);
-			if (!Directory.Exists(dir))
+			if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
 			{
 				Directory.CreateDirectory(dir);
 			}
@@ -134,7 +134,7 @@ namespace Zenleza.OC.Design.Common.Configuration
 					if(!string.IsNullOrEmpty(section.Settings[subNode.Name.LocalName]))
 					{
 						// this is kludge to get around the subsection being overwritten
-						SettoUseXElement(parent);
+						SettoUseXElement(parent ?? section);
 						return section;
 					}
 					else
