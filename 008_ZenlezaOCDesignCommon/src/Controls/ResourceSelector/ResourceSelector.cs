@@ -515,7 +515,7 @@ namespace Zenleza.OC.Design.Common.Controls.ResourceSelector
                 ((OcmsFriendlyException)e.Error).Show(this, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            if (!e.Cancelled)
+            if (!e.Cancelled && e.Error == null)
             {
                 _resourceData = (ResourceData)e.Result;
                 // Server and credentials come from the returned data rather than the boxes. They
@@ -534,6 +534,10 @@ namespace Zenleza.OC.Design.Common.Controls.ResourceSelector
                 // current sorter or its Ascending setting.
                 _resourceList.Items.Clear();
                 _resourceList.Items.AddRange(list.ToArray());
+            }
+            else if (e.Error != null)
+            {
+                MessageBox.Show(this, e.Error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             _workAnimation.Visible = false;
             _searchButton.Enabled = true;
