@@ -462,12 +462,12 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView
             {
                 Queue itemsToAdd = new Queue();
 
-                TreeNode tn1 = FirstNode;
+                TreeNode tn1 = FirstNode ?? node;
                 TreeNode tn2 = node;
                 // When one node is an ancestor of the other, tn1 becomes the ancestor. The walk
                 // then climbs from tn2 up to and including tn1, selecting the chain between them
                 // rather than a range of siblings.
-                bool isParent = IsParent(FirstNode, node);
+                bool isParent = IsParent(tn1, node);
                 // If the first selected is not the parent, check if the current selected is the parent of the first one.
                 // If it is, re-order these two nodes to make the following add-node work properly.
                 if (!isParent)
@@ -632,19 +632,21 @@ namespace Zenleza.OC.Design.Common.Controls.TreeView
                 else if (bShift && bControl)
                 {
                     // Ctrl+Shift adds a range from the previous click, or from the anchor on the
-                    // first such click, without clearing. Nodes already in the selection are added
-                    // again, so duplicates can occur.
+                    // first such click, without clearing. Nodes already in the selection are
+                    // skipped.
                     if (LastNode == null)
                         LastNode = FirstNode;
                     if (node.Index <= LastNode.Index)
                     {
                         for (int i = node.Index; i <= LastNode.Index; i++)
-                            SelectedNodes.Add(node.Parent.Nodes[i]);
+                            if (!SelectedNodes.Contains(node.Parent.Nodes[i]))
+                                SelectedNodes.Add(node.Parent.Nodes[i]);
                     }
                     else
                     {
                         for (int i = LastNode.Index; i <= node.Index; i++)
-                            SelectedNodes.Add(node.Parent.Nodes[i]);
+                            if (!SelectedNodes.Contains(node.Parent.Nodes[i]))
+                                SelectedNodes.Add(node.Parent.Nodes[i]);
                     }
                 }
                 else if (bControl)
