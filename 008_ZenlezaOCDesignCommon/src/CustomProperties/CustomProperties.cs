@@ -370,7 +370,7 @@ namespace Zenleza.OC.Design.Common.CustomProperties
 
         public bool ShowActivitySet
         {
-            get { return GetCustomProperty("showactivityset").Value == false.ToString().ToLower(); }
+            get { return GetCustomProperty("showactivityset").Value == true.ToString().ToLower(); }
             set { GetCustomProperty("showactivityset").Value = value.ToString().ToLower(); }
         }
     }
