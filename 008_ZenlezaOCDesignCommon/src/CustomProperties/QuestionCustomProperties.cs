@@ -301,10 +301,9 @@ namespace Zenleza.OC.Design.Common.CustomProperties
         {
             get
             {
-                // The getter returns the node's InnerXml, so markup characters come back escaped:
-                // setting "a&b" reads back as "a&amp;b". Callers comparing or re-saving the URL
-                // need to allow for this.
-                return GetCustomProperty("url").Xml.InnerXml;
+                // The getter returns the node's InnerText, so markup characters come back as they
+                // were set: setting "a&b" reads back as "a&b".
+                return GetCustomProperty("url").Xml.InnerText;
             }
             set
             {
