@@ -96,7 +96,7 @@ namespace Zenleza.OC.Design.Common.Exceptions
         /// Overload resolution picks this for System.UnauthorizedAccessException, distinct from the
         /// local type of that name built for HTTP 401.
         /// </summary>
-        public static OcmsFriendlyException CreateException(UnauthorizedAccessException e)
+        public static OcmsFriendlyException CreateException(System.UnauthorizedAccessException e)
         {
             return new Exceptions.SecurityException(e);
         }
