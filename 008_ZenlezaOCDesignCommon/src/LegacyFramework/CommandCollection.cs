@@ -16,8 +16,8 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 		/// </summary>
 		protected Hashtable _commands = new Hashtable();
 		/// <summary>
-		/// Maps a creator-qualified name to the command's position in InnerList, so any removal
-		/// that shifts positions can leave later entries pointing at the wrong command.
+		/// Maps a creator-qualified name to the command's position in InnerList; a removal
+		/// shifts the stored positions of later entries down to match.
 		/// </summary>
 		protected Hashtable _namedCommands = new Hashtable();
 
@@ -90,12 +90,16 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 
 			int idx = this.InnerList.IndexOf(item);
 			if (idx >= 0) {
-				// The loop breaks straight after removing, which keeps the Hashtable from being
+				// The loop walks a copy of the keys, which keeps the Hashtable from being
 				// enumerated after it changes.
-				foreach (string name in this._namedCommands.Keys) {
-					if ((int)this._namedCommands[name] == idx) {
+				ArrayList names = new ArrayList(this._namedCommands.Keys);
+				foreach (string name in names) {
+					int pos = (int)this._namedCommands[name];
+					if (pos == idx) {
 						this._namedCommands.Remove(name);
-						break;
+					}
+					else if (pos > idx) {
+						this._namedCommands[name] = pos - 1;
 					}
 				}
 			}
