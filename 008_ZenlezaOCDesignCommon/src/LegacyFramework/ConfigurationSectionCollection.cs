@@ -86,9 +86,15 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 		protected override void OnInsert(int index, object value)
 		{
 			base.OnInsert(index, value);
-			// Runs after OnValidate has rejected duplicate names, so plain assignment cannot
+			string sectionName = ((IConfigurationSection)value).SectionName;
+			if (this.nameIndex.ContainsKey(sectionName))
+			{
+				throw new ArgumentException(
+                    string.Format("A section with the name '{0}' already exists in this collection.", sectionName), "value");
+			}
+			// Duplicate names are rejected above, so plain assignment cannot
 			// overwrite another section.
-			this.nameIndex[((IConfigurationSection)value).SectionName] = value;
+			this.nameIndex[sectionName] = value;
 		}
 
 		protected override void OnRemove(int index, object value)
@@ -101,9 +107,15 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			void OnSet(int index, object oldValue, object newValue)
 		{
 			base.OnSet(index, oldValue, newValue);
+			string newName = ((IConfigurationSection)newValue).SectionName;
+			if (this.nameIndex.ContainsKey(newName) && this.nameIndex[newName] != oldValue)
+			{
+				throw new ArgumentException(
+                    string.Format("A section with the name '{0}' already exists in this collection.", newName), "newValue");
+			}
 			this.nameIndex.Remove(((IConfigurationSection)oldValue).SectionName);
-			// Add throws if newValue's name already exists; OnValidate also checks newValue
-			// against the index before this runs.
+			// Add throws if newValue's name already exists; names held by another section
+			// are also rejected above.
 			this.nameIndex.Add(((IConfigurationSection)newValue).SectionName, newValue);
 		}
 
@@ -147,15 +159,6 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			if (!(value is IConfigurationSection))
 			{
 				throw new ArgumentException("value must be of type IConfigurationSection.", "value");
-			}
-
-			string sectionName = ((IConfigurationSection)value).SectionName;
-			// Checked against the index, so renaming a section after it is added is not caught
-			// here.
-			if (this.nameIndex.ContainsKey(sectionName))
-			{
-				throw new ArgumentException(
-                    string.Format("A section with the name '{0}' already exists in this collection.", sectionName), "value");
 			}
 		}
 	}
