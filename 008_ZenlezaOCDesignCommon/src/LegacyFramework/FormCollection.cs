@@ -84,6 +84,9 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
             if (_noDisposeForms.ContainsKey(value))
             {
                 _noDisposeForms.Remove(value);
+            }
+            else
+            {
                 value.Dispose();
             }
             this.OnCollectionChanged(value, false, creator);
