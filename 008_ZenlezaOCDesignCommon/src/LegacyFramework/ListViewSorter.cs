@@ -46,7 +46,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			}
 			else
 			{
-				compareResult = this._comparer.Compare(c1, c2);
+				compareResult = this._comparer.Compare(c1.Text, c2.Text);
 			}
 
 			if (this._sortDescending)
