@@ -190,6 +190,10 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			IPlugin plugInInstance;
 			foreach (Type type in ass.GetTypes())
 			{
+				if (type.IsAbstract || type.IsInterface)
+				{
+					continue;
+				}
 				foreach (Type iface in type.GetInterfaces())
 				{
 					// Only types that implement IPlugin directly or through inheritance are
