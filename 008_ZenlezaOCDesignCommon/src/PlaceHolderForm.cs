@@ -73,12 +73,26 @@ namespace Zenleza.OC.Design.Common
 		{
 			menu.DropDownItems.Clear();
 			if (newMenu != null)
-				foreach (ToolStripItem item in newMenu.MenuItems)
-					menu.DropDownItems.Add(item);
+				foreach (MenuItem item in newMenu.MenuItems)
+					menu.DropDownItems.Add(ToToolStripItem(item));
 			if (menu.DropDownItems.Count == 0 && mnuMain.Items.Contains(menu))
 				mnuMain.Items.Remove(menu);
 			else if (menu.DropDownItems.Count > 0 && !mnuMain.Items.Contains(menu))
 					mnuMain.Items.Add(menu);
+		}
+
+		private static ToolStripItem ToToolStripItem(MenuItem item)
+		{
+			if (item.Text == "-")
+				return new ToolStripSeparator();
+			ToolStripMenuItem result = new ToolStripMenuItem(item.Text);
+			result.Enabled = item.Enabled;
+			result.Checked = item.Checked;
+			result.Visible = item.Visible;
+			result.Click += delegate { item.PerformClick(); };
+			foreach (MenuItem child in item.MenuItems)
+				result.DropDownItems.Add(ToToolStripItem(child));
+			return result;
 		}
 		
 		/// <summary>
@@ -88,14 +102,16 @@ namespace Zenleza.OC.Design.Common
 		/// </summary>
 		protected override void OnClosing(CancelEventArgs e)
 		{
+			base.OnClosing (e);
+			if (e.Cancel)
+				return;
+
 			foreach (Control control in new ArrayList(HostedControls))
 			{
 				IPersistableControl persist = control as IPersistableControl;
 				if (persist != null && !persist.CloseOnFormClose())
 					RemoveControl(control);
 			}
-
-			base.OnClosing (e);
 		}
 
 		/// <summary> 
