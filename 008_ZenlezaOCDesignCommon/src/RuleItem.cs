@@ -97,9 +97,11 @@ namespace Zenleza.OC.Design.Common
 			else
 			{
 				StringBuilder sb = new StringBuilder();
-				// Only nested groups are put in parentheses, so the root gives "A AND B" and a
-				// child group gives "(A AND B)".
-				bool hasParent = (this.Parent != null);
+				// Only nested or negated groups are put in parentheses, so the root gives "A AND B",
+				// a child group gives "(A AND B)" and a negated group gives "Not (A AND B)".
+				bool hasParent = (this.Parent != null) || _negate;
+				if(_negate)
+					sb.Append("Not ");
 				if(hasParent)
 					sb.Append("(");
 
