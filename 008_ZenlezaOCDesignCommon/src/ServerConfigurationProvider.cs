@@ -86,6 +86,14 @@ namespace Zenleza.OC.Design.Common {
 					Url = string.Format( "http://{0}{1}" , server , "/OC4/AccessConfiguration/AccessConfiguration.asmx" )
 				};
 
+				if( credentials.UseWindowsAuthentication ) {
+					if( credentials.UseCurrentWindowsUser ) {
+						ws.UseDefaultCredentials = true;
+					} else {
+						ws.Credentials = new NetworkCredential( credentials.UserName , credentials.Password , credentials.Domain );
+					}
+				}
+
 				ws.SetConfiguration( configName, config );
 			} catch( WebException ex ) {
 				throw OcmsFriendlyExceptionFactory.CreateException( ex );
