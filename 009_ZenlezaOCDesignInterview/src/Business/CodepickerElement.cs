@@ -95,9 +95,10 @@ namespace Zenleza.OC.Design.Interview.Business
         // it lower-cased. An unknown name makes Enum.Parse throw.
         Mode = (ModeChoices)Enum.Parse(typeof(ModeChoices), cp.Mode, true);
       }
-      // A fresh empty mapping replaces the initialized one, and _Init is not called here, so
-      // changes to this collection are not forwarded to OnChanged.
+      // A fresh empty mapping replaces the initialized one, and _Init forwards changes to this
+      // collection to OnChanged.
       _mapping = new MapCollection();
+      _Init();
       // The parsed custom properties are kept in Tag.
       Tag = cp;
 
@@ -119,6 +120,13 @@ namespace Zenleza.OC.Design.Interview.Business
       _mode = (ModeChoices)info.GetValue("_mode", typeof(ModeChoices));
       _mapping = (MapCollection)info.GetValue("_mapping", typeof(MapCollection));
       _positionElement = (IElement)info.GetValue("_positionElement", typeof(IElement));
+      foreach (SerializationEntry entry in info)
+      {
+        if (entry.Name == "_customUrl")
+        {
+          _customUrl = (string)entry.Value;
+        }
+      }
     }
 
     #endregion
@@ -304,6 +312,7 @@ namespace Zenleza.OC.Design.Interview.Business
     {
       base.GetObjectData(info, context);
       info.AddValue("_applicationname", _applicationname);
+      info.AddValue("_customUrl", _customUrl);
       info.AddValue("_icon", _icon);
       info.AddValue("_width", _width);
       info.AddValue("_mode", _mode);
