@@ -85,7 +85,7 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
         /// </summary>
         public void Undo()
         {
-            if (_layoutContainer != null)
+            if (_layoutContainer != null && _layoutContainer.Site != null)
             {
                 var container = _layoutContainer.Site.Container;
 
