@@ -64,13 +64,20 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
         }
 
         /// <summary>
-        /// Redo always appends, so a node first inserted at _position ends up at the end of the
-        /// list after undo and redo.
+        /// Redo puts a node first inserted at _position back at that position; otherwise it
+        /// appends the node to the end of the list.
         /// </summary>
         public void Redo()
         {
             _node.Id = _newId;
-            _parent.Children.Add(_node);
+            if (_insert)
+            {
+                _parent.Children.Insert(_position, _node);
+            }
+            else
+            {
+                _parent.Children.Add(_node);
+            }
         }
 
         public void Execute()
