@@ -66,15 +66,17 @@ namespace Zenleza.OC.Design.Interview.Business.Commands {
         #region ICommand Members
 
         public void Execute() {
+            bool firstNode = true;
             foreach (IWorkflowNode node in _nodes) {
-                // The index only advances when the moved node came from in front of it elsewhere;
-                // a node removed from before the index in the same parent already frees a slot, so
-                // the next node goes at the same index.
+                // The index advances past each moved node; a later node removed from before the
+                // index in the same parent frees a slot, so it goes one position lower. The first
+                // node was already adjusted in the constructor.
                 int indexAdjust = 1;
                 int nodesIndex = node.Parent.Children.IndexOf(node);
-                if ((_parent == node.Parent) && (nodesIndex < _index)) {
-                    indexAdjust = 0;
+                if (!firstNode && (_parent == node.Parent) && (nodesIndex < _index)) {
+                    _index--;
                 }
+                firstNode = false;
                 _commandStack.Execute(new MoveWorkflowNodeCommand(_index, node, _parent));
                 _index += indexAdjust;
             }
