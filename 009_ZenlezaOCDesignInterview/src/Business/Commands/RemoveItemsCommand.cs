@@ -80,7 +80,7 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
         {
             // Map is reset only when its target is one of the removed nodes; a picker or mapping
             // that is already null is left alone.
-            if (node.Picker != null && node.Picker.Map != null && _nodesToRemove.ContainsKey(node.Picker.Map))
+            if (node.Picker != null && node.Picker.Map != null && IsRemoved(node.Picker.Map))
             {
                 // Runs through SetValueCommand and is recorded so that undo restores the mapping
                 // together with the removed nodes.
@@ -179,7 +179,7 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
         {
             // The positioning element and each field mapping are checked on their own, so one
             // codepicker can produce several recorded resets and messages.
-            if (node.PositionElement != null && _nodesToRemove.ContainsKey(node.PositionElement))
+            if (node.PositionElement != null && IsRemoved(node.PositionElement))
             {
                 SetValueCommand setValueCommand = new SetValueCommand(node, null, "PositionElement");
                 setValueCommand.Execute();
@@ -189,7 +189,7 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
 
             foreach (IMap map in node.Mapping)
             {
-                if (map.Element != null && _nodesToRemove.ContainsKey(map.Element))
+                if (map.Element != null && IsRemoved(map.Element))
                 {
                     SetValueCommand setValueCommand = new SetValueCommand(map, null, "Element");
                     setValueCommand.Execute();
@@ -346,6 +346,25 @@ namespace Zenleza.OC.Design.Interview.Business.Commands
                 Commands.Add(setValueCommand);
                 AddMessage(node, "The default option was reset because the option was removed from the tree");
             }
+        }
+
+        private bool IsRemoved(object target)
+        {
+            if (_nodesToRemove.ContainsKey(target))
+            {
+                return true;
+            }
+            foreach (INode removed in _nodesToRemove.Keys)
+            {
+                foreach (INode child in removed.Preorder)
+                {
+                    if (Equals(child, target))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
         #endregion Visitor methodes
     }
