@@ -55,7 +55,7 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter
             }
 
             T node = dictionary[keyValue];
-            node.Level = level;
+            node.Level = level > node.Level ? level : node.Level;
             // Deferred query, so it is evaluated again by each foreach and by Count below. Keys
             // are matched by their string in Predecessor.
             var result = dictionary.Where(info => info.Value.Predecessor.Contains(keyValue));
