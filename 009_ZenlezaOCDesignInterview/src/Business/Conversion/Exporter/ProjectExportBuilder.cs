@@ -33,7 +33,7 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
             foreach (Transaction transaction in iproject.Children) {
                 countNo++;
                 var countNoTransaction = countNo;
-                // Keeps only the last group's figure, and that figure sizes the transaction's
+                // Keeps the largest group figure, and that figure sizes the transaction's
                 // summary task.
                 var levelFigureTransaction = 0;
                 var outlineGroupLevel = 1;
@@ -51,15 +51,16 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
                         outlineChildrenLevel++;
                     }
                     // find the total level figure for each group
-                    levelFigureTransaction = GetLevelFigure(dictionary);
+                    var levelFigureGroup = GetLevelFigure(dictionary);
+                    levelFigureTransaction = Math.Max(levelFigureTransaction, levelFigureGroup);
 
                     // Empty groups still use up a countNo value but get no task and no outline
                     // number.
                     if (group.Children.Count != 0) {
                         var elementGroupInfo = CreateSubLevelBasicInfo(countNoGroup, group.Text,
                                                                        CreateOutLineLevel(outlineTransactionLevel, outlineGroupLevel, null),
-                                                                       group.Children.Count == 0 ? -1 : levelFigureTransaction, 2);
-                        xElementTasks.Add(CreateXElementTask(null, elementGroupInfo, 1, levelFigureTransaction));
+                                                                       group.Children.Count == 0 ? -1 : levelFigureGroup, 2);
+                        xElementTasks.Add(CreateXElementTask(null, elementGroupInfo, 1, levelFigureGroup));
                         CreateElementGroupChart(dictionary, xElementTasks, xElementAssignments);
 
                         // The largest group figure sets the project length.
