@@ -303,10 +303,10 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Xml
                 }
 
                 XmlElement permissionBindingElement = _dom.CreateElement("PermissionBinding");
-                if (permissionBinding != null)
+                if (permissionBinding != null && permissionBinding.Role != null)
                 {
-                    // A binding whose Role is null passes the guard above. InsertReference then
-                    // dereferences the null role and throws.
+                    // A binding whose Role is null gets no "role" attribute, since InsertReference
+                    // would dereference the null role.
                     InsertReference(permissionBinding.Role, permissionBindingElement, "role", true);
                 }
                 security.AppendChild(permissionBindingElement);
