@@ -130,7 +130,7 @@ namespace Zenleza.OC.Design.Interview.Business
       // Keeps only pairs for one direction, e.g. with isOutput true only keys beginning
       // "DynaDropdown::Output::".
       var attributeOutput = _data.Where(t => t.Key.StartsWith(getString)).ToList();
-      INode root = null;
+      INode root = Parent != null ? Parent.FindRoot() : null;
 
       if (attributeOutput.Count != 0)
       {
