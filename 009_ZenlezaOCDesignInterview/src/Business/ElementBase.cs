@@ -176,7 +176,7 @@ namespace Zenleza.OC.Design.Interview.Business
             // Each question converted through this constructor advances the loading progress by
             // one step.
             LoadingProgressFacade.Instance.PerformStep();
-            DisableValidation = true;
+            DisableValidation = false;
         }
 
         /// <summary>
@@ -517,6 +517,7 @@ namespace Zenleza.OC.Design.Interview.Business
             {
                 XmlAttribute att = doc.CreateAttribute(attrib.Name);
                 att.Value = attrib.Value;
+                props.Attributes.Attributes.Append(att);
             }
 
             // ExternalId is always written, so the conversion constructor finds the key on reload.
