@@ -94,7 +94,7 @@ namespace Zenleza.OC.Design.Interview.Business
 
             LabelPosition tmpLabelPos;
             // An empty or unrecognised label position leaves the Above default in place.
-            if (!string.IsNullOrWhiteSpace(cprops.LabelPosition) && Enum.TryParse(cprops.LabelPosition, out tmpLabelPos))
+            if (!string.IsNullOrWhiteSpace(cprops.LabelPosition) && Enum.TryParse(cprops.LabelPosition, true, out tmpLabelPos))
                 LabelPosition = tmpLabelPos;
 
 	        int maximumSize;
