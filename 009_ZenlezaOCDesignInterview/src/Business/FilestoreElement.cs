@@ -137,14 +137,15 @@ namespace Zenleza.OC.Design.Interview.Business
             this.ShowPassword = copyFrom.ShowPassword;
             this.ShowIdentifier = copyFrom.ShowIdentifier;
             this.ShowMetadata = copyFrom.ShowMetadata;
+            this.ShowDocumentType = copyFrom.ShowDocumentType;
             this.UseDefaultText = copyFrom.UseDefaultText;
             // A new dictionary is built so that later edits to this element's document types do
             // not change the source element's dictionary.
             DocumentType = new Dictionary<string, string>(copyFrom.DocumentType);
             Mode = copyFrom.Mode;
-            DisableValidation = true;
             this.AllowedFileTypes = copyFrom.AllowedFileTypes;
             this.MaximumUploadSize = copyFrom.MaximumUploadSize;
+            DisableValidation = false;
         }
 
         public FilestoreElement(IElement copyFrom)
