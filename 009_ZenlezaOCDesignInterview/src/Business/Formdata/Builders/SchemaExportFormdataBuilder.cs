@@ -52,9 +52,12 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Builders
             if (!_forceAuto && Activity.AutoGenerateFormXmlSchema || _forceAuto)
             {
                 var activity = Activity;
-                // The stored schema is cleared before regeneration, so it stays null if generation
-                // throws part way.
-                activity.FormXmlSchema = null;
+                // Unless generation is forced, the stored schema is cleared before regeneration, so
+                // it stays null if generation throws part way.
+                if (!_forceAuto)
+                {
+                    activity.FormXmlSchema = null;
+                }
 
                 SchemaFormData data = new SchemaFormData()
                 {
