@@ -154,10 +154,14 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
         private static void GenerateElement(IElement inputElement, LinkedListNode<ProjectVariablePartData> pvPartData,
             SchemaGenerationData currentGenerationData, bool makeItComplexType)
         {
-            // An attribute segment always has a previous node here, because attributes can only be
-            // last and the loop enters this method for them only through the final-segment branch.
+            // An attribute segment is always last and reaches this method only through the
+            // final-segment branch; if it is the only segment it has no owner and is skipped.
             if (pvPartData.Value.IsAttribute)
             {
+                if (pvPartData.Previous == null)
+                {
+                    return;
+                }
                 AttributeSchemaGenerator generator = new AttributeSchemaGenerator(currentGenerationData);
                 generator.GenerateSchema(pvPartData.Value, pvPartData.Previous.Value, inputElement);
             }
