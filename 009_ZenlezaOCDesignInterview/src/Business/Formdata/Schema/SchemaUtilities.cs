@@ -14,9 +14,9 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
         {
             if (schemaElement.RefName == XmlQualifiedName.Empty)
             {
-                // When no named type is set, the inline type's QualifiedName is returned. For an
-                // anonymous type this is empty.
-                return schemaElement.SchemaTypeName != XmlQualifiedName.Empty ? schemaElement.SchemaTypeName : schemaElement.SchemaType.QualifiedName;
+                // When no named type is set, the inline type's QualifiedName is returned, or anyType
+                // when there is no inline type either. For an anonymous type this is empty.
+                return schemaElement.SchemaTypeName != XmlQualifiedName.Empty ? schemaElement.SchemaTypeName : schemaElement.SchemaType != null ? schemaElement.SchemaType.QualifiedName : new XmlQualifiedName("anyType", XmlSchema.Namespace);
             }
             else
             {
@@ -471,7 +471,10 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
                     if (!((XmlSchemaSimpleTypeRestriction)simpleType.Content).BaseTypeName.IsEmpty)
                     {
                         var otherSimpleType =  XmlSchemaSimpleType.GetBuiltInSimpleType(((XmlSchemaSimpleTypeRestriction)simpleType.Content).BaseTypeName);
-                        typeCode = otherSimpleType.TypeCode;
+                        if (otherSimpleType != null)
+                        {
+                            typeCode = otherSimpleType.TypeCode;
+                        }
                     }
                 }
                  
