@@ -56,8 +56,8 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.TypeConverters
                 // The lookup starts from the primary selection, not from the edited value, so the
                 // id is resolved in whatever tree is currently selected.
                 INode node = (_selectionService.PrimarySelection as INode);
-                // A selected node with no parent yields null rather than a lookup.
-                if (node == null || node.Parent == null)
+                // No selected node yields null rather than a lookup.
+                if (node == null)
                     return null;
                 else
                     return ((INode)node.FindRoot()).FindNodeByUniqueID(Group.FromFriendlyId((string)value));
