@@ -40,6 +40,7 @@ namespace Zenleza.OC.Design.Interview.Business
 		public IFrameElement(IIFrameElement copyFrom)
 			: base((IElement)copyFrom)
 		{
+			_url = copyFrom.Url;
 		}
 
 		public IFrameElement( String id, String name, ILayoutPositioner container, DefaultLayoutStore defaultLayout)
