@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Runtime.Serialization;
+using Zenleza.OC.Design.Interview.Business.Layout;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
@@ -120,6 +121,8 @@ namespace Zenleza.OC.Design.Interview.Business
             // The key must match the one written in GetObjectData, or deserialization will not
             // find the value.
             this._imageUrl = info.GetString("_imageUrl");
+            this._labelExtenderElement = (ILayoutExtenderElement)LayoutElementSerializer.DeSerialize((SerializedLayoutElement)info.GetValue("_labelExtenderElement", typeof(SerializedLayoutElement)), this);
+            this._descriptionExtenderElement = (ILayoutExtenderElement)LayoutElementSerializer.DeSerialize((SerializedLayoutElement)info.GetValue("_descriptionExtenderElement", typeof(SerializedLayoutElement)), this);
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -129,6 +132,8 @@ namespace Zenleza.OC.Design.Interview.Business
             // Written directly from the field, so reading it back in the deserialization
             // constructor bypasses the ImageUrl setter and its URL check.
             info.AddValue("_imageUrl", _imageUrl);
+            info.AddValue("_labelExtenderElement", LayoutElementSerializer.Serialize(_labelExtenderElement));
+            info.AddValue("_descriptionExtenderElement", LayoutElementSerializer.Serialize(_descriptionExtenderElement));
         }
         #endregion
 
