@@ -94,7 +94,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             List<IDataCollectionActivity> dataCollectionActivities = activity.DataCollectionActivities.ToList();
             // Questionnaires are read from the target environment, so the names match the content
             // that will be persisted there.
-            List<IRootnode> questionnaires = dataCollectionActivities.Select(x => GetQuestionnaire(x, _targetEnvironment)).ToList();
+            List<IRootnode> questionnaires = dataCollectionActivities.Select(x => GetQuestionnaire(x, _targetEnvironment)).Where(x => x != null).ToList();
             // Every descendant is searched, not just direct children, so filestore elements nested
             // at any depth count.
             List<INode> filestoreElements = questionnaires.SelectMany(x => x.GetDescendants()).ToList();
