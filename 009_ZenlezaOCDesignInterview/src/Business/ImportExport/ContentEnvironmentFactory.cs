@@ -277,9 +277,12 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
       switch (locationData[0].ToLower())
       {
         case "http":
-          locationName = _serverNames[contentId.GetContentEnvironmentName()];
-          locationType = LocationType.Server;
-          credentials = _credentials[contentId.GetContentEnvironmentName()];
+          lock (_serverEnvironments)
+          {
+            locationName = _serverNames[contentId.GetContentEnvironmentName()];
+            locationType = LocationType.Server;
+            credentials = _credentials[contentId.GetContentEnvironmentName()];
+          }
           break;
         case "file":
           string[] locationValues =
