@@ -260,7 +260,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
     /// <returns>The hash code.</returns>
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      return _name == null ? 0 : _name.GetHashCode();
     }
 
     /// <summary>
