@@ -172,6 +172,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         /// <summary>
         /// Occurs when the collection has been modified in any way
         /// </summary>
+        [field: NonSerialized]
         public event EventHandler<EventArgs> Changed;
 
         /// <summary>
