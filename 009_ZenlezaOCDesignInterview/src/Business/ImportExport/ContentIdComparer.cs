@@ -46,7 +46,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         throw new ArgumentNullException("obj");
       }
       // A null Name or TypeId makes this throw.
-      return obj.Name.GetHashCode() ^ obj.TypeId.GetHashCode();
+      return StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Name) ^ obj.TypeId.GetHashCode();
     }
   }
 }
