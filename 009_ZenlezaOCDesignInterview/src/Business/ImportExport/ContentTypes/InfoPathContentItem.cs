@@ -106,9 +106,8 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
                 memoryStream.Write(buffer, 0, count);
                 count = data.Read(buffer, 0, 1024);
             }
-            // GetBuffer returns the whole internal buffer, which can be longer than the bytes
-            // written; any extra length is zero bytes and is kept in the template.
-            InfoPathTemplate = memoryStream.GetBuffer();
+            // ToArray returns only the bytes written, so the template keeps its exact length.
+            InfoPathTemplate = memoryStream.ToArray();
         }
 
         /// <summary>
