@@ -97,7 +97,8 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
 
             string uri = uriBuilder.ToString();
 
-            var client = new WebClient();
+            using (var client = new WebClient())
+            {
             Stream stream;
 
             try
@@ -123,7 +124,11 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
                 throw OcmsFriendlyExceptionFactory.CreateException(ex);
             }
                 
-            contentItem.Deserialize(stream);
+            using (stream)
+            {
+                contentItem.Deserialize(stream);
+            }
+            }
 
             contentItem.InfoPathTemplateUrl = uri;
 
