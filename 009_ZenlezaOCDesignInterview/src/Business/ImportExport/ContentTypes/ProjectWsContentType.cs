@@ -176,7 +176,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
             var version = new Version(sp.GetFullVersion());
             // Any 6.0 build below 5400, such as 6.0.5399.9, is refused, while 6.0.5400.0 and every
             // later version pass.
-            if (version < new Version(6, 0, 5400, 0))
+            if (version < new Version(6, 0, 5400))
             {
                 throw new IncompatibleVersionException(string.Format(Properties.Resources.IncompatibleEngineVersionForSaveTitle, version), Properties.Resources.IncompatibleEngineVersionForSaveDescription);
             }
