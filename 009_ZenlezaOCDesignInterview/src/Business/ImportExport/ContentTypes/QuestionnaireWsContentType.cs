@@ -106,9 +106,8 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         /// <param name="credentials"><see cref="Credentials"/> that should be used when the <paramref name="contentItem"/> is written to the specified location.</param>
         public override IEnumerable<ContentId> Import(IContentItem contentItem, OcWsContentLocation location, Credentials credentials)
         {
-            // This is an iterator, so these checks, the save and the credential assignment run
-            // only when the result is first enumerated; a caller that never enumerates never
-            // saves.
+            // These checks, the save and the credential assignment run when Import is called,
+            // whether or not the result is enumerated.
             if (credentials == null)
             {
                 throw new ArgumentNullException("credentials");
@@ -126,16 +125,17 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
 
             questionnaireContentItem.Id.Credentials = credentials;
 
-            // Each descriptor is turned into a ContentId lazily; enumerating the result twice
-            // saves the questionnaire twice.
+            // Each descriptor is turned into a ContentId once, after the single save.
+            var result = new List<ContentId>();
             foreach (ResourceDescriptor descriptor in descriptors) {
                 var contentId = new ContentId(descriptor.Name, ContentTypeId.CreateContentTypeId(descriptor.Type));
                 contentId.FriendlyName = descriptor.Text;
                 contentId.Description = descriptor.Description;
                 contentId.Credentials = credentials;
                 contentId.Version = descriptor.Version;
-                yield return contentId;
+                result.Add(contentId);
             }
+            return result;
         }
 
         /// <summary>
