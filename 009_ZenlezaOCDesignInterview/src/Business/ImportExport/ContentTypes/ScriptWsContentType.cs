@@ -90,8 +90,8 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
         
         
         /// <summary>
-        /// Batch save: every script goes to the server in one PutScripts call with compile set to
-        /// true, whatever its language, and the server's compile results are copied onto the
+        /// Batch save: every script goes to the server in one PutScripts call, compiled only when
+        /// every script's language is "CSharp", and the server's compile results are copied onto the
         /// returned list by position.
         /// </summary>
         public override List<SaveItemResult> Import(List<IContentItem> items, WsContentLocation location,
@@ -129,8 +129,9 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
                        };
                 result.Add(new SaveItemResult(items[i].Id));
             }
-            // Save the scripts to the server (via web service) and compile them.
-            CompileResult[] compileResults = service.PutScripts(scripts, true);
+            // Save the scripts to the server (via web service) and compile them when all are "CSharp".
+            bool compile = scripts.All(s => string.Equals(s.Language, "CSharp", StringComparison.OrdinalIgnoreCase));
+            CompileResult[] compileResults = service.PutScripts(scripts, compile);
             // Entries after compileResults.Length keep whatever Result and Message SaveItemResult
             // starts with; more compile results than items would throw
             // ArgumentOutOfRangeException.
