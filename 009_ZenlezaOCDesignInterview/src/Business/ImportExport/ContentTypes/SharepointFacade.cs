@@ -57,11 +57,22 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes
             {
                 HttpWebResponse webResponse = ex.Response as HttpWebResponse;
 
-                // A 403 (forbidden) response is retried.
+                // A 403 (forbidden) response is retried once.
                 if (webResponse != null && webResponse.StatusCode == HttpStatusCode.Forbidden)
                 {
-                    GetInfoPathForms(baseUri, site, credentials, infoPathTemplates);
-                    return;
+                    try
+                    {
+                        XmlNode retryListCollectionNode = lists.GetListCollection();
+
+                        TracingServices.ImportExport.TraceData(TraceEventType.Verbose, 0, new TraceXmlNode(retryListCollectionNode));
+
+                        ParseInfoPathTemplates(retryListCollectionNode, infoPathTemplates);
+                        return;
+                    }
+                    catch (WebException retryEx)
+                    {
+                        throw OcmsFriendlyExceptionFactory.CreateException(retryEx);
+                    }
                 }
                 throw OcmsFriendlyExceptionFactory.CreateException(ex);
             }
