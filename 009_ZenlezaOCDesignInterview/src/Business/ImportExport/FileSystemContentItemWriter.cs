@@ -17,12 +17,12 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             {
                 byte[] buffer = new byte[_BUFFER_SIZE];
                 int bytes;
-                // Copying stops at the first read that returns fewer bytes than the buffer holds.
+                // Copying stops at the first read that returns no bytes.
                 do
                 {
                     bytes = contentReader.Read(buffer, 0, _BUFFER_SIZE);
                     file.Write(buffer, 0, bytes);
-                } while (bytes == _BUFFER_SIZE);
+                } while (bytes > 0);
             }
         }
     }
