@@ -121,7 +121,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
 
         private string GetFullPathFromLocation(ContentId contentId)
         {
-            var pathRel = contentId.Location.Split('+');
+            var pathRel = contentId.Location.Split(new[] { '+' }, 2);
             if (pathRel.Length != 2)
             {
                 int length = contentId.Location.Length;
