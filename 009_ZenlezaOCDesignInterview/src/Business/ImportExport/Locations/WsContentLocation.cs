@@ -129,7 +129,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport.Locations
             const String pattern = @"(?<transport>[^:]+)://(?<server>[^/:]+)(:(?<port>[1-9][0-9]*))?/(?<resource>.+)";
             Regex regex = new Regex(pattern, options);
             Match match = regex.Match(uri);
-            if (match != null)
+            if (match.Success)
             {
                 Transport = match.Groups["transport"].Value;
                 ServerName = match.Groups["server"].Value;
