@@ -228,11 +228,15 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
                 return false;
 
             // Reached when the answer to all was yes, or when the prompted import did not save.
-            // This path then overwrites the item and its embedded items without asking again. If
-            // the answer to all was no, nothing is saved.
-            if ((operationAllYes.HasValue && operationAllYes.Value) || !operationAllYes.HasValue)
+            // When the answer to all was yes, this path overwrites the item and its embedded items
+            // without asking again. Otherwise, or when the store does not save it, nothing is saved.
+            if (operationAllYes.HasValue && operationAllYes.Value)
             {
                 OverwriteContentItem(contentItem, out referencedItems);
+                if (referencedItems == null)
+                {
+                    return false;
+                }
                 // The version provider is built after the overwrite so it includes the ids that
                 // the save reported as referenced.
                 OverwriteParentContentItem(contentItem, CreateContentVersionProvider(item, referencedItems));
