@@ -83,8 +83,9 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
             // containing a comma would shift every later pair.
             if(backendPage.Data.ContainsKey("LegacyIdKeys") && backendPage.Data.ContainsKey("LegacyIdValues"))
             {
-                string[] keys = backendPage.Data["LegacyIdKeys"].Split(',');
-                PopulateLegacyIds(keys.Select(i => int.Parse(i)).ToArray(), backendPage.Data["LegacyIdValues"].Split(','));
+                string keyText = backendPage.Data["LegacyIdKeys"];
+                string[] keys = keyText.Length == 0 ? new string[0] : keyText.Split(',');
+                PopulateLegacyIds(keys.Select(i => int.Parse(i)).ToArray(), keys.Length == 0 ? new string[0] : backendPage.Data["LegacyIdValues"].Split(','));
             }
             
             Rules = null; 
