@@ -342,7 +342,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
     public override bool CanRemove(NodeCollection childNodes)
     {
       //ensure that the qquestionnaire always contains one page.
-      return (Children.Count - childNodes.Count) >= 1;
+      return UserCanAddOrRemovePages && (Children.Count - childNodes.Count) >= 1;
     }
 
     /// <summary>
