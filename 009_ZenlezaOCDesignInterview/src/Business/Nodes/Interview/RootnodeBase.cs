@@ -73,6 +73,22 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
         }
 
         /// <summary>
+        /// Tells whether the serialization info holds an entry with the given name.
+        /// </summary>
+        private static bool HasValue(SerializationInfo info, string name)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == name)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="RootnodeBase"/> class. 
         /// Creates a rootnode without any attributes.
         /// </summary>
@@ -111,7 +127,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
             // Reads the values written by GetObjectData, with the flags stored as strings and
             // parsed back with bool.Parse.
             this._lastUsedServer = info.GetString("_lastUsedServer");
-            this._lastCredentials = new Credentials(
+            this._lastCredentials = !HasValue(info, "_lastUserName") ? null : new Credentials(
                 info.GetString("_lastUserName"), 
                 info.GetString("_lastPassword"), 
                 info.GetString("_lastDomain"), 
