@@ -142,10 +142,15 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes
 		/// <param name="copyFrom">The node that is the source of the copy operation.</param>
 		protected NodeBase(INode copyFrom)
 		{
-			// This copy constructor does not chain to the parameterless constructor, so the child
-			// collection's events are not wired here and children are not copied.
+			// This copy constructor does not chain to the parameterless constructor, so it wires the
+			// child collection's events itself; children are not copied.
 			DisableValidation = true;
 			_children = new NodeCollection(this);
+			_children.NodeAdded += OnNodeAdded;
+			_children.NodeRemoved += OnNodeRemoved;
+			_children.NodeMoved += OnNodeMoved;
+			_children.RangeMoved += OnRangeMoved;
+			_children.RangeAdded += OnRangeAddedOrInserted;
 			_text = copyFrom.Text;
 			_parent = null;
 			Description = copyFrom.Description;
@@ -1272,9 +1277,9 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes
 
 			if (Parent != null)
 			{
-				// The end index is exclusive, so Children.Count - 1 leaves the last child out of
-				// this renumbering.
-				FireIdentityPathChangedOnSubtree(0, Children.Count - 1);
+				// The end index is exclusive, so Children.Count includes the last child in this
+				// renumbering.
+				FireIdentityPathChangedOnSubtree(0, Children.Count);
 			}
 		}
 
