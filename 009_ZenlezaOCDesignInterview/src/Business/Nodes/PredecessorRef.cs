@@ -110,9 +110,10 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes
             string identityPath = (string)value;
 
             bool cascadedReset = false;
+            string storedPath = identityPath;
 
             // Check if resetRule is cascading.
-            if (identityPath.EndsWith("l", StringComparison.InvariantCultureIgnoreCase))
+            if (identityPath.EndsWith("l", StringComparison.Ordinal))
             {
                 cascadedReset = true;
                 identityPath = identityPath.Remove(identityPath.Length - 1); 
@@ -126,6 +127,13 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes
             
             Nodes.Workflow.IWorkflowItem predecessor = 
                 (Nodes.Workflow.IWorkflowItem )root.FindNodeByIdentityPath(identityPath);
+
+            if (predecessor == null && cascadedReset)
+            {
+                // The trailing "l" may be part of the identity path itself.
+                cascadedReset = false;
+                predecessor = (Nodes.Workflow.IWorkflowItem)root.FindNodeByIdentityPath(storedPath);
+            }
 
             // The successor is always the context instance; the predecessor comes from the
             // identity path lookup under the root.
