@@ -98,9 +98,15 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
         {
             // No null check on copyFrom here; the base copy constructor is relied on to reject
             // null, and a null EmailInvitationActivity on the source makes the setter throw. The
-            // export type, subject and return project list are not copied, so the copy keeps the
-            // defaults.
+            // export type, subject and return project list are copied from a source of this class.
             this.EmailInvitationActivity = copyFrom.EmailInvitationActivity;
+            CommitInvitationActivity source = copyFrom as CommitInvitationActivity;
+            if (source != null)
+            {
+                _exportType = source._exportType;
+                _emailSubject = source._emailSubject;
+                _returnProjectList = source._returnProjectList;
+            }
         }
 
         /// <summary>
