@@ -153,6 +153,14 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 			LogoUrlSource = (StringSource)info.GetValue("LogoUrlSource", typeof(StringSource));
 			LogoUrlLiteral = info.GetString("LogoUrlLiteral");
 			LogoUrlVariable = info.GetString("LogoUrlVariable");
+			foreach (SerializationEntry entry in info)
+			{
+				if (entry.Name == "ReceiptOutputFormat")
+				{
+					ReceiptOutputFormat = (ReceiptFormatType)info.GetValue("ReceiptOutputFormat", typeof(ReceiptFormatType));
+					break;
+				}
+			}
 
 			_transactionXmlExportName = info.GetString("_transactionXmlExportName");
 			_generateSingleSchema = info.GetBoolean("_generateSingleSchema");
@@ -204,6 +212,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 			info.AddValue("LogoUrlSource", LogoUrlSource);
 			info.AddValue("LogoUrlLiteral", LogoUrlLiteral);
 			info.AddValue("LogoUrlVariable", LogoUrlVariable);
+			info.AddValue("ReceiptOutputFormat", ReceiptOutputFormat);
 
 			info.AddValue("CreateSignData", CreateSignData);
 			info.AddValue("AutoGenerateSignData", AutoGenerateSignData);
