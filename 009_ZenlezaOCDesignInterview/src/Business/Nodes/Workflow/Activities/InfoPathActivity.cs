@@ -22,7 +22,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 {
     /// <summary>
     /// Activity node for an attached InfoPath form; its content item is loaded on first use and
-    /// cached for the life of the node.
+    /// cached until the attached form changes.
     /// </summary>
     [Serializable]
 	internal class InfoPathActivity : DataCollectionActivityBase, IInfoPathActivity
@@ -142,7 +142,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 		public override ContentId InterviewId
 		{
 			get { return base.InterviewId; }
-			set { base.InterviewId = value; }
+			set { base.InterviewId = value; _infoPathContentItem = null; }
 		}
 
 		public override bool GetIncludeRootElementInProjectVariables()
@@ -191,8 +191,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 		}
 
 		/// <summary>
-		/// Loads and caches the form on first use; later calls reuse the cached item even if
-		/// InterviewId has changed since.
+		/// Loads and caches the form on first use; later calls reuse the cached item until
+		/// InterviewId is set again.
 		/// </summary>
 		private void EnsureInfoPathContentItemIsInitialized()
 		{
