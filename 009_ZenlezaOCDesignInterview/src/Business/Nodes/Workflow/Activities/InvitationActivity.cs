@@ -30,6 +30,15 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
              // fails for saved workflows.
              _commitActivity = (IEmailInvitationCommitActivity)info.GetValue("_commitActivity", typeof(IEmailInvitationCommitActivity));
              _inviteeRole = (NodeReference<IRole>)info.GetValue("_inviteeRole", typeof(NodeReference<IRole>));
+             try
+             {
+                 _attemptAutoClose = info.GetBoolean("_attemptAutoClose");
+             }
+             catch (SerializationException)
+             {
+                 // Workflows saved before this value was stored keep the default.
+                 _attemptAutoClose = false;
+             }
          }
 
          public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -38,6 +47,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 
              info.AddValue("_commitActivity", _commitActivity);
              info.AddValue("_inviteeRole", _inviteeRole);
+             info.AddValue("_attemptAutoClose", _attemptAutoClose);
          }
          #endregion
 
