@@ -122,12 +122,14 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
         #region ICollection<KeyValuePair<string,string>> Members
 
 		/// <summary>
-		/// This Add, Insert, and both IList Insert overloads skip the key check, so duplicate keys
-		/// can enter through them.
+		/// This Add, Insert, and both IList Insert overloads check the key, so duplicate keys
+		/// cannot enter through them.
 		/// </summary>
 		public void Add(KeyValuePair<string, string> item)
 		{
-			_list.Add(new CustomDataItem(item.Key, item.Value));
+			var toAdd = new CustomDataItem(item.Key, item.Value);
+			CheckIntegrity(toAdd);
+			_list.Add(toAdd);
 		}
 
 		public void Clear()
@@ -170,6 +172,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
         public void Insert(int index, object value)
         {
             var item = (CustomDataItem) value;
+            CheckIntegrity(item);
             _list.Insert(index, item);
         }
 
@@ -253,6 +256,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 
 		public void Insert(int index, CustomDataItem item)
 		{
+			CheckIntegrity(item);
 			_list.Insert(index, item);
 		}
 
@@ -274,8 +278,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 		}
 
 		/// <summary>
-		/// The replaced slot is included in the duplicate check. Setting an item to a key it
-		/// already has still throws.
+		/// The replaced slot is left out of the duplicate check. Setting an item to a key it
+		/// already has is allowed.
 		/// </summary>
 		object IList.this[int index]
 		{
@@ -286,7 +290,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 			set
 			{
 				var item = (CustomDataItem)value;
-				CheckIntegrity(item);
+				if (string.Compare(_list[index].Key, item.Key, StringComparison.InvariantCultureIgnoreCase) != 0)
+					CheckIntegrity(item);
 				_list[index] = item;
 			}
 		}
@@ -303,7 +308,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 			}
 			set
 			{
-				CheckIntegrity(value);
+				if (string.Compare(_list[index].Key, value.Key, StringComparison.InvariantCultureIgnoreCase) != 0)
+					CheckIntegrity(value);
 				_list[index] = value;
 			}
 		}
@@ -325,12 +331,14 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 		}
 
 		/// <summary>
-		/// Single throws when no key matches or when more than one matches. This method never
-		/// returns false for a missing key.
+		/// SingleOrDefault throws when more than one key matches. This method returns false for
+		/// a missing key.
 		/// </summary>
 		public bool Remove(string key)
 		{
-			var item = _list.Single(t => string.Compare(t.Key,key,StringComparison.InvariantCultureIgnoreCase) == 0);
+			var item = _list.SingleOrDefault(t => string.Compare(t.Key,key,StringComparison.InvariantCultureIgnoreCase) == 0);
+			if (item == null)
+				return false;
 			return _list.Remove(item);
 		}
 
@@ -341,7 +349,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 
 		/// <summary>
 		/// The getter is case-sensitive through Dict, but the setter matches ignoring case and uses
-		/// Single. The setter throws on a missing key and never adds one.
+		/// SingleOrDefault. The setter adds a missing key.
 		/// </summary>
 		string IDictionary<string, string>.this[string key]
 		{
@@ -351,7 +359,12 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 			}
 			set
 			{
-				var item = _list.Single(t => string.Compare(t.Key,key,StringComparison.InvariantCultureIgnoreCase) == 0);
+				var item = _list.SingleOrDefault(t => string.Compare(t.Key,key,StringComparison.InvariantCultureIgnoreCase) == 0);
+				if (item == null)
+				{
+					Add(key, value);
+					return;
+				}
 				item.Value = value;
 			}
 		}
@@ -520,13 +533,15 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 
 		/// <summary>
 		/// When the edit leaves the same items in the same order, the original collection is
-		/// returned. Otherwise a new collection under the same parent is returned. No duplicate-key
-		/// check is made on the edited items.
+		/// returned. Otherwise a new collection under the same parent is returned. Edited items
+		/// sharing a key, ignoring case, are refused with an exception.
 		/// </summary>
 		protected override object SetItems(object editValue, object[] value)
 		{
 			var original = (CustomDataCollection)editValue;
 			var newValues = value.Cast<CustomDataItem>();
+			if (newValues.GroupBy(item => item.Key, StringComparer.InvariantCultureIgnoreCase).Any(g => g.Count() > 1))
+				throw new ArgumentException("An cusom data item with the same key already exists");
 
             // Are the arrays the same?
 		    if (newValues.SequenceEqual(original))
