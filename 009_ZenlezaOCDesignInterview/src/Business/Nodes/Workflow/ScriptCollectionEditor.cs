@@ -96,7 +96,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 			}
 
 			var collection = (ContentIdCollection)editValue;
-			var newItems = value.Cast<ContentId>();
+			var newItems = value.Where(item => !(item is ContentIdCollection)).Cast<ContentId>();
 			var comparer = new ContentIdComparer();
 
 			// The same instance is returned when nothing changed, so the grid sees no
