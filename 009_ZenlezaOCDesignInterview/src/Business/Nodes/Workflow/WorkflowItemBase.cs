@@ -739,14 +739,16 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
                     this.ValidatePredecessor(predecessor.Predecessor);
 
                     // The check compares the stored reference's Predecessor against the incoming
-                    // reference object itself, not against predecessor.Predecessor. When it
-                    // matches, the setter returns at once: the remaining items are not added and
-                    // OnChanged is not raised.
+                    // reference's Predecessor. When it matches, the incoming reference is skipped
+                    // and the remaining items are still processed.
+                    bool alreadyPresent = false;
                     foreach (IPredecessor innerPredecessor in InnerPredecessorList)
                     {
-                        if (innerPredecessor.Predecessor == predecessor)
-                            return;
+                        if (innerPredecessor.Predecessor == predecessor.Predecessor)
+                            alreadyPresent = true;
                     }
+                    if (alreadyPresent)
+                        continue;
                     InnerPredecessorList.Add(predecessor);
                 }
                 this.OnChanged(EventArgs.Empty);
