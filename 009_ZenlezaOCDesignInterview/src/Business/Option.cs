@@ -76,9 +76,9 @@ namespace Zenleza.OC.Design.Interview.Business
 			{
 				PurposesToReset.Add( new Purpose(purpose) );
 			}
-			// This loop enumerates this option's own Attributes, which _Init has just left as the
-			// field's fresh, empty collection, so no attributes are brought over from copyFrom.
-			foreach (Attribute attribute in Attributes)
+			// Each attribute of copyFrom is wrapped in a new Attribute so the copy does not share
+			// attribute objects with the source.
+			foreach (Attribute attribute in copyFrom.Attributes)
 			{
 				Attributes.Add(new Attribute(attribute));
 			}
