@@ -49,7 +49,8 @@ namespace Zenleza.OC.Design.Interview.Business
 		{
 			// The core layout is cloned with this option as its new owner, so the copy does not
 			// share layout with the source.
-			CoreLayoutElement = (ILayoutElementCore) copyFrom.CoreLayoutElement.Clone(this);
+			if (copyFrom.CoreLayoutElement != null)
+				CoreLayoutElement = (ILayoutElementCore) copyFrom.CoreLayoutElement.Clone(this);
 		}
 
 		/// <summary>
