@@ -18,6 +18,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
         {
             var xmlStream = new MemoryStream();
             Formatter.Serialize(xmlStream, node);
+            xmlStream.Position = 0;
             return xmlStream;
         }
 
@@ -25,6 +26,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
         {
             var xmlStream = new MemoryStream();
             Formatter.Serialize(xmlStream, nodes);
+            xmlStream.Position = 0;
             return xmlStream;
         }
 
