@@ -433,7 +433,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
         /// <summary>
         /// Prefers the metadata-aware list operations and falls back to the plain list when the
-        /// server rejects them with a SoapException. The metadata filter is used only when metadata
+        /// server rejects them with a FaultException. The metadata filter is used only when metadata
         /// is also given.
         /// </summary>
         private IEnumerable<ResourceInfo> GetResourceList(string searchString, string resourceType, IEnumerable<string> metadata, IEnumerable<string> metadataFilter)
@@ -469,7 +469,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
                             resources = WithoutSynchronizationContext(() => service.GetResourceList2(_ocTransferSecurityToken, resourceType, searchString, wsData, wsFilters));
                         }
                     }
-                    catch (System.Web.Services.Protocols.SoapException)
+                    catch (FaultException)
                     {
                         // A server without the metadata operations still returns a list, but
                         // without the requested metadata.
@@ -699,8 +699,8 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             {
                 tokenFromSecurityService = GetSecurityTokenFromSecurityService(server, credentials);
             }
-            // When the login service reports an error code, the token it returned still overwrites
-            // the null set inside GetSecurityTokenFromSecurityService.
+            // When the login service reports an error code, GetSecurityTokenFromSecurityService
+            // throws, so only a valid token is stored here.
             _ocTransferSecurityToken = tokenFromSecurityService;
 
             return tokenFromSecurityService;
@@ -732,6 +732,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
                 {
                     _ocTransferSecurityToken = null;
                     _errorCode = errorCode;
+                    throw OcmsFriendlyExceptionFactory.CreateException(new UnauthorizedAccessException(server, errorCode.ToString()));
                 }
             }
             catch (WebException webEx)
