@@ -30,7 +30,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 		public Purpose this[int index]
 		{
 			get { return (Purpose)InnerList[index]; }
-			set { InnerList[index] = value; }
+			set { List[index] = value; }
 		}
 
 		#region ISerializable member
@@ -42,7 +42,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
 		public int Add(Purpose purpose)
 		{
-			return InnerList.Add(purpose);
+			return List.Add(purpose);
 		} 
 
 		public int IndexOf(Purpose purpose) 
@@ -52,12 +52,14 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
 		public void Insert(int index, Purpose purpose)
 		{
-			InnerList.Insert(index, purpose);
+			List.Insert(index, purpose);
 		} 
 
 		public void Remove(Purpose purpose) 
 		{
-			InnerList.Remove(purpose);
+			int index = InnerList.IndexOf(purpose);
+			if (index >= 0)
+				List.RemoveAt(index);
 		} 
 
 		public bool Contains(Purpose purpose) 
