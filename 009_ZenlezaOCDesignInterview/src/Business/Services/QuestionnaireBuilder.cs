@@ -553,7 +553,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 					QuestionnaireQuestion oldQuestion = current[symbolicNode.UniqueID,false];
 					//Hack: If a default answer is set, but deleted in Data Manager,
 					//there will be crash. This will cure that defect.
-					if(oldQuestion.DefaultAnswer!=null && oldQuestion.DefaultAnswer.Trim()!=String.Empty)
+					if(oldQuestion!=null && oldQuestion.DefaultAnswer!=null && oldQuestion.DefaultAnswer.Trim()!=String.Empty)
 					{
 						IOption foundOption = (IOption)symbolicNode.Children[oldQuestion.DefaultAnswer];
 						if (foundOption != null)
@@ -846,9 +846,9 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 						appletVar, requestVar, oioVar, exportNameVar, positioner,defaultLayout);
 				case FILESTORE_QUESTION_TYPE:
 					QuestionCustomProperties properties3 = new QuestionCustomProperties(questionnaireQuestion.CustomProperties);
-					string collectionUIDName = properties3.Mapping["CollectionUID"].QuestionName;
-					string originatorIdName = properties3.Mapping["OriginatorID"].QuestionName;
-					string originatorNameName = properties3.Mapping["OriginatorName"].QuestionName;
+					string collectionUIDName = properties3.Mapping["CollectionUID"] != null ? properties3.Mapping["CollectionUID"].QuestionName : null;
+					string originatorIdName = properties3.Mapping["OriginatorID"] != null ? properties3.Mapping["OriginatorID"].QuestionName : null;
+					string originatorNameName = properties3.Mapping["OriginatorName"] != null ? properties3.Mapping["OriginatorName"].QuestionName : null;
 					ArrayList messages = new ArrayList();
 					string collectionUIDVariableName;
 					string originatorIdVariableName;
@@ -856,14 +856,14 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
 					// A mapped question missing from this level falls back to the CTRL_ default
 					// and leaves a message on the element for the user to confirm.
-					if (current[collectionUIDName] == null)
+					if (collectionUIDName == null || current[collectionUIDName] == null)
 					{
 						collectionUIDVariableName = "CTRL_CollectionUID";
 						messages.Add("CollectionUIDVariableName was lost during a previous save. Please confirm that the property has the correct value.");
 					}
 					else {
 						collectionUIDVariableName = current[collectionUIDName].VariableName;
-					} if (current[originatorIdName] == null)
+					} if (originatorIdName == null || current[originatorIdName] == null)
 					{
 						originatorIdVariableName = "CTRL_OriginatorID";
 						messages.Add("OriginatorIDVariableName was lost during a previous save. Please confirm that the property has the correct value.");
@@ -871,7 +871,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 					else
 					{
 						originatorIdVariableName = current[originatorIdName].VariableName;
-					} if (current[originatorNameName] == null)
+					} if (originatorNameName == null || current[originatorNameName] == null)
 					{
 						originatorNameVariableName = "CTRL_OriginatorName";
 						messages.Add("OriginatorNameVariableName was lost during a previous save. Please confirm that the property has the correct value.");
