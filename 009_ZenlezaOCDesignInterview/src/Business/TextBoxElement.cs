@@ -203,13 +203,22 @@ namespace Zenleza.OC.Design.Interview.Business
             // Validation is copied by reference, so the copy and the source share one descriptor.
             // The picker, by contrast, is cloned.
             Validation = copyFrom.Validation;
-            // Only the type, length, validation and picker are copied here. Decimal digits,
-            // separator, placeholder, custom format and the selector extender start at their field
-            // defaults.
+            // The type, length, validation and picker are copied here. Decimal digits, separator,
+            // placeholder, custom format and the selector extender are copied when the source is a
+            // TextBoxElement.
             ElementType = copyFrom.ElementType;
             MaxLength = copyFrom.MaxLength;
             if (copyFrom.Picker != null)
                 Picker = (IPicker)copyFrom.Picker.Clone();
+            if (copyFrom is TextBoxElement source)
+            {
+                _decimalDigit = source._decimalDigit;
+                _isThousandSeparator = source._isThousandSeparator;
+                _placeholderText = source._placeholderText;
+                _customFormat = source._customFormat;
+                if (source._selectorExtenderElement != null)
+                    _selectorExtenderElement = (ILayoutExtenderElement)((ILayoutElement)source._selectorExtenderElement).Clone(this);
+            }
             DisableValidation = false;
         }
 
