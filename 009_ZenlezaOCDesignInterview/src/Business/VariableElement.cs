@@ -173,8 +173,12 @@ namespace Zenleza.OC.Design.Interview.Business
 		public VariableTypeChoices Type
 		{
 			get { return _type; }
-			// Unlike DefaultValue and Private, setting Type raises no change notification.
-			set { _type = value; }
+			// Like DefaultValue and Private, setting Type raises a change notification.
+			set
+			{
+				_type = value;
+				OnChanged(EventArgs.Empty);
+			}
 		}
 
 		public String DefaultValue
