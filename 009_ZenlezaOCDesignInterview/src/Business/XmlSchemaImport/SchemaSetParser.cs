@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml.Schema;
 using System.Xml;
 using Zenleza.OC.Design.Interview.Business.Nodes;
@@ -20,6 +21,7 @@ namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
         private readonly LayoutElementGenerator layoutElementGenerator;
         private readonly XmlSchemaSet schemaSet;
         private readonly SchemaSetBuilder schemaSetBuilder;
+        private readonly List<XmlSchemaComplexType> complexTypesInProgress = new List<XmlSchemaComplexType>();
 
         /// <summary>
         /// A null settings argument falls back to default generation settings. The two other
@@ -551,15 +553,24 @@ namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
                             // land in it, and the height is adjusted only after all the children
                             // are added.
                             GenerateGroupLayoutElement(schemaElement, instanceIndex, ref  containerNode, ref cumelativePrefix);
-                            ParseXmlSchemaComplexContent(complexType.ContentModel as XmlSchemaComplexContent, containerNode, cumelativePrefix);
+                            if (complexType.ContentModel is XmlSchemaComplexContent)
+                                ParseXmlSchemaComplexContent(complexType.ContentModel as XmlSchemaComplexContent, containerNode, cumelativePrefix);
                             AdjustGroupHeight(containerNode);
                         }
                     }
-                    else
+                    else if (!complexTypesInProgress.Contains(complexType))
                     {
-                        GenerateGroupLayoutElement(schemaElement, instanceIndex, ref containerNode, ref cumelativePrefix);
-                        ParseComplexType(elementSchemaType as XmlSchemaComplexType, containerNode, cumelativePrefix);
-                        AdjustGroupHeight(containerNode);
+                        complexTypesInProgress.Add(complexType);
+                        try
+                        {
+                            GenerateGroupLayoutElement(schemaElement, instanceIndex, ref containerNode, ref cumelativePrefix);
+                            ParseComplexType(elementSchemaType as XmlSchemaComplexType, containerNode, cumelativePrefix);
+                            AdjustGroupHeight(containerNode);
+                        }
+                        finally
+                        {
+                            complexTypesInProgress.Remove(complexType);
+                        }
                     }
                 }
             }
