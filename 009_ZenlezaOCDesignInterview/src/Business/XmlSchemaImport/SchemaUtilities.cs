@@ -30,7 +30,7 @@ namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
 			if	(schemaElement.RefName == XmlQualifiedName.Empty)
 			{
 				schemaTypeName = (schemaElement.SchemaTypeName != XmlQualifiedName.Empty) ? schemaElement.SchemaTypeName :
-					schemaElement.SchemaType.QualifiedName;
+					((schemaElement.SchemaType != null) ? schemaElement.SchemaType.QualifiedName : XmlQualifiedName.Empty);
 			}
 			else
 			{
@@ -445,9 +445,8 @@ namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
 							{
 								XmlSchemaAppInfo	appInfo = annotObject as XmlSchemaAppInfo;
 								// Matching is case-insensitive on the source attribute; an appinfo
-								// without a source has a null Source and throws here, which ends
-								// up in the catch below.
-								if	(appInfo.Source.Equals("Zenleza XmlFactory", StringComparison.CurrentCultureIgnoreCase))
+								// without a source has a null Source and does not match.
+								if	(string.Equals(appInfo.Source, "Zenleza XmlFactory", StringComparison.CurrentCultureIgnoreCase))
 								{
 									XmlNode[]	nodes = appInfo.Markup;
 									xml	= nodes[0].OuterXml;
