@@ -23,7 +23,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
 
         public AnnotationLayoutElement(IAnnotationElement element)
         {
-            _element = element;
+            BaseElement = element;
         }
         public AnnotationLayoutElement()
         {
@@ -74,9 +74,14 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
         public ILayoutable BaseElement
         {
             get { return _element;  }
-            // Assigning here does not raise the changing or changed handlers, so the IDChanged
-            // subscriptions are not updated.
-            set { _element = value;  }
+            // Assigning here raises the changing and changed handlers, so the IDChanged
+            // subscriptions follow the new base element.
+            set
+            {
+                OnBaseElementChanging(this, EventArgs.Empty);
+                _element = value;
+                OnBaseElementChanged(this, EventArgs.Empty);
+            }
         }
         #endregion
         public ILayoutElement Clone(ILayoutable baseElement)
@@ -164,6 +169,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
         {
             if (disposing)
             {
+                OnBaseElementChanging(this, EventArgs.Empty);
                 Remove();
             }
             base.Dispose(disposing);
