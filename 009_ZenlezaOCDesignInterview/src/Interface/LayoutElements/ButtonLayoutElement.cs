@@ -88,7 +88,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
         public void Remove()
         {
             // Checks the field rather than the property, but both hold the same element.
-            if (_element != null)
+            if (_element != null && ReferenceEquals(_element.CoreLayoutElement, this))
             {
                 _element.CoreLayoutElement = null;
             }
@@ -98,6 +98,7 @@ namespace Zenleza.OC.Design.Interview.Interface.LayoutElements
         {
             if (disposing)
             {
+                OnBaseElementChanging(this, EventArgs.Empty);
                 Remove();
             }
 
