@@ -154,7 +154,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor
                 }
                 commandStackService.CommandStack.Execute(command);
             }
-            UpdateDynamicDropDownPaste(nodesToPaste);
+            if (nodesToPaste != null)
+            {
+                UpdateDynamicDropDownPaste(nodesToPaste);
+            }
 		}
 
         /// <summary>
