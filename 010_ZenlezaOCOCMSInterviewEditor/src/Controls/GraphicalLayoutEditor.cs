@@ -476,6 +476,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
                     _page.DescriptionChanged -= OnItemMovedOrRenamed;
                     _page.TextChanged -= OnItemMovedOrRenamed;
                     _page.ParentChanged -= _page_ParentChanged;
+                    _page.FlushCache -= _layoutableContainer_Saving;
                 }
 
                 // The keyboard filter is registered for the whole application, so it has to be
