@@ -2705,10 +2705,18 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
         /// </summary>
         private bool CheckValidateXml()
         {
-            // Skipped while converting. Pages may then use graphical editors, which write no
-            // BuildTable text.
+            // Validation is skipped while converting, but text layouts are still written back.
+            // Pages may then use graphical editors, which write no BuildTable text.
             if(this._isConverting)
+            {
+                foreach (IPage page in _interview.Children)
+                {
+                    TextLayoutControl convertTextControl = _layoutEditorCache[page] as TextLayoutControl;
+                    if (convertTextControl != null)
+                        page.BuildTable = convertTextControl.GetBuildTableText();
+                }
                 return true;
+            }
 
             //Xml validation not required for GraphicalLayout 
             foreach (IPage page in _interview.Children)
