@@ -81,8 +81,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 			menu.DropDownItems.Clear();
 			if (newMenu != null)
 			{
-				foreach (System.Windows.Forms.ToolStripItem menuItem in newMenu.MenuItems)
-					menu.DropDownItems.Add(menuItem);			
+				foreach (System.Windows.Forms.MenuItem menuItem in newMenu.MenuItems)
+					menu.DropDownItems.Add(ToToolStripItem(menuItem));			
 			}
 			// A menu stays in the strip only while it has entries. An emptied menu is taken out,
 			// and a refilled one is added back at the end of the strip.
@@ -94,6 +94,20 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Editors
 			{
 				mnuMain.Items.Add(menu);
 			}
+		}
+
+		private static System.Windows.Forms.ToolStripItem ToToolStripItem(System.Windows.Forms.MenuItem menuItem)
+		{
+			if (menuItem.Text == "-")
+				return new System.Windows.Forms.ToolStripSeparator();
+			System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem(menuItem.Text);
+			item.Enabled = menuItem.Enabled;
+			item.Checked = menuItem.Checked;
+			item.Visible = menuItem.Visible;
+			item.Click += delegate { menuItem.PerformClick(); };
+			foreach (System.Windows.Forms.MenuItem subItem in menuItem.MenuItems)
+				item.DropDownItems.Add(ToToolStripItem(subItem));
+			return item;
 		}
 
 		protected override void OnClosing(CancelEventArgs e)
