@@ -61,9 +61,12 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 					string locItem = rm.GetString( items[ i ].ItemName );
 					if( locItem != null )
 					{
-						// This overwrites ItemName on the shared cached row, so later calls,
-						// including GetItems, see the localized text.
-						items[ i ].ItemName = locItem;
+						// The localized name goes on a detached copy, so the shared cached row
+						// keeps its original ItemName for later calls.
+						Enumerations.EnumItemRow copy = (Enumerations.EnumItemRow)_enums.EnumItem.NewRow();
+						copy.ItemArray = items[ i ].ItemArray;
+						copy.ItemName = locItem;
+						items[ i ] = copy;
 					}
 				}
 			}
