@@ -117,7 +117,12 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
                 // No owner window is passed, because this runs off the UI thread.
                 ex.Show(null, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 // Returning skips opening the runtime when the workflow or eForm upload fails.
-                // Other exception types are not caught here and end the worker thread.
+                return;
+            }
+            catch (Exception ex)
+            {
+                // Other exception types are reported here so they do not end the process.
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
