@@ -184,7 +184,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
             {
                 if (transfer != null)
                 {
-                    return transfer.GetListOfDataSource();
+                    return CallTransfer(() => transfer.GetListOfDataSource());
                 }
             }
             return null;
@@ -196,7 +196,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
             {
                 if (transfer != null)
                 {
-                    return transfer.GetListOfInputParamsFromDataSources();
+                    return CallTransfer(() => transfer.GetListOfInputParamsFromDataSources());
                 }
             }
             return null;
@@ -209,10 +209,28 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
             {
                 if (transfer != null)
                 {
-                    return transfer.GetListOfDataSourceAndParamWithPrefix(attributePrefix, inputParamPrefix);
+                    return CallTransfer(() => transfer.GetListOfDataSourceAndParamWithPrefix(attributePrefix, inputParamPrefix));
                 }
             }
             return null;
+        }
+
+        private static DataSourceAndDataItemsName[] CallTransfer(Func<DataSourceAndDataItemsName[]> call)
+        {
+            try
+            {
+                return call();
+            }
+            catch (System.Net.WebException ex)
+            {
+                MessageBox.Show(ex.Message, "Datasource error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return null;
+            }
+            catch (System.Web.Services.Protocols.SoapException)
+            {
+                MessageBox.Show("This server does not support datasources.", "Datasource error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return null;
+            }
         }
 
         /// <summary>
