@@ -424,9 +424,20 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 		/// </summary>
 		public void Load()
 		{
-			// Reloads into the existing dataset without clearing it, and the cached row fields
-			// keep pointing at the rows read in the constructor.
-			_LoadSettings();
+			// Clears the dataset before reading, then refreshes the cached row fields as the
+			// constructor does.
+			_interviewSettings.Clear();
+			bool recreate = !_LoadSettings();
+			if (recreate)
+			{
+				_interviewSettings.Clear();
+			}
+			EnsureSettings(recreate);
+			_settings = _interviewSettings.Settings[0];
+			_layoutWindow = _interviewSettings.LayoutWindow[0];
+			_scriptWindow = _interviewSettings.ScriptWindow[0];
+			_taskListWindow = _interviewSettings.TaskListWindow[0];
+			_toolBoxWindow = _interviewSettings.ToolBox[0];
 		}
 
 		public void Save()
