@@ -147,7 +147,14 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 					s.Implementation = m.Groups[_STYLEIMPLEMENTATIONTAG].Value;
 					if (m.Groups[_STYLEMETADATATAG].Value.Length > 0)
 					{
-						_readStyleMetadata(s, m.Groups[_STYLEMETADATATAG].Value);
+						try
+						{
+							_readStyleMetadata(s, m.Groups[_STYLEMETADATATAG].Value);
+						}
+						catch (XmlException)
+						{
+							// badly formed metadata is skipped; the style is still loaded
+						}
 					}
 					this.Styles.Add(s);
 				}
@@ -228,6 +235,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
                         WebResponse webResponse = webRequest.GetResponse();
                         if (webResponse != null)
                         {
+                            webResponse.Close();
                             return true;
                         }
                         return false;
