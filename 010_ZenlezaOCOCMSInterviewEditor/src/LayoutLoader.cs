@@ -786,6 +786,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor
 							{
 								c.Height -= difference;
 							}
+							c.Top = 0;
 						}
 					}
 				}
