@@ -174,7 +174,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.LegacyLayoutConversion
 			}
 
 			XmlNodeList allwarnings = doc.SelectNodes("//warning");
+			ArrayList warningNodes = new ArrayList();
 			foreach (XmlElement warning in allwarnings)
+				warningNodes.Add(warning);
+			foreach (XmlElement warning in warningNodes)
 			{
 				warnings.Add(warning);
 				// Each warning is moved out of the output document into the caller's list.
