@@ -111,7 +111,11 @@ namespace Zenleza.OC.OCMS.InterviewEditor.LegacyLayoutConversion
 				//Find child only tables - count(ancestor::table) = 1
 				XmlNodeList directChildernTables = root.SelectNodes("//table[count(ancestor::table) = 1]");
 
-				foreach (XmlElement table in directChildernTables)
+				List<XmlElement> tablesToProcess = new List<XmlElement>();
+				foreach (XmlElement found in directChildernTables)
+					tablesToProcess.Add(found);
+
+				foreach (XmlElement table in tablesToProcess)
 				{
 					string replacedgroupid = null;
 
