@@ -35,6 +35,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
                         }
                     }
 
+                    if (ind.Contains(spec.Name))
+                        continue;
                     ind.Add(spec.Name);
                     if (flag)
                     {
@@ -51,16 +53,18 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
 
             // Reads the first item as the reference value, so at least one selected item is
             // required. Equality uses object.Equals, so two nulls count as agreeing.
-            object v1 = e.Property.PropertyRef.GetValue(displayObjects[0], null);
+            object v1 = displayObjects[0].Properties.Find(e.Property.Name).PropertyRef.GetValue(displayObjects[0], null);
             for (int i = 1; i < displayObjects.Length; i++)
             {
-                object v2 = e.Property.PropertyRef.GetValue(displayObjects[i], null);
+                object v2 = displayObjects[i].Properties.Find(e.Property.Name).PropertyRef.GetValue(displayObjects[i], null);
                 if (!object.Equals(v1, v2))
                 {
                     // When any item differs, the editor shows a fresh instance of the property
                     // type instead. For value types this is the zero value, such as 0 or false.
-                    // Reference types need a public parameterless constructor.
-                    e.Value = Activator.CreateInstance(e.Property.PropertyRef.PropertyType);
+                    // Strings show as empty; other reference types need a public parameterless constructor.
+                    e.Value = e.Property.PropertyRef.PropertyType == typeof(string)
+                        ? (object)string.Empty
+                        : Activator.CreateInstance(e.Property.PropertyRef.PropertyType);
                     return;
                 }
             }
@@ -80,7 +84,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
                 {
                     // Items are written in order, so a failure leaves earlier items already
                     // changed.
-                    e.Property.PropertyRef.SetValue(pb, e.Value, null);
+                    ps.PropertyRef.SetValue(pb, e.Value, null);
                 }
                 catch (TargetInvocationException te)
                 {
