@@ -58,7 +58,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes
         {
             get
             {
-                return base.Description + " Test!";
+                return base.Description;
             }
             set
             {
