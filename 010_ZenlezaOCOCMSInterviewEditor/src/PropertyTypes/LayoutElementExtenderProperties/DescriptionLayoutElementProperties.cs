@@ -128,10 +128,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes.LayoutElementExtenderPro
             set
             {
                 // The command targets the main element through IUsesDescriptionExtender with the
-                // member name "Styles", while the getter reads DescriptionStyles. A change to
+                // member name "DescriptionStyles", the same member the getter reads. A change to
                 // either name must keep them matching.
                 if (DescriptionElement != null && DescriptionElement.BaseElement != null)
-                    _ExecuteCommand(new SetValueCommand((Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces.IUsesDescriptionExtender)DescriptionElement.BaseElement, value, "Styles"));
+                    _ExecuteCommand(new SetValueCommand((Zenleza.OC.Design.Interview.Interface.Layout.ExtenderInterfaces.IUsesDescriptionExtender)DescriptionElement.BaseElement, value, "DescriptionStyles"));
             }
         }
 
