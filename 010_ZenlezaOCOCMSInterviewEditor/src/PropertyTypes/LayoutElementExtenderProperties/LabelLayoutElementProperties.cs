@@ -133,10 +133,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.PropertyTypes.LayoutElementExtenderPro
             }
             set
             {
-                // Writes go to the main element under the member name "Styles", while reads come
-                // from LabelStyles. Both must refer to the same stored value.
+                // Writes go to the main element under the member name "LabelStyles", the same
+                // value that reads come from.
                 if (LabelElement != null && LabelElement.BaseElement != null)
-                    _ExecuteCommand(new SetValueCommand(LabelElement.BaseElement, value, "Styles"));
+                    _ExecuteCommand(new SetValueCommand(LabelElement.BaseElement, value, "LabelStyles"));
             }
         }
 
