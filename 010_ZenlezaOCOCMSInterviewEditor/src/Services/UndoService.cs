@@ -233,7 +233,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Services
 					// If the value did not change, or the component is not an ILayoutElement,
 					// nothing is recorded and the entry stays, so this property is not captured
 					// again in this transaction.
-					if (!this._currentValues[index].Equals(e.NewValue) && layoutElement != null)
+					if (!object.Equals(this._currentValues[index], e.NewValue) && layoutElement != null)
 					{
 						this._transactionItems.Add(new ChangeLayoutPropertyCommand(layoutElement, property, this._currentValues[index], e.NewValue));
 						// Both lists lose the same index so they stay parallel, and the next
