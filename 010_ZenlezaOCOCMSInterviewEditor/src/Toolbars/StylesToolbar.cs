@@ -177,6 +177,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Toolbars
 						WebResponse webResponse = webRequest.GetResponse();
 						if (webResponse != null)
 						{
+							webResponse.Close();
 							return true;
 						}
 						else
@@ -185,6 +186,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Toolbars
 						}
 					}
 					catch (WebException)
+					{
+						return false;
+					}
+					catch (UriFormatException)
 					{
 						return false;
 					}
