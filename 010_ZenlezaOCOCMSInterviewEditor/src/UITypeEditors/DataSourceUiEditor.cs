@@ -20,9 +20,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
     {
         /// <summary>
         /// The server and the collection live on the editor instance, so after the first successful
-        /// load they are reused for every later edit through the same editor.
+        /// load they are reused for later edits through the same editor until the server changes.
         /// </summary>
         private string _server;
+        private string _collectionKey;
         private IWindowsFormsEditorService _service;
         //this is datasource collection , it is cache but just once.
         private OcDataSource.DataSourceAndDataItemsName[] _collection;
@@ -59,16 +60,16 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
                 _server = qew.LastUsedServer;
 
             IContentEnvironment<IRootnode> contEnv = qew.GetContentEnvironment();
-            if( contEnv != null )
+            if( contEnv != null && !contEnv.Name.StartsWith("file://"))
             {
                 string tmp = contEnv.Name.Replace("http://", "");
                 _server = tmp;
             }
-            // For file-based or missing environments the user is asked for a server only if none
-            // is known; when that facade call returns true the edit ends with no change.
+            // For file-based or missing environments the user is asked for a server unless one
+            // with a loaded list is known; when that facade call returns true the edit ends with no change.
             if( contEnv == null || contEnv.Name.StartsWith("file://"))
             {
-                if (String.IsNullOrEmpty(_server))
+                if (String.IsNullOrEmpty(_server) || !ServerDropdownFacade.Instance.HasServerOnCache(_server + ":datasource"))
                 {
                     if (ServerDropdownFacade.Instance.GetContentEnvironment(qew, out contEnv, ref _server))
                     {
@@ -80,8 +81,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
             // The cache key combines the server and a fixed suffix, so each server keeps its own
             // data source list.
             String tempKey = _server + ":datasource";
-            if (_collection == null)
+            if (_collection == null || _collectionKey != tempKey)
             {
+                _collectionKey = tempKey;
                 if (ServerDropdownFacade.Instance.HasServerOnCache(tempKey))
                 {
                     _collection = ServerDropdownFacade.Instance.GetCollection(tempKey);
@@ -111,6 +113,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
             _service.DropDownControl(Control);
 
             //return to propertyeditor we re added ds to root node
+            if (Control.SelectedItem == null)
+                return value;
             String selected = Control.SelectedItem.ToString();
             // The dashed separator entry is not a data source; choosing it yields null instead of
             // a generated collection.
