@@ -34,9 +34,14 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 
 		/// <summary>
 		/// Parameter list for the current server, filled on the first edit and kept for later
-		/// edits; it is never reset when the server changes.
+		/// edits; it is reloaded when the server changes.
 		/// </summary>
 		OcDataSource.DataSourceAndDataItemsName[] _collection;
+
+		/// <summary>
+		/// Cache key of the server that _collection was loaded for.
+		/// </summary>
+		string _collectionName;
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 		{
@@ -93,8 +98,9 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			}
 			// Cache key shared with the facade, one entry per server.
 			string collectionName = _server + ":params";
-			if (_collection == null)
+			if (_collection == null || _collectionName != collectionName)
 			{
+				_collectionName = collectionName;
 				if (ServerDropdownFacade.Instance.HasServerOnCache(collectionName))
 				{
                     _collection = ServerDropdownFacade.Instance.GetCollection(collectionName);
@@ -119,14 +125,21 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			// The dropdown closes on the first mouse release, so one click both selects and
 			// commits.
 			inputSelectBox.MouseUp += ControlMouseUp;
+			if (!string.IsNullOrEmpty(dataSourceItemName))
+			{
+				inputSelectBox.SelectedItem = dataSourceItemName;
+			}
 			_service.DropDownControl(inputSelectBox);
             
 			string inputName;
-			// An existing data source name wins over what the user picked in the dropdown.
-			if (!string.IsNullOrEmpty(dataSourceItemName))
+			// The existing data source name is kept only when nothing is selected in the dropdown.
+			if (inputSelectBox.SelectedItem == null)
 			{
+				if (string.IsNullOrEmpty(dataSourceItemName))
+				{
+					return value;
+				}
 				inputName = dataSourceItemName;
-				inputSelectBox.SelectedItem = dataSourceItemName;
 			}
 			else
 			{
