@@ -61,10 +61,13 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
         /// <param name="e">An event argument instance</param>
         private void BackgroundWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs even when the export threw, so the link button is shown whether or not the file
-            // was written.
+            // Runs even when the export threw; the link button is shown only when the export
+            // completed without an error.
             SetSavetoEnable(true);
-            _designer.ShowCompleteLinkButton(_fileName, WorkflowExporterFiletTypes.Excel);
+            if (e.Error == null)
+            {
+                _designer.ShowCompleteLinkButton(_fileName, WorkflowExporterFiletTypes.Excel);
+            }
         }
 
         /// <summary>
