@@ -62,9 +62,14 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
         /// <param name="e">An event argument instance</param>
         private void BackgroundWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs even when the export threw, so the link button is shown whether or not the file
+            // Runs even when the export threw; the link button is shown only when the file
             // was written.
             SetSavetoEnable(true);
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message);
+                return;
+            }
             _designer.ShowCompleteLinkButton(_filename, WorkflowExporterFiletTypes.Project);
         }
 
