@@ -97,10 +97,10 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             switch (permission)
             {
                 case WorkflowPermissions.None:
-                    // Existing bindings are removed first, then a single Read Allow entry is
+                    // Existing bindings are removed first, then a single Read Deny entry is
                     // added.
                     _workflowItem.RemovePermissionsForRole(_role);
-                    _workflowItem.AddPermission(_role, AccessType.Allow, PermissionType.Read);
+                    _workflowItem.AddPermission(_role, AccessType.Deny, PermissionType.Read);
                     break;
 
                 case WorkflowPermissions.Read:
