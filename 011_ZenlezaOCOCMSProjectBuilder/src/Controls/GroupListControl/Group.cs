@@ -223,7 +223,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
 
         public void Expand()
         {
-            AutoResize();
+            Expand(AnimationEnabled);
         }
 
         public void Collapse()
