@@ -440,7 +440,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
             if ((e.KeyData | Keys.Control | Keys.Shift) ==
                  (Keys.Control | Keys.Shift | Keys.Space))
             {
-                TongleSelectedItems(ActiveSelection);
+                if (ActiveSelection != null)
+                    TongleSelectedItems(ActiveSelection);
                 e.Handled = true;
             }
 
@@ -726,6 +727,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
             if (ActiveSelection == null && Count > 0)
             {
                 TongleSelectedItems(this[0]);
+                ActiveSelection = this[0];
                 return;
             }
 
@@ -758,7 +760,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                             // toggled on. Example: anchor 5 and active 3 toggles 3 off; anchor 2
                             // and active 3 toggles 4 on. At least one item must already be
                             // selected.
-                            if (((Item) _selectedItems[0]).ParentContainer.IndexOf((Item) _selectedItems[0])
+                            if (_selectedItems.Count > 0 &&
+                                ((Item) _selectedItems[0]).ParentContainer.IndexOf((Item) _selectedItems[0])
                                 > index)
                             {
                                 TongleSelectedItems(selection);
@@ -808,6 +811,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
             if (ActiveSelection == null && Count > 0)
             {
                 TongleSelectedItems(this[0]);
+                ActiveSelection = this[0];
                 return;
             }
 
@@ -830,7 +834,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                         {
                             // This mirrors SelectNext. Above the anchor, moving up toggles off the
                             // row being left; otherwise the new row is toggled on.
-                            if (((Item) _selectedItems[0]).ParentContainer.IndexOf((Item) _selectedItems[0])
+                            if (_selectedItems.Count > 0 &&
+                                ((Item) _selectedItems[0]).ParentContainer.IndexOf((Item) _selectedItems[0])
                                 < index)
                             {
                                 TongleSelectedItems(selection);
