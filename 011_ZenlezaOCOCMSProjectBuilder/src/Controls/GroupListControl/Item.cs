@@ -81,7 +81,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
             get { return _borderWidth; }
             set
             {
-                if (_borderWidth < DEFAULT_BORDER_WIDTH || _borderWidth > 10)
+                if (value < DEFAULT_BORDER_WIDTH || value > 10)
                 {
                     throw new ArgumentOutOfRangeException("value", value, "Value must be between 1 and 10.");
                 }
@@ -331,7 +331,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                 GroupList root = GetRoot();
                 if ((ModifierKeys & Keys.Control) == Keys.Control)
                 {
-                    if (e.Button == MouseButtons.Right)
+                    if (e.Button == MouseButtons.Left)
                     {
                         root.TongleSelectedItems(this);
                     }
