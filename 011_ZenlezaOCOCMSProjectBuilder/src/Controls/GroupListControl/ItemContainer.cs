@@ -368,7 +368,12 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                     lastItem.Expanded += Item_Expanded;
                     lastItem.ColumnClick += ItemColumnClick;
                     lastItem.AddItemClick += ItemAddItemClick;
+                    lastItem.ItemDoubleClick += ItemItemDoubleClick;
+                    lastItem.AttachmentClick += ItemAttachmentClick;
                     lastItem.KeyDown += ControlKeyDown;
+                    lastItem.RequestAdd += ItemRequestAdd;
+                    lastItem.RequestMove += ItemRequestMove;
+                    lastItem.ColumnDrop += ItemColumnDrop;
 
                     OnAdded(new ItemEventArgs(lastItem));
                 }
