@@ -233,14 +233,20 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
                 {
                     components.Dispose();
                 }
-                // Only some of the handlers attached in Project's setter are removed here. Project
-                // must be non-null, or disposing throws.
-                Project.RoleAdded -= project_RoleAdded;
-                Project.RoleRemoved -= project_RoleRemoved;
-                Project.Children.NodeAdded -= Children_NodeAdded;
-                Project.Children.RangeAdded -= Children_RangeAdded;
-                Project.Children.NodeRemoved -= Children_NodeDeleted;
-                Project.TextChanged -= value_TextChanged;
+                // The handlers attached in Project's setter are removed here, when a project was
+                // assigned.
+                if (Project != null)
+                {
+                    Project.RoleAdded -= project_RoleAdded;
+                    Project.RoleRemoved -= project_RoleRemoved;
+                    Project.RoleMoved -= value_RoleMoved;
+                    Project.Children.NodeAdded -= Children_NodeAdded;
+                    Project.Children.RangeAdded -= Children_RangeAdded;
+                    Project.Children.NodeRemoved -= Children_NodeDeleted;
+                    Project.Children.NodeMoved -= Children_NodeMoved;
+                    Project.Children.RangeMoved -= Children_RangeMoved;
+                    Project.TextChanged -= value_TextChanged;
+                }
             }
             base.Dispose(disposing);
         }
