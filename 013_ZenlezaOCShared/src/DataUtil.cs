@@ -13,6 +13,7 @@ namespace Zenleza.OC.Shared
 	{
 		static readonly object rootLock = new object();
         static string connectionString = null;
+        static bool connectionStringSet = false;
 
         /// <summary>
         /// Gets or Sets the connection string.
@@ -23,7 +24,7 @@ namespace Zenleza.OC.Shared
             // Not locked, so concurrent first reads may each load the configuration; the value
             // they store is the same.
             get { return connectionString ?? (connectionString = GetConnectionString()); }
-            set { connectionString = value; }
+            set { connectionString = value; connectionStringSet = value != null; }
         }
 
         /// <summary>
@@ -95,9 +96,10 @@ namespace Zenleza.OC.Shared
             }
             catch
             {
-                // Clearing the cached string on failure makes the next call read the configuration
+                // Clearing a configuration-loaded string on failure makes the next call read the configuration
                 // again, so a corrected connection string takes effect without a restart.
-                connectionString = null;
+                if (!connectionStringSet)
+                    connectionString = null;
                 throw;
             }
 
@@ -318,11 +320,16 @@ namespace Zenleza.OC.Shared
         [Obsolete]
         public static IDataReader ExecuteSqlReader(string sql, params IDataParameter[] parameters)
         {
-            using (IDbConnection connection = DataUtil.CreateConnection())
+            IDbConnection connection = DataUtil.CreateConnection();
+            try
             {
-                // The using block disposes the connection when this method returns, so the
-                // returned reader is already closed and cannot be read.
+                // CloseConnection makes closing the reader close the connection.
                 return DataUtil.ExecuteSqlReader(connection, CommandBehavior.CloseConnection, sql, parameters);
+            }
+            catch (Exception)
+            {
+                connection.Close();
+                throw;
             }
         }
         public static IDataReader ExecuteSqlReader(IDbConnection connection, CommandBehavior behavior, string sql, params IDataParameter[] parameters)
