@@ -51,7 +51,7 @@ namespace Zenleza.OC.Shared.Logging
 		public static string GetCurrentUtcDateTimeString()
 		{
 
-			return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(0));
+			return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(0), dateTimeFormatInfo);
 
 		}
 
@@ -64,23 +64,23 @@ namespace Zenleza.OC.Shared.Logging
 			switch(numberOfPrecisionDigits)
 			{
 				case 0:
-					return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(0));
+					return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(0), dateTimeFormatInfo);
 				case 1:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(1));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(1), dateTimeFormatInfo);
 				case 2:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(2));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(2), dateTimeFormatInfo);
 				case 3:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(3));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(3), dateTimeFormatInfo);
 				case 4:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(4));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(4), dateTimeFormatInfo);
 				case 5:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(5));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(5), dateTimeFormatInfo);
 				case 6:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(6));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(6), dateTimeFormatInfo);
 				case 7:
-				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(7));
+				return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(7), dateTimeFormatInfo);
 				default:
-					return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(0));
+					return DateTime.UtcNow.ToString(GetZenlezaUtcDateTimeFormat(0), dateTimeFormatInfo);
 			
 			}
 		}
@@ -96,7 +96,7 @@ namespace Zenleza.OC.Shared.Logging
 			
 			// A value with Kind Unspecified is treated as local time and converted to UTC; one
 			// already marked Utc is left unchanged.
-			return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(0));
+			return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(0), dateTimeFormatInfo);
 		
 		}
 
@@ -110,23 +110,23 @@ namespace Zenleza.OC.Shared.Logging
 			switch(numberOfPrecisionDigits)
 			{
 				case 0:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(0));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(0), dateTimeFormatInfo);
 				case 1:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(1));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(1), dateTimeFormatInfo);
 				case 2:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(2));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(2), dateTimeFormatInfo);
 				case 3:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(3));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(3), dateTimeFormatInfo);
 				case 4:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(4));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(4), dateTimeFormatInfo);
 				case 5:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(5));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(5), dateTimeFormatInfo);
 				case 6:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(6));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(6), dateTimeFormatInfo);
 				case 7:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(7));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(7), dateTimeFormatInfo);
 				default:
-					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(0));
+					return dateTime.ToUniversalTime().ToString(GetZenlezaUtcDateTimeFormat(0), dateTimeFormatInfo);
 			}
 		}
 
