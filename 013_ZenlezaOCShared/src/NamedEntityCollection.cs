@@ -148,6 +148,7 @@ namespace Zenleza.OC.Shared {
                     return entry;
                 }
 
+                entry = null;
                 foreach (INamedEntity e in _list) {
                     if (string.Compare(e.Name, key, System.StringComparison.InvariantCultureIgnoreCase) == 0) {
                         entry = e;
