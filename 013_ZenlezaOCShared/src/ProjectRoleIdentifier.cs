@@ -46,6 +46,20 @@ namespace Zenleza.OC.Shared
       return s.GetHashCode();
     }
 
+    public override bool Equals(object obj)
+    {
+      ProjectRoleIdentifier other = obj as ProjectRoleIdentifier;
+      if (other == null)
+      {
+        return false;
+      }
+
+      return this.projectId == other.projectId &&
+        (this.roleName == null
+          ? other.roleName == null
+          : other.roleName != null && this.roleName.ToLower() == other.roleName.ToLower());
+    }
+
     #region IComparable<ProjectRoleIdentifier> Members
 
     public int CompareTo(ProjectRoleIdentifier other)
