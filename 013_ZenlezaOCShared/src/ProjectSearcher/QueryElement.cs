@@ -135,6 +135,13 @@ namespace Zenleza.OC.Shared.ProjectSearcher
             "Cannot emit sql string. Column name is empty.");
       }
 
+      if (!System.Text.RegularExpressions.Regex.IsMatch(
+          _columnName, @"^(\[[^\]]+\]|[A-Za-z_][A-Za-z0-9_]*)$"))
+      {
+        throw new System.InvalidOperationException(
+            "Cannot emit sql string. Column name is not a valid identifier.");
+      }
+
       return string.Format(
           "{0}.{1}", _columnSqlPrefix, _columnName);
     }
@@ -363,6 +370,13 @@ namespace Zenleza.OC.Shared.ProjectSearcher
       {
         throw new System.InvalidOperationException(
             "Cannot emit sql string. Unquoted constant value is empty.");
+      }
+
+      if (!System.Text.RegularExpressions.Regex.IsMatch(
+          _constantValue, @"^[-+]?[0-9]*\.?[0-9]+([eE][-+]?[0-9]+)?$"))
+      {
+        throw new System.InvalidOperationException(
+            "Cannot emit sql string. Unquoted constant value is not numeric.");
       }
 
       return _constantValue;
