@@ -42,9 +42,9 @@ namespace Zenleza.OC.Shared
         {
             try
             {
-                // Exits once per nested WaitForResource by this thread, so a single call releases
-                // the lock fully however many times it was taken.
-                while (true) { Monitor.Exit(GetResourceLock(resourceName)); }
+                // Exits once, matching one WaitForResource by this thread; the lock is released
+                // fully when every nested WaitForResource has been matched.
+                Monitor.Exit(GetResourceLock(resourceName));
             }
             catch (SynchronizationLockException)
             {
