@@ -230,7 +230,7 @@ namespace Zenleza.OC.Shared
         /// <summary>
         /// Builds a .NET custom numeric format. symbol is converted before customFormat is checked,
         /// so non-numeric symbol text throws FormatException even when customFormat is set.
-        /// Example: digits "2", symbol "1" and separators on give "$ #,##.00" in en-US, so 1234.5
+        /// Example: digits "2", symbol "1" and separators on give "\$ #,##.00" in en-US, so 1234.5
         /// shows as "$ 1,234.50".
         /// </summary>
         public static string ConvertToNumericFormat(string digitformat, string symbol, bool isThousandSeparator, 
@@ -255,7 +255,10 @@ namespace Zenleza.OC.Shared
             StringBuilder sb = new StringBuilder();
             if (style == 1)
             {
-                sb.Append(culture.NumberFormat.CurrencySymbol);
+                foreach (char c in culture.NumberFormat.CurrencySymbol)
+                {
+                    sb.Append('\\').Append(c);
+                }
                 sb.Append(" ");
             }
 
