@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace Zenleza.OC.Shared.Util
@@ -36,14 +37,26 @@ namespace Zenleza.OC.Shared.Util
         {
             ReaderWriterLockSlim resourceLock;
 
-            // Removed before disposal, so later calls create a new lock.
-            if (_locks.TryRemove(resourceName, out resourceLock))
+            // Removed before disposal, so later calls create a new lock. A lock held or awaited
+            // by another thread is kept so its owner can still release it.
+            if (_locks.TryGetValue(resourceName, out resourceLock))
             {
                 if (resourceLock.IsWriteLockHeld)
                 {
                     resourceLock.ExitWriteLock();
                 }
-                resourceLock.Dispose();
+                if (resourceLock.TryEnterWriteLock(0))
+                {
+                    bool removed = resourceLock.WaitingWriteCount == 0 && resourceLock.WaitingReadCount == 0
+                        && resourceLock.WaitingUpgradeCount == 0
+                        && ((ICollection<KeyValuePair<string, ReaderWriterLockSlim>>)_locks).Remove(
+                            new KeyValuePair<string, ReaderWriterLockSlim>(resourceName, resourceLock));
+                    resourceLock.ExitWriteLock();
+                    if (removed)
+                    {
+                        resourceLock.Dispose();
+                    }
+                }
             }
         }
 
