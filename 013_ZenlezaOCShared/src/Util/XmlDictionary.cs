@@ -61,7 +61,7 @@ namespace Zenleza.OC.Shared.Util {
           xw.WriteStartAttribute("type", "");
           // Values are strings, so this writes System.String, which ToDict reads back as plain
           // text.
-          xw.WriteString(kvp.Value.GetType().FullName);
+          xw.WriteString(typeof(string).FullName);
           xw.WriteEndAttribute();
           xw.WriteString(kvp.Value);
           xw.WriteEndElement();
@@ -126,6 +126,7 @@ namespace Zenleza.OC.Shared.Util {
               _innerDictionary[key] = sValue;
             }
             else {
+              _innerDictionary[key] = string.Empty;
               continue;
             }
 
