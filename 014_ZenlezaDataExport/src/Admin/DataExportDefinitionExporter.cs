@@ -92,10 +92,11 @@ namespace Zenleza.DataExport.Admin
             var referencedDefinitions = new List<DataExportDefinition>();
             foreach (string referencedExport in referencedExports)
             {
-                // Names are not added to definitionNames until the recursive call, so a name
-                // referenced twice in this pass is fetched twice.
+                // Names are added to definitionNames as they are fetched, so a name
+                // referenced twice in this pass is fetched once.
                 if (!definitionNames.Contains(referencedExport))
                 {
+                    definitionNames.Add(referencedExport);
                     referencedDefinitions.Add(dbHandler.GetDataExportDefinition(referencedExport));
                 }
             }
