@@ -107,7 +107,7 @@ namespace Zenleza.OC.Core.Builders
             {
                 foreach (var project in _unsavedProjects)
                 {
-                    var cacheName = GetCacheNameForWorkflowInstanceId(project.ProjectId);
+                    var cacheName = GetCacheNameForWorkflowInstanceId((long)project.ID);
                     HttpContext.Current.Cache.Remove(cacheName);
                 }
             }
