@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using Zenleza.OC.Shared;
 
@@ -115,10 +116,12 @@ namespace Zenleza.OC.Core.Builders
                         {
                             try
                             {
+                                DateTime lastTouchedTime;
+                                _waitingProjects.TryGetValue(project, out lastTouchedTime);
                                 writer.Save(project);
 
-                                DateTime lastTouchedTime;
-                                _waitingProjects.TryRemove(project, out lastTouchedTime);
+                                ((ICollection<KeyValuePair<IProject, DateTime>>)_waitingProjects).Remove(
+                                    new KeyValuePair<IProject, DateTime>(project, lastTouchedTime));
                                 Exception exception;
                                 // A success clears any earlier recorded failure, which lets
                                 // AsyncProjectLoadingStore load the project again.
