@@ -34,8 +34,9 @@ namespace Zenleza.OC.Core.Builders
 
         public IProject LoadProject(string workflowName)
         {
-            // A project loaded by name is returned without being bound to the context.
-            return _innerStore.LoadProject(workflowName);
+            IProject project = _innerStore.LoadProject(workflowName);
+            BindProjectToContext(project);
+            return project;
         }
         
         /// <summary>
