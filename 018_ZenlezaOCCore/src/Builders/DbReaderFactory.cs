@@ -18,7 +18,7 @@ namespace Zenleza.OC.Core.Builders
 
 		public static IUserStore CreateUserStore(IOcConfiguration configuration)
 		{
-			return CreateUserStore(new SqlConnection(configuration.ConnectionString));
+			return new UserDatabaseReader(new SqlConnection(configuration.ConnectionString), true);
 		}
 
 		public static IProjectStore CreateProjectReader(IDbConnection oc52Connection, IOcExecutionContext executionContext)
