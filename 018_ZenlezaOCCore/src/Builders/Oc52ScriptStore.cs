@@ -43,10 +43,10 @@ namespace Zenleza.OC.Core.Builders
                 if (languageFilter != null)
                     query = query.Where(s => s.ScriptLanguage == languageFilter);
 
-                // When both name and code filters are given they combine with OR, so a script
-                // matching either one is returned.
+                // When both name and code filters are given they combine with AND, so a script
+                // must match both to be returned.
                 if (nameFilter != null && codeFilter != null)
-                    query = query.Where(s => s.ScriptName.Contains(nameFilter) ||
+                    query = query.Where(s => s.ScriptName.Contains(nameFilter) &&
                                              s.Script1.Contains(codeFilter));
                 else if (nameFilter != null)
                     query = query.Where(s => s.ScriptName.Contains(nameFilter));
