@@ -26,7 +26,7 @@ namespace Zenleza.OC.Core.Builders
 		private const string PvVariableValueColumnName = "VariableValue";
 
 		private const string QueryTemplate = "SELECT {0} FROM Project AS p Left JOIN ProjectVariables AS pv " +
-			"ON p.ProjectID = pv.ProjectId WHERE{1}{2}{3}";
+			"ON p.ProjectID = pv.ProjectId{1}{2} {3}";
 
 		private readonly IDbCommand _cmd;
 		private readonly string[] _columnNames;
@@ -104,12 +104,11 @@ namespace Zenleza.OC.Core.Builders
 				var pidOrdinal =
 					reader.GetOrdinal(PrjProjectIdColumnName);
 				var pvNameOrdinal = -1;
-				// _columnNames is used here without a null check, although the constructor accepts
-				// null for it.
-				if (_columnNames.Contains(PvVariableNameColumnName))
+				// The variable columns are selected whenever variable names are given.
+				if (_projectVariableNames != null)
 					pvNameOrdinal = reader.GetOrdinal(PvVariableNameColumnName);
 				var pvValueOrdinal = -1;
-				if (_columnNames.Contains(PvVariableValueColumnName))
+				if (_projectVariableNames != null)
 					pvValueOrdinal = reader.GetOrdinal(PvVariableValueColumnName);
 				var fieldCount = reader.FieldCount;
 				// Relies on the ORDER BY ProjectId: every row for one project must come together,
@@ -206,9 +205,10 @@ namespace Zenleza.OC.Core.Builders
 			// list can only hold integers; a non-numeric entry throws FormatException. For
 			// example, "007, 12" becomes "7,12".
 			var prjClause = String.IsNullOrEmpty(_projectIdList) ? string.Empty : string.Format(" (p.ProjectID IN ({0}))", NormalizeProjectIdList(_projectIdList));
-			// The template puts the project clause, the filters and the query statement straight
-			// after WHERE with no separator between them; with none of the three the text ends in
-			// "WHERE Order By".
+			// The project clause and the other conditions are joined with AND after one WHERE;
+			// with no conditions at all the WHERE is left out.
+			if (whereClause.Length > 0) whereClause = (prjClause.Length > 0 ? " AND " : " ") + whereClause;
+			if (prjClause.Length > 0 || whereClause.Length > 0) prjClause = " WHERE" + prjClause;
 			var text = string.Format(QueryTemplate, columnsClause, prjClause, whereClause, orderClause);
 			cmd.CommandText = text;
 			cmd.Connection = _con;
@@ -271,6 +271,14 @@ namespace Zenleza.OC.Core.Builders
 				// Parameter names follow the filter's position, so with three filters they are
 				// @f0, @f1 and @f2.
 				var parameterName = "@f" + i.ToString(CultureInfo.InvariantCulture);
+				var isVariable = _pvNameDic.ContainsKey(f.ColumnName);
+				if (isVariable && cmd != null)
+				{
+					var np = DataUtil.CreateParameter("@n" + i.ToString(CultureInfo.InvariantCulture), f.ColumnName);
+					// The value is read per project, so the other variable rows of the join stay.
+					columnName = "(SELECT pv2." + PvVariableValueColumnName + " FROM ProjectVariables AS pv2 WHERE pv2.ProjectId = p.ProjectID AND pv2." + PvVariableNameColumnName + " = " + np.ParameterName + ")";
+					cmd.Parameters.Add(np);
+				}
 				// The pattern operators take "NOT"; the range comparisons below throw on a
 				// negative match instead.
 				var comparison = f.Filter.NegativeMatchType ? "NOT Like" : "LIKE";
@@ -341,8 +349,8 @@ namespace Zenleza.OC.Core.Builders
 
 		private string GetQualifiedColumnName(ColumnFilter cf)
 		{
-			// Filters on a requested project variable read from pv, and all others from p.
-			return _pvNameDic.ContainsKey(cf.ColumnName) ? "pv." + QuoteIdentifier(cf.ColumnName) : "p." + QuoteIdentifier(cf.ColumnName);
+			// Filters on a requested project variable read its value from pv, and all others from p.
+			return _pvNameDic.ContainsKey(cf.ColumnName) ? "pv." + PvVariableValueColumnName : "p." + QuoteIdentifier(cf.ColumnName);
 		}
 
 		private string CreateColumns()
