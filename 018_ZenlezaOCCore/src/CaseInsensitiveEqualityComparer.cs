@@ -12,10 +12,15 @@ namespace Zenleza.OC.Core {
         /// </summary>
         private readonly CaseInsensitiveComparer comparer;
         /// <summary>
+        /// Culture used by the comparer, also used for hashing.
+        /// </summary>
+        private readonly CultureInfo culture;
+        /// <summary>
         /// Create new comparer instance
         /// </summary>
         public CaseInsensitiveEqualityComparer() {
-            comparer = CaseInsensitiveComparer.Default;
+            this.culture = CultureInfo.CurrentCulture;
+            comparer = new CaseInsensitiveComparer(this.culture);
         }
         /// <summary>
         /// Create new comparer with culture specified
@@ -23,6 +28,7 @@ namespace Zenleza.OC.Core {
         /// <param name="culture"></param>
         public CaseInsensitiveEqualityComparer(CultureInfo culture) {
             comparer = new CaseInsensitiveComparer(culture);
+            this.culture = culture;
         }
         /// <summary>
         /// Default comparer singleton instance
@@ -47,10 +53,10 @@ namespace Zenleza.OC.Core {
         /// <param name="obj"></param>
         /// <returns>Hash code</returns>
         public int GetHashCode(string obj) {
-            // Hashes with the current culture's lower-casing while Equals uses the comparer's
-            // culture. The two must agree on which strings match for hashed lookups to work. A
+            // Hashes with the comparer's culture lower-casing, the same culture Equals uses.
+            // The two must agree on which strings match for hashed lookups to work. A
             // null argument throws here.
-            return obj.ToLower().GetHashCode();
+            return obj.ToLower(culture).GetHashCode();
         }
         /// <summary>
         /// Singleton
