@@ -30,9 +30,9 @@ namespace Zenleza.OC.Core.CustomProperties {
         /// </summary>
         public bool ShowActivitySet {
             get {
-                // This returns true only when the stored value is exactly "false", and a missing
+                // This returns true only when the stored value is exactly "true", and a missing
                 // property also reads as false. Reading creates the property if it is absent.
-                return (bool.FalseString.ToLower() == this.GetCustomProperty("showactivityset").Value);
+                return (bool.TrueString.ToLower() == this.GetCustomProperty("showactivityset").Value);
             }
             set {
                 // Stored as "true" or "false" in lower case.
