@@ -29,7 +29,7 @@ namespace Zenleza.OC.Core.CustomProperties {
             {
                 foreach (XmlNode node in _node)
                 {
-                    if (node.Attributes["field"] != null && node.Attributes["field"].Value == field)
+                    if (node.Attributes != null && node.Attributes["field"] != null && node.Attributes["field"].Value == field)
                     {
                         return MapFactory.Instance.CreateMap(node);
                     }
