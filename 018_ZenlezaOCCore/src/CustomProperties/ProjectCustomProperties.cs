@@ -51,9 +51,10 @@ namespace Zenleza.OC.Core.CustomProperties
             set
             {
                 // remove all
-                foreach (System.Xml.XmlNode node in this.Rootnode.SelectNodes("customproperty[attribute::name=\"projecttype\"]"))
+                System.Xml.XmlNodeList oldtypes = this.Rootnode.SelectNodes("customproperty[attribute::name=\"projecttype\"]");
+                for (int j = oldtypes.Count - 1; j >= 0; j--)
                 {
-                    this.Rootnode.RemoveChild(node);
+                    this.Rootnode.RemoveChild(oldtypes[j]);
                 }
 
                 // add all
@@ -251,9 +252,8 @@ namespace Zenleza.OC.Core.CustomProperties
             ArrayList errors = new ArrayList();
 
             // This list is kept separately from the property names above, so a project name added
-            // elsewhere must also be added here. minimumfrontendversion, minimumbackendversion and
-            // the enablelogin names are currently not on it.
-            validnames = new string[] { "exitlink", "menuscrollspeedexternal", "foldinoutspeedexternal", "flashtheme", "hidemenuonfirstpage", "waittext", "menulabel", "showactivitysets", "showphases", "daylythreshold", "nightlythreshhold", "expierytimeaftercompletion", "expierytimebeforecompletion", "projecttype", "projectlistvariable", "relativenavigation", "projectendpage" };
+            // elsewhere must also be added here.
+            validnames = new string[] { "exitlink", "menuscrollspeedexternal", "foldinoutspeedexternal", "flashtheme", "hidemenuonfirstpage", "waittext", "menulabel", "showactivitysets", "showphases", "daylythreshold", "nightlythreshhold", "expierytimeaftercompletion", "expierytimebeforecompletion", "projecttype", "projectlistvariable", "relativenavigation", "projectendpage", "enablelogincitizen", "enablelogincompany", "minimumfrontendversion", "minimumbackendversion" };
 
             // check for proper name
             foreach (System.Xml.XmlNode node in this.Rootnode.SelectNodes("customproperty"))
