@@ -63,12 +63,11 @@ namespace Zenleza.OC.Core.CustomProperties
         }
 
         public string Url {
-            get { return GetCustomProperty("url").Xml.InnerXml; }
+            get { return GetCustomProperty("url").Xml.InnerText; }
             set {
                 CustomProperty url = this.GetCustomPropertyWithTextNode("url");
                 // The WithTextNode lookup makes sure there is a text child for FirstChild to hold.
-                // The getter, by contrast, returns inner XML, so escaped characters read back in
-                // their escaped form.
+                // The getter returns the inner text, so escaped characters read back unescaped.
                 url.Xml.FirstChild.Value = value;
             }
         }
