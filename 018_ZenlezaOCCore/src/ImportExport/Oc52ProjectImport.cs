@@ -156,8 +156,8 @@ namespace Zenleza.OC.Core.ImportExport
 
       if (purposesCollection != null)
       {
-        // Purpose references with no Purpose are skipped here; CreateActivityTemplate does not
-        // skip them and would fail on such an entry.
+        // Purpose references with no Purpose are skipped here; CreateActivityTemplate skips
+        // them as well.
         purposesNames.AddRange(purposesCollection.Cast<PurposeRef>().
                                                   Select(purposeRef => purposeRef.Purpose == null ? null : purposeRef.Purpose.Name).
                                                   Where(name => name != null));
@@ -466,6 +466,10 @@ namespace Zenleza.OC.Core.ImportExport
                    };
       foreach (PurposeRef purpose in child.Purposes)
       {
+        if (purpose.Purpose == null)
+        {
+          continue;
+        }
         var purposeRef = new PurposeReference
                   {
                     PurposeNameId = purposeNameIds[purpose.Purpose.Name]
