@@ -1183,9 +1183,8 @@ namespace Zenleza.OC.Core
         #region Internal usage methods
         internal void Init(string name, string text, string description, bool active, int status, bool planningComplete, string purposeRule, string planningRef, Guid planningVersion, ScriptReferenceCollection scriptRef, string interviewSession, string customProperties, int sortOrder, IDataRessource staticData, IDataRessource dynamicData)
         {
-            // The purposeRule and planningRef arguments are treated differently: _purposeRule is
-            // set, but planningRef, planningVersion and interviewSession are accepted and never
-            // stored.
+            // The purposeRule and planningRef arguments are stored, but planningVersion and
+            // interviewSession are accepted and never stored.
             Init(name, text, description, staticData, dynamicData);
             _active = active;
             _status = status;
@@ -1194,6 +1193,7 @@ namespace Zenleza.OC.Core
             _customProperties = customProperties;
             _sortOrder = sortOrder;
             _purposeRule = purposeRule;
+            _planningRef = planningRef;
         }
 
         internal void InitOwner(IProject owner)
@@ -1350,6 +1350,7 @@ namespace Zenleza.OC.Core
                 return;
 
             InterviewSession = null;
+            ClearTransientInterviewSession();
 
             int oldStatus = Status;
             // The status goes back to Defined before OnReset, so handlers see the reset state.
