@@ -46,7 +46,7 @@ namespace Zenleza.OC.Core.Logging
 		}
 
 		/// <summary>
-		/// Null text fields print as "(null)"; a null metadata Value would throw on ToString.
+		/// Null text fields and null metadata values print as "(null)".
 		/// </summary>
 		private string GetLogMessage(ILogEntry entry)
 		{
@@ -93,7 +93,7 @@ namespace Zenleza.OC.Core.Logging
 					builder.Append(item.Name);
 					builder.Append(Environment.NewLine);
 					builder.Append(' ', 2);
-					builder.Append(item.Value.ToString());
+					builder.Append(item.Value != null ? item.Value.ToString() : nullConstant);
 					builder.Append(Environment.NewLine);
 				}
 			}
