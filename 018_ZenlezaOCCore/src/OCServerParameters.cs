@@ -52,11 +52,11 @@ namespace Zenleza.OC.Core
             {
                 LoadParameters();
             }
-            // The cache is updated before the database write. The indexer setter also writes, with
+            // The cache is updated after the indexer and before the final database write. The indexer setter also writes, with
             // an empty description, so the row is saved twice, and the second save with the real
             // description wins.
-            _sysParams[param.Name] = param;
             this[param.Name] = param.Value;
+            _sysParams[param.Name] = param;
             AddParameterToDatabase(param.Name, param.Value,
                                    param.Description);
         }
@@ -124,6 +124,7 @@ namespace Zenleza.OC.Core
                 if (value is string || value == null)
                 {
                     Parameters[key] = value;
+                    _sysParams[(string)key] = new OCServerParameter((string)key, (string)value, "");
                     // Saving through the indexer always replaces any existing description with an
                     // empty string.
                     AddParameterToDatabase((string)key, (string)value, "");
