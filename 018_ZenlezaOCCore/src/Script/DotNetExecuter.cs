@@ -134,7 +134,7 @@ namespace Zenleza.OC.Core.Script
 		{
 			// Types are taken once here so the factory searches with the same types that formed
 			// the key.
-			Type[] argTypes = args.Select(x => x.GetType()).ToArray();
+			Type[] argTypes = args.Select(x => x == null ? typeof(object) : x.GetType()).ToArray();
 			var eventHandlerIndexer = EventHandlerIndexer.GetInstance(assembly, eventName, args);
 			// Under concurrency the factory may run more than once for a key. Only one result is
 			// stored.
@@ -236,7 +236,7 @@ namespace Zenleza.OC.Core.Script
 
 			public static EventHandlerIndexer GetInstance(Assembly assembly, string eventName, IEnumerable<object> args)
 			{
-				return GetInstance(assembly, eventName, args.Select(a => a.GetType()));
+				return GetInstance(assembly, eventName, args.Select(a => a == null ? typeof(object) : a.GetType()));
 			}
 
 			private static EventHandlerIndexer GetInstance(Assembly assembly, string eventName, IEnumerable<Type> argTypes)
