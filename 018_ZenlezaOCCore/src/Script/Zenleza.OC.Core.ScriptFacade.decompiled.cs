@@ -857,9 +857,9 @@ namespace Zenleza.OC.Core.Script
 					CompilerParameters options = new CompilerParameters(references.ToArray(), tempCompiledFileName, includeDebugInformation: false);
 					Directory.CreateDirectory(Path.GetDirectoryName(tempCompiledFileName));
 					CompilerResults compilerResults = codeDomProvider.CompileAssemblyFromSource(options, script.Code);
-					// Any entry in Errors, warnings included, fails the compile, and every entry
-					// is listed in the message.
-					if (compilerResults.Errors.Count > 0)
+					// Only entries that are errors fail the compile, and every entry, warnings
+					// included, is listed in the message.
+					if (compilerResults.Errors.HasErrors)
 					{
 						StringBuilder stringBuilder = new StringBuilder();
 						stringBuilder.Append("Compile errors: ");
