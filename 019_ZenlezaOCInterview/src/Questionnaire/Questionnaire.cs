@@ -52,22 +52,22 @@ namespace Zenleza.OC.Interview.Questionnaire
 		/// <param name="source"></param>
 		public Questionnaire(Questionnaire source)
 		{
-			// string.Copy throws on null, so Name, Description, ITPartnerName, CustomProperties
-			// and all six Conclusion strings must be non-null in the source.
-			m_Name = string.Copy(source.Name);
-			m_Description = string.Copy(source.Description);
+			// Strings are immutable, so they are assigned directly; null values are copied as null.
+			m_Name = source.Name;
+			_text = source.Text;
+			m_Description = source.Description;
 
 			m_SuppressStartPage = source.SuppressStartPage;
-			m_ITPartnerName = string.Copy(source.ITPartnerName);
-			m_CustomProperties = string.Copy(source.CustomProperties);
+			m_ITPartnerName = source.ITPartnerName;
+			m_CustomProperties = source.CustomProperties;
 
-			m_ConclusionIssueName = string.Copy(source.ConclusionIssueName);
-			m_ConclusionIssueText = string.Copy(source.ConclusionIssueText);
-			m_ConclusionIssueDescription = string.Copy(source.ConclusionIssueDescription);
+			m_ConclusionIssueName = source.ConclusionIssueName;
+			m_ConclusionIssueText = source.ConclusionIssueText;
+			m_ConclusionIssueDescription = source.ConclusionIssueDescription;
 
-			m_ConclusionName = string.Copy(source.ConclusionName);
-			m_ConclusionText = string.Copy(source.ConclusionText);
-			m_ConclusionDescription = string.Copy(source.ConclusionDescription);
+			m_ConclusionName = source.ConclusionName;
+			m_ConclusionText = source.ConclusionText;
+			m_ConclusionDescription = source.ConclusionDescription;
 
 			// The copy shares the source's identity, so two live objects can carry the same Uid.
 			m_Uid = source.Uid;
