@@ -320,10 +320,9 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
 
             if (_procInstList.Count > 0)
             {
-                // No slash is added here, so the form name must start with one to form a valid
-                // URL, unlike the constructor.
+                // A slash is added when the form name lacks one, as in the constructor.
                 var desiredHref = " href=\"" + _templateServerLocation.Transport + "://" + _templateServerLocation.ServerName + ":" + _templateServerLocation.Port +
-                                  _formName + "\"";
+                                  (_formName.StartsWith("/") ? _formName : ("/" + _formName)) + "\"";
                 _procInstList[0].Value += desiredHref;
             }
         }
