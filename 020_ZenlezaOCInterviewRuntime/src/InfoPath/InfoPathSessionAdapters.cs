@@ -169,7 +169,7 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
                 {
                     return null;
                 }
-                return _session.FormXmlInstanceCache.OuterXml;
+                return _session.FormXmlInstanceCache == null ? null : _session.FormXmlInstanceCache.OuterXml;
             }
         }
 
