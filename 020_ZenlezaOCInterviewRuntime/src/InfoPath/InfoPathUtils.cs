@@ -111,7 +111,10 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
 	    {
 	        if (infoPathTemplate == null) throw new ArgumentNullException("infoPathTemplate");
 
-	        var fullPath = Path.ChangeExtension(Path.GetTempFileName(), ".xsn");
+	        var tempFileName = Path.GetTempFileName();
+	        var directory = Path.Combine(Path.GetDirectoryName(tempFileName), Path.GetFileNameWithoutExtension(tempFileName));
+	        Directory.CreateDirectory(directory);
+	        var fullPath = Path.Combine(directory, Path.ChangeExtension(Path.GetFileName(tempFileName), ".xsn"));
 	        using (var fileStream = File.Create(fullPath))
 	        {
 	            fileStream.Write(infoPathTemplate, 0, infoPathTemplate.Length);
