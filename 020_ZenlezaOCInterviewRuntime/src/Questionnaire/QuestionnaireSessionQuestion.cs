@@ -279,9 +279,9 @@ namespace Zenleza.OC.Interview.Runtime.Questionnaire
 
 			if (userVariables != null)
 			{
-				// User variables are looked up with the raw name, whose placeholders are not
-				// resolved, unlike project variables.
-				userVariableSourceValue = GetVariable(projectVariableName, userVariables, staticData, dynamicData, 1);
+				// User variables are looked up with the name resolved against the user
+				// variables, as they are stored.
+				userVariableSourceValue = GetVariable(GetVariableName(projectVariableName, userVariables, staticData, dynamicData, 1), userVariables, staticData, dynamicData, 1);
 				userVariableSourceValue = TranslateSpecialVariableValues(userVariableSourceValue);
 			}
 
@@ -436,6 +436,8 @@ namespace Zenleza.OC.Interview.Runtime.Questionnaire
 		{
 			get
 			{
+				if (Answers == null)
+					return null;
 				foreach (QuestionnaireSessionAnswer answer in Answers)
 				{
 					if (answer.Name == Answer)
