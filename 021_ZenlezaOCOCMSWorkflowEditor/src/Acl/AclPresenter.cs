@@ -310,9 +310,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 
 		private int[] GetDataGridSelectedRows(DataGrid grid)
 		{
-			// Only the visible row range is scanned, so rows scrolled out of view are not reported
-			// as selected.
-			int visibleRowCount = grid.VisibleRowCount;
+			// Every bound row is scanned, including rows scrolled out of view.
+			ICollection boundRows = grid.DataSource as ICollection;
+			int visibleRowCount = boundRows != null ? boundRows.Count : 0;
 			ArrayList arrayList = new ArrayList();
 			for (int i = 0; i < visibleRowCount; i++)
 			{
