@@ -262,9 +262,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 				entry.Permission.Read = value;
 			else if (acl.Permission == PermissionType.Write)
 				entry.Permission.Write = value;
-			// Only the own permission is checked, so an entry that still holds inherited values
-			// may be dropped as well.
-			if (removeEmptyEntries && entry.Permission.IsEmpty)
+			// The entry is dropped only when neither its own nor its inherited permission holds
+			// values.
+			if (removeEmptyEntries && entry.Permission.IsEmpty && (entry.InheritedPermission == null || entry.InheritedPermission.IsEmpty))
 			{
 				entries.Remove(entry);
 			}
