@@ -57,10 +57,13 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 			{
 				cmd.Undo();
 			}
-			if (_oldProxy != null)
+			if (_parent is Activity)
 			{
 				Activity a = _parent as Activity;
-				ProxyList.Instance[(Project)_parent.Owner,a] = _oldProxy; 
+				if (_oldProxy != null)
+					ProxyList.Instance[(Project)_parent.Owner,a] = _oldProxy; 
+				else
+					ProxyList.Instance.Remove(a);
 			}
 			// Cleared so a later Undo without a new Execute does not restore an outdated proxy.
 			_oldProxy = null;
