@@ -107,6 +107,14 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 		/// <inheritdoc/>
 		public void Redo()
 		{
+			// When Undo deleted the item's ACL, a new ACL is created and attached to the item.
+			if (_setAclNullOnUndo)
+			{
+				_acl = new Zenleza.OC.Core.Acl();
+				_acl.InitNew(_item.Owner);
+				_item.Acl = _acl;
+				OnItemAclChanged();
+			}
 			for (int i=0; i < _deletedEntries.Count; i++)
 			{
 				// Indexes are kept boxed in an ArrayList and read back through ToString and
