@@ -53,5 +53,18 @@ namespace Zenleza.OC.Tests.DesignCommon
             Assert.False(stack.CanRedo);
             Assert.Equal(new[] { "b" }, list);
         }
+
+        [Fact]
+        public void CommandCollection_Remove_KeepsLaterNamedCommandsFindable()
+        {
+            CommandCollection commands = new CommandCollection();
+            object creator = new object();
+            ICommand first = new AppendCommand(new List<string>(), "a");
+            ICommand second = new AppendCommand(new List<string>(), "b");
+            commands.AddNamedCommand(first, creator, "first");
+            commands.AddNamedCommand(second, creator, "second");
+            commands.Remove(first, creator);
+            Assert.Same(second, commands.GetNamedCommand("second", creator));
+        }
     }
 }

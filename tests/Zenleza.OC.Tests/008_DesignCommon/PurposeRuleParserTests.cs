@@ -27,5 +27,15 @@ namespace Zenleza.OC.Tests.DesignCommon
             string result = PurposeRuleParser.Instance.RemovePurposesFromRule(new[] { "Support" }, "Sales OR Support");
             Assert.Equal(new[] { "Sales" }, PurposeRuleParser.Instance.GetPurposeNames(result));
         }
+
+        [Fact]
+        public void ToRuleText_KeepsTheNegationOfAGroup()
+        {
+            PurposeRule rule;
+            string[] names;
+            Assert.True(PurposeRuleParser.Instance.TryParse("Sales AND Audit", out rule, out names));
+            rule.RootItem.Negate = true;
+            Assert.Equal("Not (Sales AND Audit)", rule.ToRuleText());
+        }
     }
 }

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 using Zenleza.OC.Design.Common.Configuration;
 using Zenleza.OC.Design.Common.LegacyFramework;
@@ -36,6 +38,37 @@ namespace Zenleza.OC.Tests.DesignCommon
                     Directory.Delete(Path.GetDirectoryName(file), true);
                 }
             }
+        }
+
+        [Fact]
+        public void Commit_KeepsATopLevelSectionWithRepeatedElements()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string file = Path.Combine(dir, "Ocms.xml");
+            try
+            {
+                Directory.CreateDirectory(dir);
+                File.WriteAllText(file, "<root><Recent><Server>a</Server><Server>b</Server></Recent></root>");
+                XmlFileConfigurationProvider provider = new XmlFileConfigurationProvider(file);
+                provider.loadReload();
+                provider.Commit();
+                Assert.Equal(2, XDocument.Load(file).Root.Element("Recent").Elements("Server").Count());
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void Sections_Remove_TakesTheSectionOut()
+        {
+            XmlFileConfigurationProvider provider = new XmlFileConfigurationProvider(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Ocms.xml"));
+            provider.loadReload();
+            ConfigurationSection section = new ConfigurationSection(null, "ResourceDialogs");
+            provider.Sections.Add(section);
+            provider.Sections.Remove(section);
+            Assert.Null(provider.Sections["ResourceDialogs"]);
         }
     }
 }
