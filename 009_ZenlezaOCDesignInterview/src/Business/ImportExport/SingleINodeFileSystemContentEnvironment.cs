@@ -91,7 +91,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
                         {
                             // The folder environment sets the location to Name+fileName, so the
                             // part after the plus sign is the file name written.
-                            var fileName = readItem.Id.Location.Split('+')[1];
+                            var fileName = readItem.Id.Location.Split(new[] { '+' }, 2)[1];
                             var newLocation = Name + "+" + Path.Combine(_subFolderName, fileName);
                             newLocations[currentLocation] = newLocation;
                             resource.Location = newLocation;
@@ -117,7 +117,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
                     {
                         // The location is expected to hold a plus sign here, as set by the folder
                         // import.
-                        var fileName = item.ContentId.Location.Split('+')[1];
+                        var fileName = item.ContentId.Location.Split(new[] { '+' }, 2)[1];
                         var newLocation = Name + "+" + Path.Combine(_subFolderName, fileName);
                         item.ContentId.Location = newLocation;
                     }
@@ -176,7 +176,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
                 {
                     // Resources from another file location keep their relative part but are
                     // rebound to this environment's name.
-                    var loc = cid.Location.Split('+');
+                    var loc = cid.Location.Split(new[] { '+' }, 2);
                     if (loc.Length == 2)
                     {
                         cid.Location = Name + "+" + loc[1];
