@@ -286,7 +286,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
           break;
         case "file":
           string[] locationValues =
-            contentId.Location.Remove(0, 7).Split(new[] {'+'});
+            contentId.Location.Remove(0, 7).Split(new[] {'+'}, 2);
           locationName = locationValues.Length != 1 ? Path.Combine(Path.GetDirectoryName(locationValues[0]), locationValues[1]) : locationValues[0];
           locationType = LocationType.File;
           break;
