@@ -84,6 +84,24 @@ namespace Zenleza.OC.Tests.DesignInterview
             AssertValid(new HtmlMergeFormDataValidator(), receipt.Data);
         }
 
+        [Fact]
+        public void Previewing_the_schema_of_a_step_keeps_its_stored_schema()
+        {
+            var server = new MemoryContentEnvironment();
+            var fillIn = (InterviewActivity)CreateProjectOnServer(server).Preorder.First(n => n.Id == "FillIn");
+            fillIn.AutoGenerateFormXmlSchema = false;
+            fillIn.FormXmlSchema = "<Stored />";
+            // The builder the schema editor's preview uses (forced generation); it is internal.
+            var builderType = typeof(FormdataFacade).Assembly
+                .GetType("Zenleza.OC.Design.Interview.Business.Formdata.Builders.SchemaExportFormdataBuilder`1")
+                .MakeGenericType(typeof(IDataCollectionActivity));
+            var builder = System.Activator.CreateInstance(builderType, fillIn, server, null, true);
+
+            builderType.GetMethod("Build").Invoke(builder, null);
+
+            Assert.Equal("<Stored />", fillIn.FormXmlSchema);
+        }
+
         private static void AssertValid(FormDataValidator validator, string data)
         {
             var document = new XmlDocument();
