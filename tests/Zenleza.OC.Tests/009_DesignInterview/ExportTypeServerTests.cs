@@ -6,6 +6,8 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.Controls.ResourceSelector;
 using Zenleza.OC.Design.Interview.Business.Formdata;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
+using Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes;
+using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Tests.Host;
 
 namespace Zenleza.OC.Tests.DesignInterview
@@ -35,6 +37,20 @@ namespace Zenleza.OC.Tests.DesignInterview
                 var listed = (ResourceData)editorType.GetMethod("GetResourcesFromServer", BindingFlags.Instance | BindingFlags.NonPublic)
                                                      .Invoke(editor, new object[] { OcServerFixture.Server, User, "travel" });
                 Assert.Equal(new[] { "Travel receipt" }, listed.ListItems.Select(i => i.Text));
+            }
+        }
+        [Fact]
+        public void A_questionnaire_saved_without_a_prompt_is_stored_on_the_server()
+        {
+            using (new OcServerFixture())
+            {
+                var environment = (OcRuntimeContentEnvironment)ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, User);
+                var questionnaire = QuestionnaireFixtures.CreateQuestionnaire("Saved");
+
+                environment.OverwriteContentItem(new QuestionnaireContentItem(QuestionnaireBuilder.Build(questionnaire), questionnaire.ContentId));
+
+                var reread = (IContentEnvironment<IContentItem>)ContentEnvironmentFactory.Instance.Create(OcServerFixture.Server, User);
+                Assert.NotNull(reread.Export(new ContentId("Saved", ContentTypeIds.Questionnaire)));
             }
         }
     }
