@@ -58,6 +58,19 @@ namespace Zenleza.OC.Tests.DesignInterview
         }
 
         [Fact]
+        public void A_serialized_node_is_read_back_from_the_returned_stream()
+        {
+            INode page = QuestionnaireFixtures.CreateQuestionnaire("Clone").Children[0];
+            INode name = page.Preorder.First(n => n.Id == "Name");
+            var serializer = new NodeSerializer();
+
+            INode copy = serializer.DeSerializeNode(serializer.Serialize(name));
+
+            Assert.NotSame(name, copy);
+            Assert.Equal("Name", copy.Id);
+        }
+
+        [Fact]
         public void A_refused_page_condition_is_named_in_words()
         {
             INode page = QuestionnaireFixtures.CreateQuestionnaire("Condition").Children[0];

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Xunit;
+using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Conversion;
 using Zenleza.OC.Design.Interview.Business.ImportExport;
 using Zenleza.OC.Design.Interview.Business.ImportExport.ContentTypes;
@@ -8,6 +11,7 @@ using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Security;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities;
+using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
 
 namespace Zenleza.OC.Tests.DesignInterview
@@ -31,6 +35,49 @@ namespace Zenleza.OC.Tests.DesignInterview
 
             fillIn.ReplacePermissions(role, before);
             Assert.True(fillIn.HasPermission(role, PermissionType.Write));
+        }
+
+        [Fact]
+        public void Moved_workflow_nodes_keep_their_selection_order()
+        {
+            var project = WorkflowFixtures.CreateProject("Move");
+            var group = (IWorkflowNode)project.Preorder.First(n => n.Id == "Group1");
+            var review = new InterviewActivity("Review") { Text = "Review" };
+            var approve = new InterviewActivity("Approve") { Text = "Approve" };
+            group.Add(review);
+            group.Add(approve);
+            INode fillIn = group.Children[0];
+
+            // FillIn, Submit, Review, Approve: FillIn and Approve are dropped before Review.
+            new MoveWorkflowNodesCommand(2, new NodeCollection { fillIn, approve }, group).Execute();
+
+            Assert.Equal(new[] { "Submit", "Fill in the form", "Approve", "Review" }, group.Children.Select(n => n.Text));
+        }
+
+        [Fact]
+        public void An_inserted_workflow_node_is_redone_at_its_position()
+        {
+            var project = WorkflowFixtures.CreateProject("Redo");
+            var group = (IWorkflowNode)project.Preorder.First(n => n.Id == "Group1");
+            var stack = new CommandStack();
+
+            stack.Execute(new AddWorkflowNodeCommand(0, new InterviewActivity("Review") { Text = "Review" }, group));
+            stack.Undo();
+            stack.Redo();
+
+            Assert.Equal(new[] { "Review", "Fill in the form", "Submit" }, group.Children.Select(n => n.Text));
+        }
+
+        [Fact]
+        public void Custom_data_takes_a_new_key_through_the_indexer()
+        {
+            var project = WorkflowFixtures.CreateProject("CustomData");
+            var fillIn = (IWorkflowNode)project.Preorder.First(n => n.Id == "FillIn");
+            IDictionary<string, string> data = fillIn.CustomData;
+
+            data["Owner"] = "Sales";
+
+            Assert.Equal("Sales", data["Owner"]);
         }
 
         [Fact]
