@@ -79,7 +79,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 					}
 				}
 			}
-			if (env != null)
+			if (env != null && !env.Name.StartsWith("file://"))
 			{
 				string server = env.Name.Replace("http://", "");
 				_server = server;
@@ -88,7 +88,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			// one; a true result means the choice was abandoned.
 			if (env == null || env.Name.StartsWith("file://"))
 			{
-                if (string.IsNullOrEmpty(_server))
+                if (string.IsNullOrEmpty(_server) || !ServerDropdownFacade.Instance.HasServerOnCache(_server + ":params"))
                 {
                     if (ServerDropdownFacade.Instance.GetContentEnvironment(questionnaire, out env, ref _server))
                     {
