@@ -741,6 +741,44 @@ namespace Zenleza.OC.Tests.InterviewEditor
         }
 
         [Fact]
+        public void FreeLayoutPageOfAConvertedQuestionnaireKeepsItsTypedLayout()
+        {
+            InterviewTreeForm editor = NewQuestionnaire();
+            ((IPage)Questionnaire(editor).Children[0]).IsFreeLayout = true;
+            string path = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".ocq");
+            try
+            {
+                Assert.True(ResourceStore.Save(Questionnaire(editor), path, null));
+                // Saved by an editor of version 2, opened, and converted.
+                string version = "\"ocmsversion\" value=\"" + Questionnaire(editor).SavedVersion + "\"";
+                File.WriteAllText(path, File.ReadAllText(path).Replace(version, "\"ocmsversion\" value=\"2.0\""));
+                using (WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single(b => b.Text == "Yes").PerformClick()))
+                {
+                    new ShowInterviewEditorCommand(ResourceStore.GetQuestionnaire(path)).Execute();
+                }
+                InterviewTreeForm converted = _host.Application.GetMainForm().MdiChildren.OfType<InterviewTreeForm>().Last();
+                IPage page = (IPage)Questionnaire(converted).Children[0];
+                Control layout = Field<Dictionary<INode, Control>>(converted, "_layoutEditorCache")[page];
+                Field<RichTextBox>(layout, "BuildTableText").Text = "<tr><td>typed</td></tr>";
+
+                // The save takes the page's layout from its text editor.
+                Call(converted, "CheckValidateXml");
+                Assert.Equal("<tr><td>typed</td></tr>", page.BuildTable);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void StyleWithBadlyFormedMetadataIsStillListed()
+        {
+            Assert.True(StylesFacade.Instance.ImportStylesFromCSS("bad.css", "/** <description>Title **/ .OC_title { color: red; }\n.OC_note { }\n"));
+            Assert.Equal(new[] { "note", "title" }, StylesFacade.Instance.Styles.Cast<Style>().Select(s => s.Name).OrderBy(s => s));
+        }
+
+        [Fact]
         public void StylesToolbarListsTheClassesOfTheStyleSheet()
         {
             string css = Path.Combine(Path.GetTempPath(), "ie-" + Guid.NewGuid().ToString("N") + ".css");
