@@ -67,9 +67,10 @@ namespace Zenleza.OC.Tests.Core
         /// manager does when the registry names one (Mono's machine registry is kept in this
         /// domain's folder), runs it as the interview of the first activity and answers its first
         /// page. Returns the first page, the next page number, the first page again and the
-        /// project variable named like the first question.
+        /// project variable named like the first question. With <paramref name="reset"/> the
+        /// activity is reset before its first page is read again.
         /// </summary>
-        public string[] RunQuestionnaire(string name, string questionnaireXml, string answers)
+        public string[] RunQuestionnaire(string name, string questionnaireXml, string answers, bool reset = false)
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             string resources = Path.Combine(root, "res");
@@ -97,6 +98,8 @@ namespace Zenleza.OC.Tests.Core
                 project.StartProject();
                 XmlNode page = activity.GetInterviewPage(0, false);
                 int next = activity.SetInterviewAnswers(answers);
+                if (reset)
+                    activity.Reset();
                 return new[] { page.OuterXml, next.ToString(), activity.GetInterviewPage(0, true).OuterXml, project.Variables["Applicant"] };
             }
         }

@@ -44,5 +44,19 @@ namespace Zenleza.OC.Tests.Core
                 Assert.Equal("Ada", result[3]);
             }
         }
+
+        [Fact]
+        public void QuestionnaireInterview_AfterReset_StartsWithoutTheOldAnswers()
+        {
+            using (var domain = new CoreServerDomain())
+            {
+                string[] result = domain.Create<EngineRunner>().RunQuestionnaire("Intake", Intake.Replace("<VariableMode>1</VariableMode>", "<VariableMode>0</VariableMode>"),
+                    "<Answers PageNo=\"0\"><Answer Name=\"Applicant\">Ada</Answer></Answers>", true);
+
+                var page = new XmlDocument();
+                page.LoadXml(result[2]);
+                Assert.Equal("", ((XmlElement)page.SelectSingleNode("InterviewPage/Question")).GetAttribute("Answer"));
+            }
+        }
     }
 }
