@@ -91,6 +91,12 @@ namespace Zenleza.OC.Tests.InterviewRuntime
                 return new[] { changed.ToString(), project.Variables["p:Permit[1].p:Neighbour[2].p:Name"], session.SessionString };
             }
 
+            public string NewSessionString()
+            {
+                Project project = XmlProjectRoundTripTests.CreateProject(null);
+                return CreateFactory().CreateSession(CreatePermitActivity(project), "").SessionString;
+            }
+
             /// <summary>
             /// One request of the web host on the activity: its own context, to which the project is bound as the
             /// host's project store binds it; the project is started by the first request.
@@ -162,6 +168,15 @@ namespace Zenleza.OC.Tests.InterviewRuntime
                 string[] result = host.Submit(PermitForm("Ada"), PermitForm("Ada", "Bo"));
 
                 Assert.Equal(new[] { "True", "Bo", PermitForm("Ada", "Bo") }, result);
+            }
+        }
+
+        [Fact]
+        public void CachedInfoPathForm_WithoutStoredForm_HasNoSessionStringBeforeItsFirstPage()
+        {
+            using (var server = new OcServerFixture())
+            {
+                Assert.Null(CreateHost(server).NewSessionString());
             }
         }
 
