@@ -453,12 +453,13 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 if (schemaObject is XmlSchemaElement)
                 {
                     var schemaElement = schemaObject as XmlSchemaElement;
+                    var element = schemaElement.RefName != XmlQualifiedName.Empty ? SchemaUtilities.GetSchemaElementFromSchemaSet(this.schemaSet, schemaElement.RefName) : schemaElement;
 
                     // on choice sequences use first element only! all other will be ignored.
                     uint maxInstances;
                     // Both inline and named complex types may repeat; simple elements are
                     // generated once.
-                    if (SchemaUtilities.GetSchemaTypeFromElement(this.schemaSet, schemaElement) is XmlSchemaComplexType)
+                    if (SchemaUtilities.GetSchemaTypeFromElement(this.schemaSet, element) is XmlSchemaComplexType)
                     {
                         maxInstances = this.GetMaxInstanceCount(schemaElement, data.CumelativePrefix);
                     }
@@ -473,7 +474,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                         // nested element call then reads, so the instances are numbered 1, 2 and
                         // so on.
                         data.InstanceIndex = i + 1;
-                        this.ParseXmlSchemaElement(schemaElement, ref data);
+                        this.ParseXmlSchemaElement(element, ref data);
                     }
 
                     return;
@@ -585,7 +586,8 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
             {
                 if (item is XmlSchemaElement)
                 {
-                    var element = item as XmlSchemaElement;
+                    var ele = item as XmlSchemaElement;
+                    var element = ele.RefName != XmlQualifiedName.Empty ? SchemaUtilities.GetSchemaElementFromSchemaSet(this.schemaSet, ele.RefName) : ele;
                     var type = SchemaUtilities.GetSchemaTypeFromElement(this.schemaSet, element);
                     if (null == type)
                     {
@@ -595,7 +597,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                     uint maxInstances;
                     if (type is XmlSchemaComplexType)
                     {
-                        maxInstances = this.GetMaxInstanceCount(element, data.CumelativePrefix);
+                        maxInstances = this.GetMaxInstanceCount(ele, data.CumelativePrefix);
                     }
                     else
                     {
