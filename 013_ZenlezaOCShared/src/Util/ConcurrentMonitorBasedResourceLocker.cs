@@ -25,18 +25,15 @@ namespace Zenleza.OC.Shared.Util
 		}
 
 		/// <summary>
-		/// Exits until Monitor.Exit throws SynchronizationLockException, meaning the calling thread
-		/// no longer owns the lock. This undoes all nested WaitForResource calls at once. A thread
-		/// that does not hold the lock just returns.
+		/// Exits once, matching one WaitForResource by this thread; the lock is released fully when
+		/// every nested WaitForResource has been matched. A thread that does not hold the lock just
+		/// returns.
 		/// </summary>
 		public void DoneWithResource(string resourceName)
 		{
 		    try
 		    {
-		        while (true)
-                {
-                    Monitor.Exit(GetResourceLock(resourceName));
-                }
+		        Monitor.Exit(GetResourceLock(resourceName));
 		    }
 		    catch (SynchronizationLockException)
 		    {
