@@ -34,17 +34,14 @@ namespace Zenleza.OC.Shared.Util
 		}
 
 		/// <summary>
-		/// Exits repeatedly until the thread no longer owns the monitor, undoing every nested
-		/// WaitForResource.
+		/// Exits once, matching one WaitForResource by this thread; the monitor is released fully
+		/// when every nested WaitForResource has been matched.
 		/// </summary>
 		public void DoneWithResource(string resourceName)
 		{
 		    try
 		    {
-		        while (true)
-                {
-                    Monitor.Exit(GetResourceLock(resourceName));
-                }
+		        Monitor.Exit(GetResourceLock(resourceName));
 		    }
 		    catch (SynchronizationLockException)
 		    {
