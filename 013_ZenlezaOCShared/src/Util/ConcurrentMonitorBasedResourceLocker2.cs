@@ -6,7 +6,7 @@ namespace Zenleza.OC.Shared.Util
 {
 	/// <summary>
 	/// One Monitor per resource name, matched case-insensitively. EnterCounter records how many
-	/// enters are outstanding so that DoneWithResource can exit all of them.
+	/// enters are outstanding so that DoneWithResource can tell whether one is held.
 	/// </summary>
 	public class ConcurrentMonitorBasedResourceLocker2 : IResourceLocker
 	{
@@ -29,10 +29,10 @@ namespace Zenleza.OC.Shared.Util
 		}
 
 		/// <summary>
-		/// Releases every enter held by the calling thread and leaves Count at 0. Example: two
-		/// WaitForResource calls give Count 2. The Enter here raises it to 3, the loop exits twice
-		/// down to 1, and the last block exits once more. If another thread holds the lock, the
-		/// Enter here waits for it first.
+		/// Releases one enter held by the calling thread, matching one WaitForResource. Example: two
+		/// WaitForResource calls give Count 2. The Enter here raises it to 3, the first block exits
+		/// it down to 2, and the last block exits once more, leaving 1. If another thread holds the
+		/// lock, the Enter here waits for it first.
 		/// </summary>
 		public void DoneWithResource(string resourceName)
 		{
@@ -40,18 +40,17 @@ namespace Zenleza.OC.Shared.Util
 			Monitor.Enter(lockObject); // ensure we have exclusive access to lockObject 
 			lockObject.Count++; // exit does not count since we call it here...
 			
-			// In the EnterCounter.Count was zero at some point and then we entered the same lock 
-			// 'count' times in a row while we were not holding it. We must now exit that many times.
-			// This can happen if DoneWithResource is called before WaitForResource.
-			while (lockObject.Count > 1)
+			// When this thread also holds an enter from WaitForResource, the enter made here is
+			// exited first.
+			if (lockObject.Count > 1)
 			{
 				lockObject.Count--;
 				Monitor.Exit(lockObject);
             }
             
-            // In the normal case we decrement for the monitor we previously entered and 
-            // also one for that entered in this method.
-			if (lockObject.Count == 1)
+            // Then one more enter is exited: the one from WaitForResource, or the one made here
+            // if DoneWithResource is called before WaitForResource.
+			if (lockObject.Count >= 1)
 			{
 				lockObject.Count--;
 				Monitor.Exit(lockObject); // exit for the enter in WaitForResource
