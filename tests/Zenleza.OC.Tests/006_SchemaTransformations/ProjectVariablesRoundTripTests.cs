@@ -72,5 +72,54 @@ namespace Zenleza.OC.Tests.SchemaTransformations
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        private static XmlSchemaSet Compile(string body)
+        {
+            var schema = new XmlSchemaSet();
+            schema.Add(null, XmlReader.Create(new StringReader(
+                "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:a' xmlns:a='urn:a' elementFormDefault='qualified'>"
+                + body + "</xs:schema>")));
+            schema.Compile();
+            return schema;
+        }
+
+        [Fact]
+        public void VariableValueIsTheElementTextWithEntitiesResolved()
+        {
+            var instance = new XmlDocument();
+            instance.LoadXml("<p:Person xmlns:p='urn:test:person'><p:Name>Tom &amp; Jerry</p:Name><p:Born>1970-05-17</p:Born><p:Children>3</p:Children></p:Person>");
+
+            var values = new ProjectVariablesGenerator(LoadSchema(), false).GenerateProjectVariables(instance, Person, CultureInfo.InvariantCulture);
+
+            Assert.Equal("Tom & Jerry", values["p:Name"]);
+        }
+
+        [Fact]
+        public void RepeatedChoiceOfANamedComplexTypeKeepsEveryInstance()
+        {
+            var schema = Compile("<xs:complexType name='Item'><xs:sequence><xs:element name='V' type='xs:string' /></xs:sequence></xs:complexType>"
+                + "<xs:element name='Order'><xs:complexType><xs:choice><xs:element name='Line' type='a:Item' maxOccurs='unbounded' />"
+                + "<xs:element name='Note' type='xs:string' /></xs:choice></xs:complexType></xs:element>");
+            var order = new XmlQualifiedName("Order", "urn:a");
+            var values = new Dictionary<string, string> { { "a:Line[1].a:V", "one" }, { "a:Line[2].a:V", "two" } };
+
+            XmlDocument instance = new XmlInstanceGenerator(schema, false).GeneratePrefilledXmlInstance(values, CultureInfo.InvariantCulture, order);
+
+            Assert.Equal(values, new ProjectVariablesGenerator(schema, false).GenerateProjectVariables(instance, order, CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void ExtensionAddingOnlyAttributesGivesTheirVariables()
+        {
+            var schema = Compile("<xs:complexType name='Base'><xs:sequence><xs:element name='N' type='xs:string' /></xs:sequence></xs:complexType>"
+                + "<xs:element name='R'><xs:complexType><xs:complexContent><xs:extension base='a:Base'>"
+                + "<xs:attribute name='id' type='xs:string' /></xs:extension></xs:complexContent></xs:complexType></xs:element>");
+            var instance = new XmlDocument();
+            instance.LoadXml("<a:R xmlns:a='urn:a' id='7'><a:N>n</a:N></a:R>");
+
+            var values = new ProjectVariablesGenerator(schema, false).GenerateProjectVariables(instance, new XmlQualifiedName("R", "urn:a"), CultureInfo.InvariantCulture);
+
+            Assert.Equal("7", values["@id"]);
+        }
     }
 }
