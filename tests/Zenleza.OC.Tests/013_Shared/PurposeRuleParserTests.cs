@@ -75,5 +75,19 @@ namespace Zenleza.OC.Tests.Shared
             Assert.ThrowsAny<RuleParserException>(() => parser.Parse("Sale Lease"));
             Assert.ThrowsAny<RuleParserException>(() => parser.Parse("Sale)"));
         }
+
+        [Fact]
+        public void ResourceLocker_InnerDoneKeepsTheOuterHold()
+        {
+            IResourceLocker locker = ResourceLocker.Instance;
+            locker.WaitForResource("nested");
+            locker.WaitForResource("nested");
+            locker.DoneWithResource("nested");
+            var other = System.Threading.Tasks.Task.Run(() => { locker.WaitForResource("nested"); locker.DoneWithResource("nested"); });
+
+            Assert.False(other.Wait(300));
+            locker.DoneWithResource("nested");
+            Assert.True(other.Wait(5000));
+        }
     }
 }
