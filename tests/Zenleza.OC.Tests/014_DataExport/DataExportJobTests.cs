@@ -92,6 +92,17 @@ namespace Zenleza.OC.Tests.DataExport
         }
 
         [Fact]
+        public void HtmlMergeTakesAnAbsoluteCssUrl()
+        {
+            _loader.AddExportType("Linked", "HtmlMerge", HtmlMerge("<fd:Document type='fixed' documentName='one.html'><Content><p>First</p></Content></fd:Document>")
+                .Replace("receipt.css", "http://styles.example/receipt.css"));
+
+            string html = Encoding.UTF8.GetString(Export("Linked", new Dictionary<string, string>()).Data);
+
+            Assert.Contains("href=\"http://styles.example/receipt.css\"", html);
+        }
+
+        [Fact]
         public void SchemaExportFillsTheInstanceFromProjectVariables()
         {
             _loader.AddExportType("Person", "SchemaExport",
