@@ -262,7 +262,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
         private int[] GetDataGridSelectedRows( DataGrid grid )
         {
-            int rowCount = grid.VisibleRowCount;
+            // Every bound row is scanned, including rows scrolled out of view.
+            ICollection boundRows = grid.DataSource as ICollection;
+            int rowCount = boundRows != null ? boundRows.Count : 0;
             ArrayList selectedRows = new ArrayList();
 
             for ( int i = 0; i < rowCount; i++ )
