@@ -979,9 +979,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 
         private static int[] getDataGridSelectedRows(DataGrid grid)
         {
-            // Only row indices from 0 up to VisibleRowCount are checked, so selected rows that are
-            // scrolled out of view are not returned. The indices come back in ascending order.
-            int cnt = grid.VisibleRowCount;
+            // Every bound row is checked, including rows scrolled out of view. The indices come
+            // back in ascending order.
+            ICollection boundRows = grid.DataSource as ICollection;
+            int cnt = boundRows != null ? boundRows.Count : 0;
             ArrayList list = new ArrayList();
             for (int i = 0; i < cnt; i++)
             {
