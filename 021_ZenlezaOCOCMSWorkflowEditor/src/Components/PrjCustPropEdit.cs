@@ -717,12 +717,13 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		}
 
 		/// <summary>
-		/// Checks rows 0 to VisibleRowCount - 1 only. Returns an empty array when nothing is
-		/// selected.
+		/// Checks every bound row, including rows scrolled out of view. Returns an empty array
+		/// when nothing is selected.
 		/// </summary>
 		private int[] getDataGridSelectedRows(DataGrid grid)
 		{
-			int visibleRows = grid.VisibleRowCount;
+			ICollection boundRows = grid.DataSource as ICollection;
+			int visibleRows = boundRows != null ? boundRows.Count : 0;
 			ArrayList selected = new ArrayList();
 			for(int i = 0;i < visibleRows;i++)
 			{
