@@ -142,6 +142,38 @@ namespace Zenleza.OC.Tests.ProjectBuilder
         }
 
         [Fact]
+        public void WriteAccessCycledToNoneLeavesTheRoleWithoutReadAccess()
+        {
+            ProjectDesigner designer = NewProject();
+            ProjectControl grid = Grid(designer);
+            var activity = (ActivityBaseControl)((ItemContainer)((ItemContainer)grid[0])[0])[0];
+            IRole role = grid.Project.GetRoles().Single();
+
+            new ChangePermissionCommand(activity.Activity, role, 1).Execute();
+            Assert.False(activity.Activity.HasPermission(role, PermissionType.Read));
+            Close(designer);
+        }
+
+        [Fact]
+        public void ExpandingACollapsedGroupCanBeCancelled()
+        {
+            ProjectDesigner designer = NewProject();
+            GroupControl group = (GroupControl)((TransactionControl)Grid(designer)[0])[0];
+            group.Collapse(false);
+
+            group.Expanding += (s, e) => e.Cancel = true;
+            group.IsExpanded = true;
+            Assert.False(group.IsExpanded);
+            Close(designer);
+        }
+
+        [Fact]
+        public void ProjectControlWithoutAProjectCanBeDisposed()
+        {
+            new ProjectControl().Dispose();
+        }
+
+        [Fact]
         public void MoveUpAndDownReorderTheActivities()
         {
             ProjectDesigner designer = NewProject();
