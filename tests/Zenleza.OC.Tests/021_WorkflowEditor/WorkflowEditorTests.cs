@@ -298,6 +298,25 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void RedoOfARoleAddedToAnItemWithoutAclGivesItAnAclAgain()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            AclPresenter acl = OnTab<AclPresenter>(editor, "aclPresenter1");
+            WhenShown<SelectRoleDialog>(d =>
+                {
+                    Find<ListBox>(d, "_rolesList").SelectedIndex = 0;
+                    Find<Button>(d, "_okButton").PerformClick();
+                });
+            Find<Button>(acl, "addRoleButton").PerformClick();
+
+            ClickMenu(editor, "mnuEditUndo");
+            ClickMenu(editor, "mnuEditRedo");
+            Assert.False(phase.Acl.Deleted);
+            Assert.Single(phase.Acl.Entries.Cast<AclEntry>());
+        }
+
+        [Fact]
         public void DeleteKeyInThePredecessorsGridRemovesThePredecessor()
         {
             Editor editor = NewProject();
@@ -691,6 +710,37 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 Assert.Equal("Questionnaire: Form", activity.PlanningRef);
                 Assert.Equal("Form", activityNode.Nodes.Cast<TreeNode>().Single().Text);
                 Assert.False(Opened(editor, activityNode).Items["ctxActivityAddAction"].Enabled);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void UndoOfAnAddedQuestionnaireDetachesItFromTheActivity()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Questionnaire));
+            try
+            {
+                Questionnaire questionnaire = new Questionnaire("Form", "Form") { ContentId = new ContentId("Form", ContentTypeIds.Questionnaire) };
+                Assert.True(ResourceStore.Save(questionnaire, file, null));
+                ContentId form = new ResourceSelectorFacade(ContentTypeIds.Questionnaire).GetResourcesFromFiles(new[] { file }).Cast<ContentId>().Single();
+                Editor editor = NewProject();
+                AddPhase(editor);
+                Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+                Click(editor, Selected(editor), "ctxActivitySetAddActivity");
+                TreeNode activityNode = Selected(editor);
+                WhenShown<InterviewSelector>(d =>
+                    {
+                        ListView list = Find<ListView>(d, "_resourceList");
+                        list.Items.Add(new ListViewItem(new[] { form.Name, form.FriendlyName, form.Description }) { Tag = form }).Selected = true;
+                        Find<Button>(d, "_selectButton").PerformClick();
+                    });
+                Click(editor, activityNode, "ctxActivityAddInterview");
+
+                ClickMenu(editor, "mnuEditUndo");
+                Assert.Null(ProxyList.Instance[Project(editor), (Activity)((IItemBaseTreeNode)activityNode).Item]);
             }
             finally
             {
