@@ -381,6 +381,24 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void DeleteRemovesASelectedStaticDataRowScrolledOutOfView()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            StaticDataEditor staticData = OnTab<StaticDataEditor>(editor, "staticDataEditor1");
+            DataGrid grid = Find<DataGrid>(staticData, "dataGrid1");
+            for (int i = 0; i < 30; i++)
+            {
+                Find<Button>(staticData, "addButton").PerformClick();
+            }
+            Assert.True(grid.VisibleRowCount < 30);
+
+            grid.Select(29);
+            Press(grid, Keys.Delete);
+            Assert.Equal(29, phase.StaticData.Count);
+        }
+
+        [Fact]
         public void EditMenuUndoesAndRedoesAnAddedPhase()
         {
             Editor editor = NewProject();
