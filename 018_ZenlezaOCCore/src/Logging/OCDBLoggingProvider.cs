@@ -76,7 +76,7 @@ namespace Zenleza.OC.Core.Logging
 			builder.Append("System: " + entry.System + Environment.NewLine);
 			// The timestamp uses the shared UTC format so database entries sort and compare the
 			// same way across servers.
-			string ts = entry.Timestamp.ToString(DateTimeUtilities.GetZenlezaUtcDateTimeFormat());
+			string ts = entry.Timestamp.ToString(DateTimeUtilities.GetZenlezaUtcDateTimeFormat(), System.Globalization.DateTimeFormatInfo.InvariantInfo);
 			builder.Append("TimeStamp: ");
 			builder.Append(ts);
 			builder.Append(Environment.NewLine);
