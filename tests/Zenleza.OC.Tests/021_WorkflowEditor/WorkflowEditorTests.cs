@@ -701,7 +701,7 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
-        public void AddInterviewAttachesTheQuestionnairePickedInTheSelector()
+        public void AddInterviewAttachesTheQuestionnairePickedInTheSelectorAndUndoDetachesIt()
         {
             string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Questionnaire));
             try
@@ -728,37 +728,10 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 Assert.Equal("Questionnaire: Form", activity.PlanningRef);
                 Assert.Equal("Form", activityNode.Nodes.Cast<TreeNode>().Single().Text);
                 Assert.False(Opened(editor, activityNode).Items["ctxActivityAddAction"].Enabled);
-            }
-            finally
-            {
-                File.Delete(file);
-            }
-        }
 
-        [Fact]
-        public void UndoOfAnAddedQuestionnaireDetachesItFromTheActivity()
-        {
-            string file = Path.Combine(Path.GetTempPath(), "wfe-" + Guid.NewGuid().ToString("N") + ContentTypeFacade.GetDefaultFileExtension(ContentTypeIds.Questionnaire));
-            try
-            {
-                Questionnaire questionnaire = new Questionnaire("Form", "Form") { ContentId = new ContentId("Form", ContentTypeIds.Questionnaire) };
-                Assert.True(ResourceStore.Save(questionnaire, file, null));
-                ContentId form = new ResourceSelectorFacade(ContentTypeIds.Questionnaire).GetResourcesFromFiles(new[] { file }).Cast<ContentId>().Single();
-                Editor editor = NewProject();
-                AddPhase(editor);
-                Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
-                Click(editor, Selected(editor), "ctxActivitySetAddActivity");
-                TreeNode activityNode = Selected(editor);
-                WhenShown<InterviewSelector>(d =>
-                    {
-                        ListView list = Find<ListView>(d, "_resourceList");
-                        list.Items.Add(new ListViewItem(new[] { form.Name, form.FriendlyName, form.Description }) { Tag = form }).Selected = true;
-                        Find<Button>(d, "_selectButton").PerformClick();
-                    });
-                Click(editor, activityNode, "ctxActivityAddInterview");
-
+                // Undo detaches it again.
                 ClickMenu(editor, "mnuEditUndo");
-                Assert.Null(ProxyList.Instance[Project(editor), (Activity)((IItemBaseTreeNode)activityNode).Item]);
+                Assert.Null(ProxyList.Instance[Project(editor), activity]);
             }
             finally
             {
