@@ -27,11 +27,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 
         public void Undo()
         {
-            // Undo runs the inner commands in the same order as Execute, not in reverse, so
-            // commands that depend on each other may undo incorrectly.
-            foreach (IUndoableCommand cmd in _commands)
+            // Undo runs the inner commands in the reverse order of Execute, so
+            // commands that depend on each other undo against the state they left.
+            for (int i = _commands.Length - 1; i >= 0; i--)
             {
-                cmd.Undo();
+                _commands[i].Undo();
             }
         }
 
