@@ -219,6 +219,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 			{
 				return;
 			}
+			commandState = CommandState.Executed;
 			foreach(IUndoableCommand cmd in undoableCommands)
 			{
 				cmd.Redo();
