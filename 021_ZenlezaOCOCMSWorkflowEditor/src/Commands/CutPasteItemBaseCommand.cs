@@ -1,7 +1,6 @@
 using System;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Core;
-using Zenleza.OC.OCMS.Localization;
 
 namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 {
@@ -54,17 +53,16 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
         public void Execute()
         {
             _cut.Execute();
-            // A failed paste is reported but not rethrown, so the cut has already run and stays in
-            // effect.
+            // A failed paste reverts the cut and is rethrown, so the command is not recorded as
+            // done; the drop that runs it reports the failure.
             try
             {
                 _paste.Execute();
             }
-            catch (Exception err)
+            catch (Exception)
             {
-                OcmsApplication app = (OcmsApplication)WorkflowEditor.HostApp;
-                app.ShowPlugInError(err.Message,
-                    ResourceFacade.Instance.GetMessage("err_title_paste_error"), err);
+                _cut.Undo();
+                throw;
             }
         }
 
