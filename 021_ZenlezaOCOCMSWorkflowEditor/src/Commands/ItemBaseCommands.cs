@@ -516,11 +516,12 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands {
 		}
 
 		public void Undo() {
-			// The link is found by its purpose rather than by _ref, and only the item's list is
-			// cleared, not the purpose's item list.
+			// The link is found by its purpose rather than by _ref, and is cleared from both the
+			// item's list and the purpose's item list.
 			foreach (PurposeRef pref in _item.Purposes) {
 				if (pref.Purpose == _purpose) {
 					_item.Purposes.Remove(pref);
+					pref.Purpose.Items.Remove(pref);
 					_ref = null;
 					break;
 				}
@@ -719,18 +720,18 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands {
 		}
 
 		public void Redo() {
-			// Redo pastes the current clipboard content again and does not refresh _item or the
+			// Redo pastes the current clipboard content again and refreshes _item but not the
 			// snapshots.
-			ClipboardFacade.Instance.Paste(_target);
+			_item = (ItemBase)ClipboardFacade.Instance.Paste(_target);
 		}
 
 		public void Execute() {
 			// put purposes in hash to compare with after paste to see what was added
 			foreach (Purpose p in _targetProject.ProjectPurposes) {
-				_originalPurposes.Add(p, null);
+				_originalPurposes[p] = null;
 			}
 			foreach (ProjectRole pr in _targetProject.Roles) {
-				_originalRoles.Add(pr.Name.ToLower(), null);
+				_originalRoles[pr.Name.ToLower()] = null;
 			}
 			// now paste
 			_item = (ItemBase)ClipboardFacade.Instance.Paste(_target);
