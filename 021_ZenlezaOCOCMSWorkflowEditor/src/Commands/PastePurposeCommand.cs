@@ -43,7 +43,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 		/// <inheritdoc/>
 		public void Redo()
 		{
-			Execute();
+			if ( _purpose == null )
+				Execute();
+			else
+				_target.ProjectPurposes.Add( _purpose );
 		}
 
 		#endregion
@@ -53,8 +56,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 		/// <inheritdoc/>
 		public void Execute()
 		{
-			// The pasted object is cast to Purpose, so the clipboard must hold one. Every Execute,
-			// including a Redo, pastes again and may yield a different instance.
+			// The pasted object is cast to Purpose, so the clipboard must hold one. Every Execute
+			// pastes again and may yield a different instance.
 			_purpose = (Purpose)ClipboardFacade.Instance.Paste( _target );
 		}
 
