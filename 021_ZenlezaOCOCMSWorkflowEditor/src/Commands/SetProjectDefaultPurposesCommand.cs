@@ -71,7 +71,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 
         public bool ModifiesState
         {
-            get { return false; }
+            get { return true; }
         }
 
         #endregion
