@@ -69,6 +69,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 					components.Dispose();
 				}
 			}
+			unsubscribeEvents();
 			_acl = null;
 			_target = null;
 			_entriesChange = null;
@@ -430,6 +431,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		{
 			// Casting Owner to Project assumes the target belongs to a project; it also needs a
 			// non-null target.
+			if (_target == null)
+				return;
 			using (SelectRoleDialog diag = new SelectRoleDialog( (Project)_target.Owner) )
 			{
 				System.Windows.Forms.Form frm = this.FindForm();
