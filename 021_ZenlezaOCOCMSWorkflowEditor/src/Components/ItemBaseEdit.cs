@@ -576,8 +576,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
         private void chbEnabledInterviewSession_CheckChanged(object sender, EventArgs e)
         {
             // Writes straight to StaticData without a command, so this change doesn't go on the
-            // undo stack. It also fires when displayData sets Checked, since this handler doesn't
-            // check _disableEvents.
+            // undo stack. It is skipped while displayData sets Checked and when no item is bound.
+            if (_disableEvents || _itemBase == null)
+            {
+                return;
+            }
             this._itemBase.StaticData["CachingEnabled"] = chbEnableInterviewSession.Checked.ToString();
         }
 
@@ -715,7 +718,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
         }
         private void changeName()
         {
-            if (_itemBase.Name == txtName.Text)
+            if (_itemBase == null || _itemBase.Name == txtName.Text)
             {
                 return;
             }
@@ -1215,7 +1218,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
             }
             // Only another item with the same parent can be linked. Without this, e.Effect stays
             // None and the drop is refused. Action items are never accepted.
-            if (item != _itemBase && item.Parent == _itemBase.Parent)
+            if (_itemBase != null && item != _itemBase && item.Parent == _itemBase.Parent)
             {
                 e.Effect = DragDropEffects.Copy;
             }
