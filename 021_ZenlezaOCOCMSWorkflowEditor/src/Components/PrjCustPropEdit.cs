@@ -573,9 +573,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 
                 _projectTypes = ProjectRepository.Instance.GetProjectTypeList(_server,_securityToken, _credentials);
                 // A null or empty server list means there is nothing valid to offer, so no row is
-                // added.
+                // added and the sign-in is cleared so that the next click fetches the list again.
                 if (_projectTypes == null || _projectTypes.Length < 1)
                 {
+                    _server = null;
+                    _securityToken = null;
                     string err = ResourceFacade.Instance.GetMessage("err_no_prj_types_available");
                     string title = ResourceFacade.Instance.GetMessage("err_title_no_prj_types");
                     MessageBox.Show(err, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
