@@ -329,13 +329,18 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 
 		private void displayData()
 		{
-			// Filters are appended each time, so a second call adds a duplicate set of filter
-			// entries.
+			// Filters are rebuilt each time for the current project.
 			displayFilters();
 
-			// The dataset is built only once; later project changes reuse the existing data.
-			if (_data == null)
-				_data = getPurposesOverviewDataSet();
+			if (_prj == null)
+			{
+				_data = null;
+				_purposesOverviewGrid.SetDataBinding(null, "");
+				return;
+			}
+
+			// The dataset is rebuilt for the current project on each call.
+			_data = getPurposesOverviewDataSet();
 
 			configureDataGrid(_data);
 
@@ -350,6 +355,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		private void displayFilters()
 		{
 			// Add filters for "All" (required) and "No purpose" (semi-required?).
+			this._filterList.Items.Clear();
 			this._filterList.Items.Add(new PurposeFilter("All"), true);
 			this._filterList.Items.Add(new PurposeFilter("No purpose"));
 
@@ -473,7 +479,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		/// <param name="data">The data set that will be set as datasource to this grid.</param>
 		private void configureDataGrid(DataSet data)
 		{
-			// Each call adds another table style to the grid, and the update code reads style 0.
+			// Each call replaces the grid's table style, and the update code reads style 0.
 			DataGridTableStyle tableStyle = ControlDefaults.GetDefaultDataGridTableStyle();
 
 			tableStyle.MappingName = TABLE_NAME;
@@ -514,6 +520,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 				tableStyle.GridColumnStyles.Add(c);
 			}
 
+			_purposesOverviewGrid.TableStyles.Clear();
 			_purposesOverviewGrid.TableStyles.Add(tableStyle);
 		}
 
