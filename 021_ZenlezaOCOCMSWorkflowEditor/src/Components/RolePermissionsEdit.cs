@@ -36,7 +36,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		/// </summary>
 		private bool _disableEvents = false;
 		/// <summary>
-		/// Built on Load. The Permissions setter adds and removes this same handler on the
+		/// Built in the constructor. The Permissions setter adds and removes this handler on the
 		/// permission set's Changed event.
 		/// </summary>
 		private System.EventHandler _permissionsChangedHandler;
@@ -45,6 +45,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		public RolePermissionsEdit()
 		{
 			InitializeComponent();
+			this._permissionsChangedHandler = new System.EventHandler(Permissions_Changed);
 		}
 
 		/// <summary>
@@ -491,6 +492,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 				this.denyWriteCheck.Checked = this._permissions.DenyWrite;
 				this.allowModifyCheck.Checked = this._permissions.AllowModify;
 				this.denyModifyCheck.Checked = this._permissions.DenyModify;
+				this.allowWriteCheck.Enabled = !(this._permissions.AllowModify || this._permissions.DenyModify);
+				this.denyWriteCheck.Enabled = !(this._permissions.AllowModify || this._permissions.DenyModify);
 				this.permissionsPanel.Enabled = true;
 			}
 
@@ -498,12 +501,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		}
 
 		/// <summary>
-		/// Builds the change handler, then shows the set already assigned, or the empty, disabled
-		/// state when there is none.
+		/// Shows the set already assigned, or the empty, disabled state when there is none.
 		/// </summary>
 		private void RolePermissionsEdit_Load(object sender, System.EventArgs e)
 		{
-			this._permissionsChangedHandler = new System.EventHandler(Permissions_Changed);
 			this.displayData();
 		}
 
