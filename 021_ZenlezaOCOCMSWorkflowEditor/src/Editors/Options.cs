@@ -226,7 +226,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
             }
             else
             {
-                _options.UndoLevels = Int32.Parse(txtUndoLevels.Text);
+                int undoLevels;
+                if (Int32.TryParse(txtUndoLevels.Text, out undoLevels))
+                    _options.UndoLevels = undoLevels;
             }
             _options.EnableAdvancedWorkflow = chkEnableAdvancedEditor.Checked;
             SettingsFacade.Instance.SaveSettings();
