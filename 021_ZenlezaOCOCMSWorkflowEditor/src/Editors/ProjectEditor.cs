@@ -436,6 +436,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 			// project differ.
 			if (_project.PublicProject == chkIsPublic.Checked)
 			{
+				_isChanging = false;
 				return;
 			}
 			ChangeProjectIsPublicCommand cmd = new ChangeProjectIsPublicCommand(_project);
