@@ -725,8 +725,21 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 
                 _ruleTree.Nodes.Clear();
 
+                _purposesList.BeginUpdate();
+                _purposesList.Items.Clear();
+                if ( _purposes != null )
+                {
+                    // The purposes list is refilled on each display, and every entry uses image 0.
+                    foreach( Purpose purpose in _purposes )
+                    {
+                        ListViewItem item = new ListViewItem( new ListViewItem.ListViewSubItem[] { 
+                            new StringListViewSubItem( purpose.Name , false ) }  , 0 );
+                        _purposesList.Items.Add( item );
+                    }
+                }
+
                 // Returning inside the try still runs the finally block. The tree is left empty
-                // and the purposes list keeps its old items.
+                // and the purposes list is still filled.
                 if ( _purposeRule == null || _purposeRule.RootItem == null ) return;
 
                 Util.Cursors.SetCursor( System.Windows.Forms.Cursors.WaitCursor );
@@ -746,19 +759,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 // The text box is rewritten from the parsed rule, so typed text is replaced by the
                 // rule's own text form.
                 _ruleTextBox.Text = _purposeRule.ToRuleText();
-
-                _purposesList.BeginUpdate();
-                _purposesList.Items.Clear();
-                if ( _purposes != null )
-                {
-                    // The purposes list is refilled on each display, and every entry uses image 0.
-                    foreach( Purpose purpose in _purposes )
-                    {
-                        ListViewItem item = new ListViewItem( new ListViewItem.ListViewSubItem[] { 
-                            new StringListViewSubItem( purpose.Name , false ) }  , 0 );
-                        _purposesList.Items.Add( item );
-                    }
-                }
             }
             finally
             {
@@ -1284,7 +1284,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
              if (DialogResult != DialogResult.OK) return;
 
             // Allow error check
+            PurposeRule checkedRule;
+            bool valid = PurposeRuleParser.Instance.TryParse( _ruleTextBox.Text , out checkedRule );
             buildRule(_ruleTextBox.Text);
+            if ( ! valid ) e.Cancel = true;
         }
         #endregion
         #endregion
