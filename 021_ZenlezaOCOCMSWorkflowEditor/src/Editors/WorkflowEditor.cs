@@ -1585,13 +1585,13 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 		}
 
 		/// <summary>
-		/// Acts on the selected node rather than _clickedNode, unlike the other remove actions.
+		/// Acts on _clickedNode, like the other remove actions.
 		/// </summary>
 		private void removePurpose()
 		{
-            if (!(this.tvProject.SelectedNode is PurposeTreeNode))
+            if (!(this._clickedNode is PurposeTreeNode))
                 return;
-            PurposeTreeNode node = (PurposeTreeNode)(this.tvProject.SelectedNode);
+            PurposeTreeNode node = (PurposeTreeNode)(this._clickedNode);
             RemovePurposeCommand cmd = new RemovePurposeCommand(_workflow, node.Purpose);
 			_commands.Execute(cmd);
 			
@@ -2278,9 +2278,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 					e = _hostApp.GetDefaultEditor(editObject,_commands);
 					if(!(editObject is IInterviewProxy))
 					{
-						// Add needs a missing key. A type already in the cache is only reached
-						// here when its control was disposed.
-						_controlCache.Add(t,e);
+						// A type already in the cache is only reached here when its control was
+						// disposed or null, so the entry is overwritten.
+						_controlCache[t] = e;
 					}
 				}
 				if (displayObjectEditor(editObject, e))
@@ -2666,9 +2666,13 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 treeToUpdate = node.TreeView;
                 treeToUpdate.BeginUpdate();
                 _isUpdatingTree = true;
+                ArrayList oldNodes = new ArrayList(node.Nodes);
                 _commands.Execute(cmd);
-                // The node added by the drop is taken to be the last child of the drop target.
-                TreeNode newNode = node.Nodes[node.Nodes.Count - 1];
+                // The node added by the drop is the drop target's child that was not there before.
+                TreeNode newNode = null;
+                foreach (TreeNode child in node.Nodes)
+                    if (!oldNodes.Contains(child))
+                        newNode = child;
                 _isUpdatingTree = false;
                 if (newNode != null)
                 {
@@ -3218,8 +3222,52 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 item.Successors.OnItemRemoved += EntityCollectionChanged;
                 item.Purposes.OnItemAdded += Purposes_OnItemAdded;
                 item.Purposes.OnItemRemoved += Purposes_OnItemRemoved;
+                hookNestedItems(item, true);
             }
             HasChanged = true;
+        }
+
+        /// <summary>
+        /// Attaches or detaches, for every item nested below the given one, the handlers that
+        /// Children_OnItemAdded attaches to the item itself.
+        /// </summary>
+        private void hookNestedItems(ItemBase item, bool attach)
+        {
+            foreach (object o in item.Children)
+            {
+                ItemBase child = o as ItemBase;
+                if (child == null)
+                    continue;
+                if (attach)
+                {
+                    if (child is Activity)
+                        ((Activity)child).OnChange += Activity_Changed;
+                    ((IEntity)child).OnChange += _onchanged;
+                    child.Children.OnItemAdded += Children_OnItemAdded;
+                    child.Children.OnItemRemoved += Children_OnItemRemoved;
+                    child.Predecessors.OnItemAdded += EntityCollectionChanged;
+                    child.Predecessors.OnItemRemoved += EntityCollectionChanged;
+                    child.Successors.OnItemAdded += EntityCollectionChanged;
+                    child.Successors.OnItemRemoved += EntityCollectionChanged;
+                    child.Purposes.OnItemAdded += Purposes_OnItemAdded;
+                    child.Purposes.OnItemRemoved += Purposes_OnItemRemoved;
+                }
+                else
+                {
+                    if (child is Activity)
+                        ((Activity)child).OnChange -= Activity_Changed;
+                    ((IEntity)child).OnChange -= _onchanged;
+                    child.Children.OnItemAdded -= Children_OnItemAdded;
+                    child.Children.OnItemRemoved -= Children_OnItemRemoved;
+                    child.Predecessors.OnItemAdded -= EntityCollectionChanged;
+                    child.Predecessors.OnItemRemoved -= EntityCollectionChanged;
+                    child.Successors.OnItemAdded -= EntityCollectionChanged;
+                    child.Successors.OnItemRemoved -= EntityCollectionChanged;
+                    child.Purposes.OnItemAdded -= Purposes_OnItemAdded;
+                    child.Purposes.OnItemRemoved -= Purposes_OnItemRemoved;
+                }
+                hookNestedItems(child, attach);
+            }
         }
 
         /// <summary>
@@ -3256,6 +3304,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 item.Successors.OnItemRemoved -= EntityCollectionChanged;
                 item.Purposes.OnItemAdded -= Purposes_OnItemAdded;
                 item.Purposes.OnItemRemoved -= Purposes_OnItemRemoved;
+                hookNestedItems(item, false);
             }
             HasChanged = true;
         }
@@ -3356,7 +3405,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 if (node.Role == e.Element)
                 {
                     _projectRoles.Nodes.Remove(node);
-                    return;
+                    break;
                 }
             }
             HasChanged = true;
