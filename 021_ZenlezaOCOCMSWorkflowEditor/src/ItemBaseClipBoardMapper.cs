@@ -316,6 +316,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 					newPurpose.Text = p.Text;
 					AddPurposeCommand command = new AddPurposeCommand(parent, newPurpose);
 					command.Execute();
+					hash[p.Name] = null;
 				}
 			}
 		}
