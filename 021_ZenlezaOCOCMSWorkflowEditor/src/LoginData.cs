@@ -81,7 +81,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 			}
             sb.Append(useDelegationForRequests);
             sb.Append(useCurrentWindowsUser);
-			hashCode = sb.ToString().GetHashCode();
+			hashCode = sb.ToString().ToLower().GetHashCode();
 		}
 
         /// <summary>
