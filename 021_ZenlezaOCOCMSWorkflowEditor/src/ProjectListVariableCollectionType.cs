@@ -192,10 +192,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 
 		public void Insert(ProjectListVariable item, int index)
 		{
-			// Unlike Add, this bypasses the command history and never records the key in _keys, so
-			// a later duplicate of this key is not detected.
+			// Unlike Add, this bypasses the command history; the key is still recorded in _keys.
 			if (_keys.ContainsKey(item.Key))
 				throw new ArgumentException(string.Format(ResourceFacade.Instance.GetMessage("err_key_exists_in_collection"), item.Key));
+			_keys.Add(item.Key, null);
 			_list.Insert(index, item);
 			item.KeyChanging += _keyChanging;
 			item.Changed += _itemChanged;
@@ -328,9 +328,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 
 			public void Undo()
 			{
-				// Undo is done through public Remove, which runs through the command stack again
-				// when one is attached.
-				_col.Remove(_var);
+				// Undo runs a remove command directly, so nothing is recorded on the command stack.
+				new removeCmd(_col, _var).Execute();
 			}
 
 			public bool CanRedo()
@@ -349,9 +348,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 
 			public void Execute()
 			{
-				// Execute goes through public Add, so it repeats the duplicate check and may throw
-				// if the key has since been taken.
-				_col.Add(_var);
+				// Execute runs an add command directly, so nothing extra is recorded on the command
+				// stack; it may throw if the key has since been taken.
+				new addCmd(_col, _var).Execute();
 			}
 
 			public bool ModifiesState
