@@ -386,11 +386,12 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 							int errCode;
 							// A failed login throws before pi changes, so the project keeps its
 							// previous location and type.
-							pi.SecurityToken = GetLogin(out errCode, dlg.UserName, dlg.Password, dlg.ServerName, dlg.UseWindowsAuthentication);
+							string securityToken = GetLogin(out errCode, dlg.UserName, dlg.Password, dlg.ServerName, dlg.UseWindowsAuthentication);
 							if (errCode != 0)
 							{
 								throw new LoginException(errCode);
 							}
+							pi.SecurityToken = securityToken;
 							pi.Type = ProjectInformation.ProjectType.Server;
 							pi.Location = dlg.ServerName;
 							pi.Credentials = new Credentials(dlg.UserName, dlg.Password, dlg.Domain, dlg.UseWindowsAuthentication, dlg.UseCurrentWindowsUser);
