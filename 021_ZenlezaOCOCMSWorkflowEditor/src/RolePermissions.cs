@@ -108,8 +108,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
                 if (_readEntry == null) return false;
                 return _readEntry.Type == AccessType.Deny;
             }
-            // Unlike AllowRead, clearing with no entry present returns early. The false branch
-            // also returns before OnChanged, so removing an entry here raises no Changed event.
+            // Unlike AllowRead, clearing with no entry present returns early. When the false branch
+            // removes an entry, it raises Changed before returning.
             set 
             {
                 if (value)
@@ -129,6 +129,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
                         return;
                     _acl.Entries.Remove(_readEntry);
                     _readEntry = null;
+                    OnChanged();
                     return;
                 }
 
