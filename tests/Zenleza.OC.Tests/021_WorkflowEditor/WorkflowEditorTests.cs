@@ -433,6 +433,136 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void UndoAfterRedoOfAPastedPhaseTakesOutTheRedonePaste()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            AddPhase(editor);
+            Click(editor, Selected(editor), "ctxCutCopyPaste_Copy");
+            Click(editor, Content(editor), "ctxCutCopyPaste_Paste");
+
+            ClickMenu(editor, "mnuEditUndo");
+            ClickMenu(editor, "mnuEditRedo");
+            ClickMenu(editor, "mnuEditUndo");
+            Assert.Equal(1, project.Children.Count);
+            Assert.Equal(1, Content(editor).Nodes.Count);
+        }
+
+        /// <summary>Ends a drag of the item over the node with the effect.</summary>
+        private static void Drop(Editor editor, TreeNode node, object item, DragDropEffects effect)
+        {
+            System.Drawing.Point point = Tree(editor).PointToScreen(new System.Drawing.Point(node.Bounds.X + 2, node.Bounds.Y + 2));
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(Tree(editor), new object[] { new DragEventArgs(new DataObject(item), 0, point.X, point.Y, effect, effect) });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void RedoPastesAgainAPhaseCopiedByDrag()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            Phase phase = AddPhase(editor);
+            Drop(editor, Content(editor), phase, DragDropEffects.Copy);
+            Assert.Equal(2, project.Children.Count);
+
+            ClickMenu(editor, "mnuEditUndo");
+            ClickMenu(editor, "mnuEditRedo");
+            Assert.Equal(2, project.Children.Count);
+            Assert.Equal(2, Content(editor).Nodes.Count);
+        }
+
+        [Fact]
+        public void RedoOfAPastedPurposePutsItBackAfterAPhaseWasCopied()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            AddPhase(editor);
+            TreeNode phaseNode = Selected(editor);
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            // A purpose dragged onto its root is moved and stays on the clipboard.
+            Drop(editor, Purposes(editor), Purposes(editor).Nodes[0], DragDropEffects.Move);
+            Click(editor, Purposes(editor).Nodes[0], "ctxPurposeRemove");
+            Click(editor, Purposes(editor), "ctxCutCopyPaste_Paste");
+            Purpose pasted = project.ProjectPurposes.Cast<Purpose>().Single();
+
+            ClickMenu(editor, "mnuEditUndo");
+            Click(editor, phaseNode, "ctxCutCopyPaste_Copy");
+            ClickMenu(editor, "mnuEditRedo");
+            Assert.Same(pasted, project.ProjectPurposes.Cast<Purpose>().Single());
+            Assert.Equal(1, project.Children.Count);
+        }
+
+        /// <summary>Drops the purpose's node on the project's list of default purposes.</summary>
+        private static void DropOnDefaultPurposes(Editor editor, TreeNode purpose)
+        {
+            Tree(editor).SelectedNode = Tree(editor).Nodes[0];
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(OnTab<ListBox>(editor, "lstDefaultPurposes"), new object[] { new DragEventArgs(new DataObject(purpose), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+        }
+
+        [Fact]
+        public void DefaultPurposeAddedAfterAnUndoneRemovalIsKeptFromItsRedo()
+        {
+            Editor editor = NewProject();
+            Project project = Project(editor);
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            PurposeTreeNode[] purposes = Purposes(editor).Nodes.Cast<PurposeTreeNode>().ToArray();
+            DropOnDefaultPurposes(editor, purposes[0]);
+            Click(editor, purposes[0], "ctxPurposeRemove");
+            ClickMenu(editor, "mnuEditUndo");
+
+            DropOnDefaultPurposes(editor, purposes[1]);
+            ClickMenu(editor, "mnuEditRedo");
+            Assert.Equal(purposes[0].Purpose.Name + "," + purposes[1].Purpose.Name, project.DefaultPurposes);
+        }
+
+        [Fact]
+        public void UndoAfterRedoOfARemovedPurposeRestoresTheRuleThatNamedIt()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            string purpose = Project(editor).ProjectPurposes.Cast<Purpose>().Single().Name;
+            phase.PurposeRule = purpose;
+            WhenShown(f => f.Name == "PurposeRuleChangeDialog", d => ((IButtonControl)d.AcceptButton).PerformClick());
+            Click(editor, Purposes(editor).Nodes[0], "ctxPurposeRemove");
+            Assert.Equal(string.Empty, phase.PurposeRule.Trim());
+
+            ClickMenu(editor, "mnuEditUndo");
+            ClickMenu(editor, "mnuEditRedo");
+            ClickMenu(editor, "mnuEditUndo");
+            Assert.Equal(purpose, phase.PurposeRule);
+        }
+
+        [Fact]
+        public void UndoOfAPurposesOverviewChangeTakesBackThePurposesItLinked()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            Purpose[] purposes = Project(editor).ProjectPurposes.Cast<Purpose>().ToArray();
+
+            // The first purpose is ticked while the rule names the second.
+            WhenShown<PurposesOverview>(d =>
+                {
+                    DataGrid grid = Find<DataGrid>(d, "_purposesOverviewGrid");
+                    grid[0, 3] = true;
+                    grid[0, 2] = purposes[1].Name;
+                    Find<Button>(d, "_saveButton").PerformClick();
+                });
+            ClickMenu(editor, "mnuPurposesOverview");
+            Assert.Same(purposes[1], ((PurposeRef)phase.Purposes.Cast<object>().Single()).Purpose);
+
+            ClickMenu(editor, "mnuEditUndo");
+            Assert.Empty(phase.Purposes.Cast<object>());
+            Assert.Empty(purposes[0].Items.Cast<object>());
+            Assert.Empty(purposes[1].Items.Cast<object>());
+        }
+
+        [Fact]
         public void ContextMenusOfferWhatTheClickedItemTakes()
         {
             Editor editor = NewProject();
