@@ -729,6 +729,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 		{
 			ArrayList	list = new ArrayList();
 
+			// A list with no types, such as <ProjectTypes/>, is read into no table at all.
+			if (ds.Tables.Count < 1)
+				return new ResourceDescriptor[]{};
+
 			// Only the first column of the first table is used. Each non-null value serves as the
 			// name, text and type of a descriptor.
 			foreach (DataRow r in ds.Tables[0].Rows)
