@@ -103,5 +103,28 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 Assert.Equal(new[] { "Permit", "Complaint" }, Field<System.Collections.Generic.List<string>>(categoryEditor, "_predefinedCategories"));
             }
         }
+
+        [Fact]
+        public void AddProjectTypeAsksTheServerAgainAfterItOfferedNoTypes()
+        {
+            using (var server = new OcServerFixture())
+            {
+                string types = Path.Combine(server.DataFolder, "Configuration", "ProjectTypes.xml");
+                File.WriteAllText(types, "<ProjectTypes/>");
+                Editor editor = NewProject();
+                Tree(editor).SelectedNode = Tree(editor).Nodes[0];
+                Application.DoEvents();
+                PrjCustPropEdit customProperties = OnTab<PrjCustPropEdit>(editor, "PrjCustPropEdit");
+                Button add = Find<Button>(customProperties, "_addProjectTypeButton");
+                WhenLoginShown();
+                WhenShown(f => f.GetType().Name == "MessageBoxForm", f => f.Controls.OfType<Button>().Single().PerformClick());
+                add.PerformClick();
+
+                File.WriteAllText(types, "<ProjectTypes><ProjectType>Permit</ProjectType></ProjectTypes>");
+                WhenLoginShown();
+                add.PerformClick();
+                Assert.Equal("Permit", Field<ProjectCustomPropertiesWrapper>(customProperties, "_properties").ProjectTypes.Cast<ProjectType>().Single().Name);
+            }
+        }
     }
 }

@@ -317,6 +317,28 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void ViewingAnActivityWithoutACachingEntryLeavesItsStaticDataAlone()
+        {
+            Editor editor = NewProject();
+            AddPhase(editor);
+            Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+            TreeNode setNode = Selected(editor);
+            Click(editor, setNode, "ctxActivitySetAddActivity");
+            Click(editor, setNode, "ctxActivitySetAddActivity");
+            TreeNode activityNode = Selected(editor);
+            Activity activity = (Activity)((IItemBaseTreeNode)activityNode).Item;
+            // As an activity of a project saved before the option existed.
+            activity.StaticData.Remove("CachingEnabled");
+
+            Tree(editor).SelectedNode = setNode.Nodes[0];
+            Tree(editor).SelectedNode = activityNode;
+            Application.DoEvents();
+
+            Assert.True(Find<CheckBox>(Panel(editor), "chbEnableInterviewSession").Checked);
+            Assert.False(activity.StaticData.ContainsKey("CachingEnabled"));
+        }
+
+        [Fact]
         public void DeleteKeyInThePredecessorsGridRemovesThePredecessor()
         {
             Editor editor = NewProject();
