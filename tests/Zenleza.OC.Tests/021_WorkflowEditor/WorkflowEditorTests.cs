@@ -421,6 +421,31 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void PastedActivityAddsAPurposeOfItsOwnAndOfItsQuestionnaireOnce()
+        {
+            Editor editor = NewProject();
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            Purpose purpose = Project(editor).ProjectPurposes.Cast<Purpose>().Single();
+            AddPhase(editor);
+            Click(editor, Selected(editor), "ctxPhaseAddActivitySet");
+            Click(editor, Selected(editor), "ctxActivitySetAddActivity");
+            Activity activity = (Activity)((IItemBaseTreeNode)Selected(editor)).Item;
+            activity.AddPurpose(purpose);
+            SimpleQuestionnaireInterviewProxy form = new SimpleQuestionnaireInterviewProxy("Form");
+            form.PurposeNames.Add(purpose.Name);
+            ProxyList.Instance[Project(editor), activity] = form;
+            activity.PlanningRef = form.InterviewRef;
+            Click(editor, Selected(editor), "ctxCutCopyPaste_Copy");
+
+            Editor target = NewProject();
+            AddPhase(target);
+            Click(target, Selected(target), "ctxPhaseAddActivitySet");
+            Click(target, Selected(target), "ctxCutCopyPaste_Paste");
+
+            Assert.Single(Project(target).ProjectPurposes.Cast<Purpose>(), p => p.Name == purpose.Name);
+        }
+
+        [Fact]
         public void EditMenuUndoesAndRedoesAnAddedPhase()
         {
             Editor editor = NewProject();
@@ -697,6 +722,24 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void OptionsPageSavesWithTheUndoLevelsBoxCleared()
+        {
+            using (OCMS.Plugins.Dialogs.Options options = new OCMS.Plugins.Dialogs.Options())
+            {
+                options.Show();
+                CheckBox unlimited = options.Controls.Find("chkUnlimitedUndo", true).OfType<CheckBox>().Single();
+                TabPage page = (TabPage)unlimited.FindForm().Parent;
+                ((TabControl)page.Parent).SelectedTab = page;
+                Application.DoEvents();
+                unlimited.Checked = false;
+                options.Controls.Find("txtUndoLevels", true).OfType<TextBox>().Single().Text = "";
+
+                ((IButtonControl)options.AcceptButton).PerformClick();
+                Assert.Equal(DialogResult.OK, options.DialogResult);
+            }
+        }
+
+        [Fact]
         public void ToolBarMovesAPhaseUpAndDown()
         {
             Editor editor = NewProject();
@@ -728,6 +771,40 @@ namespace Zenleza.OC.Tests.WorkflowEditor
             ClickMenu(editor, "checkPurposeRulesMenuItem");
 
             Assert.Equal(known, phase.PurposeRule.Trim());
+        }
+
+        [Fact]
+        public void PurposeRuleEditorListsThePurposesForAnUnparsableRuleAndStaysOpenOnOk()
+        {
+            Editor editor = NewProject();
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            AddPhase(editor);
+            ItemBaseEdit edit = OnTab<ItemBaseEdit>(editor, "itemBaseEdit1");
+            Find<TextBox>(edit, "txtPurposeRule").Text = "(Unbalanced";
+            Func<Form, bool> errorBox = f => f.GetType().Name == "MessageBoxForm";
+            Action<Form> answer = f => f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            int listed = -1;
+            bool open = false;
+            Timer stillOpen = null;
+
+            WhenShown(errorBox, box =>
+                {
+                    WhenShown<PurposeRuleEditor>(d =>
+                        {
+                            listed = Find<ListView>(d, "_purposesList").Items.Count;
+                            WhenShown(errorBox, answer);
+                            Find<TextBox>(d, "_ruleTextBox").Text = "(Unbalanced";
+                            Find<Button>(d, "_okButton").PerformClick();
+                            stillOpen = WhenShown(f => f == d, f => { open = true; Find<Button>(d, "_cancelButton").PerformClick(); });
+                        });
+                    answer(box);
+                });
+            Find<Button>(edit, "_editPurposeRuleButton").PerformClick();
+            stillOpen.Dispose();
+
+            Assert.Equal(1, listed);
+            Assert.True(open);
+            Assert.Equal("(Unbalanced", Find<TextBox>(edit, "txtPurposeRule").Text);
         }
 
         [Fact]
