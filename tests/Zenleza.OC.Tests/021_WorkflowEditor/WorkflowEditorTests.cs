@@ -675,6 +675,37 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void RemoveOnARightClickedPurposeRemovesThatPurposeNotTheSelectedOne()
+        {
+            Editor editor = NewProject();
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            Click(editor, Purposes(editor), "ctxPurposesAddPurpose");
+            TreeView tree = Tree(editor);
+            TreeNode selected = Purposes(editor).Nodes[0];
+            TreeNode clicked = Purposes(editor).Nodes[1];
+            tree.SelectedNode = selected;
+
+            // A right click opens the clicked node's menu and leaves the selection as it is.
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, clicked.Bounds.X + 2, clicked.Bounds.Y + 2, 0) });
+            tree.ContextMenuStrip.Items["ctxPurposeRemove"].PerformClick();
+
+            Assert.Same(((PurposeTreeNode)selected).Purpose, Project(editor).ProjectPurposes.Cast<Purpose>().Single());
+        }
+
+        [Fact]
+        public void RemovingARoleMarksTheProjectChanged()
+        {
+            Editor editor = NewProject();
+            Assert.DoesNotContain("*", editor.Text);
+
+            Click(editor, Roles(editor).Nodes[0], "ctxRoleRemove");
+
+            Assert.Equal(0, Roles(editor).Nodes.Count);
+            Assert.EndsWith("*", editor.Text);
+        }
+
+        [Fact]
         public void MenuStripLeavesThePropertyTabsUncovered()
         {
             Editor editor = NewProject();
