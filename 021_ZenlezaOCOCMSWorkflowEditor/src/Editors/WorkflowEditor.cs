@@ -3222,52 +3222,8 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 item.Successors.OnItemRemoved += EntityCollectionChanged;
                 item.Purposes.OnItemAdded += Purposes_OnItemAdded;
                 item.Purposes.OnItemRemoved += Purposes_OnItemRemoved;
-                hookNestedItems(item, true);
             }
             HasChanged = true;
-        }
-
-        /// <summary>
-        /// Attaches or detaches, for every item nested below the given one, the handlers that
-        /// Children_OnItemAdded attaches to the item itself.
-        /// </summary>
-        private void hookNestedItems(ItemBase item, bool attach)
-        {
-            foreach (object o in item.Children)
-            {
-                ItemBase child = o as ItemBase;
-                if (child == null)
-                    continue;
-                if (attach)
-                {
-                    if (child is Activity)
-                        ((Activity)child).OnChange += Activity_Changed;
-                    ((IEntity)child).OnChange += _onchanged;
-                    child.Children.OnItemAdded += Children_OnItemAdded;
-                    child.Children.OnItemRemoved += Children_OnItemRemoved;
-                    child.Predecessors.OnItemAdded += EntityCollectionChanged;
-                    child.Predecessors.OnItemRemoved += EntityCollectionChanged;
-                    child.Successors.OnItemAdded += EntityCollectionChanged;
-                    child.Successors.OnItemRemoved += EntityCollectionChanged;
-                    child.Purposes.OnItemAdded += Purposes_OnItemAdded;
-                    child.Purposes.OnItemRemoved += Purposes_OnItemRemoved;
-                }
-                else
-                {
-                    if (child is Activity)
-                        ((Activity)child).OnChange -= Activity_Changed;
-                    ((IEntity)child).OnChange -= _onchanged;
-                    child.Children.OnItemAdded -= Children_OnItemAdded;
-                    child.Children.OnItemRemoved -= Children_OnItemRemoved;
-                    child.Predecessors.OnItemAdded -= EntityCollectionChanged;
-                    child.Predecessors.OnItemRemoved -= EntityCollectionChanged;
-                    child.Successors.OnItemAdded -= EntityCollectionChanged;
-                    child.Successors.OnItemRemoved -= EntityCollectionChanged;
-                    child.Purposes.OnItemAdded -= Purposes_OnItemAdded;
-                    child.Purposes.OnItemRemoved -= Purposes_OnItemRemoved;
-                }
-                hookNestedItems(child, attach);
-            }
         }
 
         /// <summary>
@@ -3304,7 +3260,6 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 item.Successors.OnItemRemoved -= EntityCollectionChanged;
                 item.Purposes.OnItemAdded -= Purposes_OnItemAdded;
                 item.Purposes.OnItemRemoved -= Purposes_OnItemRemoved;
-                hookNestedItems(item, false);
             }
             HasChanged = true;
         }
