@@ -71,8 +71,7 @@ namespace Zenleza.OC.Design.Common.Icons
             }
 
             Stream bitmapStream = this._assembly.GetManifestResourceStream(this.IconIds[imageIndex]);
-            var image = Image.FromStream(bitmapStream);
-            return image;
+            return Image.FromStream(bitmapStream);
         }
 
         /// <summary>
