@@ -101,8 +101,7 @@ namespace Zenleza.OC.Design.Common.CustomProperties
             get 
             { 
                 // Each read also appends an empty text node to the stored element.
-                XmlNode node= this.GetCustomPropertyWithTextNode("version").Xml;
-                return node.InnerText  ; 
+                return this.GetCustomPropertyWithTextNode("version").Xml.InnerText;
             }
             set { 
                 XmlNode node= this.GetCustomPropertyWithTextNode("version").Xml;
@@ -215,8 +214,7 @@ namespace Zenleza.OC.Design.Common.CustomProperties
                     Rootnode.AppendChild(node);
                 }
             }
-            CustomProperty custom_property = new CustomProperty(node);
-            return custom_property;
+            return new CustomProperty(node);
         }
 
         /// <summary>
