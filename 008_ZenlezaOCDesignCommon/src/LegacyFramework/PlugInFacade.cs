@@ -84,8 +84,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 			PlugInInfo plugInInfo = (PlugInInfo)this._loadedPlugInInfos[plugin];
 			if (!File.Exists(plugInInfo.AssemblyPath))
 				return null;
-			Assembly ass = Assembly.LoadFrom(plugInInfo.AssemblyPath);
-			return ass.FullName;
+			return Assembly.LoadFrom(plugInInfo.AssemblyPath).FullName;
 		}
 
 		
