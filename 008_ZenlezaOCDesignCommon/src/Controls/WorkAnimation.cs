@@ -189,8 +189,7 @@ namespace Zenleza.OC.Design.Common.Controls
         {
             using (Graphics gfx = Graphics.FromHwnd(Handle))
             {
-                var x = gfx.MeasureString(DisplayText, Font);
-                float width = x.Width;
+                float width = gfx.MeasureString(DisplayText, Font).Width;
                 float height = Font.GetHeight(gfx.DpiY);
                 Height = Convert.ToInt32(height + marginHeight);
                 // The width allows room for the text, the margin and the spinner area
