@@ -36,8 +36,7 @@ namespace Zenleza.OC.Design.Common.Exceptions
                     HttpWebResponse response = e.Response as HttpWebResponse;
                     if (response != null)
                     {
-                        HttpStatusCode httpStatusCode = response.StatusCode;
-                        if (httpStatusCode == HttpStatusCode.Unauthorized)
+                        if (response.StatusCode == HttpStatusCode.Unauthorized)
                         {
                             return new UnauthorizedAccessException(e);
                         }
