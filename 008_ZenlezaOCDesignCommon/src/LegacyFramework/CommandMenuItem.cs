@@ -33,7 +33,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
 
 
 		public CommandMenuItem()
-			: this(null, MergeAction.Append, 0, Keys.None, string.Empty, null, null, null, null)
+			: this(null, MergeAction.Append, DEFAULT_MERGERORDER, Keys.None, string.Empty, null, null, null, null)
 		{
 
 		}
