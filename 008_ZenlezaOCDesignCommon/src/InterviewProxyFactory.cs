@@ -211,10 +211,10 @@ namespace Zenleza.OC.Design.Common
         /// </returns>
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
-            Assembly executingAssemblyName = Assembly.GetExecutingAssembly();
-            string executingAssemblyNameWithoutVersion = executingAssemblyName.FullName.Substring(
+            Assembly executingAssembly = Assembly.GetExecutingAssembly();
+            string executingAssemblyNameWithoutVersion = executingAssembly.FullName.Substring(
                 0,
-                executingAssemblyName.FullName.IndexOf(','));
+                executingAssembly.FullName.IndexOf(','));
             if (args.Name.StartsWith(executingAssemblyNameWithoutVersion))
             {
                 return Assembly.GetExecutingAssembly();
