@@ -99,10 +99,10 @@ namespace Zenleza.OC.Design.Common
 				StringBuilder sb = new StringBuilder();
 				// Only nested or negated groups are put in parentheses, so the root gives "A AND B",
 				// a child group gives "(A AND B)" and a negated group gives "Not (A AND B)".
-				bool hasParent = (this.Parent != null) || _negate;
+				bool needsParentheses = (this.Parent != null) || _negate;
 				if(_negate)
 					sb.Append("Not ");
-				if(hasParent)
+				if(needsParentheses)
 					sb.Append("(");
 
 
@@ -111,7 +111,7 @@ namespace Zenleza.OC.Design.Common
 					sb.Append(" " +child.ToRuleText()+" ");
 				}
 
-				if(hasParent)
+				if(needsParentheses)
 					sb.Append(")");
 
 
