@@ -36,11 +36,11 @@ namespace Zenleza.OC.Design.Common
 			for (int i = 0; i < _tabs.TabCount; i++)
 				if (_tabs.GetTabRect(i).Contains(e.Location))
 				{
-					IHasSourceForm tabpage = _tabs.TabPages[i].Controls[0] as IHasSourceForm;
-					if (tabpage != null && tabpage.SourceForm != null)
+					IHasSourceForm hostedControl = _tabs.TabPages[i].Controls[0] as IHasSourceForm;
+					if (hostedControl != null && hostedControl.SourceForm != null)
 					{
-						tabpage.SourceForm.BringToFront();
-						tabpage.SourceForm.Focus();
+						hostedControl.SourceForm.BringToFront();
+						hostedControl.SourceForm.Focus();
 						return;
 					}
 				}
