@@ -48,8 +48,8 @@ namespace Zenleza.OC.Design.Common
         /// <param name="ruleText">The rule text.</param>
         public bool TryParse(string ruleText, out PurposeRule purposeRule)
         {
-            string[] temp;
-            return this.TryParse(ruleText, out purposeRule, out temp);
+            string[] purposeNames;
+            return this.TryParse(ruleText, out purposeRule, out purposeNames);
         }
 
         /// <summary>
@@ -256,8 +256,8 @@ namespace Zenleza.OC.Design.Common
         {
             // On parse failure this returns an empty array, never null.
             string[] ret;
-            PurposeRule temp;
-            this.TryParse(ruleText, out temp, out ret);
+            PurposeRule rule;
+            this.TryParse(ruleText, out rule, out ret);
             return ret;
         }
 
