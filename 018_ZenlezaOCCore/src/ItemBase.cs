@@ -462,7 +462,7 @@ namespace Zenleza.OC.Core
                 // A status of 0 never allows an interview. Predecessors must be finished, and a
                 // parent, when present, must itself be startable; this is checked up the chain
                 // through Parent.CanStart. The result then goes to OnQueryCanStartInterview.
-                bool result = this.Status != 0 && 
+                bool result = this.Status != ItemBaseStatus.Undefined && 
                               this.IsEffectivelyActiveCached(cache) && 
                               !this.HasUnfinishedPredecessors() && 
                               (this.Parent == null || this.Parent.CanStart);

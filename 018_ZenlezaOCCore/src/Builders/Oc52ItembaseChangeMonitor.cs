@@ -100,7 +100,7 @@ namespace Zenleza.OC.Core.Builders
         public bool PresentCanStartInterview
         {
             // An interview can start only if the activity allows it and its Status is below 2.
-            get { return _activity.CanStartInterview && _activity.Status < 2; }
+            get { return _activity.CanStartInterview && _activity.Status < ItemBaseStatus.RunningInterview; }
         }
 
         public override void ClearChanges()

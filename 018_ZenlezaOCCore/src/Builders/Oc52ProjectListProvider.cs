@@ -50,7 +50,7 @@ namespace Zenleza.OC.Core.Builders
                         Name = actInst.ActivityTemplate.Name,
                         Status = actInst.Status,
                         Text = actInst.ActivityTemplate.Text,
-                        Done = actInst.Status == 4
+                        Done = actInst.Status == ItemBaseStatus.FinishedCertain
                     }.ToProjectDescriptor();
 
                 // ToArray runs the query before the context is disposed.
