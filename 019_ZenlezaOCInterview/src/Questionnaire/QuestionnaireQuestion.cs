@@ -180,12 +180,12 @@ namespace Zenleza.OC.Interview.Questionnaire
             // must not be renumbered.
             set
             {
-                m_SetProjectVariable = (value & (int)0x01) != 0;
-                m_GetProjectVariable = (value & (int)0x02) != 0;
-                m_SetUserVariable = (value & (int)0x04) != 0;
-                m_GetUserVariable = (value & (int)0x08) != 0;
-                m_AutoHideQuestion = (value & (int)0x10) != 0;
-                optimizeForSearch = (value & (int)0x20) != 0;
+                m_SetProjectVariable = (value & 0x01) != 0;
+                m_GetProjectVariable = (value & 0x02) != 0;
+                m_SetUserVariable = (value & 0x04) != 0;
+                m_GetUserVariable = (value & 0x08) != 0;
+                m_AutoHideQuestion = (value & 0x10) != 0;
+                optimizeForSearch = (value & 0x20) != 0;
             }
         }
 
