@@ -398,10 +398,10 @@ public abstract class DotNetCompiler : ScriptExecuter {
 				fs.Read(bin, 0, (int)fs.Length);
 			}
 
-			traceSource.TraceEvent(TraceEventType.Verbose, (int)0, @"Loading assembly into app domain.");
+			traceSource.TraceEvent(TraceEventType.Verbose, 0, @"Loading assembly into app domain.");
 			Assembly assemb = Assembly.Load(bin);
 			
-			traceSource.TraceEvent(TraceEventType.Verbose, (int)0, "Loaded assembly: ".Append(assemb.FullName.Surround('\'')).Append(" from location: ").Append(assemb.Location.Surround('\'')).Append(" into context: " ).Append(assemb.HostContext.ToString()));
+			traceSource.TraceEvent(TraceEventType.Verbose, 0, "Loaded assembly: ".Append(assemb.FullName.Surround('\'')).Append(" from location: ").Append(assemb.Location.Surround('\'')).Append(" into context: " ).Append(assemb.HostContext.ToString()));
 
 			// For some reasons we had to write this useless code due to a visual studio bug.
 			// refer to http://blogs.msdn.com/tmarq/archive/2006/12/21/debugging-and-an-unexpected-stack-overflow.aspx
