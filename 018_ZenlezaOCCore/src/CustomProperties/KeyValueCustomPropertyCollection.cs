@@ -73,13 +73,13 @@ namespace Zenleza.OC.Core.CustomProperties {
             XmlAttribute valueAttribute;
 
             if ((nameAttribute = node.Attributes["name"]) == null)
-                nameAttribute = (XmlAttribute)node.Attributes.Append(_dom.CreateAttribute("name"));
+                nameAttribute = node.Attributes.Append(_dom.CreateAttribute("name"));
 
             if ((keyAttribute = node.Attributes["key"]) == null)
-                keyAttribute = (XmlAttribute)node.Attributes.Append(_dom.CreateAttribute("key"));
+                keyAttribute = node.Attributes.Append(_dom.CreateAttribute("key"));
 
             if ((valueAttribute = node.Attributes["value"]) == null)
-                valueAttribute = (XmlAttribute)node.Attributes.Append(_dom.CreateAttribute("value"));
+                valueAttribute = node.Attributes.Append(_dom.CreateAttribute("value"));
 
             nameAttribute.Value = customProperty.Name;
             keyAttribute.Value = key;
