@@ -38,8 +38,7 @@ namespace Zenleza.OC.Core.Builders
                     "XmlBuilder Error: Could not find the \"project\" element in the xml document");
             }
 
-            Project project = LoadProject(node);
-            return project;
+            return LoadProject(node);
         }
 
         /// <summary>
