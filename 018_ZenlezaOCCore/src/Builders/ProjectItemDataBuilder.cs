@@ -46,8 +46,7 @@ namespace Zenleza.OC.Core.Builders
 
         private static string GetCleanSortByFields(string originalSortByFields)
         {
-            var sortByFields = (null == originalSortByFields) ? string.Empty : originalSortByFields;
-            return sortByFields;
+            return (null == originalSortByFields) ? string.Empty : originalSortByFields;
         }
 
         /// <summary>
