@@ -18,8 +18,7 @@ namespace Zenleza.OC.Core.Builders
 
 			// The true flag goes with a connection created here, and the false flag with a
 			// caller's connection in the overload below; the flag's effect is in the provider.
-			var result = new Oc52ProjectListProvider(sqlConnection, true);
-			return result;
+			return new Oc52ProjectListProvider(sqlConnection, true);
 		}
 
 		/// <summary>
@@ -28,8 +27,7 @@ namespace Zenleza.OC.Core.Builders
 		/// </summary>
 		public static IProjectListProvider Create(IDbConnection connection)
 		{
-			var result = new Oc52ProjectListProvider(connection, false);
-			return result;
+			return new Oc52ProjectListProvider(connection, false);
 		}
 	}
 }
