@@ -15,8 +15,7 @@ namespace Zenleza.OC.Core.Builders
 			doc.Load(fileName);
 			
 			var xmlBuilder = new XmlProjectReader();
-		    Project project = xmlBuilder.Load(doc);
-		    return project;
+		    return xmlBuilder.Load(doc);
 		}
 	}
 }
