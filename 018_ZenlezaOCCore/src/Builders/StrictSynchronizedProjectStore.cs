@@ -25,8 +25,7 @@ namespace Zenleza.OC.Core.Builders
 			// The lock is taken before the inner load, so another thread cannot load the same
 			// instance until this store releases it.
 			AddToLoadedWorkflows(workflowInstanceId);
-			IProject projectFromInnerStore = _innerStore.LoadProject(workflowInstanceId);
-			return projectFromInnerStore;
+			return _innerStore.LoadProject(workflowInstanceId);
 		}
 
 		private void AddToLoadedWorkflows(long workflowInstanceId)
