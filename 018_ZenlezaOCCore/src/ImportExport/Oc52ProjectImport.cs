@@ -379,8 +379,7 @@ namespace Zenleza.OC.Core.ImportExport
             select new { ScriptName = s.ScriptName, ScriptID = s.ScriptID };
         // Scripts not found in the database are absent from the result; the missing name then
         // surfaces as a DataIntegrityException when the activity template is built.
-        var d = q.ToDictionary(script => script.ScriptName, script => script.ScriptID);
-        return d;
+        return q.ToDictionary(script => script.ScriptName, script => script.ScriptID);
       }
     }
 
