@@ -241,8 +241,7 @@ namespace Zenleza.OC.Core
 			AssertUsersInRoleInitialized();
 			// Returns a snapshot array. Callers cannot change membership through it and do not see
 			// later changes.
-			var result = _usersInRoleIds.ToArray();
-			return result;
+			return _usersInRoleIds.ToArray();
 		}
 
 		private void AssertUsersInRoleInitialized()
