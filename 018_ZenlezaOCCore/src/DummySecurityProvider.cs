@@ -303,8 +303,7 @@ namespace Zenleza.OC.Core
             /// </summary>
             private bool IsItemActive(IItemBase item)
             {
-                bool returnValue = item.Status < ItemBaseStatus.FinishedCertain && item.Active;
-                return returnValue;
+                return item.Status < ItemBaseStatus.FinishedCertain && item.Active;
             }
         }
     }
