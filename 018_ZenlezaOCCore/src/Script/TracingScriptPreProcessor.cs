@@ -160,8 +160,7 @@ namespace Zenleza.OC.Core.Script
             if (node == null)
                 return null;
 
-            var c = (TypeDeclaration)node;
-            return c;
+            return (TypeDeclaration)node;
         }
 
         private static void InsertTracing(MethodDeclaration methodDeclaration, string parentClassName, string methodName)
