@@ -50,11 +50,11 @@ namespace Zenleza.OC.Interview.Runtime
 
         public QuestionnaireBinding GetBinding()
         {
-            string planningRef;
+            string bindingName;
             // A per-item binding in custom data overrides the configured default, and the name is
             // matched ignoring case.
-            if (_item.CustomData.TryGetValue(QuestionnaireBindingCDEntryName, out planningRef))
-                return (QuestionnaireBinding) Enum.Parse(typeof (QuestionnaireBinding), planningRef, true);
+            if (_item.CustomData.TryGetValue(QuestionnaireBindingCDEntryName, out bindingName))
+                return (QuestionnaireBinding) Enum.Parse(typeof (QuestionnaireBinding), bindingName, true);
 
             // Falls back to the runtime configuration section when the item carries no binding
             // entry.
