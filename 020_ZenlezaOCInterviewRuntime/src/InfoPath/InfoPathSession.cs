@@ -338,10 +338,8 @@ namespace Zenleza.OC.Interview.Runtime.InfoPath
             var processingInstructions = GetProcessingInstructions();
             
             var generator = new XmlInstanceGenerator(schemaSet, _includeRootElementInProjectVariables);
-            var infoPathFormXmlInstance = generator.GeneratePrefilledXmlInstance(_projectVariables, 
+            return generator.GeneratePrefilledXmlInstance(_projectVariables, 
                 _culture, startElementName, startElementName, processingInstructions);
-            
-            return infoPathFormXmlInstance;
         }
     }
 }
