@@ -87,11 +87,11 @@ namespace Zenleza.OC.Core.Builders {
                 object[] attributes = info.GetCustomAttributes(attributeType, true);
                 if (attributes.Length > 0){
                     PropertyInfoAttribute attribute = (PropertyInfoAttribute) attributes[0];
-                    object obj2 = entityType.InvokeMember(info.Name, System.Reflection.BindingFlags.GetProperty, null, entity, new object[0]);
-                    if (obj2 != null){
+                    object propertyValue = entityType.InvokeMember(info.Name, System.Reflection.BindingFlags.GetProperty, null, entity, new object[0]);
+                    if (propertyValue != null){
                         // The invariant-culture converter keeps numbers and dates independent of
                         // the machine's locale.
-                        XmlElement element = XmlUtil.AddChildElement(attributesNode, "Attribute", TypeDescriptor.GetConverter(info.PropertyType).ConvertToInvariantString(obj2));
+                        XmlElement element = XmlUtil.AddChildElement(attributesNode, "Attribute", TypeDescriptor.GetConverter(info.PropertyType).ConvertToInvariantString(propertyValue));
                         element.SetAttribute("Name", attribute.Name);
                     }
                 }
