@@ -879,14 +879,14 @@ namespace Zenleza.OC.Core.Script
 					// Its raw output is returned instead.
 					if (compilerResults.NativeCompilerReturnValue != 0)
 					{
-						StringBuilder stringBuilder2 = new StringBuilder();
+						StringBuilder outputBuilder = new StringBuilder();
 						foreach (string line in compilerResults.Output)
 						{
-							stringBuilder2.Append(line);
-							stringBuilder2.Append(" \n\r");
+							outputBuilder.Append(line);
+							outputBuilder.Append(" \n\r");
 						}
-						trace.TraceEvent(TraceEventType.Error, 0, new Func<string>(stringBuilder2.ToString));
-						throw new Exception(stringBuilder2.ToString());
+						trace.TraceEvent(TraceEventType.Error, 0, new Func<string>(outputBuilder.ToString));
+						throw new Exception(outputBuilder.ToString());
 					}
 					return tempCompiledFileName;
 				}
