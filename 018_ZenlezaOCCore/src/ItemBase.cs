@@ -85,16 +85,14 @@ namespace Zenleza.OC.Core
             if (changeMonitor == null)
                 return;
 
-            // The two locals are read crosswise: oldProp holds the present value and prop the old
-            // one. The tests below compare them in that crossed form, so the events fire on old
-            // false to present true (OnCanStartInterview) and on old true to present false
-            // (OnCanStartInterviewRevoked).
-            bool oldProp = changeMonitor.PresentCanStartInterview;
-            bool prop = changeMonitor.OldCanStartInterview;
+            // The events fire on old false to present true (OnCanStartInterview) and on old true
+            // to present false (OnCanStartInterviewRevoked).
+            bool presentCanStartInterview = changeMonitor.PresentCanStartInterview;
+            bool oldCanStartInterview = changeMonitor.OldCanStartInterview;
 
-            if (!prop && oldProp)
+            if (!oldCanStartInterview && presentCanStartInterview)
                 OnCanStartInterview();
-            if (prop && !oldProp)
+            if (oldCanStartInterview && !presentCanStartInterview)
                 OnCanStartInterviewRevoked();
         }
 
