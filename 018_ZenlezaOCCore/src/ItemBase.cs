@@ -184,8 +184,7 @@ namespace Zenleza.OC.Core
                     {
                         if (_customData == null)
                         {
-                            var cdd = new CustomDataDictionary(StaticData);
-                            _customData = cdd;
+                            _customData = new CustomDataDictionary(StaticData);
                         }
                     }
                 }
