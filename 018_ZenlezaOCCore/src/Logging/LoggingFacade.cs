@@ -76,12 +76,10 @@ namespace Zenleza.OC.Core.Logging
 			// count.
 			if (!string.IsNullOrEmpty(description))
 			{
-				MetadataItem item = new MetadataItem("Description", DatatypeString, description);
-				entry.MetaData.Add(item);
+				entry.MetaData.Add(new MetadataItem("Description", DatatypeString, description));
 			}
 			// The creation time is local time, not UTC, and is added after any caller metadata.
-			MetadataItem sideeffect = new MetadataItem("CreatedDateTime", DatatypeDateTime, DateTime.Now);
-			entry.MetaData.Add(sideeffect);
+			entry.MetaData.Add(new MetadataItem("CreatedDateTime", DatatypeDateTime, DateTime.Now));
 
 			// Providers run in sequence; an exception from one stops the rest from getting the
 			// entry.
