@@ -115,10 +115,10 @@ namespace Zenleza.OC.Core.ImportExport
 
     internal Dictionary<string, long> EnsurePurposeNameIds(IProject project, IEnumerable<IItemBase> activites)
     {
-      // get the projectRolesNames
-      var projectRolesNames = activites.SelectMany(GetNamesOfPurposesFromPurposeRuleAndPurposesCollection).Concat(GetNamesOfDefaultPurposes(project)).Distinct(StringComparer.OrdinalIgnoreCase);
+      // get the purposesNames
+      var purposesNames = activites.SelectMany(GetNamesOfPurposesFromPurposeRuleAndPurposesCollection).Concat(GetNamesOfDefaultPurposes(project)).Distinct(StringComparer.OrdinalIgnoreCase);
 
-      return EnsurePurposeNameIds(projectRolesNames);
+      return EnsurePurposeNameIds(purposesNames);
     }
 
     static IEnumerable<string> GetNamesOfDefaultPurposes(IProject project)
