@@ -40,10 +40,9 @@ namespace Zenleza.OC.Core
 
             try
             {
-                var objH = Activator.CreateInstance(Type.GetType(providerTypeString, true));
                 // If the type does not implement ISecurityProvider, this returns null instead of
                 // throwing.
-                return objH as ISecurityProvider;
+                return Activator.CreateInstance(Type.GetType(providerTypeString, true)) as ISecurityProvider;
             }
             catch (Exception ex)
             {
