@@ -81,8 +81,7 @@ namespace Zenleza.OC.Design.Interview.Presentation
             // InvalidCastException unless GetSelectedTags returns something that implements
             // IEnumerable<INode>.
             IEnumerable<INode> selectedTags = (IEnumerable<INode>)(object)_tree.GetSelectedTags();
-            NodeCollection collection = new NodeCollection(selectedTags);
-            return collection;
+            return new NodeCollection(selectedTags);
 		}
 
 		/// <summary>
