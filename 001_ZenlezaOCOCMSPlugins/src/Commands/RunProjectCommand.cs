@@ -78,8 +78,7 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
             int indexOfExe = lastToken.IndexOf(".exe", StringComparison.CurrentCultureIgnoreCase) + 4;
             int numCharactersToRemove = lastToken.Length - indexOfExe;
             string executable = lastToken.Remove(indexOfExe, numCharactersToRemove);
-            StartExternalProgramCommand startExternalProgramCommand = new StartExternalProgramCommand(executable, this._fullUrl);
-            startExternalProgramCommand.Execute();
+            new StartExternalProgramCommand(executable, this._fullUrl).Execute();
         }
 
         /// <summary>
