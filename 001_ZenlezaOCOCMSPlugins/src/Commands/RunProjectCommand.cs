@@ -41,8 +41,7 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
             IConfigurationService configurationService = (IConfigurationService)OcmsFrameworkFacade.Instance.GetService(typeof(IConfigurationService));
             if (configurationService != null)
             {
-                string ocFrontEndPath = configurationService.OcFrontendPath;
-                this._fullUrl = CreateUrl(ocFrontEndPath, projectName, serverName, "http://");
+                this._fullUrl = CreateUrl(configurationService.OcFrontendPath, projectName, serverName, "http://");
             }
             else
             {
