@@ -83,10 +83,10 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
             {
                 // This returns null when no properties window is open, or when the shared window
                 // is not a PropertiesViewerForm.
-                PropertiesViewerForm temp = _window as PropertiesViewerForm;
-                if (temp != null)
+                PropertiesViewerForm propertiesViewerForm = _window as PropertiesViewerForm;
+                if (propertiesViewerForm != null)
                 {
-                    return temp.PropertyViewer;
+                    return propertiesViewerForm.PropertyViewer;
                 }
 
                 return null;
