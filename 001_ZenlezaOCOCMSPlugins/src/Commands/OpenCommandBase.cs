@@ -124,8 +124,7 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
                     {
                         // Any other exception is wrapped into a friendly one first, so the user
                         // always gets the same kind of message box.
-                        OcmsFriendlyException ex = OcmsFriendlyExceptionFactory.CreateException(exc);
-                        ex.Show(OcmsFrameworkFacade.Instance.MainForm, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        OcmsFriendlyExceptionFactory.CreateException(exc).Show(OcmsFrameworkFacade.Instance.MainForm, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 
                         StatusBarFacade.Instance.CloseProgressBar(string.Format(Resources.OpeningResourceFailed, o));
 
