@@ -28,7 +28,6 @@ namespace Zenleza.OC.OCMS.Plugins.Commands
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
-            bool cancel = e.Cancel;
         }
 
         protected override Form Window
