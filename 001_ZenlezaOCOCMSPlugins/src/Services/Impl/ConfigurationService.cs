@@ -135,7 +135,7 @@ namespace Zenleza.OC.OCMS.Plugins.Services.Impl
 
                 Int32 height = propertyWindowPosition.Height - 105;
 
-                Int32 heightForm = (Int32)height / 2;
+                Int32 heightForm = height / 2;
 
                 Int32 posY = propertyWindowPosition.Top + heightForm;
 
