@@ -36,8 +36,7 @@ namespace Zenleza.OC.OCMS.Plugins.Services.Impl
 
         private ConfigurationService()
         {
-            String settingFilePath = LocationStaticClass.CombinePathForSetting("Ocms.xml");
-            this._configurationProvider = new XmlFileConfigurationProvider(settingFilePath);
+            this._configurationProvider = new XmlFileConfigurationProvider(LocationStaticClass.CombinePathForSetting("Ocms.xml"));
             this._propertyWindow = new PropertyWindowConfigurationSection();
         }
 
