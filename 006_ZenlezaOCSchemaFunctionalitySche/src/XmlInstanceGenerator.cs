@@ -54,10 +54,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
             // Shows "null reference" when no parent node is set, so this method never throws on a
             // fresh instance.
             var parentNodeName = null != this.ParentNode ? string.Format("{0}:{1}", this.ParentNode.NamespaceURI, this.ParentNode.Name) : "null reference";
-            string stringItem;
-            stringItem = string.Format("The instance of: {0} has the data, parent node:{1}, cumelative prefix: {2}, instance Index: {3}.", GetType().Name, parentNodeName, this.CumelativePrefix, this.InstanceIndex);
-
-            return stringItem;
+            return string.Format("The instance of: {0} has the data, parent node:{1}, cumelative prefix: {2}, instance Index: {3}.", GetType().Name, parentNodeName, this.CumelativePrefix, this.InstanceIndex);
         }
     }
 
