@@ -525,8 +525,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                     // counter stays correct.
                     for (int i = 0; i < (long)maxInstances; i++)
                     {
-                        var index = i + 1;
-                        data.InstanceIndex = index;
+                        data.InstanceIndex = i + 1;
                         this.ParseXmlSchemaElement(element, ref data);
                     }
                 }
@@ -603,8 +602,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
                     for (int i = 0; i < (long)maxInstances; i++)
                     {
-                        var index = i + 1;
-                        data.InstanceIndex = index;
+                        data.InstanceIndex = i + 1;
                         this.ParseXmlSchemaElement(element, ref data);
                     }
                 }
