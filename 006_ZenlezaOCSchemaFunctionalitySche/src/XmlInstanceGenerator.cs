@@ -849,8 +849,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 instanceString = string.Format("[{0}]", instanceIndex);
             }
 
-            var insertableString = string.Format("{0}{1}{2}{3}", cumelativePrefix, prefix, elementName, instanceString);
-            return insertableString;
+            return string.Format("{0}{1}{2}{3}", cumelativePrefix, prefix, elementName, instanceString);
         }
 
         /// <summary>
@@ -873,8 +872,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 elementName = string.Format("@{0}", elementName);
             }
 
-            var insertableString = string.Format("{0}{1}{2}", cumelativePrefix, prefix, elementName);
-            return insertableString;
+            return string.Format("{0}{1}{2}", cumelativePrefix, prefix, elementName);
         }
     }
 }
