@@ -341,8 +341,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
 					for (int i = 0; i < elementCount; i++)
 					{
-						int j = i + 1;
-						data.InstanceIndex = j;
+						data.InstanceIndex = i + 1;
 						this.ParseXmlSchemaElement(refSchemaElement, ref data);
 					}
                     #endregion 
@@ -425,8 +424,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
 
                     for (int i = 0; i < elementCount; i++)
                     {
-                        int j = i + 1;
-                        data.InstanceIndex = j;
+                        data.InstanceIndex = i + 1;
                         this.ParseXmlSchemaElement(refSchemaElement, ref data);
                     }
                     #endregion
