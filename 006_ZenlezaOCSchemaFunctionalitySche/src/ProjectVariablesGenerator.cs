@@ -468,8 +468,6 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
         #region Private methods
         private static string BuildLocationPath(string cumelativePrefixLocation, string prefix, string elementName, int instanceIndex)
         {
-            string xpath;
-
             string instance = String.Empty;
 
             // "//" is the only start that already ends in a separator, so no extra slash is added
@@ -489,9 +487,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 instance = String.Format("[{0}]", instanceIndex);
             }
 
-            xpath = String.Format("{0}{1}{2}{3}", cumelativePrefixLocation, prefix, elementName, instance);
-
-            return xpath;
+            return String.Format("{0}{1}{2}{3}", cumelativePrefixLocation, prefix, elementName, instance);
         }
 
         private static string BuildLocationPathForAttribute(string cumelativePrefixLocation, string prefix, string elementName)
@@ -513,9 +509,7 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
                 elementName = String.Format("@{0}", elementName);
             }
 
-            var xpath = String.Format("{0}{1}{2}", cumelativePrefixLocation, prefix, elementName);
-
-            return xpath;
+            return String.Format("{0}{1}{2}", cumelativePrefixLocation, prefix, elementName);
         }
 
         private static string GenerateProjectVariable(string locationPath)
