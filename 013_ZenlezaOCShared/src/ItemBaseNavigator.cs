@@ -178,11 +178,11 @@ namespace Zenleza.OC.Shared {
             var cache = new Dictionary<IItemBase, bool>();
             foreach (IPredecessorRef pr in predecessors) {
                 IItemBase predecessor = pr.Predecessor;
-                bool wrkSkip = predecessor.IsEffectivelyActiveCached(cache);
+                bool wrkActive = predecessor.IsEffectivelyActiveCached(cache);
                 bool wrkComplete = IsClosed(predecessor);
-                // A predecessor blocks only when wrkSkip is true and it is not closed; otherwise
+                // A predecessor blocks only when wrkActive is true and it is not closed; otherwise
                 // it is passed over.
-                if (wrkSkip && !wrkComplete)
+                if (wrkActive && !wrkComplete)
                     return true;
             }
             return false;
