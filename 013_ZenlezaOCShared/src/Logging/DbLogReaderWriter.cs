@@ -26,13 +26,13 @@ namespace Zenleza.OC.Shared.Logging
 			// Nothing is logged when logonID or workflowInstanceId is null.
 			if (logonID != null && workflowInstanceId != null)
 			{
-				long tempVar;
+				long parsedLogonID;
 				// A logonID that does not parse is logged as user 0, because TryParse sets the out
 				// value to 0 on failure.
-				Int64.TryParse(logonID, out tempVar);
+				Int64.TryParse(logonID, out parsedLogonID);
 				// The cast is an unbox, so itemID must be null or a boxed long; a boxed int throws
 				// InvalidCastException here, outside the try.
-				WriteLogMessage(tempVar, type, message, transactionID, workflowInstanceId, (long?) itemID);
+				WriteLogMessage(parsedLogonID, type, message, transactionID, workflowInstanceId, (long?) itemID);
 			}
 		}
 
