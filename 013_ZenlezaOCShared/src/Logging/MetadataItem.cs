@@ -30,20 +30,17 @@ namespace Zenleza.OC.Shared.Logging {
         protected override void OnClearComplete() {
             base.OnClearComplete();
             // Clear reports a single Refresh with no element rather than one Remove per item.
-            var marker = new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null);
-            OnCollectionChange(marker);
+            OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));
         }
 
         protected override void OnInsertComplete(int index, object value) {
             base.OnInsertComplete(index, value);
-            var marker = new CollectionChangeEventArgs(CollectionChangeAction.Add, value);
-            OnCollectionChange(marker);
+            OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Add, value));
         }
 
         protected override void OnRemoveComplete(int index, object value) {
             base.OnRemoveComplete(index, value);
-            var marker = new CollectionChangeEventArgs(CollectionChangeAction.Remove, value);
-            OnCollectionChange(marker);
+            OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Remove, value));
         }
 
         protected override void OnSetComplete(int index, object oldValue, object newValue) {
