@@ -42,8 +42,7 @@ namespace Zenleza.OC.Shared
     //     A hash code for the current System.Object.
     public override int GetHashCode()
     {
-      string s = string.Format("{0}{1}", projectId.ToString(), roleName.ToLower());
-      return s.GetHashCode();
+      return string.Format("{0}{1}", projectId.ToString(), roleName.ToLower()).GetHashCode();
     }
 
     public override bool Equals(object obj)
