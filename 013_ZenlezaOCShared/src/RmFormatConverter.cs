@@ -45,9 +45,7 @@ namespace Zenleza.OC.Shared
                 currencyFormat += digit.ToString();
             }
 
-            string value = d.ToString(currencyFormat, numberFormat);
-
-            return value;
+            return d.ToString(currencyFormat, numberFormat);
         }
 
         /// <summary>
