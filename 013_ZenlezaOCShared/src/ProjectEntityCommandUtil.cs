@@ -79,9 +79,7 @@ namespace Zenleza.OC.Shared
 
     public static IItemBase GetNextActivity(this IProject project)
     {
-      IItemBase nextActivity = project.AutoCloseAll();
-
-      return nextActivity;
+      return project.AutoCloseAll();
     }
 
     public static IItemBase AutoCloseAll(this IProject project)
