@@ -243,8 +243,7 @@ namespace Zenleza.OC.Shared
                     cmd.Parameters.Add(param);
                 }
 
-                int affectedRows = cmd.ExecuteNonQuery();
-                return affectedRows;
+                return cmd.ExecuteNonQuery();
             }
         }
 
@@ -289,8 +288,7 @@ namespace Zenleza.OC.Shared
                     cmd.Parameters.Add(param);
                 }
 
-                object val = cmd.ExecuteScalar();
-                return val;
+                return cmd.ExecuteScalar();
             }
         }
 
@@ -448,8 +446,7 @@ namespace Zenleza.OC.Shared
                 }
 
                 //Execute SQL
-                object val = cmd.ExecuteScalar();
-                return val;
+                return cmd.ExecuteScalar();
             }
         }
 
