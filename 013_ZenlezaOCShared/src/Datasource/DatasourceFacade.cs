@@ -45,8 +45,7 @@ namespace Zenleza.OC.Shared.Datasource
 
 		private IEnumerable<IDynamicDropDownDataSource> GetRegisteredDataSources()
 		{
-			var dataSources = _container.GetAllInstances<IDynamicDropDownDataSource>();
-			return dataSources;
+			return _container.GetAllInstances<IDynamicDropDownDataSource>();
 		}
 
 		public IDictionary<string, string> GetValueFromKey(string datasourceName, string keyValue)
