@@ -26,8 +26,7 @@ namespace Zenleza.OC.Shared.Util {
 
             // Allows leading whitespace only; trailing whitespace, "+" and leading zeros fail.
             // Range is not checked, so values beyond Int32 still match.
-            var regEx = new Regex("^\\s*(0|(-?[1-9][0-9]*))$");
-            return regEx.IsMatch(expression);
+            return new Regex("^\\s*(0|(-?[1-9][0-9]*))$").IsMatch(expression);
         }
 
         /// <summary>
@@ -41,8 +40,7 @@ namespace Zenleza.OC.Shared.Util {
             }
 
             // Despite the name, "0" matches, and "-0" is rejected.
-            var regEx = new Regex("^\\s*(0|([1-9][0-9]*))$");
-            return regEx.IsMatch(expression);
+            return new Regex("^\\s*(0|([1-9][0-9]*))$").IsMatch(expression);
         }
     }
 }
