@@ -55,27 +55,21 @@ namespace Zenleza.OC.Shared.Logging
 
 			// Clear reports Refresh with a null element, so handlers must not expect the removed
 			// items.
-			CollectionChangeEventArgs args = new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null);
-
-			this.OnCollectionChange(args);
+			this.OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));
 		}
 
 		protected override void OnInsertComplete(int index, object value)
 		{
 			base.OnInsertComplete(index, value);
 
-			CollectionChangeEventArgs args = new CollectionChangeEventArgs(CollectionChangeAction.Add, value);
-
-			this.OnCollectionChange(args);
+			this.OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Add, value));
 		}
 
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			base.OnRemoveComplete(index, value);
             
-			CollectionChangeEventArgs args = new CollectionChangeEventArgs(CollectionChangeAction.Remove, value);
-
-			this.OnCollectionChange(args);
+			this.OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Remove, value));
 		}
 
 		protected override void OnSetComplete(int index, object oldValue, object newValue)

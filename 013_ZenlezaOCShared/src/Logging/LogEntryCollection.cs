@@ -23,22 +23,19 @@ namespace Zenleza.OC.Shared.Logging
 		{
 			base.OnClearComplete();
 			// Clear reports a single Refresh with a null element rather than one Remove per entry.
-			CollectionChangeEventArgs collectionChangeEventArg = new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null);
-			OnCollectionChange(collectionChangeEventArg);
+			OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));
 		}
 
 		protected override void OnInsertComplete(int index, object value)
 		{
 			base.OnInsertComplete(index, value);
-			CollectionChangeEventArgs collectionChangeEventArg = new CollectionChangeEventArgs(CollectionChangeAction.Add, value);
-			OnCollectionChange(collectionChangeEventArg);
+			OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Add, value));
 		}
 
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			base.OnRemoveComplete(index, value);
-			CollectionChangeEventArgs collectionChangeEventArg = new CollectionChangeEventArgs(CollectionChangeAction.Remove, value);
-			OnCollectionChange(collectionChangeEventArg);
+			OnCollectionChange(new CollectionChangeEventArgs(CollectionChangeAction.Remove, value));
 		}
 
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
