@@ -42,7 +42,7 @@ namespace Zenleza.DataExport.PdfMerge
             }
 
             byte[] data = document.ReadData();
-            //SC-15741: Don't try to add any documents with no content.
+            //Don't try to add any documents with no content.
             if (Encoding.UTF8.GetString(data).Length < 2)
             {
                 return;
