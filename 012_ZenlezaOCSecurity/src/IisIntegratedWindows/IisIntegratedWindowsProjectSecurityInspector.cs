@@ -39,9 +39,7 @@ namespace Zenleza.OC.Security.IisIntegratedWindows
 
             // Only reached when explicit membership fails, so description parsing is skipped for
             // direct members.
-            var roleMappingResult = IsUserInMappedRole(role);
-
-            return roleMappingResult;
+            return IsUserInMappedRole(role);
         }
 
         private IRoleMapping GetRoleMapping(Function function)

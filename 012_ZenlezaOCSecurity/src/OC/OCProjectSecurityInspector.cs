@@ -30,13 +30,11 @@ namespace Zenleza.OC.Security.OC
 
             // The cast expects the procedure to return a non-null boolean; a null or other type
             // throws InvalidCastException.
-            bool isInRole = (bool)DataUtil.ExecuteStoredProcScalar("Security_TokenIsInRole", new[] {
+            return (bool)DataUtil.ExecuteStoredProcScalar("Security_TokenIsInRole", new[] {
                 DataUtil.CreateParameter("Token", securityTokenBytes, DbType.Binary),
                 DataUtil.CreateParameter("Project_ID", role.Owner.ProjectId),
                 DataUtil.CreateParameter("ProjectRole_ID", role.RoleId)
             });
-
-            return isInRole;
         }
 
         /// <summary>
