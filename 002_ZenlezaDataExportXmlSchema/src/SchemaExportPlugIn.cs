@@ -78,8 +78,7 @@ namespace Zenleza.DataExport.XmlSchema
         {
             try
             {
-                var result = SchemaUtilities.ExtractMainSchemaElement(schemaDoc.GetData());
-                return result;
+                return SchemaUtilities.ExtractMainSchemaElement(schemaDoc.GetData());
             }
             catch (Exception ex)
             {
