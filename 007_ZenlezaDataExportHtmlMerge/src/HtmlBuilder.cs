@@ -26,8 +26,7 @@ namespace Zenleza.DataExport.HtmlMerge
         /// </summary>
         public virtual void AddHtml(byte[] html, int topMargin, int bottomMargin, int leftMargin, int rightMargin)
         {
-            var pdfIntern = _pdfService.ConvertHtmlBytesToPdf(html, topMargin, bottomMargin, leftMargin, rightMargin);
-            _pdfs.Add(pdfIntern);
+            _pdfs.Add(_pdfService.ConvertHtmlBytesToPdf(html, topMargin, bottomMargin, leftMargin, rightMargin));
         }
 
 

@@ -49,13 +49,11 @@ namespace Zenleza.DataExport.HtmlMerge
                                         formData.OutputFormatInfo.BottomMargin + formData.PageNumberInfo.PageNumberFooterSetting.Height + formData.FooterHtmlInfo.FooterSetting.Height,
                                         formData.OutputFormatInfo.LeftMargin, formData.OutputFormatInfo.RightMargin);
 
-                    var finalFile = new File {Data = htmlBuilder.GetPdf(formData), Heading = ((FormData)formData).Heading, MimeType = "application/pdf", DefaultFileName = ((FormData)formData).DefaultFileName};
-                    return finalFile;
+                    return new File {Data = htmlBuilder.GetPdf(formData), Heading = ((FormData)formData).Heading, MimeType = "application/pdf", DefaultFileName = ((FormData)formData).DefaultFileName};
                 }
                 else
                 {
-                    var finalFile = new File {Data = GetHtmlBytes(formData), Heading = ((FormData)formData).Heading, MimeType = "text/html", DefaultFileName = ((FormData)formData).DefaultFileName};
-                    return finalFile;
+                    return new File {Data = GetHtmlBytes(formData), Heading = ((FormData)formData).Heading, MimeType = "text/html", DefaultFileName = ((FormData)formData).DefaultFileName};
                 }
        }
 
@@ -72,8 +70,7 @@ namespace Zenleza.DataExport.HtmlMerge
                 // output.
                 result += (formData.FooterHtmlInfo.EnableFooterHtml && formData.OutputFormatInfo.Format.ToLower() == "html") ? formData.FooterHtmlInfo.FooterHtml : "";
                 result += GetHtmlFooter();
-            var htmlBytes = encoding.GetBytes(result);
-            return htmlBytes;
+            return encoding.GetBytes(result);
         }
 
         private static string GetHtmlHeader(HtmlMergeFormData formData)
