@@ -10,8 +10,7 @@ namespace Zenleza.DataExport
         /// </summary>
         public static IDbConnection CreateConnection()
         {
-            string connStr = Globals.ConnectionString;
-            var retval = new SqlConnection(connStr);
+            var retval = new SqlConnection(Globals.ConnectionString);
             retval.Open();
             return retval;
         }

@@ -55,11 +55,10 @@ namespace Zenleza.DataExport
         internal static string FormatTraceMessage(
          TraceLevel trace_level, string message)
         {
-            string formatted_msg =
+            return
              DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff") + "," +
              source_component_name + "," +
              trace_level.ToString() + "," + message;
-            return formatted_msg;
         }
         #endregion
         #region Private attributes
