@@ -343,7 +343,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         private void AddQuestionnaire(GroupControl parentGroup)
         {
             IWorkflowGroup group = 
-                ((GroupControl) parentGroup).WorkflowGroup;
+                parentGroup.WorkflowGroup;
 
             ICustomInterviewActivity newInterview = NodeFactory.Instance.CreateInterviewActivity(null);
             newInterview.Id = Resources.NewActivityId;
@@ -361,7 +361,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         private void AddInfoPath(GroupControl parentGroup)
         {
             IWorkflowGroup group =
-                ((GroupControl)parentGroup).WorkflowGroup;
+                parentGroup.WorkflowGroup;
 
             IInfoPathActivity infoPathActivity = NodeFactory.Instance.CreateInfoPathActivity(null);
             infoPathActivity.Id = Resources.NewActivityIdInfoPath;
@@ -379,7 +379,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         private void AddDataSubmit(GroupControl parentGroup)
         {
             IWorkflowGroup group =
-                ((GroupControl)parentGroup).WorkflowGroup;
+                parentGroup.WorkflowGroup;
 
             IDataSubmitActivity dataSubmitActivity = NodeFactory.Instance.CreateDataSubmitActivity();
             dataSubmitActivity.Id = Resources.NewActivityIdDataSubmit;
@@ -483,7 +483,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         private void AddInvitationSteps(GroupControl parentGroup)
         {
             IWorkflowGroup group = 
-                ((GroupControl) parentGroup).WorkflowGroup;
+                parentGroup.WorkflowGroup;
 
             IEmailInvitationActivity emailinvitationActivity = NodeFactory.Instance.CreateInvitationActivity(null);
             IEmailInvitationCommitActivity emailinvitationCommitActivity = 
