@@ -2155,7 +2155,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
                 var param = Location;
                 int xOffSet = param.X + (Width - export.Width)/2;
                 int yOffSet = param.Y + (Height - export.Height)/2;
-                export.Location = new Point(xOffSet, Convert.ToInt32(yOffSet));
+                export.Location = new Point(xOffSet, yOffSet);
                 export.StartPosition = FormStartPosition.Manual;
                 export.ShowDialog(this);
             }
