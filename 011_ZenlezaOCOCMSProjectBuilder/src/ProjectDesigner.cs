@@ -2152,9 +2152,9 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
 
             using (var export = new ExportReadyDialogFrm(fileName, applicationName))
             {
-                var param = Location;
-                int xOffSet = param.X + (Width - export.Width)/2;
-                int yOffSet = param.Y + (Height - export.Height)/2;
+                var location = Location;
+                int xOffSet = location.X + (Width - export.Width)/2;
+                int yOffSet = location.Y + (Height - export.Height)/2;
                 export.Location = new Point(xOffSet, yOffSet);
                 export.StartPosition = FormStartPosition.Manual;
                 export.ShowDialog(this);
