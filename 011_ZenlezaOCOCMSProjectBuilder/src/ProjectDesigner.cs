@@ -2220,8 +2220,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         internal IList<MultipleItemContainer<string, ToolStripItem[]>> GetMenuItemsToTransfer()
         {
             IList<MultipleItemContainer<string, ToolStripItem[]>> menuToTransfer = new List<MultipleItemContainer<string, ToolStripItem[]>>();
-            var saveMenu = new ToolStripSeparator { MergeAction = MergeAction.Insert, MergeIndex = 5 };
-            var arrItems = new ToolStripItem[] { _mnuSave.CloneMenuStrip(), _mnuSaveAs.CloneMenuStrip(), saveMenu};
+            var separator = new ToolStripSeparator { MergeAction = MergeAction.Insert, MergeIndex = 5 };
+            var arrItems = new ToolStripItem[] { _mnuSave.CloneMenuStrip(), _mnuSaveAs.CloneMenuStrip(), separator};
 
             var fileMenuItems = new MultipleItemContainer<string, ToolStripItem[]>(_mnuFile.Text, arrItems);
             menuToTransfer.Add(fileMenuItems);
