@@ -2206,8 +2206,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
             int xOffSet = Width / 2 - _workAnimation1.Width / 2;
             var borderSize = (SystemInformation.FrameBorderSize.Height + SystemInformation.CaptionHeight);
             int yOffSet = (Height / 2 - _workAnimation1.Height / 2) - (borderSize / 2);
-            var loc = new Point(xOffSet, yOffSet);
-            _workAnimation1.Location = loc;
+            _workAnimation1.Location = new Point(xOffSet, yOffSet);
             _workAnimation1.BringToFront();
             _workAnimation1.Visible = true;
         }
