@@ -199,9 +199,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
         /// </summary>
         public ICommand CreateOpenRecentCommand(RecentInfoItem itemToCreate)
         {
-            ICommand openRecentCommand = new OpenRecentWorkflowCommand(this, itemToCreate);
-
-            return openRecentCommand;
+            return new OpenRecentWorkflowCommand(this, itemToCreate);
         }
 	}
 }
