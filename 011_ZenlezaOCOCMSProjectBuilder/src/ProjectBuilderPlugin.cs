@@ -129,7 +129,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
 
 			ICommand newCommand = new NewWorkflowCommand();
 
-			ToolStripMenuItem openRecentMenu = HostApp.GetFileOpenMenuItem();
+			ToolStripMenuItem openMenu = HostApp.GetFileOpenMenuItem();
             ToolStripMenuItem NewMenu = HostApp.GetFileNewMenuItem();
 
             string fileFilter = Resources.BuilderProject;
@@ -137,7 +137,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder
             // Both items use index 0 and the project's friendly name as their filter text, with
             // Ctrl+N for new and Ctrl+O for open.
             HostApp.AddMenuItem(NewMenu, "newWorkflow", fileFilter, Keys.N | Keys.Control, newCommand, this, 0, null);
-            HostApp.AddMenuItem(openRecentMenu, "openWorkflow", fileFilter, Keys.O | Keys.Control, openCommand, this, 0, null );
+            HostApp.AddMenuItem(openMenu, "openWorkflow", fileFilter, Keys.O | Keys.Control, openCommand, this, 0, null );
 		}
 
 
