@@ -285,9 +285,9 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
             // Keyed by each node's final index, so the insertions run in ascending order and every
             // earlier slot is filled first.
             SortedList list = new SortedList();
-            foreach (ITransaction rule in e.Nodes)
+            foreach (ITransaction transaction in e.Nodes)
             {
-                list.Add(collection.IndexOf(rule), new TransactionControl(this, rule));
+                list.Add(collection.IndexOf(transaction), new TransactionControl(this, transaction));
             }
             foreach (DictionaryEntry item in list)
             {
