@@ -149,8 +149,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             if (args.ServerName != null)
             {
                 var filedialog = new OverwriteFileDialog();
-                var id = args.ContentId.TypeId.ContentTypeName.ToLower();
-                filedialog.SetStringLabel(id, args.ContentId.Name, args.ServerName);
+                var typeName = args.ContentId.TypeId.ContentTypeName.ToLower();
+                filedialog.SetStringLabel(typeName, args.ContentId.Name, args.ServerName);
 
                 if (ParentForm.InvokeRequired)
                 {
