@@ -161,14 +161,14 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.Workflow
                 SubControl.Controls.Remove(item);
             }
 
-            Item item2;
+            Item movedItem;
             foreach (DictionaryEntry entry in data)
             {
-                item2 = (Item)entry.Value;
-                SubControl.Controls.Add(item2);
+                movedItem = (Item)entry.Value;
+                SubControl.Controls.Add(movedItem);
                 // MoveItem runs after re-adding because the row must be back in the control
                 // collection before it can be positioned.
-                MoveItem(item2, (int)entry.Key);
+                MoveItem(movedItem, (int)entry.Key);
             }
 
             SubControl.ResumeLayout();
