@@ -80,8 +80,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             // because the file still does not exist.
             if (!File.Exists(filePath))
             {
-                var file = Path.GetDirectoryName(filePath);
-                Directory.CreateDirectory(file);
+                var directoryName = Path.GetDirectoryName(filePath);
+                Directory.CreateDirectory(directoryName);
                 var info = Assembly.GetExecutingAssembly().Location;
                 if (info != null)
                 {
