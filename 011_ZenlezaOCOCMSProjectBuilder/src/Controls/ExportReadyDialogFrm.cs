@@ -171,8 +171,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls
         /// <returns>Returns string.</returns>
         private string addQuoteToArguments(string inputString)
         {
-            string returnString = "\"" + inputString + "\"";
-            return returnString;
+            return "\"" + inputString + "\"";
         }
     }
 }
