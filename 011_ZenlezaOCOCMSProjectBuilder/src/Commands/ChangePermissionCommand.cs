@@ -71,8 +71,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
             // The step wraps modulo 3. For example, Write (2) + 1 = 3, and 3 % 3 = 0 (None). A
             // negative sum keeps its sign under %, for example None + -1 = -1, which the clamp
             // below turns into None rather than wrapping to Write.
-            Int32 tempPermission = ((int) permission + _increment);
-            permission = (WorkflowPermissions) (tempPermission % 3);
+            permission = (WorkflowPermissions) (((int) permission + _increment) % 3);
 
             if (permission < WorkflowPermissions.None)
             {
