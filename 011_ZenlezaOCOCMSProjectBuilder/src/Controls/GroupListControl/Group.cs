@@ -292,49 +292,49 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
         protected override void OnPaint(PaintEventArgs e)
         {
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            Color color1;
-            Color color2;
+            Color headerColor;
+            Color textColor;
             var root = (GroupList)GetRoot();
-            var flag1 = root.IsSelected(this);
+            var isSelected = root.IsSelected(this);
             var containerHasFocus = root.ContainerHasFocus;
             var str = PreText + " " + Text;
             // The header has four states. It is active when this group is selected and focused. It
             // is inactive-with-button when the first selected item is inside this group or a
             // nested group. It is inactive when this group is selected without focus. Otherwise it
             // is drawn with the caption colour at alpha 100.
-            if (flag1 && containerHasFocus)
+            if (isSelected && containerHasFocus)
             {
-                color1 = FilterColor(ActiveCaptionColor);
-                color2 = ActiveCaptionTextColor;
+                headerColor = FilterColor(ActiveCaptionColor);
+                textColor = ActiveCaptionTextColor;
                 _addButton.Visible = true;
             }
             else if (root.GetSelectedItems().Length > 0 && HasSelected(root.GetSelectedItems()[0], this))
             {
-                color2 = containerHasFocus ? ForeColor : InactiveCaptionTextColor;
-                color1 = FilterColor(InactiveCaptionColor);
+                textColor = containerHasFocus ? ForeColor : InactiveCaptionTextColor;
+                headerColor = FilterColor(InactiveCaptionColor);
                 _addButton.Visible = true;
             }
-            else if (flag1)
+            else if (isSelected)
             {
-                color1 = FilterColor(InactiveCaptionColor);
-                color2 = InactiveCaptionTextColor;
+                headerColor = FilterColor(InactiveCaptionColor);
+                textColor = InactiveCaptionTextColor;
                 _addButton.Visible = false;
             }
             else
             {
                 _addButton.Visible = false;
-                color2 = ForeColor;
+                textColor = ForeColor;
                 var filterColor = FilterColor(InactiveCaptionColor);
-                color1 = Color.FromArgb(100, filterColor.R, filterColor.G, filterColor.B);
+                headerColor = Color.FromArgb(100, filterColor.R, filterColor.G, filterColor.B);
             }
             var headerRectangle = GetHeaderRectangle();
             // A zero-sized header would give an invalid gradient rectangle, so painting stops
             // here.
             if (headerRectangle.Width == 0 || headerRectangle.Height == 0)
                 return;
-            using (var brush = new LinearGradientBrush(headerRectangle, color1, BackColor, LinearGradientMode.Vertical))
+            using (var brush = new LinearGradientBrush(headerRectangle, headerColor, BackColor, LinearGradientMode.Vertical))
                 e.Graphics.FillRectangle(brush, headerRectangle);
-            using (var pen = new Pen(GetColor(color1), BorderWidth))
+            using (var pen = new Pen(GetColor(headerColor), BorderWidth))
             {
                 e.Graphics.DrawLine(pen, BorderWidth*2, (float)(BorderWidth/2), Width - BorderWidth*2.5f,
                                     (float)(BorderWidth/2));
@@ -348,8 +348,8 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
                                     BorderWidth + HeaderHeight);
             }
             // This square slot at the right of the header limits how wide the caption may be.
-            var num = headerRectangle.Height - BorderWidth - 5;
-            var rect = new Rectangle(Width - BorderWidth - 5 - num, BorderWidth + 2, num, num);
+            var slotSize = headerRectangle.Height - BorderWidth - 5;
+            var rect = new Rectangle(Width - BorderWidth - 5 - slotSize, BorderWidth + 2, slotSize, slotSize);
             if (_image != null)
             {
                 var x = BorderWidth*3;
@@ -361,11 +361,11 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
             }
             // The caption starts after the left border inset and, when there is an image, after
             // the image width.
-            var num1 = (BorderWidth*3) + (_image == null ? 0 : _image.Width);
-            var layoutRectangle = new Rectangle(num1, BorderWidth, rect.Left - num1 - BorderWidth, HeaderHeight - BorderWidth);
+            var captionLeft = (BorderWidth*3) + (_image == null ? 0 : _image.Width);
+            var layoutRectangle = new Rectangle(captionLeft, BorderWidth, rect.Left - captionLeft - BorderWidth, HeaderHeight - BorderWidth);
             if (Enabled)
             {
-                using (var brush = new SolidBrush(color2))
+                using (var brush = new SolidBrush(textColor))
                     e.Graphics.DrawString(str, Font, brush, layoutRectangle, _headerStringFormat);
             }
             else
