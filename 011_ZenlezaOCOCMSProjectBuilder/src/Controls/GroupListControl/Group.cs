@@ -431,16 +431,16 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
 
         private int CalulateHeight()
         {
-            var num = 0;
+            var lowestBottom = 0;
             foreach (Control control in SubControl.Controls)
             {
-                if (control.Bottom > num)
-                    num = control.Bottom;
+                if (control.Bottom > lowestBottom)
+                    lowestBottom = control.Bottom;
             }
-            var val1 = num + (BorderWidth*2 + 1);
-            if (val1 < MinimumExpandedHeight)
-                val1 = MinimumExpandedHeight;
-            return val1;
+            var height = lowestBottom + (BorderWidth*2 + 1);
+            if (height < MinimumExpandedHeight)
+                height = MinimumExpandedHeight;
+            return height;
         }
 
         internal void AdjustDockPadding()
