@@ -294,7 +294,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Controls.GroupListControl
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
             Color headerColor;
             Color textColor;
-            var root = (GroupList)GetRoot();
+            var root = GetRoot();
             var isSelected = root.IsSelected(this);
             var containerHasFocus = root.ContainerHasFocus;
             var str = PreText + " " + Text;
