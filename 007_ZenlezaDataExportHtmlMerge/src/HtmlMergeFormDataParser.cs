@@ -34,14 +34,13 @@ namespace Zenleza.DataExport.HtmlMerge
             var headerHtmlInformation = HeaderHtmlInfo.GetHeaderHtmlInfo(node,namespaceManager);
             var outputFormatInformation = OutputFormatInfo.GetOutputFormatInfo(node, namespaceManager);
             var footerHtmlInformation = FooterHtmlInfo.GetFooterHtmlInfo(node,namespaceManager);
-            var htmlMergeData = new HtmlMergeFormData(formData)
+            return new HtmlMergeFormData(formData)
                                     {
                                         PageNumberInfo = pageNumberInformation,
                                         HeaderHtmlInfo = headerHtmlInformation,
                                         OutputFormatInfo = outputFormatInformation,
                                         FooterHtmlInfo = footerHtmlInformation
                                     };
-            return htmlMergeData;
         }
     }
 }
