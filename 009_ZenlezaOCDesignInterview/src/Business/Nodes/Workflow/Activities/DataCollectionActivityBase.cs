@@ -367,7 +367,6 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 			return parentElementAndRootElementName;
 		}
 
-        #region DPE-9020
         /// <summary>
         /// Return value decides whether the property is shown; readOnly decides whether a shown one
         /// can be edited. When a submitting activity in an enclosing transaction lists this
@@ -442,7 +441,6 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 
            return retVal.ToArray();
        }
-            #endregion
     }
 
     /// <summary>
