@@ -233,8 +233,7 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Xml
                 {
                     // Takes the parent's first "Children" child, which is the container added when
                     // the parent was visited.
-                    XmlNode her = parent.SelectSingleNode("Children");
-                    her.AppendChild(_current);
+                    parent.SelectSingleNode("Children").AppendChild(_current);
                 }
 
             }
