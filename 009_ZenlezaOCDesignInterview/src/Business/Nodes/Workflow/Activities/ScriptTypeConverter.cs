@@ -18,8 +18,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
                 var contentIds = (ContentIdCollection)value;
                 // Names are joined with "; ", and entries that propagate to children get a "$"
                 // prefix. For example, [a, b(propagate)] gives "a; $b".
-                var value2 = string.Join("; ", contentIds.Select(i => i.PropagateToChildren ? "$" + i.Name : i.Name).ToArray());
-                return value2;
+                return string.Join("; ", contentIds.Select(i => i.PropagateToChildren ? "$" + i.Name : i.Name).ToArray());
             }
 
             return base.ConvertTo(context, culture, value, destinationType);
