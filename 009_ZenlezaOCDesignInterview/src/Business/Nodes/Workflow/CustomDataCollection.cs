@@ -527,8 +527,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-            var result = base.EditValue(context, provider, value);
-		    return result;
+		    return base.EditValue(context, provider, value);
 		}
 
 		/// <summary>
