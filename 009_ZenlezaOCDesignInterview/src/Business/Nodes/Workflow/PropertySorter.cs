@@ -63,7 +63,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 
             // PropertyDescriptorCollection.Sort uses this name list as the leading order, and any
             // unlisted names follow alphabetically.
-            return pdc.Sort((string[])((ArrayList)names).ToArray(typeof(string)));
+            return pdc.Sort((string[])names.ToArray(typeof(string)));
         }
     }
 
