@@ -187,10 +187,9 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 
 		internal static ReceiptExportType ConvertFromDataCollectionActivityReceiptOptions(DataCollectionActivityGenerateReceiptOptions dataCollectionActivityGenerateReceiptOptions)
 		{
-			DataCollectionActivityGenerateReceiptOptions dataCollectionActivityReceiptOptions = dataCollectionActivityGenerateReceiptOptions;
 			// Every option other than GenerateXsltForHtml, including any value added later, falls
 			// back to XsltForPdf.
-			if (dataCollectionActivityReceiptOptions == DataCollectionActivityGenerateReceiptOptions.GenerateXsltForHtml)
+			if (dataCollectionActivityGenerateReceiptOptions == DataCollectionActivityGenerateReceiptOptions.GenerateXsltForHtml)
 			{
 				return ReceiptExportType.XsltForHtml;
 			}
@@ -200,10 +199,9 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 
 		internal static ReceiptExportType ConvertFromGenerateReceiptType(GenerateReceiptType receiptType)
 		{
-			GenerateReceiptType generateReceiptType = receiptType;
 			// Anything that is not the HTML merge receipt maps to PdfMerge. The round trip through
 			// GetGenerateReceiptType therefore holds only for the two merge types.
-			if (generateReceiptType == GenerateReceiptType.GenerateHtmlMergeReceipt)
+			if (receiptType == GenerateReceiptType.GenerateHtmlMergeReceipt)
 			{
 				return ReceiptExportType.HtmlMerge;
 			}
@@ -213,9 +211,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 
 		internal static ReceiptExportType ConvertFromCustomFormdataType(CustomFormdataType customFormdataType)
 		{
-			CustomFormdataType customFormdataType2 = customFormdataType;
 			// Every non-HTML form data type falls back to PdfMerge.
-			if (customFormdataType2 == CustomFormdataType.HtmlMerge)
+			if (customFormdataType == CustomFormdataType.HtmlMerge)
 			{
 				return ReceiptExportType.HtmlMerge;
 			}
@@ -225,10 +222,9 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
 		
 		internal static CustomFormdataType ConvertToCustomFormdataType(ReceiptExportType receiptExportType)
 		{
-			ReceiptExportType receiptExportType2 = receiptExportType;
 			// This is the inverse of ConvertFromCustomFormdataType, but only for the two merge
 			// types; any other type throws.
-			switch (receiptExportType2)
+			switch (receiptExportType)
 			{
 				case ReceiptExportType.HtmlMerge:
 					return CustomFormdataType.HtmlMerge;
