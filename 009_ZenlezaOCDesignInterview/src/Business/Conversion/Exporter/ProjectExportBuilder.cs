@@ -163,11 +163,11 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
                 var timephasedData = new XElement(Ns + "TimephasedData");
                 timephasedData.Add(new XElement(Ns + "Type", 1));
                 timephasedData.Add(new XElement(Ns + "UID", uId));
-                timephasedData.Add(new XElement(Ns + "Start", GetStringDateTime(levelFromRoot * 7 + i, WorkingTimeFrom)));
+                timephasedData.Add(new XElement(Ns + "Start", GetStringDateTime(levelFromRoot * PeriodNo + i, WorkingTimeFrom)));
                 if (i != (assignmentNo - 1)) {
-                    timephasedData.Add(new XElement(Ns + "Finish", GetStringDateTime(levelFromRoot * 7 + i + 1, WorkingTimeFrom)));
+                    timephasedData.Add(new XElement(Ns + "Finish", GetStringDateTime(levelFromRoot * PeriodNo + i + 1, WorkingTimeFrom)));
                 } else {
-                    timephasedData.Add(new XElement(Ns + "Finish", GetStringDateTime(levelFromRoot * 7 + i, WorkingTimeTo)));
+                    timephasedData.Add(new XElement(Ns + "Finish", GetStringDateTime(levelFromRoot * PeriodNo + i, WorkingTimeTo)));
                 }
                 timephasedData.Add(new XElement(Ns + "Unit", 2));
                 // Each slice is written as "PT7H59M60S".
