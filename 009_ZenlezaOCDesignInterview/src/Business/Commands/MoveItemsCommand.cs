@@ -196,12 +196,12 @@ namespace Zenleza.OC.Design.Interview.Business.Commands {
         public override void Execute() {
             // References only need clearing when the move crosses pages; within one page every
             // referenced element is still reachable.
-            bool removeReferences = target.FindContainingPage() == source.FindContainingPage();
+            bool samePage = target.FindContainingPage() == source.FindContainingPage();
             // The flag is inverted: the remove clears references only for a cross-page move.
-            var removeCommand = new RemoveItemsCommand(nodesToMove, source) {RemoveReferences = !removeReferences};
+            var removeCommand = new RemoveItemsCommand(nodesToMove, source) {RemoveReferences = !samePage};
             // Visiting must come before the remove and add are queued, so the reference clears run
             // first and undo in reverse after them.
-            if (!removeReferences) {
+            if (!samePage) {
                 foreach (INode nodeToMove in nodesToMove) {
                     nodeToMove.Accept(this);
                 }
