@@ -170,8 +170,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes
             {
                 if (reference.Value != null)
                 {
-                    T t = reference.Value;
-                    yield return t;
+                    yield return reference.Value;
                 }
             }
         }
