@@ -102,7 +102,7 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
         }
 
         private static ProjectRequireInfo CreateSubLevelBasicInfo(int uId, string name, string outlineNo, int level, int outlineLevel) {
-            var subLevelInfo = new ProjectRequireInfo {
+            return new ProjectRequireInfo {
                                                           Uid = uId,
                                                           Text = name,
                                                           Level = level,
@@ -110,7 +110,6 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Exporter {
                                                           OutlineNo = outlineNo,
                                                           UniqueId = Guid.NewGuid()
                                                       };
-            return subLevelInfo;
         }
 
         private static void AddActivityForProjectRequireInfo(int uId, IDictionary<string, ProjectRequireInfo> dictionary, IWorkflowItem item, string outlineNo) {
