@@ -40,7 +40,7 @@ namespace Zenleza.OC.Design.Interview.Interface.Formdata
         {
             // All six attributes are required: a missing one makes the indexer return null, and
             // reading .Value then throws a NullReferenceException.
-            NamespaceInfo info = new NamespaceInfo
+            return new NamespaceInfo
                                      {
                 NamespaceFriendlyName =
                     nodeList.Item(i).Attributes["namespaceFriendlyName"].Value,
@@ -55,8 +55,6 @@ namespace Zenleza.OC.Design.Interview.Interface.Formdata
                     NamespaceURI =
                     nodeList.Item(i).Attributes["uri"].Value,
             };
-
-            return info;
         }
     }
 }
