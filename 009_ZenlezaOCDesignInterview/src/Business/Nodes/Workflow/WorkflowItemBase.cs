@@ -106,8 +106,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow
 
 			// Only predecessor UniqueIDs are stored, never the items themselves. They are resolved
 			// back to live items later, in PostImportProcessing, once the whole project exists.
-			var o = info.GetValue("_predecessors", typeof(string[]));
-			this._predecessorUniqueIds = (string[])o;
+			this._predecessorUniqueIds = (string[])info.GetValue("_predecessors", typeof(string[]));
 			this._cascadedResets = (bool[])info.GetValue("_cascadedResets", typeof(bool[]));
 		    _customData = (CustomDataCollection) info.GetValue("_customData", typeof (CustomDataCollection));
 		}
