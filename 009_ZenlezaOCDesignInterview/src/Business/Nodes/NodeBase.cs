@@ -1388,8 +1388,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes
 		/// <returns></returns>
 		public override string ToString()
 		{
-			var uniqueId = UniqueID;
-			return Group.ToFriendlyId(uniqueId);
+			return Group.ToFriendlyId(UniqueID);
 		}
 
 		protected virtual void Dispose(bool disposing)
