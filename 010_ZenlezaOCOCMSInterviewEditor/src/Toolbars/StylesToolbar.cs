@@ -46,7 +46,6 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Toolbars
 			// name. Notify the status bar with the error.
 			if (!CheckExistOrNot(fileName))
 			{
-				//Studio fix #18967.
 				//{...}cannot read back up the stylesheet.
 				if (File.Exists(this._lastGoodFileName))
 				{
@@ -96,7 +95,6 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Toolbars
 			this.UpdateCombo();
 			this._styleCombo.Width = 500;
 			this._styleCombo.Text = SettingsFacade.Instance.DefaultStyleSheet;
-			// Studio fix #18967.
             //Save last good css file name.
 			this._lastGoodFileName = this._styleCombo.Text;
 			this._styleCombo.CausesValidation = true;
