@@ -325,7 +325,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
             VariableLayoutElement eVarLayoutElement = e.Component as VariableLayoutElement;
 
             if (eVarLayoutElement != null)
-                ((INode)(((VariableLayoutElement)eVarLayoutElement).BaseElement)).IDChanged -= new EventHandler(BaseElement_TextChanged);
+                ((INode)(eVarLayoutElement.BaseElement)).IDChanged -= new EventHandler(BaseElement_TextChanged);
         }
 
         private void changeService_ComponentAdded(object sender, ComponentEventArgs e)
@@ -380,7 +380,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
                 // Renaming the component's site after the variable's Id makes the designer name
                 // match the variable.
                 eVarLayoutElement.Site.Name = eVarLayoutElement.BaseElement.Id;
-                ((VariableElement)((VariableLayoutElement)eVarLayoutElement).BaseElement).IDChanged += new EventHandler(BaseElement_TextChanged);
+                ((VariableElement)eVarLayoutElement.BaseElement).IDChanged += new EventHandler(BaseElement_TextChanged);
             }
         }
 
@@ -409,7 +409,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Controls
                 {
                     //  Force AddCommand to be the 1st executed in the transaction, otherwise resizing 
                     //  command may also be included in the transaction, but would be executed 1st, before the AddCommand executes, and hence not be able to resize anything
-                    _undoService.TransactionItems.Insert(0, new AddItemsCommand(eLayoutElement.BaseElement, parent.BaseElement, ((NodeCollection)parent.BaseElement.Children).Count, true));
+                    _undoService.TransactionItems.Insert(0, new AddItemsCommand(eLayoutElement.BaseElement, parent.BaseElement, parent.BaseElement.Children.Count, true));
                     // The "status" value of 1 marks the control as added through the transaction.
                     ControlMetaData.SetData(c, "status", 1);
                 }
