@@ -621,10 +621,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor
 
 					    // The shift brings the element's topmost part to the target row, keeping
 					    // the offsets between its parts.
-					    offset = offsetRow * container.BaseElement.GridSizeY - GetHighestPoint((ILayoutable) o);
+					    offset = offsetRow * container.BaseElement.GridSizeY - GetHighestPoint(o);
 					}
 
-					foreach (ILayoutElement element in ((ILayoutable) o).GetLayoutElements())
+					foreach (ILayoutElement element in o.GetLayoutElements())
 					{
 						IContainer tempControlContainer = ((IComponent) container).Site.Container;
 						tempControlContainer.Add((IComponent) element);
@@ -900,8 +900,8 @@ namespace Zenleza.OC.OCMS.InterviewEditor
 
 					// Integer division truncates, so a 95-pixel cell on a 10-pixel grid spans 9
 					// columns.
-					int neededWidth = (int) (cellWidth / gridX);
-					int neededHeight = (int) (cellHeight / gridY);
+					int neededWidth = cellWidth / gridX;
+					int neededHeight = cellHeight / gridY;
                     
 					if (neededWidth + col > columns + 1)
 					{
