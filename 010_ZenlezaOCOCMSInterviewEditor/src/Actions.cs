@@ -447,8 +447,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor
             System.Diagnostics.Trace.Assert(target != null);
 
             ILayoutContainer core = target.CoreLayoutElement;
-            IGroup group = new Group(id, text, core.GetLayoutPositioner(), defaultLayout);
-            return group;
+            return new Group(id, text, core.GetLayoutPositioner(), defaultLayout);
 		}
 
         /// <summary>
