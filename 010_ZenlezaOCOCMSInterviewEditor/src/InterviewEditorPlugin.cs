@@ -327,8 +327,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor
         /// <returns>The command to handle the open recent command.</returns>
         public ICommand CreateOpenRecentCommand(RecentInfoItem itemToCreate)
         {
-            ICommand retVal = new OpenRecentInterviewCommand(this, itemToCreate);
-            return retVal;
+            return new OpenRecentInterviewCommand(this, itemToCreate);
         }
 
         /// <summary>
