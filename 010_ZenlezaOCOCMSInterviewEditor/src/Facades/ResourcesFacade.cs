@@ -13,8 +13,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
         public static Stream GetFile(string fileName)
         {
             string filePath = "Zenleza.OC.OCMS.InterviewEditor." + fileName;
-            Stream bitmap = Assembly.GetExecutingAssembly().GetManifestResourceStream(filePath);
-            return bitmap;
+            return Assembly.GetExecutingAssembly().GetManifestResourceStream(filePath);
         }
     }
 }
