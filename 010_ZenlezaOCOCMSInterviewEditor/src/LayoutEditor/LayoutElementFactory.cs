@@ -36,9 +36,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.LayoutEditor
             // The lookup is case-sensitive and needs a public parameterless constructor. An
             // unknown type name gives null, and a type that is not an ILayoutElement throws on the
             // cast.
-            ILayoutElement le = (ILayoutElement) assembly.CreateInstance(layoutElementType, false);
-
-            return le;
+            return (ILayoutElement) assembly.CreateInstance(layoutElementType, false);
         }
     }
 }
