@@ -62,8 +62,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
             IContentEnvironment<IRootnode> contEnv = qew.GetContentEnvironment();
             if( contEnv != null && !contEnv.Name.StartsWith("file://"))
             {
-                string tmp = contEnv.Name.Replace("http://", "");
-                _server = tmp;
+                _server = contEnv.Name.Replace("http://", "");
             }
             // For file-based or missing environments the user is asked for a server unless one
             // with a loaded list is known; when that facade call returns true the edit ends with no change.
@@ -121,8 +120,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
             if (string.Compare(selected, "-------", StringComparison.OrdinalIgnoreCase) != 0)
             {
 
-                DataItemCollection newCollection = ServerDropdownFacade.Instance.GenerateDataItemCollection(selected, _collection, props.Node);
-                return newCollection;
+                return ServerDropdownFacade.Instance.GenerateDataItemCollection(selected, _collection, props.Node);
             }
             return null;
         }
