@@ -81,8 +81,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			}
 			if (env != null && !env.Name.StartsWith("file://"))
 			{
-				string server = env.Name.Replace("http://", "");
-				_server = server;
+				_server = env.Name.Replace("http://", "");
 			}
 			// A file-based or missing environment gives no server, so the user is asked to choose
 			// one; a true result means the choice was abandoned.
@@ -149,8 +148,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			// The separator entry yields no data items, so the edit returns null.
 			if (string.Compare(inputName, "-------", StringComparison.OrdinalIgnoreCase) != 0)
 			{
-                DataItemCollection collection = ServerDropdownFacade.Instance.GenerateDataItemCollection(inputName, _collection, uqsretproperty.Node);
-				return collection;
+                return ServerDropdownFacade.Instance.GenerateDataItemCollection(inputName, _collection, uqsretproperty.Node);
 			}
 
 			return null;
