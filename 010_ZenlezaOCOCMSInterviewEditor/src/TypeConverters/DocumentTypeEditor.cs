@@ -49,8 +49,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.TypeConverters
         {
             // A new List<DocumentType> is returned instead of editValue, so the property receives
             // a fresh list, and every item must be a DocumentType.
-            var list = value.Cast<DocumentType>().ToList();
-            return list;                                                                                                         
+            return value.Cast<DocumentType>().ToList();
         }
     }
 
