@@ -56,10 +56,10 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 				return null;
 			}
 
-			DynamicDropDownProperties uqsretproperty = (DynamicDropDownProperties)context.Instance;
+			DynamicDropDownProperties props = (DynamicDropDownProperties)context.Instance;
             
 			var dataSourceItemName = string.Empty;
-			var questionnaire = (Questionnaire)uqsretproperty.Node.FindRoot();
+			var questionnaire = (Questionnaire)props.Node.FindRoot();
 			// Falls back to the questionnaire's last server only when this editor has none yet.
 			if (string.IsNullOrEmpty(_server))
 			{
@@ -67,11 +67,11 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			}
 			IContentEnvironment<IRootnode> env = questionnaire.GetContentEnvironment();
             
-			if (uqsretproperty.DataSource != null && uqsretproperty.DataSource.Count >= 0)
+			if (props.DataSource != null && props.DataSource.Count >= 0)
 			{
-				if (!string.IsNullOrEmpty(uqsretproperty.DataSource.DataSourceName))
+				if (!string.IsNullOrEmpty(props.DataSource.DataSourceName))
 				{
-					dataSourceItemName = uqsretproperty.DataSource.DataSourceName;
+					dataSourceItemName = props.DataSource.DataSourceName;
 
 					if (env == null)
 					{
@@ -148,7 +148,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 			// The separator entry yields no data items, so the edit returns null.
 			if (string.Compare(inputName, "-------", StringComparison.OrdinalIgnoreCase) != 0)
 			{
-                return ServerDropdownFacade.Instance.GenerateDataItemCollection(inputName, _collection, uqsretproperty.Node);
+                return ServerDropdownFacade.Instance.GenerateDataItemCollection(inputName, _collection, props.Node);
 			}
 
 			return null;
