@@ -53,13 +53,13 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
 
             PropertyTypes.DynamicDropDownProperties props = (PropertyTypes.DynamicDropDownProperties)context.Instance;
             //we use the original interfaces
-            Questionnaire qew = (Questionnaire)props.Node.FindRoot();
+            Questionnaire questionnaire = (Questionnaire)props.Node.FindRoot();
             // The questionnaire's last used server is only a fallback when no server was
             // remembered yet.
             if( String.IsNullOrEmpty( _server ))
-                _server = qew.LastUsedServer;
+                _server = questionnaire.LastUsedServer;
 
-            IContentEnvironment<IRootnode> contEnv = qew.GetContentEnvironment();
+            IContentEnvironment<IRootnode> contEnv = questionnaire.GetContentEnvironment();
             if( contEnv != null && !contEnv.Name.StartsWith("file://"))
             {
                 _server = contEnv.Name.Replace("http://", "");
@@ -70,7 +70,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
             {
                 if (String.IsNullOrEmpty(_server) || !ServerDropdownFacade.Instance.HasServerOnCache(_server + ":datasource"))
                 {
-                    if (ServerDropdownFacade.Instance.GetContentEnvironment(qew, out contEnv, ref _server))
+                    if (ServerDropdownFacade.Instance.GetContentEnvironment(questionnaire, out contEnv, ref _server))
                     {
                         return null;
                     }
@@ -98,7 +98,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.UITypeEditors
                     }
                     else
                     {
-                        qew.LastUsedServer = string.Empty;
+                        questionnaire.LastUsedServer = string.Empty;
                         return null;
                     }
                 }
