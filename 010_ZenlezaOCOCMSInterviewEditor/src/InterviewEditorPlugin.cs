@@ -366,11 +366,11 @@ namespace Zenleza.OC.OCMS.InterviewEditor
             // conversion, keeping a free layout, or cancelling.
             if (interview.SavedVersion.Major < 3)
             {  
-                DialogResult test = MessageBox.Show(Properties.Resources.OldFormConvertionText, Properties.Resources.OldFormConvertionTitle,
+                DialogResult answer = MessageBox.Show(Properties.Resources.OldFormConvertionText, Properties.Resources.OldFormConvertionTitle,
                     MessageBoxButtons.YesNoCancel);
                 // "No" first marks every page as free layout, then builds the form with false as
                 // its third argument.
-                if (DialogResult.No == test)
+                if (DialogResult.No == answer)
                 {
                     // *** layout nodes in old questionnaire, set all pages to freelayout
                     foreach (IPage page in interview.Children)
@@ -381,14 +381,14 @@ namespace Zenleza.OC.OCMS.InterviewEditor
                                                   configService.GetConfigurationSection(ResourceDialogConfigSectionName, false),
                                                   false,true);
                 } 
-                else if(DialogResult.Yes == test)
+                else if(DialogResult.Yes == answer)
                 {
                     // "Yes" builds the form with true as its third argument.
                     form = new InterviewTreeForm(interview,
                                                  configService.GetConfigurationSection(ResourceDialogConfigSectionName, false),
                                                  true, true);
                 }
-                else if(DialogResult.Cancel == test)
+                else if(DialogResult.Cancel == answer)
                 {
                     // Cancel opens no editor; any other dialog result also leaves form null, and
                     // null is returned.
