@@ -45,20 +45,20 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 		private SettingsFacade()
 		{
 			//populate the instance variables
-			bool existingSettingsLoadedSuccessfully = false;
+			bool recreate = false;
 			// _LoadSettings returns false when there is no file or it could not be read; the flag
 			// is then set to true so the Servers, Files and Interviews tables are rebuilt from the
 			// registry.
 			if (!_LoadSettings()) 
 			{
-				existingSettingsLoadedSuccessfully = true;
+				recreate = true;
 				// Clear drops any rows a partial ReadXml left behind, so EnsureSettings adds
 				// defaults to empty tables rather than mixing them with half-read data.
 				_interviewSettings.Clear();
 			}
 			// Must run before the row lookups below: each table is given one default row when
 			// empty, so index 0 always exists afterwards.
-			EnsureSettings(existingSettingsLoadedSuccessfully);
+			EnsureSettings(recreate);
 			_settings = _interviewSettings.Settings[0];
 			_layoutWindow = _interviewSettings.LayoutWindow[0];
 			_scriptWindow = _interviewSettings.ScriptWindow[0];
