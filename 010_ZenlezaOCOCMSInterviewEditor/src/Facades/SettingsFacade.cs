@@ -74,7 +74,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 		/// </summary>
 		private  void EnsureSettings(bool recreate)
 		{
-			bool defaultHtmlLoadFailed = false;
+			bool showAllFilestoreProperties = false;
 
 			#region Settings Table
 			// An empty Settings table means nothing was loaded; one default row is added, with -1
@@ -84,7 +84,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Facades
 				string parentFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
 					"projecttemplates", "express_6.0");
 				string stylesheet = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Default Styles.css");
-				_interviewSettings.Settings.AddSettingsRow(-1, 5 , "SharkTeeth",ResourceLocationType.Server.ToString(),string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,stylesheet,parentFolder,defaultHtmlLoadFailed);
+				_interviewSettings.Settings.AddSettingsRow(-1, 5 , "SharkTeeth",ResourceLocationType.Server.ToString(),string.Empty,string.Empty,string.Empty,string.Empty,string.Empty,stylesheet,parentFolder,showAllFilestoreProperties);
 			}
 			#endregion
 
