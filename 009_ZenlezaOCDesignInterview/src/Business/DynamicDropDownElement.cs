@@ -52,7 +52,7 @@ namespace Zenleza.OC.Design.Interview.Business
     /// Default result limit of 50 applies only until a backend question or a stream supplies its
     /// own value.
     /// </summary>
-    private int _maxmimumNo = 50;
+    private int _maxmimumNo = DefaultValues.MaximumResultAmount;
     #endregion
 
     #region Properties

@@ -47,7 +47,7 @@ namespace Zenleza.OC.Design.Interview.Business
         private string _password = string.Empty;
         private bool _showTooltips = true;
         private bool _useDefaultText = true;
-        private int _maximumUploadSize = 1024;
+        private int _maximumUploadSize = DefaultValues.MaximumUploadSize;
 
         /// <summary>
         /// Each key read here must match a key written in GetObjectData. A missing key throws

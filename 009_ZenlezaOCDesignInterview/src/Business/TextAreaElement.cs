@@ -26,7 +26,7 @@ namespace Zenleza.OC.Design.Interview.Business
         /// <summary>
         /// The max length of an answer from this element
         /// </summary>
-        private int _maxLength = 32767;
+        private int _maxLength = DefaultValues.TextAreaMaxLength;
 
         /// <summary>
         /// Display character count or not?

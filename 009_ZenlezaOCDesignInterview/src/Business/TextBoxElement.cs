@@ -40,7 +40,7 @@ namespace Zenleza.OC.Design.Interview.Business
         /// <summary>
         /// the max length of an answer from this element
         /// </summary>
-        private int _maxLength = 255;
+        private int _maxLength = DefaultValues.MaxLength;
 
         /// <summary>
         /// Validation scheme
