@@ -264,9 +264,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             var questionnaireXmlNode = new QuestionnaireXmlBuilder().GenerateXmlDocument(questionnaire);
             // Only the inner XML of the generated questionnaire document is copied into the
             // resource element.
-            var document = CreateUploadDocument(questionnaireXmlNode.InnerXml);
-
-            return document;
+            return CreateUploadDocument(questionnaireXmlNode.InnerXml);
         }
 
         /// <summary>
@@ -540,8 +538,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             }
 
             var qdb = new QuestionnaireXmlBuilder();
-            var questionnaire = qdb.GetFromXml(resource);
-            return questionnaire;
+            return qdb.GetFromXml(resource);
         }
 
         
@@ -646,29 +643,22 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             }
 
             var reader = new XmlProjectReader();
-            var project = reader.Load(projectNode);
-            return project;
+            return reader.Load(projectNode);
         }
 
         public IEnumerable<ResourceInfo> GetProjectList(string searchString)
         {
-            IEnumerable<ResourceInfo> resources = GetResourceList(searchString, "project", null, null);
-
-            return resources;
+            return GetResourceList(searchString, "project", null, null);
         }
 
         public IEnumerable<ResourceInfo> GetProjectList(string searchString, string[] metadata)
         {
-            IEnumerable<ResourceInfo> resources = GetResourceList(searchString, "project", metadata, null);
-
-            return resources;
+            return GetResourceList(searchString, "project", metadata, null);
         }
 
         public IEnumerable<ResourceInfo> GetProjectList(string searchString, string[] metadata, string[] filters)
         {
-            IEnumerable<ResourceInfo> resources = GetResourceList(searchString, "project", metadata, filters);
-
-            return resources;
+            return GetResourceList(searchString, "project", metadata, filters);
         }
 
         #endregion
@@ -807,9 +797,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
             var datasourceRequestBody = new GetListOfInputParamsFromDataSourcesRequestBody(datasource, prefixInput);
             var datasourceResponse = WithoutSynchronizationContext(() => client.GetListOfInputParamsFromDataSources(new GetListOfInputParamsFromDataSourcesRequest(datasourceRequestBody)));
             // ToArray throws if the service returns a null result.
-            var paramList = datasourceResponse.Body.GetListOfInputParamsFromDataSourcesResult.ToArray();
-
-            return paramList;
+            return datasourceResponse.Body.GetListOfInputParamsFromDataSourcesResult.ToArray();
         }
 
         /// <summary>
