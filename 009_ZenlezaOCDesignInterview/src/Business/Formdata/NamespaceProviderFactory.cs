@@ -159,9 +159,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata
                                          where string.Compare(t.NamespaceFriendlyName, nameSpace, true) == 0
                                          select t.NamespaceURI;
 
-                var nameSPaceUri = possibleProcessIds.FirstOrDefault();
-
-                return nameSPaceUri;
+                return possibleProcessIds.FirstOrDefault();
             }
 
             public IEnumerable<NamespaceInfo> GetNamespaceInfoList()

@@ -122,12 +122,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
         {
             XmlDocument xDoc = StartReceiptGeneration(questionnaires,config, namspace, id, title);
             var formDataName = FormDataConstantResolver.GetReceiptFormDataName(id, partName);
-            var definition = new FormdataDefinition(
+            return new FormdataDefinition(
                 formDataName,
                 "Receipt",
                 xDoc.InnerXml,
                 new ContentId(formDataName, ContentTypeIds.Formdata));
-            return definition;
         }
 
     }

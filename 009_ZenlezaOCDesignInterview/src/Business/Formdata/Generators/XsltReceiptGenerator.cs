@@ -39,8 +39,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
                 formTitle,
                 xsltStylesheet,
                 xsltStylesheetName);
-            var result = new FormdataDefinition(formDataName, "XsltReceipt", doc.InnerXml, new ContentId(formDataName, ContentTypeIds.Formdata));
-            return result;
+            return new FormdataDefinition(formDataName, "XsltReceipt", doc.InnerXml, new ContentId(formDataName, ContentTypeIds.Formdata));
         }
 
         private static XmlDocument CreateXsltReceiptXml(

@@ -262,8 +262,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
 
                     // The name is paired with the root targetNamespace attribute, or with an empty
                     // namespace when the attribute is absent.
-                    XmlQualifiedName mainSchemaElementName = new XmlQualifiedName(mainSchemaElementAttribute.Value, targetNamespace);
-                    return mainSchemaElementName;
+                    return new XmlQualifiedName(mainSchemaElementAttribute.Value, targetNamespace);
                 }
             }
             // Reached only when the selected node is not an attribute.
@@ -320,8 +319,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Schema
 
                 if (mainSchemaElementAttribute != null)
                 {
-                    XmlQualifiedName mainSchemaElementName = new XmlQualifiedName(mainSchemaElementAttribute.Value, targetNamespace);
-                    return mainSchemaElementName;
+                    return new XmlQualifiedName(mainSchemaElementAttribute.Value, targetNamespace);
                 }
             }
             return null;
