@@ -129,8 +129,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             }
             var directory = Path.GetDirectoryName(pathRel[0].Remove(0, 7));
             var file = pathRel[1];
-            var fileName = Path.Combine(directory, file);
-            return fileName;
+            return Path.Combine(directory, file);
         }
 
         public bool Contains(ContentId contentId)

@@ -42,8 +42,7 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
         public static IFormatter CreateFormatter()
         {
-            IFormatter formatter = new BinaryFormatter();
-            return formatter;
+            return new BinaryFormatter();
         }
     }
 }
