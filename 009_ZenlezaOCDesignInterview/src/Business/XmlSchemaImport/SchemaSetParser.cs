@@ -606,7 +606,7 @@ namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
         /// </summary>
         private void AdjustGroupHeight(INode groupNode)
         {
-            int averageGroupHeight = 0;
+            int summedHeight = 0;
 
             foreach (INode node in groupNode.GetDescendants())
             {
@@ -615,13 +615,13 @@ namespace Zenleza.OC.Design.Interview.Business.XmlSchemaImport
                     // Layout elements are assumed to be Windows Forms controls. The cast throws if
                     // one is not.
                     System.Windows.Forms.Control control = (System.Windows.Forms.Control)(node as ILayoutable).CoreLayoutElement;
-                    averageGroupHeight += control.Height;
+                    summedHeight += control.Height;
                 }
             }
 
             // The group node itself must be layoutable. Otherwise the cast fails here.
             System.Windows.Forms.Control groupControl = (System.Windows.Forms.Control)(groupNode as ILayoutable).CoreLayoutElement;
-            groupControl.Height = (averageGroupHeight > groupControl.Height) ? averageGroupHeight : groupControl.Height;
+            groupControl.Height = (summedHeight > groupControl.Height) ? summedHeight : groupControl.Height;
         }
     }
 }
