@@ -55,16 +55,16 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 
     public class PurposeEventArgs : EventArgs
     {
-        private readonly Purpose _attrib;
+        private readonly Purpose _purpose;
 
         public PurposeEventArgs(Purpose purpose)
         {
-            _attrib = purpose;
+            _purpose = purpose;
         }
 
-        public Purpose Attrib
+        public Purpose Purpose
         {
-            get { return _attrib; }
+            get { return _purpose; }
         }
     }
     public static class PurposeServices
