@@ -37,9 +37,9 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Builders
 		protected override XmlDocument CreatStyleSheet(ReceiptExportType receiptType)
 		{
 		    // The resource name must match the namespace and folder of the embedded XSLT file.
-		    using (var streamReader = Assembly.GetExecutingAssembly().GetManifestResourceStream("Zenleza.OC.Design.Interview.Business.Formdata.Builders.QuestionnaireStyleSheet.xslt"))
+		    using (var resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Zenleza.OC.Design.Interview.Business.Formdata.Builders.QuestionnaireStyleSheet.xslt"))
 			{
-				var sr = new StreamReader(streamReader);
+				var sr = new StreamReader(resourceStream);
 				var styleSheetText = new StringBuilder(sr.ReadToEnd());
 				// The placeholder is plain text in the template. Every occurrence is replaced by
 				// the stylesheet id of the given receipt type before the text is parsed as XML.
