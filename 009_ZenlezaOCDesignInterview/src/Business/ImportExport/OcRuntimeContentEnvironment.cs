@@ -402,10 +402,10 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         protected ContentVersionProvider CreateContentVersionProvider(IRootnode item, IEnumerable<ContentId> referencedItems)
         {
             NamespaceProviderFactory.Instance.ClearCache();
-            IEnumerable<ContentId> contentVersionProvider = GetList(ContentTypeIds.Formdata, "");
+            IEnumerable<ContentId> formdataIds = GetList(ContentTypeIds.Formdata, "");
             if (EnableCaching)
             {
-                foreach (var contentId in contentVersionProvider)
+                foreach (var contentId in formdataIds)
                 {
                     if (!Cache.ContainsKey(contentId))
                     {
@@ -420,7 +420,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
             // The referenced items must not be null here. Callers pass the result of a successful
             // save.
             provider.AddRange(referencedItems);
-            provider.AddRange(contentVersionProvider);
+            provider.AddRange(formdataIds);
             return provider;
         }
 
