@@ -216,7 +216,7 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
 
         var environment = new OcRuntimeContentEnvironment(ocServerName, url);
 
-        var reader = new OcWsContentLocation(ocServerName,
+        var ocWsLocation = new OcWsContentLocation(ocServerName,
                                           adminService.Transport,
                                           adminService.Resource,
                                           adminService.Port,
@@ -227,9 +227,9 @@ namespace Zenleza.OC.Design.Interview.Business.ImportExport
         var infoPathContentLocation =
             new InfoPathWsContentLocation("http://" + ocServerName);
 
-        // Projects and questionnaires share one reader but get separate stores.
-        environment.AddContentStore(new RuntimeContentStore<OcWsContentLocation>(ContentTypeIds.Project, reader, c));
-        environment.AddContentStore(new RuntimeContentStore<OcWsContentLocation>(ContentTypeIds.Questionnaire, reader, c));
+        // Projects and questionnaires share one location but get separate stores.
+        environment.AddContentStore(new RuntimeContentStore<OcWsContentLocation>(ContentTypeIds.Project, ocWsLocation, c));
+        environment.AddContentStore(new RuntimeContentStore<OcWsContentLocation>(ContentTypeIds.Questionnaire, ocWsLocation, c));
 
         environment.AddWebService(
             new WsContentLocation(ocServerName, scriptService.Resource, scriptService.Port, scriptService.Transport), c, ContentTypeIds.Script);
