@@ -163,7 +163,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata
 		/// </summary>
 		internal virtual List<FormdataBuilder> GetBuilders(ISigningActivity activity, IContentEnvironment<IContentItem> targetEnvironment, IContentVersionProvider versionProvider)
 		{
-			var formdataBuilders = new List<FormdataBuilder>
+			return new List<FormdataBuilder>
 			{
 				new DataSubmittionActivitySingleSchemaExportFormdataBuilder(activity, targetEnvironment)
 				, new DataSubmittionActivityOioAssemblerFormDataBuilder(activity, targetEnvironment)
@@ -174,33 +174,29 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata
 				// AggregateFormdataBuilders are used when generating Mapping outputs that outputs.. well, an aggregate for the transaction. Need to be last.
 				, new AggregateFormdataBuilder(activity)
 			};
-
-			return formdataBuilders;
 		}
 
 		internal virtual List<FormdataBuilder> GetBuilders(IInfoPathActivity activity, IContentEnvironment<IContentItem> targetEnvironment, IContentVersionProvider versionProvider)
 		{
-			var formdataBuilders = new List<FormdataBuilder>
+			return new List<FormdataBuilder>
 			{
 				new SchemaExportFormdataBuilder<IInfoPathActivity>(activity, targetEnvironment, versionProvider)
 				, new InfoPathReceiptFormdataBuilder(activity, versionProvider)
 			};
-            return formdataBuilders;
         }
 		
         internal virtual List<FormdataBuilder> GetBuilders(ICustomInterviewActivity activity, IContentEnvironment<IContentItem> targetEnvironment, IContentVersionProvider versionProvider)
 		{
-			var formdataBuilders = new List<FormdataBuilder>
+			return new List<FormdataBuilder>
 			{
 				new SchemaExportFormdataBuilder<IDataCollectionActivity>(activity, targetEnvironment, versionProvider, false)
 				, new QuestionnaireReceiptFormdataBuilder(activity, targetEnvironment, versionProvider)
 			};
-            return formdataBuilders;
         }
 
         internal virtual List<FormdataBuilder> GetBuilders(IDataSubmitActivity activity, IContentEnvironment<IContentItem> targetEnvironment, IContentVersionProvider versionProvider)
 		{
-			var formdataBuilders = new List<FormdataBuilder>
+			return new List<FormdataBuilder>
 			{
 				new DataSubmittionActivitySingleSchemaExportFormdataBuilder(activity, targetEnvironment)
 				, new DataSubmittionActivityOioAssemblerFormDataBuilder(activity, targetEnvironment)
@@ -211,7 +207,6 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata
 				// AggregateFormdataBuilders are used when generating Mapping outputs that outputs.. well, an aggregate for the transaction. Need to be last.
 				, new AggregateFormdataBuilder(activity)
 			};
-            return formdataBuilders;
         }
     }
 }
