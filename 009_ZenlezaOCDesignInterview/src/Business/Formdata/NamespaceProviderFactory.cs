@@ -211,7 +211,7 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata
             /// </summary>
             public static NamespaceInfo CreateDefaultNamespace()
             {
-                var defaultNamespaceInfo = new NamespaceInfo()
+                return new NamespaceInfo()
                 {
                     AuthorityLogo = DEFAULT_AUTHORITY_LOGO,
                     AuthorityName = DEFAULT_AUTHORITY_NAME,
@@ -220,8 +220,6 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata
                     SchemaPath = DEFAULT_SCHEMAPATH,
                     NamespaceURI = DEFAULT_NAMESPACE_URI
                 };
-
-                return defaultNamespaceInfo;
             }
         }
     }

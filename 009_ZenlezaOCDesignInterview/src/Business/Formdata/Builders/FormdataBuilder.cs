@@ -210,13 +210,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Builders
 
         private SchemaFormData CreateSchemaFormdata(XmlQualifiedName rootSchemaElementName)
         {
-            var formdata = new SchemaFormData()
+            return new SchemaFormData()
                                {
                                    RootElementName = rootSchemaElementName,
                                    DefaultFileName = this.Name
                                };
-
-            return formdata;
         }
 
         /// <summary>

@@ -71,12 +71,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
 
             XmlDocument xDoc = StartAggregateGeneration(id, partName, fragment);
 
-            var definition = new FormdataDefinition(
+            return new FormdataDefinition(
                 formDataName,
                 "Aggregate",
                 xDoc.InnerXml,
                 new ContentId(formDataName, ContentTypeIds.Formdata));
-            return definition;
         }
 
     }

@@ -47,13 +47,11 @@ namespace Zenleza.OC.Design.Interview.Business.Formdata.Generators
 
             string formDataName = FormDataConstantResolver.GetAggReceiptFormDataName(formId);
 
-            var definition = new FormdataDefinition(
+            return new FormdataDefinition(
                 formDataName,
                 "AggregateReceipt",
                 xDoc.InnerXml,
                 new ContentId(formDataName, ContentTypeIds.Formdata));
-
-            return definition;
         }
 
 
