@@ -641,7 +641,7 @@ namespace Zenleza.OC.Design.Interview.Business
         /// </summary>
         QuestionnaireQuestion _CreateSignQuestion(string name, int sortorder, string varname, string cp)
         {
-            var cQuestion = new QuestionnaireQuestion
+            return new QuestionnaireQuestion
             {
                 Name = (Parent is IGroup ? Parent.UniqueID + ":-" : String.Empty) + this.Id + ":-" + name,
                 Text = name,
@@ -652,7 +652,6 @@ namespace Zenleza.OC.Design.Interview.Business
                 SetProjectVariable = varname != String.Empty,
                 GetProjectVariable = varname != String.Empty,
             };
-            return cQuestion;
         }
 
     }

@@ -246,13 +246,12 @@ namespace Zenleza.OC.Design.Interview.Business.Services
         /// </summary>
         private static ResourceRequestDescriptor CreateResourceRequestDescriptor(string resourceName, string resourceType)
         {
-            var resourceRequestDescriptor = new ResourceRequestDescriptor
+            return new ResourceRequestDescriptor
                                             {
                                                 ResourceName = resourceName,
                                                 ResourceType = resourceType,
                                                 IncludeNestedResources = false
                                             };
-            return resourceRequestDescriptor;
         }
 
         #endregion
