@@ -198,15 +198,15 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 		/// </summary>
 		private static void _ConvertOldStyleStreamerPage(QuestionnairePage page, ocf.Interface.IQuestionnaire interviewNode, PageCustomProperties pageProperties, DefaultLayoutStore defaultLayout)
 		{
-			ocf.Business.Nodes.Interview.Page backendPage;
-			backendPage = new ocf.Business.Nodes.Interview.Page(page);
-			interviewNode.Add(backendPage);
-			layout.ILayoutPositioner positioner = backendPage.CoreLayoutElement.GetLayoutPositioner();
+			ocf.Business.Nodes.Interview.Page designerPage;
+			designerPage = new ocf.Business.Nodes.Interview.Page(page);
+			interviewNode.Add(designerPage);
+			layout.ILayoutPositioner positioner = designerPage.CoreLayoutElement.GetLayoutPositioner();
 
 			StreamerElement streamerElement;
 			streamerElement = new StreamerElement("ID1","",positioner, defaultLayout);
 			streamerElement.ExportName = pageProperties.ExportName;
-			backendPage.Add(streamerElement);
+			designerPage.Add(streamerElement);
 		}
 
 		/// <summary>
@@ -215,13 +215,13 @@ namespace Zenleza.OC.Design.Interview.Business.Services
 		/// </summary>
 		private static void _ConvertOldStyleSigningPage(QuestionnairePage page, ocf.Interface.IQuestionnaire interviewNode, PageCustomProperties pageProperties, DefaultLayoutStore defaultLayout)
 		{
-			ocf.Business.Nodes.Interview.Page backendPage;
-			backendPage = new ocf.Business.Nodes.Interview.Page(page);
-			interviewNode.Add(backendPage);
-			layout.ILayoutPositioner positioner = backendPage.CoreLayoutElement.GetLayoutPositioner();
+			ocf.Business.Nodes.Interview.Page designerPage;
+			designerPage = new ocf.Business.Nodes.Interview.Page(page);
+			interviewNode.Add(designerPage);
+			layout.ILayoutPositioner positioner = designerPage.CoreLayoutElement.GetLayoutPositioner();
 			SignAppletElement signAppletElement;
 			signAppletElement = new SignAppletElement("ID1","", positioner, defaultLayout);
-			backendPage.Add(signAppletElement);
+			designerPage.Add(signAppletElement);
 			// Both variable names are left empty; only the export name is carried over.
 			signAppletElement.CollectionIDVariableName = "";
 			signAppletElement.ReceiptIdVariableName ="";
