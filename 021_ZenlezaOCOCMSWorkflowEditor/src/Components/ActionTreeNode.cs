@@ -149,20 +149,17 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 		/// </summary>
 		public ICommand GetCutCommand() 
 		{
-			CutItemBaseCommand cmd = new CutItemBaseCommand(_action);
-			return cmd;
+			return new CutItemBaseCommand(_action);
 		}
 
 		public ICommand GetCopyCommand() 
 		{
-			CopyItemBaseCommand cmd = new CopyItemBaseCommand(_action);
-			return cmd;
+			return new CopyItemBaseCommand(_action);
 		}
 
 		public ICommand GetPasteCommand() 
 		{
-			PasteItemBaseCommand cmd = new PasteItemBaseCommand(_action);
-			return cmd;
+			return new PasteItemBaseCommand(_action);
 		}
 
 		#endregion

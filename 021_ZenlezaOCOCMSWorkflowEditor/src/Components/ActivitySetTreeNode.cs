@@ -172,20 +172,17 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 
 		public ICommand GetCutCommand() 
 		{
-			CutItemBaseCommand cmd = new CutItemBaseCommand(_activitySet);
-			return cmd;
+			return new CutItemBaseCommand(_activitySet);
 		}
 
 		public ICommand GetCopyCommand() 
 		{
-			CopyItemBaseCommand cmd = new CopyItemBaseCommand(_activitySet);
-			return cmd;
+			return new CopyItemBaseCommand(_activitySet);
 		}
 
 		public ICommand GetPasteCommand() 
 		{
-			PasteItemBaseCommand cmd = new PasteItemBaseCommand(_activitySet);
-			return cmd;
+			return new PasteItemBaseCommand(_activitySet);
 		}
 
 		#endregion
@@ -241,15 +238,13 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 			// Effect of None returns null so that no command runs.
 			if((e.Effect & DragDropEffects.Move) == DragDropEffects.Move) 
 			{
-				CutPasteItemBaseCommand cmd = new CutPasteItemBaseCommand(
+				return new CutPasteItemBaseCommand(
 					activity, _activitySet);
-				return cmd;
 			}
 			else if((e.Effect & DragDropEffects.Copy) == DragDropEffects.Copy) 
 			{
-				CopyPasteItemBaseCommand cmd = new CopyPasteItemBaseCommand(
+				return new CopyPasteItemBaseCommand(
 					activity, _activitySet);
-				return cmd;
 			}
 			return null;
 		}

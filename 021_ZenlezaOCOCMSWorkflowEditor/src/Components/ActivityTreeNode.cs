@@ -131,8 +131,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 
         public ICommand GetPasteCommand()
         {
-            PasteItemBaseCommand temp = new PasteItemBaseCommand(this._activity);
-            return temp;
+            return new PasteItemBaseCommand(this._activity);
         }
 
         #endregion

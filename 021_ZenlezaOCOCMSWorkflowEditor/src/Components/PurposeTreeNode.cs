@@ -89,23 +89,20 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
         /// </summary>
         public OperationInfo CanCut()
         {
-            OperationInfo info = new OperationInfo(false,string.Empty,string.Empty,
+            return new OperationInfo(false,string.Empty,string.Empty,
                     ResourceFacade.Instance.GetString("Menu.Edit.Cut"));
-            return info;
         }
 
         public OperationInfo CanCopy()
         {
-            OperationInfo info = new OperationInfo(false,string.Empty,string.Empty,
+            return new OperationInfo(false,string.Empty,string.Empty,
                     ResourceFacade.Instance.GetString("Menu.Edit.Copy"));
-            return info;
         }
 
         public OperationInfo CanPaste()
         {
             // Paste is asked with the purpose as target, while GetPasteCommand returns null.
-            OperationInfo info = new OperationInfo(ClipboardFacade.Instance.CanPaste(_purpose), string.Empty, string.Empty, ResourceFacade.Instance.GetString("Menu.Edit.Paste"));
-            return info;
+            return new OperationInfo(ClipboardFacade.Instance.CanPaste(_purpose), string.Empty, string.Empty, ResourceFacade.Instance.GetString("Menu.Edit.Paste"));
         }
 
         public ICommand GetCutCommand()

@@ -37,24 +37,21 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Components
 
         public OperationInfo CanCut()
         {
-            OperationInfo info = new OperationInfo(false,string.Empty,string.Empty,
+            return new OperationInfo(false,string.Empty,string.Empty,
                 ResourceFacade.Instance.GetString("Menu.Edit.Cut"));
-            return info;
         }
 
         public OperationInfo CanCopy()
         {
-            OperationInfo info = new OperationInfo(false,string.Empty,string.Empty,
+            return new OperationInfo(false,string.Empty,string.Empty,
                 ResourceFacade.Instance.GetString("Menu.Edit.Copy"));
-            return info;
         }
 
         public OperationInfo CanPaste()
         {
             // Paste is enabled only when the clipboard holds something this project can take.
-            OperationInfo info = new OperationInfo(ClipboardFacade.Instance.CanPaste(_prj),string.Empty ,string.Empty,
+            return new OperationInfo(ClipboardFacade.Instance.CanPaste(_prj),string.Empty ,string.Empty,
                 ResourceFacade.Instance.GetString("Menu.Edit.Paste"));
-            return info;
         }
 
         public ICommand GetCutCommand()
