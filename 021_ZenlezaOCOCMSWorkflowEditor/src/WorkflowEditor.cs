@@ -105,8 +105,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
             else if (obj is ProjectRole)
             {
                 // Roles have no editor of their own and use the general named-entity editor.
-                var tmp = new NamedEntityEditor {DataSource = (NamedEntity) obj, CommandStack = commandStack };
-                return tmp;
+                return new NamedEntityEditor {DataSource = (NamedEntity) obj, CommandStack = commandStack };
             }
             else
                 return null;
@@ -135,8 +134,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 
         public ICommand CreateOpenRecentCommand(RecentInfoItem itemToCreate)
         {
-            ICommand tmp = new OpenRecentWorkflowCommand(this, itemToCreate);
-            return tmp;
+            return new OpenRecentWorkflowCommand(this, itemToCreate);
         }
 
         private ToolStripMenuItem _resentMenu;
