@@ -218,8 +218,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 		private static Project openOldFormat(string file)
 		{
 			FileProjectReader reader = new FileProjectReader();
-			Project proj = reader.Load(file);
-			return proj;
+			return reader.Load(file);
 		}
 
 		private static IInterviewProxy deserializeProxy(XmlElement proxyElement)

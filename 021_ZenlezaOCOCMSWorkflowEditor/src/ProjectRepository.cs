@@ -656,9 +656,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 			reader.WebServiceCredentials = credentials.ToWebServiceCredentials();
 			string projectTypeName=ConfigurationManager.AppSettings[ProjectResourceTypeKey];
 
-			ResourceDescriptor[] projects = reader.GetResourceList(securityToken, projectTypeName, searchString);
-
-			return projects;
+			return reader.GetResourceList(securityToken, projectTypeName, searchString);
 		}
 
 		/// <summary>

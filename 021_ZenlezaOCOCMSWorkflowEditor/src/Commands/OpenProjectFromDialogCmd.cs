@@ -246,9 +246,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
                     throw new OnlineConsultantLoginException(result);
                 }
 
-                ResourceDescriptor[] list = ProjectRepository.GetProjectList(server, credentials,sessionId, search);
-                
-                return list;
+                return ProjectRepository.GetProjectList(server, credentials,sessionId, search);
             }
             catch (UriFormatException err)
             {
@@ -316,8 +314,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
         protected override ResourceSelector GetResourceSelector(GetResourcesFromFilesDelegate getResourcesFromFilesDelegate, GetResourcesFromServerDelegate getResourcesFromServerDelegate)
         {
             // The file browser only offers .xml files.
-            var rs = new ProjectSelector(getResourcesFromServerDelegate, getResourcesFromFilesDelegate, _configuration) { FileFilter = "Xml Files |*.xml" };
-            return rs;
+            return new ProjectSelector(getResourcesFromServerDelegate, getResourcesFromFilesDelegate, _configuration) { FileFilter = "Xml Files |*.xml" };
         }
 
         #endregion
