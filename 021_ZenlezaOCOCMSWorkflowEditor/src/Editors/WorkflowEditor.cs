@@ -3293,10 +3293,10 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                     }
                     else
                     {
-                        IInterviewProxy y = ProxyList.Instance[this._workflow, (Activity)activityNode.Activity];
+                        IInterviewProxy y = ProxyList.Instance[this._workflow, activityNode.Activity];
                         if (y == null)
                         {
-                            activityNode.Nodes[0].Text = ((Activity)activityNode.Activity).PlanningRef;
+                            activityNode.Nodes[0].Text = activityNode.Activity.PlanningRef;
                         }
                         else
                         {
