@@ -2209,11 +2209,11 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 			// save in ToolBar_ButtonClick. Changing the toolbar images changes this mapping.
 			foreach (ToolBarButton b in _toolBar.Buttons)
 			{
-				if (b.ImageIndex == 2)
+				if (b.ImageIndex == ToolBarRepository.Icon_Down_Arrow_Idx)
 				{
 					b.Enabled = _canMoveDown;
 				}
-				else if (b.ImageIndex == 1)
+				else if (b.ImageIndex == ToolBarRepository.Icon_Up_Arrow_Idx)
 				{
 					b.Enabled = _canMoveUp;
 				}
@@ -3418,14 +3418,14 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
 		{
 			switch (e.Button.ImageIndex)
 			{
-				case 1:
+				case ToolBarRepository.Icon_Up_Arrow_Idx:
 					moveItemUp();
 					break;
-				case 2:
+				case ToolBarRepository.Icon_Down_Arrow_Idx:
 					moveItemDown();
 					break;
 				// 0 saves through the same read-only check as the menu.
-				case 0:
+				case ToolBarRepository.Icon_Save_Idx:
 					saveWorkflow();
 					break;
 			}
