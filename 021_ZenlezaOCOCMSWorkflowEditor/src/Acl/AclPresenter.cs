@@ -296,8 +296,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Acl
 			int[] dataGridSelectedRows = GetDataGridSelectedRows(aclDataGrid);
 			AclViewEntry[] array = aclView.Entries.ToArray();
 			ArrayList arrayList = new ArrayList();
-			int[] array2 = dataGridSelectedRows;
-			foreach (int index in array2)
+			foreach (int index in dataGridSelectedRows)
 			{
 				if (array[index].InheritedPermission.IsEmpty)
 				{
