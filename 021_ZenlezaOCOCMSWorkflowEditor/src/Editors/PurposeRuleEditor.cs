@@ -1090,9 +1090,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                 ((RuleItemTreeNode) _ruleTree.SelectedNode).Item;
 
             // Each click flips the negation of the selected separator.
-            bool val = ! item.Negate;
-
-            item.Negate = val;
+            item.Negate = ! item.Negate;
         }
 
         private void _displaySubExpressionInTreeCheck_CheckedChanged(object sender, EventArgs e)
