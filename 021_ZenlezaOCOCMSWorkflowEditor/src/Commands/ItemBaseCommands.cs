@@ -690,7 +690,7 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands {
 		public void Undo() {
 			// Both branches remove the pasted item from _target's children.
 			if (_target is Project)
-				((ItemBase)_target).Children.Remove(_item);
+				_target.Children.Remove(_item);
 			else
 				_target.Children.Remove(_item);
 
