@@ -32,9 +32,9 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 		{
 			// Entries are re-added at the end of the collection, so their original positions are
 			// not restored.
-			foreach (AclEntry exCmd in _deletedItems)
+			foreach (AclEntry entry in _deletedItems)
 			{
-				_item.Acl.Entries.Add(exCmd);
+				_item.Acl.Entries.Add(entry);
 			}
 			_deletedItems.Clear();
 		}
@@ -55,14 +55,14 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Commands
 		{
 			// Matches are collected first and removed in a second pass, because removing while
 			// enumerating the entries would change the collection under the loop.
-			foreach (AclEntry exCmd in _item.Acl.Entries)
+			foreach (AclEntry entry in _item.Acl.Entries)
 			{
-				if (exCmd.Role == _role)
-					_deletedItems.Add( exCmd );
+				if (entry.Role == _role)
+					_deletedItems.Add( entry );
 			}
-			foreach (AclEntry exCmd in _deletedItems)
+			foreach (AclEntry entry in _deletedItems)
 			{
-				_item.Acl.Entries.Remove( exCmd );
+				_item.Acl.Entries.Remove( entry );
 			}
 		}
 
