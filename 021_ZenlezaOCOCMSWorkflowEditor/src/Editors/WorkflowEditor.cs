@@ -3293,14 +3293,14 @@ namespace Zenleza.OC.OCMS.WorkflowEditor.Editors
                     }
                     else
                     {
-                        IInterviewProxy y = ProxyList.Instance[this._workflow, activityNode.Activity];
-                        if (y == null)
+                        IInterviewProxy proxy = ProxyList.Instance[this._workflow, activityNode.Activity];
+                        if (proxy == null)
                         {
                             activityNode.Nodes[0].Text = activityNode.Activity.PlanningRef;
                         }
                         else
                         {
-                            activityNode.Nodes[0].Text = y.DisplayName;
+                            activityNode.Nodes[0].Text = proxy.DisplayName;
                         }
                     }
                 }
