@@ -14,19 +14,19 @@ namespace Zenleza.OC.Security.OC
     internal class OCProjectSecurityInspector : IProjectSecurityInspector
     {
         private readonly IProjectSecurityInspector _internalInspector;
-        private readonly ISecurityContext _securityContext;
+        private readonly IOcExecutionContext _executionContext;
 
-        public OCProjectSecurityInspector(IProjectSecurityInspector internalInspector, ISecurityContext securityContext)
+        public OCProjectSecurityInspector(IProjectSecurityInspector internalInspector, IOcExecutionContext executionContext)
         {
             this._internalInspector = internalInspector;
-            this._securityContext = securityContext;
+            this._executionContext = executionContext;
         }
 
         public bool UserIsInRole(IProjectRole role)
         {
-            // The logon id from this security context is decoded from base 64 and sent as the raw
-            // token, so it must be a base-64 string or FormatException is thrown.
-            byte[] securityTokenBytes = Convert.FromBase64String(this._securityContext.GetLogonId());
+            // The context's base-64 security token is decoded and sent as the raw token; the logon
+            // id is the login's number, not the token.
+            byte[] securityTokenBytes = Convert.FromBase64String(this._executionContext.SecurityToken);
 
             // The cast expects the procedure to return a non-null boolean; a null or other type
             // throws InvalidCastException.
