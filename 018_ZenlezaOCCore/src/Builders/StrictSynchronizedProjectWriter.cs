@@ -27,15 +27,15 @@ namespace Zenleza.OC.Core.Builders
         public void Save(IProject project)
         {
             string resourceName = ResourceNames.GetResourceNameForWorkflowInstance(project.ProjectId);
+            // Wait comes before the try, so DoneWithResource only runs for a lock that was
+            // acquired.
+            _locker.WaitForResource(resourceName);
             try
             {
-                _locker.WaitForResource(resourceName);
                 _internalWriter.Save(project);
             }
             finally
             {
-                // Runs even if WaitForResource throws, so DoneWithResource may be called for a
-                // lock that was never acquired.
                 _locker.DoneWithResource(resourceName);
             }
         }
