@@ -215,10 +215,11 @@ namespace Zenleza.OC.Core
         {
             // The purposes, roles and variables collections start empty rather than null, so
             // ProjectPurposes, Roles and Variables can be read without throwing straight after
-            // initialisation. Both dates get the current UTC time.
+            // initialisation. Both dates get the current UTC time. Roles goes through its setter,
+            // so roles added later forward their membership events.
             InitNew(this, null);
             _projectPurposes = new NamedEntityCollection();
-            _roles = new NamedEntityCollection();
+            Roles = new NamedEntityCollection();
             ProjectVariables = new ProjectVariablesCollection(null);
             _dateModified = DateTime.UtcNow;
             _dateCreated = DateTime.UtcNow;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
@@ -6,6 +7,8 @@ using Xunit;
 using Zenleza.OC.Core;
 using Zenleza.OC.Core.Builders;
 using Zenleza.OC.Shared;
+using Zenleza.OC.Shared.Eventing;
+using Zenleza.OC.Tests.Security;
 
 namespace Zenleza.OC.Tests.Core
 {
@@ -104,6 +107,23 @@ namespace Zenleza.OC.Tests.Core
             Assert.Null(action.Url);
             project.Variables["ReturnUrl"] = "http://127.0.0.1/done";
             Assert.Equal("http://127.0.0.1/done", action.Url);
+        }
+
+        [Fact]
+        public void NewProject_ForwardsRoleMembershipEvents()
+        {
+            var events = new EventManager();
+            var fired = new List<string>();
+            events[EventNames.OnAddUserToRole].AddListener((sender, e) => fired.Add("added"));
+            events[EventNames.OnRemoveUserFromRole].AddListener((sender, e) => fired.Add("removed"));
+            Project project = CreateProject(Fake.Of<IOcExecutionContext>("get_Events", events));
+            var role = (ProjectRole)project.Roles.Single();
+            var user = Fake.Of<IOCUser>("get_ID", 7L);
+
+            role.AddUserToRole(user);
+            role.RemoveUserFromRole(user);
+
+            Assert.Equal(new[] { "added", "removed" }, fired);
         }
 
         [Fact]
