@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using Zenleza.OC.Core.CustomProperties.Exceptions;
 using System.Collections;
 
@@ -14,6 +15,8 @@ namespace Zenleza.OC.Core.CustomProperties
         public ProjectCustomProperties(CustomProperties Definition) : base(Definition) {}
 
         public ProjectCustomProperties() {}
+
+        protected ProjectCustomProperties(SerializationInfo info, StreamingContext context) : base(info, context) {}
         #endregion
 
         #region Public Properties

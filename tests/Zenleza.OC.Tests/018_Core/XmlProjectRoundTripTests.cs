@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Xml;
 using Xunit;
 using Zenleza.OC.Core;
 using Zenleza.OC.Core.Builders;
+using Zenleza.OC.Core.CustomProperties;
 using Zenleza.OC.Shared;
 using Zenleza.OC.Shared.Eventing;
 using Zenleza.OC.Tests.Security;
@@ -146,6 +149,19 @@ namespace Zenleza.OC.Tests.Core
             }
 
             Assert.True(review.Active);
+        }
+
+        [Fact]
+        public void ProjectCustomProperties_ReadBackFromBinarySerialization()
+        {
+            var formatter = new BinaryFormatter();
+            using (var stream = new MemoryStream())
+            {
+                formatter.Serialize(stream, new ProjectCustomProperties { MenuLabel = "Start" });
+                stream.Position = 0;
+
+                Assert.Equal("Start", ((ProjectCustomProperties)formatter.Deserialize(stream)).MenuLabel);
+            }
         }
 
         [Fact]
