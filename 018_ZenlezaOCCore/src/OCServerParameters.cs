@@ -119,9 +119,9 @@ namespace Zenleza.OC.Core
             }
             set
             {
-                // Only strings or null are accepted, since the value is stored as text in the
-                // database.
-                if (value is string || value == null)
+                // Only strings are accepted, since the value is stored as text in the database;
+                // a null value could not be loaded back as a parameter.
+                if (value is string)
                 {
                     Parameters[key] = value;
                     _sysParams[(string)key] = new OCServerParameter((string)key, (string)value, "");
