@@ -439,7 +439,7 @@ namespace Zenleza.OC.Design.Common.LegacyFramework
         /// <returns>The requested Menuitem.</returns>
         public virtual ToolStripMenuItem AddMenuItem(ToolStripMenuItem parent, string name, string text, Keys shortCut, string namedCommand, object commandCreator, object menuCreator, int mergeOrder, bool getExisting)
         {
-            ICommand cmd = null;
+            ICommand cmd = this._commands.GetNamedCommand(namedCommand, commandCreator);
             return this.AddMenuItem(parent, name, text, shortCut, cmd, menuCreator, mergeOrder, getExisting, null);
         }
 

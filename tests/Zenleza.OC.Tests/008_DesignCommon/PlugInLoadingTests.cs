@@ -103,5 +103,26 @@ namespace Zenleza.OC.Tests.DesignCommon
             Assert.Same(added, host.GetMenuItem("Tools", creator));
             Assert.Same(added, host.AddMenuItem(null, "Tools", "Tools", Keys.None, null, creator, 0, true, null));
         }
+
+        private sealed class CountingCommand : ICommand
+        {
+            public int Runs;
+            public bool ModifiesState { get { return false; } }
+            public void Execute() { Runs++; }
+        }
+
+        [Fact]
+        public void AddMenuItem_ByNamedCommand_RunsTheRegisteredCommandOnClick()
+        {
+            TestHost host = new TestHost();
+            object creator = new object();
+            CountingCommand command = new CountingCommand();
+            host.Commands.AddNamedCommand(command, creator, "Save");
+
+            ToolStripMenuItem item = host.AddMenuItem(null, "mnuSave", "Save", Keys.None, "Save", creator, creator, 0);
+            item.PerformClick();
+
+            Assert.Equal(1, command.Runs);
+        }
     }
 }
