@@ -229,8 +229,13 @@ namespace Zenleza.OC.SchemaFunctionality.SchemaTransformations
             {
                 NumberFormatInfo info = internalCultureInfo.NumberFormat;
                 // A leading space or a culture-specific negative sign is not "-", so such input
-                // passes the prefix check and parses as negative.
+                // passes the prefix check and parses as negative; it is rejected here.
                 result = Int32.Parse(inputData, info);
+                if (result < 0)
+                {
+                    var exceptionStr = string.Format("The NonNegativeInteger input data: {0} can not be converted to a valid xml NonNegativeInteger value!", inputData);
+                    throw new XmlDataConversionException(exceptionStr);
+                }
                 return XmlConvert.ToString(result);
             }
             catch(Exception exception)

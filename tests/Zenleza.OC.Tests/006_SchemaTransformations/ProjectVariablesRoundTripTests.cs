@@ -59,6 +59,14 @@ namespace Zenleza.OC.Tests.SchemaTransformations
         }
 
         [Fact]
+        public void NonNegativeIntegerRejectsANegativeValueWithLeadingSpace()
+        {
+            var convert = new ConvertToXmlDataTypes(CultureInfo.InvariantCulture);
+            Assert.Equal("5", convert.FormatNonNegativeInteger(" 5"));
+            Assert.ThrowsAny<System.ApplicationException>(() => convert.FormatNonNegativeInteger(" -5"));
+        }
+
+        [Fact]
         public void PrefilledDateTimeIsWrittenInXmlFormWhateverTheThreadCulture()
         {
             CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
