@@ -71,6 +71,7 @@ namespace Zenleza.OC.Interview.Questionnaire
 
 			// The copy shares the source's identity, so two live objects can carry the same Uid.
 			m_Uid = source.Uid;
+			m_Data.Source = source.Data.Source;
 
 			// Each page is rebuilt through the QuestionnairePage copy constructor rather than
 			// shared. Every item in Pages must be a QuestionnairePage or the implicit cast throws.

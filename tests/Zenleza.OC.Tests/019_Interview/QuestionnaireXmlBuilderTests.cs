@@ -52,6 +52,18 @@ namespace Zenleza.OC.Tests.Interview
         }
 
         [Fact]
+        public void CopiedQuestionnaireKeepsTextAndData()
+        {
+            var source = new Questionnaire { Name = "Intake", Text = "Intake form" };
+            source.Data["Owner"] = "Sales";
+
+            var copy = new Questionnaire(source);
+
+            Assert.Equal("Intake form", copy.Text);
+            Assert.Equal("Sales", copy.Data["Owner"]);
+        }
+
+        [Fact]
         public void GetFromXml_ReadsNamespacedDirectQuestionnairesAndNumericTypeCodes()
         {
             var doc = new XmlDocument();
