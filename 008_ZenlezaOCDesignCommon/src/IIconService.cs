@@ -5,7 +5,7 @@ using Zenleza.OC.Design.Common.Icons;
 
 namespace Zenleza.OC.Design.Common {
 	/// <summary>
-	/// Serves icons by file name, including the extension, and keeps them in an internal ImageList.
+	/// Serves icons by file name without the extension and keeps them in an internal ImageList.
 	/// The indexes returned by GetIconIndex refer to that list. GetIconName returns null for
 	/// objects whose icon was never loaded through this service.
 	/// </summary>
@@ -13,7 +13,7 @@ namespace Zenleza.OC.Design.Common {
 		/// <summary>
 		/// Get an icon by specifying its full name.
 		/// </summary>
-		/// <param name="iconName">Icon name, including file extension.</param>
+		/// <param name="iconName">Icon name, without file extension.</param>
 		/// <returns>An Image object that can be assigned to an ImageList or used for rendering.</returns>
 		Image GetIcon( string iconName );
 
@@ -44,7 +44,7 @@ namespace Zenleza.OC.Design.Common {
 		/// Get the index of an icon in the internal ImageList by specifying
 		/// its full name.
 		/// </summary>
-		/// <param name="iconName">The full name of the icon, including file extension.</param>
+		/// <param name="iconName">The full name of the icon, without file extension.</param>
 		/// <returns>The integer index of the icon in the ImageList.</returns>
 		int GetIconIndex( string iconName );
 

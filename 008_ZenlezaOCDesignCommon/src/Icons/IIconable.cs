@@ -6,7 +6,7 @@ namespace Zenleza.OC.Design.Common.Icons {
 	/// </summary>
 	public interface IIconable {
 		/// <summary>
-		/// The name of the icon, including file extension.
+		/// The name of the icon, without file extension.
 		/// </summary>
 		string IconName { get; }
 
