@@ -1,8 +1,12 @@
+using System.IO;
 using System.Linq;
+using System.Text;
 using Xunit;
+using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;
+using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 
@@ -68,6 +72,19 @@ namespace Zenleza.OC.Tests.DesignInterview
 
             Assert.NotSame(name, copy);
             Assert.Equal("Name", copy.Id);
+        }
+
+        [Fact]
+        public void A_copied_questionnaire_keeps_its_last_user_but_its_data_holds_no_password()
+        {
+            var questionnaire = QuestionnaireFixtures.CreateQuestionnaire("Credentials");
+            questionnaire.LastCredentials = new Credentials("designer", "Secret-Word", "", false, false);
+
+            var data = (MemoryStream)new NodeSerializer().Serialize(questionnaire);
+            var copy = (Questionnaire)NodeCloner.Clone(questionnaire);
+
+            Assert.DoesNotContain("Secret-Word", Encoding.UTF8.GetString(data.ToArray()));
+            Assert.Equal("designer", copy.LastCredentials.UserName);
         }
 
         [Fact]

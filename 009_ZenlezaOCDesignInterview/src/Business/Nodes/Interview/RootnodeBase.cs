@@ -129,7 +129,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
             this._lastUsedServer = info.GetString("_lastUsedServer");
             this._lastCredentials = !HasValue(info, "_lastUserName") ? null : new Credentials(
                 info.GetString("_lastUserName"), 
-                info.GetString("_lastPassword"), 
+                // The password is no longer written; data that still holds one is read as before.
+                HasValue(info, "_lastPassword") ? info.GetString("_lastPassword") : string.Empty, 
                 info.GetString("_lastDomain"), 
                 bool.Parse(info.GetString("_lastUseWindowsAuthentication")),
                 bool.Parse(info.GetString("_lastUseCurrentWindowsUser")));
@@ -642,7 +643,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
             info.AddValue("_lastUsedServer", this._lastUsedServer);
             if (this._lastCredentials != null)
             {
-                info.AddValue("_lastPassword", this._lastCredentials.Password);
+                // The password is left out, so it is never written in clear text; the copy gets an
+                // empty one.
                 info.AddValue("_lastUserName", this._lastCredentials.UserName);
                 info.AddValue("_lastDomain", this._lastCredentials.Domain);
                 // Written with the invariant culture so that bool.Parse reads back "True" or
