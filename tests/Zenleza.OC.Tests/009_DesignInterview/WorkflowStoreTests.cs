@@ -3,7 +3,9 @@ using System.Linq;
 using Xunit;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Workflow;
+using Zenleza.OC.Design.Interview.Business.Services;
 using Zenleza.OC.Design.Interview.Interface.Nodes;
+using Zenleza.OC.Design.Interview.Interface.Nodes.Workflow.Activities;
 
 namespace Zenleza.OC.Tests.DesignInterview
 {
@@ -23,6 +25,17 @@ namespace Zenleza.OC.Tests.DesignInterview
             var submit = (IWorkflowItem)reopened.Preorder.First(n => n.Id == "Submit");
             Assert.True(submit.HasPermission(role, PermissionType.Write));
             Assert.Equal("FillIn", ((INode)submit.Predecessors.Single().Predecessor).Id);
+        }
+
+        [Fact]
+        public void A_copied_invitation_keeps_its_return_project_list()
+        {
+            var invitation = NodeFactory.Instance.CreateInvitationActivity(null);
+            invitation.CommitActivity.ReturnProjectList = "Permits";
+
+            var copy = (IEmailInvitationActivity)NodeCloner.Clone((INode)invitation);
+
+            Assert.Equal("Permits", copy.CommitActivity.ReturnProjectList);
         }
 
         private static string[] Describe(IProject project)

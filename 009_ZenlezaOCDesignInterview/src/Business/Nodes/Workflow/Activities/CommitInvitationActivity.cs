@@ -49,11 +49,19 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
         protected CommitInvitationActivity(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
             : base(info, context)
         {
-            // The key "_prepareActivity" differs from the field name but must match GetObjectData;
-            // the return project list is not in the stream and stays empty after loading.
+            // The key "_prepareActivity" differs from the field name but must match GetObjectData.
             _emailInvitationActivity = (IEmailInvitationActivity)info.GetValue("_prepareActivity", typeof(IEmailInvitationActivity));
             _exportType = info.GetString("_exportType");
             _emailSubject = info.GetString("_emailSubject");
+            try
+            {
+                _returnProjectList = info.GetString("_returnProjectList");
+            }
+            catch (System.Runtime.Serialization.SerializationException)
+            {
+                // Data written before this value was stored keeps the default list.
+                _returnProjectList = string.Empty;
+            }
         }
         /// <summary>
         /// Get all object data
@@ -69,6 +77,7 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow.Activities
             info.AddValue("_prepareActivity", _emailInvitationActivity);
             info.AddValue("_exportType", _exportType);
             info.AddValue("_emailSubject", _emailSubject);
+            info.AddValue("_returnProjectList", _returnProjectList);
         }
         #endregion
 
