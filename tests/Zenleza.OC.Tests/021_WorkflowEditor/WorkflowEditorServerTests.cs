@@ -101,6 +101,8 @@ namespace Zenleza.OC.Tests.WorkflowEditor
                 WhenLoginShown();
                 categoryEditor.EditValue(host, host, new string[0]);
                 Assert.Equal(new[] { "Permit", "Complaint" }, Field<System.Collections.Generic.List<string>>(categoryEditor, "_predefinedCategories"));
+                WhenShown<ServerUserNamePasswordDialog>(d => ((IButtonControl)d.CancelButton).PerformClick());
+                Assert.Equal(new[] { "Permit" }, categoryEditor.EditValue(host, host, new[] { "Permit" }));
             }
         }
 

@@ -50,8 +50,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Workflow {
 				if (serverUserNamePasswordDialog.ShowDialog() == DialogResult.OK) {
 					GetCategoryList(serverUserNamePasswordDialog.ServerName, new Credentials(serverUserNamePasswordDialog.UserName, serverUserNamePasswordDialog.Password, serverUserNamePasswordDialog.Domain, serverUserNamePasswordDialog.UseWindowsAuthentication, serverUserNamePasswordDialog.UseCurrentWindowsUser));
 				} else {
-					// Cancelling the credentials dialog returns null, not the original value.
-					return null;
+					// Cancelling the credentials dialog keeps the current value unchanged.
+					return value;
 				}
 			}
 
