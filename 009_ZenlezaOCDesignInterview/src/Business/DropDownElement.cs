@@ -106,11 +106,11 @@ namespace Zenleza.OC.Design.Interview.Business
         Children.Add(new Option(opt));
       }
       // Dropdown allways have atleast 2 items
-      if (((INode)copyFrom).Children.Count == 0)
+      if (Children.Count == 0)
       {
         Children.Add(new Option("id1", "text1"));
       }
-      if (((INode)copyFrom).Children.Count == 1)
+      if (Children.Count == 1)
       {
         Children.Add(new Option("id2", "text2"));
       }

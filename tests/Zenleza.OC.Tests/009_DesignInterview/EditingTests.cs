@@ -4,10 +4,12 @@ using System.Text;
 using Xunit;
 using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
+using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Services;
+using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
 
 namespace Zenleza.OC.Tests.DesignInterview
@@ -85,6 +87,18 @@ namespace Zenleza.OC.Tests.DesignInterview
 
             Assert.DoesNotContain("Secret-Word", Encoding.UTF8.GetString(data.ToArray()));
             Assert.Equal("designer", copy.LastCredentials.UserName);
+        }
+
+        [Fact]
+        public void A_drop_down_converted_from_one_without_options_gets_two()
+        {
+            INode page = QuestionnaireFixtures.CreateQuestionnaire("Convert").Children[0];
+            var empty = new DropDownElement("Colour", "Colour", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault(), false);
+            new AddItemsCommand(empty, page, 0, true).Execute();
+
+            new ConvertElementCommand(empty, typeof(DropDownElement), DefaultLayoutStore.GetDefault()).Execute();
+
+            Assert.Equal(2, page.Children[0].Children.Count);
         }
 
         [Fact]
