@@ -113,6 +113,7 @@ namespace Zenleza.OC.Design.Interview.Business
             this.DisplayMode = copyFrom.DisplayMode;
             this.DecimalDigit = copyFrom.DecimalDigit;
             this.IsThousandSeparator = copyFrom.IsThousandSeparator;
+            this.CustomFormat = copyFrom.CustomFormat;
 
             DisableValidation = false;
         }

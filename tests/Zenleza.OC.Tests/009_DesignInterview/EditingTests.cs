@@ -102,6 +102,18 @@ namespace Zenleza.OC.Tests.DesignInterview
         }
 
         [Fact]
+        public void An_element_converted_to_its_own_type_keeps_its_settings()
+        {
+            INode page = QuestionnaireFixtures.CreateQuestionnaire("Copy").Children[0];
+            var label = new LabelElement("Total", "Total", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
+            label.CustomFormat = "#,##0.00";
+
+            var labelCopy = (ILabelElement)QuestionnaireFactory.Instance.CreateFrom(label, typeof(LabelElement));
+
+            Assert.Equal("#,##0.00", labelCopy.CustomFormat);
+        }
+
+        [Fact]
         public void A_refused_page_condition_is_named_in_words()
         {
             INode page = QuestionnaireFixtures.CreateQuestionnaire("Condition").Children[0];
