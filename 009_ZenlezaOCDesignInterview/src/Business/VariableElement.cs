@@ -121,9 +121,10 @@ namespace Zenleza.OC.Design.Interview.Business
 			: base(copyFrom)
 		{
 			DisableValidation = true;
-			// The copy taken from another variable brings over only Type; DefaultValue and Private
-			// are not copied here.
+			// The copy taken from another variable brings over Type, DefaultValue and Private.
 			Type = copyFrom.Type;
+			DefaultValue = copyFrom.DefaultValue;
+			Private = copyFrom.Private;
 			DisableValidation = false;
 		}
 

@@ -107,10 +107,16 @@ namespace Zenleza.OC.Tests.DesignInterview
             INode page = QuestionnaireFixtures.CreateQuestionnaire("Copy").Children[0];
             var label = new LabelElement("Total", "Total", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
             label.CustomFormat = "#,##0.00";
+            var variable = new VariableElement("Limit", "Limit", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
+            variable.DefaultValue = "100";
+            variable.Private = true;
 
             var labelCopy = (ILabelElement)QuestionnaireFactory.Instance.CreateFrom(label, typeof(LabelElement));
+            var variableCopy = (IVariableElement)QuestionnaireFactory.Instance.CreateFrom(variable, typeof(VariableElement));
 
             Assert.Equal("#,##0.00", labelCopy.CustomFormat);
+            Assert.Equal("100", variableCopy.DefaultValue);
+            Assert.True(variableCopy.Private);
         }
 
         [Fact]
