@@ -148,10 +148,9 @@ namespace Zenleza.OC.Design.Interview.Business
 		protected VariableElement(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
-			// Private is neither read here nor written in GetObjectData, so after binary
-			// serialization it comes back false.
 			_type = (VariableTypeChoices) info.GetValue("_type", typeof (VariableTypeChoices));
 			_defaultValue = info.GetString("_defaultValue");
+			_private = info.GetBoolean("_private");
 		}
 
 		/// <summary>
@@ -165,6 +164,7 @@ namespace Zenleza.OC.Design.Interview.Business
 
 			info.AddValue("_type", _type);
 			info.AddValue("_defaultValue", _defaultValue);
+			info.AddValue("_private", _private);
 		}
 
 		#endregion

@@ -90,6 +90,16 @@ namespace Zenleza.OC.Tests.DesignInterview
         }
 
         [Fact]
+        public void A_cloned_private_variable_stays_private()
+        {
+            INode page = QuestionnaireFixtures.CreateQuestionnaire("Private").Children[0];
+            var variable = new VariableElement("Limit", "Limit", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
+            variable.Private = true;
+
+            Assert.True(((IVariableElement)NodeCloner.Clone(variable)).Private);
+        }
+
+        [Fact]
         public void A_drop_down_converted_from_one_without_options_gets_two()
         {
             INode page = QuestionnaireFixtures.CreateQuestionnaire("Convert").Children[0];
