@@ -239,8 +239,12 @@ namespace Zenleza.OC.Design.Interview.Business
     public DynamicDropDownElement(IDynamicDropDownElement copyFrom) : base(copyFrom)
     {
       DisableValidation = true;
-      // The copy shares the source's DataSource instance, so changes to one show in the other.
-      DataSource = copyFrom.DataSource;
+      // The copy gets its own DataSource with its own mappings, bound to the same elements.
+      DataSource.DataSourceName = copyFrom.DataSource.DataSourceName;
+      foreach (DataItemProperty item in copyFrom.DataSource)
+      {
+        DataSource.Add(new DataItemProperty(item.Name, item.Value));
+      }
       MaximumResultAmount = copyFrom.MaximumResultAmount;
       LimitToList = copyFrom.LimitToList;
       DefaultValue = copyFrom.DefaultValue;

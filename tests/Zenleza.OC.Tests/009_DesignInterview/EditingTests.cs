@@ -6,6 +6,7 @@ using Zenleza.OC.Design.Common;
 using Zenleza.OC.Design.Common.LegacyFramework;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.Commands;
+using Zenleza.OC.Design.Interview.Business.DatasourceObject;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Business.Nodes.Interview;
 using Zenleza.OC.Design.Interview.Business.Services;
@@ -120,6 +121,8 @@ namespace Zenleza.OC.Tests.DesignInterview
             var variable = new VariableElement("Limit", "Limit", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
             variable.DefaultValue = "100";
             variable.Private = true;
+            var dropDown = new DynamicDropDownElement("City", "City", QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
+            dropDown.DataSource.Add(new DataItemProperty("Output::City"));
 
             var labelCopy = (ILabelElement)QuestionnaireFactory.Instance.CreateFrom(label, typeof(LabelElement));
             var variableCopy = (IVariableElement)QuestionnaireFactory.Instance.CreateFrom(variable, typeof(VariableElement));
@@ -127,6 +130,10 @@ namespace Zenleza.OC.Tests.DesignInterview
             Assert.Equal("#,##0.00", labelCopy.CustomFormat);
             Assert.Equal("100", variableCopy.DefaultValue);
             Assert.True(variableCopy.Private);
+            var dropDownCopy = (IDynamicDropDownElement)QuestionnaireFactory.Instance.CreateFrom(dropDown, typeof(DynamicDropDownElement));
+            Assert.Equal("Output::City", dropDownCopy.DataSource.Single().Name);
+            dropDownCopy.DataSource.Clear();
+            Assert.Single(dropDown.DataSource);
         }
 
         [Fact]
