@@ -79,20 +79,34 @@ namespace Zenleza.OC.Design.Interview.Business
 
             switch (copyFrom.ElementType)
             {
+                // Each text box type that has a label type of the same name becomes that type, so
+                // the value keeps its format.
                 case TextBoxElementTypeChoices.Decimal:
                     this.ElementType = LabelElementTypeChoices.Decimal;
                     break;
-                // Every numeric text box type except Decimal becomes Integer, so Percentage,
-                // Currency, PerMille and the deprecated number type lose their specific format.
                 case TextBoxElementTypeChoices.Integer:
-                case TextBoxElementTypeChoices.DeprecatedNumber:
-                case TextBoxElementTypeChoices.Percentage:
-                case TextBoxElementTypeChoices.Currency:
-                case TextBoxElementTypeChoices.PerMille:
                     this.ElementType = LabelElementTypeChoices.Integer;
                     break;
+                case TextBoxElementTypeChoices.DeprecatedNumber:
+                    this.ElementType = LabelElementTypeChoices.DeprecatedNumber;
+                    break;
+                case TextBoxElementTypeChoices.Percentage:
+                    this.ElementType = LabelElementTypeChoices.Percentage;
+                    break;
+                case TextBoxElementTypeChoices.Currency:
+                    this.ElementType = LabelElementTypeChoices.Currency;
+                    break;
+                case TextBoxElementTypeChoices.PerMille:
+                    this.ElementType = LabelElementTypeChoices.PerMille;
+                    break;
+                case TextBoxElementTypeChoices.Date:
+                    this.ElementType = LabelElementTypeChoices.Date;
+                    break;
+                case TextBoxElementTypeChoices.Email:
+                    this.ElementType = LabelElementTypeChoices.Email;
+                    break;
 
-                // Any other text box type, such as email or date, becomes plain Text.
+                // Any other text box type, such as password, becomes plain Text.
                 default:
                     this.ElementType = LabelElementTypeChoices.Text;
                     break;

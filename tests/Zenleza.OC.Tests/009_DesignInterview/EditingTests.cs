@@ -137,6 +137,18 @@ namespace Zenleza.OC.Tests.DesignInterview
         }
 
         [Fact]
+        public void A_text_box_converted_to_a_label_keeps_its_value_type()
+        {
+            INode page = QuestionnaireFixtures.CreateQuestionnaire("Label").Children[0];
+            var box = (TextBoxElement)page.Preorder.First(n => n.Id == "Name");
+            box.ElementType = TextBoxElementTypeChoices.Percentage;
+
+            new ConvertElementCommand(box, typeof(LabelElement), DefaultLayoutStore.GetDefault()).Execute();
+
+            Assert.Equal(LabelElementTypeChoices.Percentage, ((ILabelElement)page.Children[0]).ElementType);
+        }
+
+        [Fact]
         public void A_refused_page_condition_is_named_in_words()
         {
             INode page = QuestionnaireFixtures.CreateQuestionnaire("Condition").Children[0];
