@@ -68,15 +68,15 @@ namespace Zenleza.OC.Design.Interview.Business
         Children.Add(new Option(answer));
       }
       QuestionCustomProperties savedQcProperties = new QuestionCustomProperties(backendQuestion.CustomProperties);
-      // Both branches copy the stored default text, so the Enabled flag does not change what is
-      // loaded.
+      // The stored default text is loaded only when the default is enabled; a disabled default
+      // loads as no default text, so saving does not enable it.
       if (savedQcProperties.Default.Enabled == true)
       {
         DefaultText = savedQcProperties.Default.Text;
       }
       else
       {
-        DefaultText = savedQcProperties.Default.Text;
+        DefaultText = String.Empty;
       }
 
       _Init(true);

@@ -1,12 +1,14 @@
 using System.IO;
 using System.Linq;
 using Xunit;
+using Zenleza.OC.Design.Common.CustomProperties;
 using Zenleza.OC.Design.Interview.Business;
 using Zenleza.OC.Design.Interview.Business.Commands;
 using Zenleza.OC.Design.Interview.Business.Nodes;
 using Zenleza.OC.Design.Interview.Interface;
 using Zenleza.OC.Design.Interview.Interface.Layout.Config;
 using Zenleza.OC.Design.Interview.Interface.Nodes.Interview.Elements;
+using Zenleza.OC.Interview.Questionnaire;
 
 namespace Zenleza.OC.Tests.DesignInterview
 {
@@ -44,6 +46,22 @@ namespace Zenleza.OC.Tests.DesignInterview
 
             Assert.False(reopened.IsThousandSeparator);
             Assert.Equal(2, reopened.DecimalDigit);
+        }
+
+        [Fact]
+        public void A_drop_down_with_a_disabled_default_keeps_it_disabled_when_saved()
+        {
+            var page = QuestionnaireFixtures.CreateQuestionnaire("OrderForm").Children[0];
+            var stored = new QuestionCustomProperties();
+            stored.Default.Enabled = false;
+            stored.Default.Text = "Pick a size";
+            var question = new QuestionnaireQuestion { Name = "Colour", Text = "Colour", Type = "Symbolic", CustomProperties = stored.ToString() };
+            var dropDown = new DropDownElement(question, QuestionnaireFixtures.Positioner(page), DefaultLayoutStore.GetDefault());
+            new AddItemsCommand(dropDown, page, 0, true).Execute();
+
+            var saved = new QuestionCustomProperties(((QuestionnaireQuestion)dropDown.ConvertToBackendObject()).CustomProperties);
+
+            Assert.False(saved.Default.Enabled);
         }
 
         private static string[] Describe(IQuestionnaire questionnaire)
