@@ -49,9 +49,9 @@ namespace Zenleza.OC.Design.Interview.Business
 
             VariableName = copyFrom.VariableName;
 
-            // Flags are OR-ed onto the Static value the field starts with. The adjustment below
-            // runs only when at least one variable flag was added, so an unbound input stays
-            // Static.
+            // Flags are OR-ed onto the Static value the field starts with. Static is cleared below
+            // only when at least one variable flag was added, so an unbound input stays Static,
+            // and a project, a user or both variables give the value the stored question loads as.
             bool added = false;
             if (copyFrom.GetProjectVariable)
             {
@@ -64,7 +64,7 @@ namespace Zenleza.OC.Design.Interview.Business
                 added = true;
             }
             if (added)
-                DisplayMode = DisplayMode - 1;
+                DisplayMode &= ~DisplayModeChoices.Static;
 
             DisableValidation = false;
         }

@@ -137,15 +137,17 @@ namespace Zenleza.OC.Tests.DesignInterview
         }
 
         [Fact]
-        public void A_text_box_converted_to_a_label_keeps_its_value_type()
+        public void A_text_box_converted_to_a_label_keeps_its_value_type_and_variable()
         {
             INode page = QuestionnaireFixtures.CreateQuestionnaire("Label").Children[0];
             var box = (TextBoxElement)page.Preorder.First(n => n.Id == "Name");
             box.ElementType = TextBoxElementTypeChoices.Percentage;
+            box.GetProjectVariable = true;
 
             new ConvertElementCommand(box, typeof(LabelElement), DefaultLayoutStore.GetDefault()).Execute();
 
             Assert.Equal(LabelElementTypeChoices.Percentage, ((ILabelElement)page.Children[0]).ElementType);
+            Assert.Equal(DisplayModeChoices.GetFromProjectVariable, ((ILabelElement)page.Children[0]).DisplayMode);
         }
 
         [Fact]
