@@ -41,10 +41,12 @@ namespace Zenleza.OC.OCMS.WorkflowEditor
 	
 	    public string Key {
 		    // Renaming rereads the value under the old key and then re-adds it under the new key.
-		    // If the new key already exists, Add throws after the old key has been removed.
+		    // A new key that already exists is rejected before anything is removed.
 		    set {
 			    if (value == key)
 				    return;
+			    if (itemBase.StaticData.ContainsKey( value ))
+				    throw new ArgumentException(string.Format("The key {0} is already defined. Unable to rename static data item.", value));
 
 			    this.value	= itemBase.StaticData[key];
 			    itemBase.StaticData.Remove( key );

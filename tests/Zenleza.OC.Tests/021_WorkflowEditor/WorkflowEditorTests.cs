@@ -421,6 +421,21 @@ namespace Zenleza.OC.Tests.WorkflowEditor
         }
 
         [Fact]
+        public void RenamingAStaticDataKeyToATakenOneKeepsTheEntry()
+        {
+            Editor editor = NewProject();
+            Phase phase = AddPhase(editor);
+            StaticDataEditor staticData = OnTab<StaticDataEditor>(editor, "staticDataEditor1");
+            Find<Button>(staticData, "addButton").PerformClick();
+            Find<Button>(staticData, "addButton").PerformClick();
+            DataGrid grid = Find<DataGrid>(staticData, "dataGrid1");
+
+            Assert.ThrowsAny<Exception>(() => grid[1, 0] = grid[0, 0]);
+            Assert.Equal(2, phase.StaticData.Count);
+            Assert.True(phase.StaticData.ContainsKey((string)grid[1, 0]));
+        }
+
+        [Fact]
         public void PastedActivityAddsAPurposeOfItsOwnAndOfItsQuestionnaireOnce()
         {
             Editor editor = NewProject();
