@@ -51,6 +51,7 @@ namespace Zenleza.OC.OCMS.ProjectBuilder.Commands
         protected override IEnumerable GetResourcesFromFiles(string[] filenames)
         {
             _server = null;
+            _credentials = null;
             return _resourceSelectorFacade.GetResourcesFromFiles(filenames);
         }
 

@@ -118,6 +118,7 @@ namespace Zenleza.OC.Tests.ProjectBuilder
 
                     RecentInfoItem recent = RecentInfoContainer.GetRecentInfoItems("Zenleza.OC.OCMS.ProjectBuilder").First();
                     Assert.EndsWith(" - File", recent.FriendlyName);
+                    Assert.Null(recent.Credentials);
                     Close(OpenedBy(() => PlugIn.CreateOpenRecentCommand(recent).Execute()));
                 }
             }
