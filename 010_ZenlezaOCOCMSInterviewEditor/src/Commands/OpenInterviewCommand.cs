@@ -54,6 +54,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
         protected override IEnumerable GetResourcesFromFiles(string[] filenames)
         {
             _server = null;
+            _credentuals = null;
             return _resourceSelectorFacade.GetResourcesFromFiles(filenames);
         }
 
@@ -70,7 +71,7 @@ namespace Zenleza.OC.OCMS.InterviewEditor.Commands
                                                                                                        contentIdInfo.Location,
                                                                                                        _credentuals);
             // Opening a resource relies on _server and _credentuals having been set by
-            // GetResourcesFromServer; for items picked from files the server is null.
+            // GetResourcesFromServer; for items picked from files both are null.
             IQuestionnaire questionnaire = ResourceStore.GetQuestionnaire(contentIdInfo);
             // The questionnaire carries the server and login it came from, so the editor knows
             // where it was loaded from.

@@ -110,6 +110,7 @@ namespace Zenleza.OC.Tests.InterviewEditor
                     Application.DoEvents();
 
                     Assert.EndsWith(" - File", RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First().FriendlyName);
+                    Assert.Null(RecentInfoContainer.GetRecentInfoItems(PlugIn.GetType().Assembly.GetName().Name).First().Credentials);
                 }
             }
             finally
