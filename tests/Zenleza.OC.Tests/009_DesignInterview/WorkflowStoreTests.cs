@@ -28,6 +28,25 @@ namespace Zenleza.OC.Tests.DesignInterview
         }
 
         [Fact]
+        public void An_invitation_saved_to_a_file_keeps_its_return_project_list()
+        {
+            var project = WorkflowFixtures.CreateProject("Invite");
+            var invitation = NodeFactory.Instance.CreateInvitationActivity(null);
+            invitation.Id = "Invite";
+            invitation.CommitActivity.Id = "Commit";
+            invitation.CommitActivity.AddPredecessor(invitation);
+            INode group = project.Children[0].Children[0];
+            group.Add((INode)invitation);
+            group.Add((INode)invitation.CommitActivity);
+            invitation.CommitActivity.ReturnProjectList = "Permits";
+            var path = Path.Combine(QuestionnaireFixtures.NewFolder(), "Invite.ocpx");
+
+            Assert.True(ResourceStore.Save(project, path, null));
+
+            Assert.Equal("Permits", ResourceStore.GetProject(path).Preorder.OfType<IEmailInvitationCommitActivity>().Single().ReturnProjectList);
+        }
+
+        [Fact]
         public void A_copied_invitation_keeps_its_return_project_list()
         {
             var invitation = NodeFactory.Instance.CreateInvitationActivity(null);

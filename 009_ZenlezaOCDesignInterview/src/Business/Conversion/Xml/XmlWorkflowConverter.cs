@@ -163,6 +163,10 @@ namespace Zenleza.OC.Design.Interview.Business.Conversion.Xml
             XmlElement exportType = _dom.CreateElement("ExportType");
             exportType.InnerText = node.ExportType;
             element.AppendChild(exportType);
+
+            XmlElement returnProjectList = _dom.CreateElement("ReturnProjectList");
+            returnProjectList.InnerText = node.ReturnProjectList;
+            element.AppendChild(returnProjectList);
         }
 
         #region Visitor Members

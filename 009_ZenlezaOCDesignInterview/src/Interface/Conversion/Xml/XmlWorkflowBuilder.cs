@@ -963,6 +963,8 @@ namespace Zenleza.OC.Design.Interview.Interface.Conversion.Xml
             {
                 activity.ExportType = exportType;
             }
+
+            activity.ReturnProjectList = GetXmlChildInnerText(_current, "ReturnProjectList");
         }
 
         protected override void Visit(ISigningActivity activity)
