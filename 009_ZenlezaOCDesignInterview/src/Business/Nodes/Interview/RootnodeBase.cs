@@ -129,8 +129,8 @@ namespace Zenleza.OC.Design.Interview.Business.Nodes.Interview
             this._lastUsedServer = info.GetString("_lastUsedServer");
             this._lastCredentials = !HasValue(info, "_lastUserName") ? null : new Credentials(
                 info.GetString("_lastUserName"), 
-                // The password is no longer written; data that still holds one is read as before.
-                HasValue(info, "_lastPassword") ? info.GetString("_lastPassword") : string.Empty, 
+                // The password is not written (see GetObjectData), so the copy gets an empty one.
+                string.Empty, 
                 info.GetString("_lastDomain"), 
                 bool.Parse(info.GetString("_lastUseWindowsAuthentication")),
                 bool.Parse(info.GetString("_lastUseCurrentWindowsUser")));
